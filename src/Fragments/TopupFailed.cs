@@ -1,0 +1,130 @@
+using System;
+using System.IO;
+using System.Linq;
+using Android.Content;
+using Android.OS;
+using Android.Views;
+using Android.Widget;
+using AndroidX.AppCompat.App;
+using AndroidX.Fragment.App;
+using WELVONOR.Net.Helpers;
+using WELVONOR.Net.Models;
+using WELVONOR.Net.Services;
+using SQLite;
+
+namespace WELVONOR.Fragments
+{
+    /// <summary>
+    /// Result screen after a failed payment; needs "MyOrderId" and "MyOrderStatus" in Arguments.
+    /// </summary>
+    public class TopupFailed : AndroidX.Fragment.App.Fragment
+    {
+        private string dbPath = System.IO.Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyDocuments), "welvonor.db");
+
+        private Button ViewInternet;
+        private string regno;
+        private string chassis;
+
+        
+      
+        private string model;
+        private Button ViewHistory;
+
+        public override void OnCreate(Bundle savedInstanceState)
+        {
+            base.OnCreate(savedInstanceState);
+        }
+
+        public static TopupFailed NewInstance()
+        {
+            var frag1 = new TopupFailed { Arguments = new Bundle() };
+            return frag1;
+        }
+        public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
+        {
+            var db = new SQLiteConnection(dbPath);
+
+            // UserEmail is upper-cased so the comparison below ignores case; stored emails are
+            // upper-cased the same way.
+            var email = Settings.UserEmail.ToUpper().ToString();
+            var orderNo = Arguments.GetString("MyOrderId");
+            var orderStatus = Arguments.GetString("MyOrderStatus");
+
+            View view = inflater.Inflate(Resource.Layout.DonePaymentFailed, container, false);        
+
+            TextView orderid = view.FindViewById<TextView>(Resource.Id.critpayandsub);
+            orderid.Text = " Your payment for Internet Data Add-ons was " + orderStatus;
+
+            // The order-history sync must finish before the local table is read, or a just-placed
+            // order may not be found; Wait blocks the UI thread.
+            var tskOrderHisTopup = System.Threading.Tasks.Task.Run(async () => { await MyProtonDataManager.DefaultManager.TopupOrderHistorySyncAsync(); });
+            tskOrderHisTopup.Wait();
+
+            var list = db.Table<TPOrderHistory>().ToList();
+            TPOrderHistory orderHist = list.Where(x => x.Email.ToUpper() == email && x.OrderNo == orderNo && x.Deleted == false).FirstOrDefault();
+
+            var listMyCar = db.Table<MyCarList>().ToList();
+            // orderHist is dereferenced without a check, so an order missing from the synced table
+            // throws here.
+            MyCarList mycarlist = listMyCar.Where(x => x.Email.ToUpper() == email && x.RegNo == orderHist.RegNo.ToString() && x.Deleted == false).FirstOrDefault();
+
+                string iccid = orderHist.IccId.ToString();
+                string regNo = orderHist.RegNo.ToString();
+                string chassis = mycarlist.Chassis.ToString();
+                 model = mycarlist.Model.ToString();
+
+            ViewInternet = view.FindViewById<Button>(Resource.Id.viewInternet);
+            ViewInternet.Click += delegate {
+                var prompt = new Topupdetails();
+
+                var bundle = new Bundle();
+                bundle.PutString("regno", regNo);
+                bundle.PutString("chassis", chassis);
+                bundle.PutString("iccid", iccid);
+                bundle.PutString("model", model);
+                prompt.Arguments = bundle;
+
+                // PopBackStack(0, 0) pops only the top entry per call, so it runs once per stack
+                // entry to return the stack to its root before replacing the container.
+                for (int i = FragmentManager.BackStackEntryCount; i > 0; i--)
+                {
+                    FragmentManager.PopBackStack(0, 0);
+
+                }
+
+                // Not added to the back stack, so Back from the next screen does not come back to
+                // this result screen.
+                FragmentTransaction transaction = Activity.SupportFragmentManager.BeginTransaction();
+                transaction.Replace(Resource.Id.fragmentContainer, prompt);
+                transaction.Commit();
+
+
+
+            };
+            ViewHistory = view.FindViewById<Button>(Resource.Id.viewHistory);
+            ViewHistory.Click += delegate {
+                var prompt = new TopupHistory();
+
+                var bundle = new Bundle();
+                bundle.PutString("regno", regNo);
+                prompt.Arguments = bundle;
+
+                for (int i = FragmentManager.BackStackEntryCount; i > 0; i--)
+                {
+                    FragmentManager.PopBackStack(0, 0);
+
+                }
+
+                FragmentTransaction transaction = Activity.SupportFragmentManager.BeginTransaction();
+                transaction.Replace(Resource.Id.fragmentContainer, prompt);
+                transaction.Commit();
+
+
+
+            };
+         
+            return view;
+        }
+    }
+
+}

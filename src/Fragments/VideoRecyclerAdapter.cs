@@ -1,0 +1,81 @@
+using System;
+using System.Collections.Generic;
+using Android.Views;
+using Android.Widget;
+using AndroidX.RecyclerView.Widget;
+using WELVONOR.Models;
+
+namespace WELVONOR.Fragments
+{
+    /// <summary>
+    /// Adapter for the video list; it keeps the caller's list by reference, so changes to that list
+    /// appear only after the caller notifies the adapter.
+    /// </summary>
+    public class VideoRecycleAdapter : RecyclerView.Adapter
+    {
+        public List<YouTubeItem> mPromoList;
+        public event EventHandler<int> ItemClick;
+
+        public VideoRecycleAdapter(List<YouTubeItem> promoList)
+        {
+            mPromoList = promoList;
+
+        }
+
+        /// <summary>
+        /// Throws if the list passed in was null.
+        /// </summary>
+        public override int ItemCount => mPromoList.Count;
+
+        /// <summary>
+        /// The position is used as the id, so ids are not stable when items are inserted or
+        /// removed.
+        /// </summary>
+        public override long GetItemId(int position)
+        {
+            return position;
+        }
+
+        public override void OnBindViewHolder(RecyclerView.ViewHolder holder, int position)
+        {
+
+            // Assumes every holder was created by OnCreateViewHolder below; any other holder type
+            // makes holder2 null.
+            var holder2 = holder as VideoViewHolder;
+            // ToString throws when ChannelTitle or Title is null.
+            holder2.channelTitle.Text = mPromoList[position].ChannelTitle.ToString();
+            holder2.titleVideo.Text = mPromoList[position].Title.ToString();
+
+        }
+
+        public override RecyclerView.ViewHolder OnCreateViewHolder(ViewGroup parent, int viewType)
+        {
+
+            var view = LayoutInflater.From(parent.Context).Inflate(Resource.Layout.cluster_video, parent, false);
+            // The click callback is handed to the holder, and ItemClick receives the position as
+            // its argument.
+            var SlideAdap = new VideoViewHolder(view, OnClick);
+            return SlideAdap;
+        }
+
+        void OnClick(int obj)
+        {
+            ItemClick?.Invoke(this, obj);
+        }
+    }
+
+    public class VideoViewHolder : RecyclerView.ViewHolder
+    {
+        public TextView titleVideo { get; set; }
+        public TextView channelTitle { get; set; }
+
+        /// <summary>
+        /// The listener parameter is accepted but not wired to any view here.
+        /// </summary>
+        public VideoViewHolder(View itemview, Action<int> listener) : base(itemview)
+        {
+            titleVideo = itemview.FindViewById<TextView>(Resource.Id.titleVideo);
+            channelTitle = itemview.FindViewById<TextView>(Resource.Id.channelTitle);
+        }
+    }
+}

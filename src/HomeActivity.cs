@@ -1,0 +1,685 @@
+using Android.OS;
+using AndroidX.AppCompat.App;
+using Google.Android.Material.Navigation;
+using AndroidX.AppCompat.Widget;
+using System;
+using Android.App;
+using Android.Widget;
+using Android.Content.PM;
+using AndroidX.DrawerLayout.Widget;
+using AndroidX.Core.View;
+using Android.Views;
+using Android.Content;
+using AndroidX.Fragment.App;
+using WELVONOR.Net.Helpers;
+using WELVONOR.Fragments;
+
+using Fragment = AndroidX.Fragment.App.Fragment;
+using FragmentTransaction = AndroidX.Fragment.App.FragmentTransaction;
+using Toolbar = AndroidX.AppCompat.Widget.Toolbar;
+using AlertDialog = AndroidX.AppCompat.App.AlertDialog;
+using Java.IO;
+using Org.Json;
+using Android.Locations;
+using static WELVONOR.OrderFoodFragment;
+using WELVONOR.Services;
+using Xamarin.Essentials;
+using Plugin.DeviceInfo;
+using Com.Nex3z.Notificationbadge;
+using System.Linq;
+using SQLite;
+using WELVONOR.Net.Models;
+using FFImageLoading.Transformations;
+using FFImageLoading;
+using System.Net.Http;
+using WELVONOR.Net.Services;
+
+namespace WELVONOR
+{
+    // Label can be set per Activity to override Application-level Label value
+    // Icon can be set per Activity to override Application-level Icon value
+    [Activity(Label = "", Icon = "@drawable/Icon", ConfigurationChanges = Android.Content.PM.ConfigChanges.Orientation | Android.Content.PM.ConfigChanges.Locale, ScreenOrientation = ScreenOrientation.Portrait)]
+    public class HomeActivity : BaseActivity, IBackButtonListener
+    {
+        RelativeLayout r1;
+        private RelativeLayout.LayoutParams _layoutParamsPortrait;
+        private RelativeLayout.LayoutParams _layoutParamsLandscape;
+        private DrawerLayout drawerLayout;
+        private ActionBarDrawerToggle drawerToggle;
+        private NavigationView navigationView;
+        private IMenuItem previousItem;
+        private bool shouldClose;
+
+        protected override int LayoutResource => Resource.Layout.Home;
+        public TextView cartnumber;
+        private ImageView imgBack;
+        private ImageView imgNotification;
+        private TextView txtNotification, txtSettingAbout;
+        Android.Content.Intent intent;
+        string dbPath = System.IO.Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal), "welvonor.db");
+        private int oldPosition = -1;
+        static readonly object dbLock = new object();
+        protected override void OnCreate(Bundle savedInstanceState)
+        {
+            base.OnCreate(savedInstanceState);
+
+            SetContentView(Resource.Layout.Home);
+
+            Settings.LocaleLanguage.Split('-');
+            var ssad = Resources;
+            var asdf = ssad.Configuration;
+            var asdfd = new Java.Util.Locale(Settings.LocaleLanguage);
+
+            imgBack = FindViewById<ImageView>(Resource.Id.imgBack);
+
+            bool chatnotification = false;
+            string title = string.Empty;
+            string message = string.Empty;
+
+            if (Intent.Extras != null)
+            {
+                foreach (var key in Intent.Extras.KeySet())
+                {
+
+                    if (key != null)
+                    {
+                        var value = Intent.Extras.GetString(key);
+                        Android.Util.Log.Debug("MainActivity", "Key: {0} Value: {1}", key, value);
+                    }
+                    if (key == "body")
+                    {
+                        message = Intent.Extras.GetString(key);
+                    }
+                    if (key == "title")
+                    {
+                        title = Intent.Extras.GetString(key);
+
+                    }
+
+                    if (key == "PushID")
+                    {
+                        if (Intent.Extras.GetString(key) == "100")
+                        {
+                            chatnotification = true;
+                        }
+                    }
+
+                }
+
+            }
+
+            if (chatnotification)
+            {
+
+                AlertDialog.Builder alertDialog = new AlertDialog.Builder(this,Resource.Style.AlertDialogCustom);
+                alertDialog.SetMessage(message);
+                alertDialog.SetTitle(title);
+                alertDialog.SetNeutralButton("OK", delegate
+                {
+                    alertDialog.Dispose();
+                });
+                alertDialog.Create().Show();
+            }
+
+            if ((int)Build.VERSION.SdkInt >= 24)
+            {
+                asdf.SetLocale(asdfd);
+                LocaleList local = new LocaleList(asdfd);
+                LocaleList.Default = local;
+                asdf.Locales = local;
+
+                this.CreateConfigurationContext(asdf);
+            }
+            else if ((int)Build.VERSION.SdkInt >= 17)
+            {
+                asdf.SetLocale(asdfd);
+                this.CreateConfigurationContext(asdf);
+            }
+            else
+            {
+                asdf.Locale = asdfd;
+                ssad.UpdateConfiguration(asdf, ssad.DisplayMetrics);
+            }
+            ssad.UpdateConfiguration(asdf, ssad.DisplayMetrics);
+            HttpMessageHandler handler = new CustomHttpClient();
+            ImageService.Instance.Initialize(new FFImageLoading.Config.Configuration { HttpClient = new HttpClient(handler) });
+            r1 = new RelativeLayout(this);
+            var _layoutParams = new RelativeLayout.LayoutParams(ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.MatchParent);
+            r1.LayoutParameters = _layoutParams;
+            var orientation = this.WindowManager.DefaultDisplay.Rotation;
+            if (orientation == SurfaceOrientation.Rotation0 || orientation == SurfaceOrientation.Rotation180)
+            {
+                _layoutParamsPortrait = new RelativeLayout.LayoutParams(ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.WrapContent);
+                r1.LayoutParameters = _layoutParamsPortrait;
+            }
+            else if (orientation == SurfaceOrientation.Rotation90 || orientation == SurfaceOrientation.Rotation270)
+            {
+                _layoutParamsLandscape = new RelativeLayout.LayoutParams(ViewGroup.LayoutParams.FillParent, ViewGroup.LayoutParams.WrapContent);
+                r1.LayoutParameters = _layoutParamsLandscape;
+            }
+
+
+
+            var toolBar = FindViewById<Toolbar>(Resource.Id.toolbarx);
+            if (toolBar != null)
+            {
+                SetSupportActionBar(toolBar);
+                SupportActionBar.SetDisplayHomeAsUpEnabled(true);
+                SupportActionBar.SetHomeButtonEnabled(true);
+            }
+
+            var offers_toolBar = FindViewById<Toolbar>(Resource.Id.offers_toolbar);
+            if (offers_toolBar != null)
+            {
+                offers_toolBar.FindViewById<ImageButton>(Resource.Id.imgBack_offers).Click += (sender, e) =>
+                {
+                    for (int i = FragmentManager.BackStackEntryCount; i > 0; --i)
+                    {
+                        FragmentManager.PopBackStack(0, 0);
+                    }
+                    FragmentTransaction transaction = SupportFragmentManager.BeginTransaction();
+                    HomeMain offer = new HomeMain();
+                    transaction.Replace(Resource.Id.frame_layout, offer);
+                    transaction.AddToBackStack(null);
+                    transaction.Commit();
+                    SupportActionBar.SetHomeAsUpIndicator(Resource.Drawable.ic_menu17);
+                };
+
+                    offers_toolBar.FindViewById<ImageButton>(Resource.Id.imgBack_cda).Click += (sender, e) =>
+                    {
+
+                        for (int i = FragmentManager.BackStackEntryCount; i > 0; --i)
+                        {
+                            FragmentManager.PopBackStack(0, 0);
+                        }
+                        FragmentTransaction transaction = SupportFragmentManager.BeginTransaction();
+                        CustomerDetailsForm1 offer = new CustomerDetailsForm1();
+                        transaction.Replace(Resource.Id.frame_layout, offer);
+                        transaction.AddToBackStack(null);
+                        transaction.Commit();
+                        SupportActionBar.SetHomeAsUpIndicator(Resource.Drawable.ic_menu17);
+                    };
+
+                offers_toolBar.FindViewById<ImageButton>(Resource.Id.imgBack_si).Click += (sender, e) =>
+                {
+
+                    for (int i = FragmentManager.BackStackEntryCount; i > 0; --i)
+                    {
+                        FragmentManager.PopBackStack(0, 0);
+                    }
+                    FragmentTransaction transaction = SupportFragmentManager.BeginTransaction();
+                    SITestdrive offer = new SITestdrive();
+
+                    transaction.Replace(Resource.Id.frame_layout, offer);
+                    transaction.AddToBackStack(null);
+                    transaction.Commit();
+                    SupportActionBar.SetHomeAsUpIndicator(Resource.Drawable.ic_menu17);
+                };
+            }
+
+
+            Helpers.AddtoCartHelper.GetAddtoCartCount();
+
+
+            drawerLayout = FindViewById<DrawerLayout>(Resource.Id.drawer_layout);
+            drawerToggle = new ActionBarDrawerToggle(this, drawerLayout, 0, 0);
+            drawerLayout.SetDrawerListener(drawerToggle);
+
+            SupportActionBar.SetHomeAsUpIndicator(Resource.Drawable.ic_menu47);
+
+            navigationView = FindViewById<NavigationView>(Resource.Id.navigationView);
+            if (navigationView != null)
+            {
+                var navView = navigationView.GetHeaderView(0);
+
+                var userName = navView.FindViewById<TextView>(Resource.Id.TxtName);
+                var userEmail = navView.FindViewById<TextView>(Resource.Id.userEmail);
+
+
+
+                userName.Text = Settings.UserName;
+                userEmail.Text = Settings.UserEmail;
+
+                var userImage = navView.FindViewById<FFImageLoading.Views.ImageViewAsync>(Resource.Id.avasterUser);
+                if (Settings.UserAvatar.Length > 5)
+                {
+                    var task = ImageService.Instance.LoadUrl("https://profiles.example/api/profileimage?blobName=" + Settings.UserAvatar)
+                 .Retry(3, 200)
+                 .DownSample(300, 300)
+                 .Transform(new CircleTransformation());
+                    task.Into(userImage);
+                }
+                userImage.Click += delegate
+               {
+                   if (Connectivity.NetworkAccess != NetworkAccess.Internet)
+                   {
+                       if (Settings.LocaleLanguage == "en") Toast.MakeText(this, "Please check your internet connection..", ToastLength.Short).Show();
+                       else Toast.MakeText(this, "Sila semak sambungan internet anda..", ToastLength.Short).Show();
+                   }
+                   else
+                   {
+                       if (Settings.UserToken.Length > 20)
+                       {
+                           if (!TokenUtils.IsTokenExpired(Settings.UserToken))
+                           {
+                               ListItemClicked(999);
+                               drawerLayout.CloseDrawers();
+                           }
+                           else
+                           {
+                               var loginIntent = new Android.Content.Intent(this, typeof(LoginActivity));
+                               loginIntent.AddFlags(Android.Content.ActivityFlags.ClearTop | Android.Content.ActivityFlags.NewTask);
+                               this.StartActivity(loginIntent);
+                               this.Finish();
+                           }
+                       }
+                       else
+                       {
+                           var intent = new Android.Content.Intent(this, typeof(LoginActivity));
+                           intent.AddFlags(Android.Content.ActivityFlags.ClearTop | ActivityFlags.NewTask);
+                           this.StartActivity(intent);
+                           this.Finish();
+                       }
+                   }
+               };
+
+                var editProfile = navView.FindViewById<ImageButton>(Resource.Id.ButtonEditProfile);
+                editProfile.Click += delegate
+                {
+                    ListItemClicked(888);
+
+                    drawerLayout.CloseDrawers();
+
+                };
+
+
+                var cart = navView.FindViewById<FrameLayout>(Resource.Id.cart);
+                NotificationBadge mBadge = (NotificationBadge)navView.FindViewById(Resource.Id.badge);
+                var notcount = 0;
+
+
+                lock (dbLock)
+                {
+                    using var conn = new SQLiteConnection(this.dbPath);
+                    {
+                        var listx = conn.Table<New>().ToList();
+
+                        notcount = listx.Where(x => x.IsRead < 2 && x.Deleted == false).Count();
+                    }
+                }
+                if (notcount > 0)
+                {
+                    mBadge.SetNumber(notcount);
+                }
+                else
+                {
+                    mBadge.SetNumber(0);
+                }
+
+            }
+
+            navigationView.NavigationItemSelected += (sender, e) =>
+             {
+                 if (previousItem != null)
+                     previousItem.SetChecked(false);
+
+                 navigationView.SetCheckedItem(e.MenuItem.ItemId);
+
+                 previousItem = e.MenuItem;
+
+                 switch (e.MenuItem.ItemId)
+                 {
+                     case Resource.Id.homeItem:
+                         ListItemClicked(0);
+                         break;
+                     case Resource.Id.promoItem:
+                         ListItemClicked(1);
+                         break;
+                     case Resource.Id.callItem:
+                         ListItemClicked(2);
+                         break;
+                     case Resource.Id.serviceItem:
+                         ListItemClicked(3);
+                         break;
+                     case Resource.Id.contactItem:
+                         ListItemClicked(4);
+                         break;
+                     case Resource.Id.modelItem:
+                         ListItemClicked(5);
+                         break;
+                     case Resource.Id.shopItem:
+                         ListItemClicked(6);
+                         break;
+                     case Resource.Id.loanItem:
+                         ListItemClicked(7);
+                         break;
+                     case Resource.Id.feedItem:
+                         ListItemClicked(8);
+                         break;
+
+                     case Resource.Id.myCarItem:
+                         if (Settings.UserToken.Length > 20)
+                         {
+                             if (!TokenUtils.IsTokenExpired(Settings.UserToken))
+                             {
+                                 ListItemClicked(9);
+                             }
+                             else
+                             {
+                                 intent = new Android.Content.Intent(this, typeof(LoginActivity));
+                                 intent.AddFlags(Android.Content.ActivityFlags.ClearTop | Android.Content.ActivityFlags.NewTask);
+                                 this.StartActivity(intent);
+                             }
+                         }
+                         else
+                         {
+                             intent = new Android.Content.Intent(this, typeof(LoginActivity));
+                             intent.AddFlags(Android.Content.ActivityFlags.ClearTop | Android.Content.ActivityFlags.NewTask);
+                             this.StartActivity(intent);
+                         }
+
+                         break;
+
+                     case Resource.Id.partcatalogueItem:
+                         ListItemClicked(10);
+                         break;
+
+                     case Resource.Id.favoriteItem:
+                         ListItemClicked(11);
+                         break;
+
+                     case Resource.Id.packageItem:
+                         ListItemClicked(12);
+                         break;
+                     case Resource.Id.safetyvideoItem:
+                         ListItemClicked(13);
+                         break;
+                     case Resource.Id.aboutItem:
+                         ListItemClicked(14);
+                         break;
+
+
+                     case Resource.Id.logoutItem:
+                         Settings.UserToken = string.Empty;
+                         Settings.UserAvatar = string.Empty;
+                         Settings.UserEmail = string.Empty;
+                         Settings.UserLatitude = "3.04254";
+                         Settings.UserLocality = string.Empty;
+                         Settings.UserLongitude = "101.56019";
+                         Settings.UserName = string.Empty;
+                         Settings.UserPhone = string.Empty;
+                         Settings.UsericNo = string.Empty;
+                         Settings.UserSubLocality = string.Empty;
+
+                         using (var db = new SQLiteConnection(System.IO.Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal), "welvonor.db")))
+                         {
+                            db.Query<MyCarList>("Delete from MyCarList");
+                            db.Query<MyServiceList>("Delete from MyServiceList");
+                            db.Dispose();
+                            db.Close();
+                        }
+
+
+                        this.Finish();
+                         StartActivity(typeof(LoginActivity));
+                         intent = new Android.Content.Intent(this, typeof(LoginActivity));
+                         intent.AddFlags(Android.Content.ActivityFlags.ClearTop | Android.Content.ActivityFlags.NewTask);
+                         this.StartActivity(intent);
+                         break;
+
+                 }
+
+                 drawerLayout.CloseDrawers();
+             };
+
+
+            if (savedInstanceState == null)
+            {
+                navigationView.SetCheckedItem(Resource.Id.homeItem);
+                ListItemClicked(0);
+            }
+        }
+
+        public override void OnBackPressed()
+        {
+            if (drawerLayout.IsDrawerOpen(GravityCompat.Start))
+            {
+                drawerLayout.CloseDrawer(GravityCompat.Start);
+                return;
+            }
+
+            Fragment currentFragment = SupportFragmentManager.FindFragmentById(Resource.Id.frame_layout);
+            IBackButtonListener backListener = currentFragment as IBackButtonListener;
+            if ((currentFragment.ToString().Contains("ServiceExp") ||
+              currentFragment.ToString().Contains("ServiceOld")) &&
+              backListener != null)
+            {
+                backListener.OnBackPressed();
+                return;
+            }
+
+            if ((currentFragment.GetType().ToString().Equals("WELVONOR.Fragments.SITestdrive") ||
+               currentFragment.GetType().ToString().Equals("WELVONOR.Fragments.CustomerDetailsForm1") ||
+               currentFragment.GetType().ToString().Equals("WELVONOR.Fragments.Contest")) &&
+               backListener != null)
+            {
+                backListener.OnBackPressed();
+                return;
+            }
+
+            if (currentFragment.GetType().ToString().Equals("WELVONOR.Fragments.HomeMain") &&
+               backListener != null)
+            {
+                backListener.OnBackPressed();
+                for (int i = FragmentManager.BackStackEntryCount; i > 0; --i)
+                {
+                    FragmentManager.PopBackStack(0, 0);
+                }
+            }
+            base.OnBackPressed();
+
+
+
+        }
+
+        private void ListItemClicked(int position)
+        {
+            var networkAccess = Connectivity.NetworkAccess;
+
+
+            if (this.SupportFragmentManager.BackStackEntryCount < 1)
+            {
+                this.oldPosition = 0;
+            }
+
+
+            if (this.SupportFragmentManager.BackStackEntryCount > 0)
+            {
+                if (position == this.oldPosition)
+                    return;
+            }
+
+
+            this.oldPosition = position;
+
+            Fragment fragment = null;
+            switch (position)
+            {
+                case 0:
+                    fragment = HomeMain.NewInstance();
+                    break;
+
+                case 1:
+                    fragment = PromoTab.NewInstance();
+                    if (networkAccess == NetworkAccess.Internet)
+                        LogClient.SendLog("Promotion");
+                    break;
+
+                case 2:
+                    fragment = Call.NewInstance();
+                    if (networkAccess == NetworkAccess.Internet)
+                        LogClient.SendLog("Assistance");
+                    break;
+
+                case 3:
+                    fragment = ServiceTab.NewInstance();
+                    if (networkAccess == NetworkAccess.Internet)
+                        LogClient.SendLog("Service");
+                    break;
+                case 4:
+                    fragment = MapsFragment.NewInstance();
+                    if (networkAccess == NetworkAccess.Internet)
+                        LogClient.SendLog("Location");
+                    break;
+                case 5:
+                    fragment = ModelTab.NewInstance();
+                    if (networkAccess == NetworkAccess.Internet)
+                        LogClient.SendLog("Models");
+                    break;
+                case 6:
+                    if (networkAccess == NetworkAccess.Internet)
+                        LogClient.SendLog("Shop");
+                    View view = LayoutInflater.Inflate(Resource.Layout.Empty, null);
+                    view.FindViewById<TextView>(Resource.Id.warningSend).SetText(Resource.String.warningWebsite);
+                    AlertDialog.Builder alertDialog = new AlertDialog.Builder(this, Resource.Style.AlertDialogCustom);
+                    alertDialog.SetView(view);
+                    alertDialog.SetTitle("");
+                    alertDialog.SetNeutralButton("OK", delegate
+                    {
+                        alertDialog.Dispose();
+                    });
+                    alertDialog.Create().Show();
+                    return;
+                case 7:
+                    fragment = LoanCalculator.NewInstance();
+                    if (networkAccess == NetworkAccess.Internet)
+                        LogClient.SendLog("Loan Calculator");
+                    break;
+                case 8:
+                    fragment = Feedback.NewInstance();
+                    if (networkAccess == NetworkAccess.Internet)
+                        LogClient.SendLog("Feedback");
+                    break;
+                case 9:
+                    fragment = TabFragment5.NewInstance();
+                    var bs6 = new Bundle();
+                    bs6.PutInt("tabId", 0);
+                    fragment.Arguments = bs6;
+                    if (networkAccess == NetworkAccess.Internet)
+                        LogClient.SendLog("MyCar");
+                    break;
+                case 10:
+                    fragment = Part_list.NewInstance();
+                    if (networkAccess == NetworkAccess.Internet)
+                        LogClient.SendLog("Part Catalogue");
+                    break;
+                case 11:
+                    fragment = Favourite_list.NewInstance();
+                    break;
+                case 12:
+                    fragment = Prayer1.NewInstance();
+                    if (networkAccess == NetworkAccess.Internet)
+                        LogClient.SendLog("Lifestyle");
+                    break;
+                case 13:
+                    fragment = SafetyVideoFragment.NewInstance();
+                    if (networkAccess == NetworkAccess.Internet)
+                        LogClient.SendLog("Safety Video");
+                    break;
+                case 14:
+                    fragment = TabFragment3.NewInstance();
+                    if (networkAccess == NetworkAccess.Internet)
+                        LogClient.SendLog("About Us");
+                    break;
+                case 21:
+                    fragment = MyOrderFragment.NewInstance();
+                    if (networkAccess == NetworkAccess.Internet)
+                        LogClient.SendLog("Order Details");
+                    break;
+                case 22:
+                    fragment = NotificationFragment.NewInstance();
+                    break;
+                case 888:
+                    fragment = NewsFragment.NewInstance();
+                    if (networkAccess == NetworkAccess.Internet)
+                        LogClient.SendLog("News");
+                    break;
+                case 999:
+                    fragment = Profile.NewInstance();
+                    if (networkAccess == NetworkAccess.Internet)
+                        LogClient.SendLog("Profile");
+                    break;
+                default:
+                    break;
+            }
+
+            if (position > 0)
+            {
+                this.SupportFragmentManager.BeginTransaction()
+               .Replace(Resource.Id.frame_layout, fragment)
+               .AddToBackStack(null)
+               .Commit();
+
+                SupportActionBar.SetHomeAsUpIndicator(Resource.Drawable.ic_menu17);
+            }
+            else
+            {
+                this.SupportFragmentManager.BeginTransaction()
+               .Replace(Resource.Id.frame_layout, fragment)
+               .Commit();
+
+
+            }
+
+            int count = this.SupportFragmentManager.BackStackEntryCount;
+        }
+
+        public override bool OnOptionsItemSelected(IMenuItem item)
+        {
+
+            if (item.ItemId == 16908332)
+            {
+                if (this.SupportFragmentManager.BackStackEntryCount >= 1)
+                {
+                    OnBackPressed();
+                }
+                else
+                {
+                    SupportActionBar.SetHomeAsUpIndicator(Resource.Drawable.ic_menu47);
+                    drawerLayout.OpenDrawer(GravityCompat.Start);
+                }
+                return true;
+            }
+
+            return base.OnOptionsItemSelected(item);
+        }
+        protected override void OnStart()
+        {
+
+            base.OnStart();
+            shouldClose = false;
+
+        }
+
+        public void OnBackButtonPressed()
+        {
+            OnBackPressed();
+        }
+
+        public override void OnConfigurationChanged(Android.Content.Res.Configuration newConfig)
+        {
+            base.OnConfigurationChanged(newConfig);
+            SetContentView(Resource.Layout.Home);
+            Recreate();
+        }
+
+
+        protected override void OnResume()
+        {
+            base.OnResume();
+
+        }
+
+
+    }
+}
