@@ -19,9 +19,7 @@ using FragmentTransaction = AndroidX.Fragment.App.FragmentTransaction;
 using Toolbar = AndroidX.AppCompat.Widget.Toolbar;
 using AlertDialog = AndroidX.AppCompat.App.AlertDialog;
 using Java.IO;
-using Org.Json;
 using Android.Locations;
-using static WELVONOR.OrderFoodFragment;
 using WELVONOR.Services;
 using Xamarin.Essentials;
 using Plugin.DeviceInfo;
@@ -516,7 +514,7 @@ namespace WELVONOR
                     break;
 
                 case 2:
-                    fragment = Call.NewInstance();
+                    fragment = new Help();
                     if (networkAccess == NetworkAccess.Internet)
                         LogClient.SendLog("Assistance");
                     break;
@@ -556,7 +554,7 @@ namespace WELVONOR
                         LogClient.SendLog("Loan Calculator");
                     break;
                 case 8:
-                    fragment = Feedback.NewInstance();
+                    fragment = new ServiceExpStart();
                     if (networkAccess == NetworkAccess.Internet)
                         LogClient.SendLog("Feedback");
                     break;

@@ -12,7 +12,6 @@ using WELVONOR.Net.Helpers;
 using WELVONOR.Fragments;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using Naxam.YoutubePlayer.Enums;
 using System.Net.Http.Headers;
 using WELVONOR.Helpers;
 using System.Net;

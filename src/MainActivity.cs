@@ -9,7 +9,6 @@ using Android.Runtime;
 using Android.Graphics;
 using Android.Views;
 using Android.Widget;
-using Microsoft.WindowsAzure.MobileServices;
 using Newtonsoft.Json.Linq;
 using Newtonsoft.Json;
 using Plugin.Permissions.Abstractions;

@@ -14,7 +14,6 @@ using System.Linq;
 using System.IO;
 using WELVONOR.Net.Helpers;
 using WELVONOR.Helpers;
-using AndroidHUD;
 using System.Net.Http;
 using Xamarin.Essentials;
 using Newtonsoft.Json.Linq;

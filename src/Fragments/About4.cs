@@ -11,8 +11,6 @@ using Android.Views;
 using WELVONOR.Net.Helpers;
 using Android.Media;
 using WELVONOR.Net;
-using ImageViews.Rounded;
-using Android.Gms.Common;
 namespace WELVONOR.Fragments
 {
   /// <summary>

@@ -46,7 +46,7 @@ namespace WELVONOR.Fragments
             // Not awaited: the list shows the rows stored before this sync completes.
             _ = Task.Run(async () =>
             {
-                await MyProtonDataManager.DefaultManager.PromoSyncAsync();
+                await SoldaTixDataManager.DefaultManager.PromoSyncAsync();
             });
 
 

@@ -29,7 +29,7 @@ namespace WELVONOR.Fragments
 
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
         {
-            view = inflater.Inflate(WELVONOR.Droid.Resource.Layout.contest_fragment, container, false);
+            view = inflater.Inflate(Resource.Layout.contest_fragment, container, false);
 
             txtName = view.FindViewById<EditText>(Resource.Id.txtContestName);
             txtEmail = view.FindViewById<EditText>(Resource.Id.txtContestEmail);

@@ -12,7 +12,6 @@ using AndroidX.AppCompat.App;
 using AndroidX.Fragment.App;
 using WELVONOR.Net.Helpers;
 using Newtonsoft.Json;
-using Plugin.CurrentActivity;
 using Newtonsoft.Json.Linq;
 using Android.Media;
 using Plugin.Share;

@@ -15,13 +15,12 @@ using System.Net.Http.Headers;
 using System.IO;
 using WELVONOR.Net.Helpers;
 using SQLite;
-using WELVONOR.Net.DB;
 using Xamarin.Essentials;
 using System.Threading.Tasks;
 
 namespace WELVONOR.Fragments
 {
-    public class CustomerDetailsForm1 : AndroidX.Fragment.App.Fragment, LoginActivity.IBackButtonListener
+    public class CustomerDetailsForm1 : AndroidX.Fragment.App.Fragment, IBackButtonListener
     {
         string dbPath = System.IO.Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal), "welvonor.db");
         List<OutletSalesAdvisor> saList = new List<OutletSalesAdvisor>();

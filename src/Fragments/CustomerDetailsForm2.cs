@@ -171,20 +171,7 @@ namespace WELVONOR.Fragments
 
         private void BckCD_Click(object sender, EventArgs e)
         {
-            FragmentTransaction ftCD2 = FragmentManager.BeginTransaction();
-            CustomerDetailsForm1 fragmentB = new CustomerDetailsForm1();
-            var bundle = new Bundle();
-            bundle.PutString("model", model);
-            bundle.PutString("state", state);
-            bundle.PutString("city", city);
-            bundle.PutString("outlet", outlet);
-            bundle.PutString("outletcode", outletCode);
-            bundle.PutString("salesAdvisor", salesadvisor);
-            bundle.PutString("salesAdvisorName", salesadvisorName);
-            fragmentB.Arguments = bundle;
-            ftCD2.Replace(Resource.Id.formcoordinator, fragmentB);
-            ftCD2.AddToBackStack(null);
-            ftCD2.Commit();
+            OnBackPressed();
         }
 
         /// <summary>
@@ -298,11 +285,7 @@ namespace WELVONOR.Fragments
         }
         public void OnBackPressed()
         {
-            FragmentTransaction ftFTH = FragmentManager.BeginTransaction();
-            CustomerDetailsForm1 fragmentB = new CustomerDetailsForm1();
-            ftFTH.Replace(Resource.Id.formcoordinator, fragmentB);
-            ftFTH.AddToBackStack(null);
-            ftFTH.Commit();
+            FragmentManager.PopBackStack();
         }
 
         /// <summary>

@@ -46,7 +46,7 @@ namespace WELVONOR.Fragments
             // synced rows appear only on a later visit.
             _ = Task.Run(async () =>
             {
-                await MyProtonDataManager.DefaultManager.PromoSyncAsync();
+                await SoldaTixDataManager.DefaultManager.PromoSyncAsync();
             });
 
 

@@ -196,7 +196,7 @@ namespace WELVONOR.Fragments
                         LogClient.SendLog("Service");
                     break;
                 case 2:
-                    fragment = Call.NewInstance();
+                    fragment = new Help();
                     if (connected == NetworkAccess.Internet)
                         LogClient.SendLog("Assistance");
                     break;
@@ -232,7 +232,7 @@ namespace WELVONOR.Fragments
                     return;
 
                 case 7:
-                    fragment = Feedback.NewInstance();
+                    fragment = new ServiceExpStart();
                     if (connected == NetworkAccess.Internet)
                         LogClient.SendLog("Feedback");
                     break;

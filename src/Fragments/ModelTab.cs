@@ -31,7 +31,7 @@ namespace WELVONOR.Fragments
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container,
             Bundle savedInstanceState)
         {
-            View view = inflater.Inflate(WELVONOR.Droid.Resource.Layout.tabs_technical, container, false);
+            View view = inflater.Inflate(Resource.Layout.tabs_technical, container, false);
             var viewPager = view.FindViewById<ViewPager>(Resource.Id.pager);
             // ChildFragmentManager keeps the tab fragments owned by this fragment, so they go away
             // with it.

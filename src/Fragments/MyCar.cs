@@ -126,7 +126,7 @@ using System.Threading.Tasks;
             // sees the synced rows.
             Task.Run(async () =>
             {
-                await MyProtonDataManager.DefaultManager.MyCarSyncAsync();
+                await SoldaTixDataManager.DefaultManager.MyCarSyncAsync();
             }).Wait();
 
             // Adapters and views may only be touched on the UI thread.

@@ -51,7 +51,7 @@ namespace WELVONOR.Fragments
         public override View GetView(int position, View convertView, ViewGroup parent)
         {
             // A fresh row is inflated on every call; convertView is never reused.
-            var view = context.LayoutInflater.Inflate(WELVONOR.Droid.Resource.Layout.custom_outletawarditem, parent, false);
+            var view = context.LayoutInflater.Inflate(Resource.Layout.custom_outletawarditem, parent, false);
             var obj = list[position];
 
             var image = view.FindViewById<FFImageLoading.Views.ImageViewAsync>(Resource.Id.imgAwardItem);

@@ -7,8 +7,6 @@ using Android.Views;
 using Android.Widget;
 using AndroidX.Fragment.App;
 using AndroidX.RecyclerView.Widget;
-using WELVONOR.Fragments.NotificationBody;
-using WELVONOR.Fragments.NotificationBodyIndicatorWarning;
 
 namespace WELVONOR.Fragments
 {

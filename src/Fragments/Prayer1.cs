@@ -57,7 +57,7 @@ namespace WELVONOR.Fragments
 
             // Blocks the UI thread until the prayer-time download finishes, so the tables read
             // below hold fresh data; a slow network freezes the screen here.
-            Task.Run(async () => { await MyProtonDataManager.DefaultManager.waktuSolatAsync(); }).Wait();
+            Task.Run(async () => { await SoldaTixDataManager.DefaultManager.waktuSolatAsync(); }).Wait();
 
             var negeri = view.FindViewById<TextView>(Resource.Id.textNegeri);
             var zon = view.FindViewById<TextView>(Resource.Id.textZon);
@@ -191,7 +191,7 @@ namespace WELVONOR.Fragments
             {
                 // With no row for the zone, this refetches on the UI thread but does not
                 // redisplay; the times show on the next selection.
-                Task.Run(async () => { await MyProtonDataManager.DefaultManager.waktuSolatAsync(); }).Wait();
+                Task.Run(async () => { await SoldaTixDataManager.DefaultManager.waktuSolatAsync(); }).Wait();
             }
         }
     }

@@ -14,7 +14,6 @@ using WELVONOR.Adapters;
 using WELVONOR.Helpers;
 using Newtonsoft.Json;
 using WELVONOR.Net.Helpers;
-using WELVONOR.ViewModels;
 
 namespace WELVONOR.Fragments
 {

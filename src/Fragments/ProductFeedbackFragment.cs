@@ -15,6 +15,7 @@ using WELVONOR.Helpers;
 using Newtonsoft.Json;
 using AndroidX.AppCompat.Widget;
 using WELVONOR.Net.Helpers;
+using Settings = WELVONOR.Net.Helpers.Settings;
 
 namespace WELVONOR.Fragments
 {

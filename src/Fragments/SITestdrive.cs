@@ -10,7 +10,6 @@ using Android.Views;
 using Android.Widget;
 using Android.Content;
 using Newtonsoft.Json;
-using Plugin.CurrentActivity;
 using Android;
 
 using WELVONOR.Droid;
@@ -384,7 +383,7 @@ namespace WELVONOR.Fragments
         {
             var fragmentTransaction = FragmentManager.BeginTransaction();
 
-            SITestdrive2 obj_fragment = new SITestdrive2();
+            CustomerDetailsForm2 obj_fragment = new CustomerDetailsForm2();
 
             Bundle bundle = new Bundle();
 

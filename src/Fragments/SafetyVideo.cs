@@ -8,7 +8,6 @@ using Newtonsoft.Json;
 using System.Net.Http;
 using System;
 using System.Collections.Generic;
-using WELVONOR.ServiceHistory;
 using System.Net.Http.Headers;
 using System.Linq;
 using WELVONOR.Models;

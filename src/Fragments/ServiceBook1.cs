@@ -84,7 +84,7 @@ datePicker.DatePicker.MaxDate = (long)maxDate.TotalMilliseconds;
 datePicker.Show();
 };
 
-SQLiteConnection db = new SQLiteConnection(dbPath, true, null);
+SQLiteConnection db = new SQLiteConnection(dbPath, true);
 var model = db.Table<Outlet>();
 
 var tempOutlet = model.Where(s => s.OutletType.Contains("Service") && s.State != null && s.City != null).OrderBy(x => x.State).ThenBy(x => x.City).ThenBy(x => x.OutletName).ToList();
@@ -193,7 +193,7 @@ trans.Commit();
 
 public void OnDateSet(DatePicker view, int year, int month, int dayOfMonth)
 {
-SQLiteConnection db = new SQLiteConnection(dbPath, true, null);
+SQLiteConnection db = new SQLiteConnection(dbPath, true);
 var holidayList = db.Table<Holiday>().ToList();
 
 var serviceOutlet = db.Table<Outlet>();

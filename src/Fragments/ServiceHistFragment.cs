@@ -131,7 +131,7 @@ namespace WELVONOR.Fragments
 
 		private async Task SlowMethod()
         {
-			var aTask = Task.Run(async () => { await Net.Services.MyTaldazaDataManager.DefaultManager.MyCarSyncAsync(); });
+			var aTask = Task.Run(async () => { await Net.Services.SoldaTixDataManager.DefaultManager.MyCarSyncAsync(); });
 			// Blocks this pool thread until the sync finishes, so the reload below reads fresh
 			// data.
 			aTask.Wait();

@@ -7,6 +7,8 @@ using Android.Views;
 using Android.Widget;
 using WELVONOR.Helpers;
 using WELVONOR.Net.Helpers;
+using Settings = WELVONOR.Net.Helpers.Settings;
+using FragmentTransaction = AndroidX.Fragment.App.FragmentTransaction;
 using WELVONOR.Net.Models;
 using AndroidX.Fragment.App;
 using System;

@@ -20,7 +20,6 @@ using FFImageLoading;
 using Android.Gms.Maps;
 using Android.Gms.Maps.Model;
 using Android.Locations;
-using Plugin.CurrentActivity;
 using Plugin.Geolocator.Abstractions;
 using Refractored.Fab;
 using static Android.Gms.Maps.GoogleMap;

@@ -166,7 +166,7 @@ namespace WELVONOR.Fragments
 
 
             /// TD MODEL SPINNER
-            Spinner TDModel = view.FindViewById<Spinner>(Resource.Id.TDModel);
+            TDModel = view.FindViewById<Spinner>(Resource.Id.TDModel);
             TDModel.Adapter = modelAdapter;
 
             ///TD STATE SPINNER
@@ -357,7 +357,7 @@ namespace WELVONOR.Fragments
         private void NxtTd_Click(object sender, EventArgs e)
         {
             var ft = FragmentManager.BeginTransaction();
-            var frag = new Testdrive2();
+            var frag = new CustomerDetailsForm2();
             Bundle bVal = new Bundle();
 
             bVal.PutString("model", this.model);

@@ -57,7 +57,7 @@ namespace WELVONOR.Fragments
 
             // The order-history sync must finish before the local table is read, or a just-placed
             // order may not be found; Wait blocks the UI thread.
-            var tskOrderHisTopup = System.Threading.Tasks.Task.Run(async () => { await MyProtonDataManager.DefaultManager.TopupOrderHistorySyncAsync(); });
+            var tskOrderHisTopup = System.Threading.Tasks.Task.Run(async () => { await SoldaTixDataManager.DefaultManager.TopupOrderHistorySyncAsync(); });
             tskOrderHisTopup.Wait();
 
             var list = db.Table<TPOrderHistory>().ToList();

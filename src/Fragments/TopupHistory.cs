@@ -59,7 +59,7 @@ namespace WELVONOR.Fragments
                 }
             }
 
-            var tskOrderHis = System.Threading.Tasks.Task.Run(async () => { await MyProtonDataManager.DefaultManager.TopupOrderHistorySyncAsync(); });
+            var tskOrderHis = System.Threading.Tasks.Task.Run(async () => { await SoldaTixDataManager.DefaultManager.TopupOrderHistorySyncAsync(); });
             tskOrderHis.Wait();
 
             lock (dbLock)

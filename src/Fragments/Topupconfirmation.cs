@@ -139,7 +139,7 @@ namespace WELVONOR.Fragments
                                 FragmentManager.PopBackStack(0, 0);
                             }
 
-                            var fragment = new TopupActivity();
+                            var fragment = new PaymentActivity();
 
                             Bundle args = new Bundle();
                             args.PutString("Id", OrderNo); ;

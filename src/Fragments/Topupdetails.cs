@@ -19,10 +19,7 @@ using WELVONOR.Helpers;
 using WELVONOR.Net.Helpers;
 using WELVONOR.Net.Models;
 using WELVONOR.Net.Services;
-using WELVONOR.Tabs;
 using Newtonsoft.Json;
-using PCLCrypto;
-using Plugin.CurrentActivity;
 using SQLite;
 
 namespace WELVONOR.Fragments

@@ -50,7 +50,7 @@ namespace WELVONOR.Fragments
 
             // Sync first so the order just paid is present locally; this blocks the UI thread
             // until it finishes.
-            var tskOrderHisTopup = System.Threading.Tasks.Task.Run(async () => { await MyProtonDataManager.DefaultManager.TopupOrderHistorySyncAsync(); });
+            var tskOrderHisTopup = System.Threading.Tasks.Task.Run(async () => { await SoldaTixDataManager.DefaultManager.TopupOrderHistorySyncAsync(); });
             tskOrderHisTopup.Wait();
 
             var list = db.Table<TPOrderHistory>().ToList();

@@ -1,4 +1,3 @@
-using WELVONOR.Net.Interface;
 
 namespace WELVONOR.Helpers
 {

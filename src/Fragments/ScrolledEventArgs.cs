@@ -1,0 +1,4 @@
+namespace WELVONOR.Fragments
+{
+    public class ScrolledEventArgs : System.EventArgs { }
+}

@@ -1,0 +1,499 @@
+// Stands in for AndroidX.Fragment.App: Fragment, FragmentActivity, FragmentManager and transactions with the back stack, DialogFragment, FragmentPagerAdapter.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Android.App;
+using Android.Content;
+using Android.OS;
+using Android.Views;
+using AndroidStub;
+
+namespace AndroidX.Fragment.App
+{
+    public class Fragment : Java.Lang.Object
+    {
+        internal int state = -1;
+        internal bool created, detached, hidden;
+        internal int containerId;
+        internal FragmentManager manager;
+        FragmentManager children;
+
+        public Bundle Arguments { get; set; }
+        public string Tag { get; internal set; }
+        public int Id => containerId;
+        public View View { get; internal set; }
+        public FragmentActivity Activity => manager?.Host;
+        public Context Context => Activity;
+        public FragmentManager FragmentManager => manager;
+        public FragmentManager ChildFragmentManager => children ??= new FragmentManager(this);
+        public Fragment ParentFragment => manager?.Parent;
+        public bool IsAdded => manager != null && manager.added.Contains(this);
+        public bool IsVisible => IsAdded && !hidden && View != null && View.Visibility == ViewStates.Visible;
+        public bool RetainInstance { get; set; }
+        public Android.Content.Res.Resources Resources => Context.Resources;
+        public LayoutInflater LayoutInflater => LayoutInflater.From(Activity);
+
+        public string GetString(int resId) => Resources.GetString(resId);
+        public void StartActivity(Intent intent) => (Activity ?? throw new Java.Lang.IllegalStateException($"Fragment {this} not attached to an activity.")).StartActivity(intent);
+
+        public virtual void OnCreate(Bundle savedInstanceState) { }
+        public virtual View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState) => null;
+        public virtual void OnViewCreated(View view, Bundle savedInstanceState) { }
+        public virtual void OnActivityCreated(Bundle savedInstanceState) { }
+        public virtual void OnStart() { }
+        public virtual void OnResume() { }
+        public virtual void OnPause() { }
+        public virtual void OnStop() { }
+        public virtual void OnDestroyView() { }
+        public virtual void OnDestroy() { }
+        public virtual void OnSaveInstanceState(Bundle outState) { }
+        public virtual void OnLowMemory() { }
+        public virtual void OnConfigurationChanged(Android.Content.Res.Configuration newConfig) { }
+        public virtual void OnActivityResult(int requestCode, int resultCode, Intent data) { }
+
+        internal FragmentManager Children => children;
+        internal virtual void CreateView(ViewGroup container)
+        {
+            View = OnCreateView(LayoutInflater.From(Activity), container, null);
+            if (View != null)
+            {
+                container?.AddView(View);
+                if (hidden) View.Visibility = ViewStates.Gone;
+                OnViewCreated(View, null);
+            }
+            OnActivityCreated(null);
+        }
+        internal virtual void DestroyView()
+        {
+            OnDestroyView();
+            if (View?.Parent is ViewGroup parent) parent.RemoveView(View);
+            View = null;
+        }
+        internal virtual void Started() { }
+
+        public override string ToString() => $"{GetType().Name}{{{GetHashCode():x7}{(containerId != 0 ? $" id=0x{containerId:x}" : "")}{(Tag != null ? " tag=" + Tag : "")}}}";
+    }
+
+    public class FragmentActivity : AndroidX.Core.App.ComponentActivity
+    {
+        FragmentManager fragments;
+        public FragmentManager SupportFragmentManager => fragments ??= new FragmentManager(this);
+
+        public override void OnBackPressed()
+        {
+            if (SupportFragmentManager.PopBackStackImmediate()) return;
+            base.OnBackPressed();
+        }
+
+        internal override void Started()
+        {
+            SupportFragmentManager.ExecutePendingTransactions();
+            SupportFragmentManager.MoveHost(2);
+        }
+        internal override void Resumed() => fragments?.MoveHost(3);
+        internal override void Paused() => fragments?.MoveHost(2);
+        internal override void Stopped() => fragments?.MoveHost(1);
+        internal override void Destroying() => fragments?.MoveHost(-1);
+        internal override void Created() => fragments?.MoveHost(1);
+    }
+
+    public class FragmentManager : Java.Lang.Object
+    {
+        public const int PopBackStackInclusive = 1;
+
+        internal readonly List<Fragment> added = new List<Fragment>();
+        readonly List<BackStackRecord> backStack = new List<BackStackRecord>();
+        readonly List<FragmentTransaction> pending = new List<FragmentTransaction>();
+        readonly FragmentActivity activity;
+        int nextIndex, hostState;
+
+        internal FragmentManager(FragmentActivity activity) { this.activity = activity; hostState = activity.created ? 1 : 0; }
+        internal FragmentManager(Fragment parent) { Parent = parent; }
+
+        internal Fragment Parent { get; }
+        internal FragmentActivity Host => activity ?? Parent?.Activity;
+        int HostState => Parent != null ? Parent.state : hostState;
+
+        public FragmentTransaction BeginTransaction() => new FragmentTransaction(this);
+        public int BackStackEntryCount => backStack.Count;
+        public IList<Fragment> Fragments => added.ToList();
+        public Fragment FindFragmentById(int id) => added.LastOrDefault(f => f.containerId == id) ?? backStack.SelectMany(b => b.Fragments).LastOrDefault(f => f.containerId == id);
+        public Fragment FindFragmentByTag(string tag) => added.LastOrDefault(f => f.Tag == tag) ?? backStack.SelectMany(b => b.Fragments).LastOrDefault(f => f.Tag == tag);
+
+        internal void Enqueue(FragmentTransaction t, bool allowStateLoss)
+        {
+            if (Host == null || Host.IsDestroyed) throw new Java.Lang.IllegalStateException("Activity has been destroyed");
+            if (!allowStateLoss && activity != null && activity.created && !activity.started && !activity.IsFinishing)
+                throw new Java.Lang.IllegalStateException("Can not perform this action after onSaveInstanceState");
+            pending.Add(t);
+            UiThread.Post(() => ExecutePendingTransactions());
+        }
+
+        public bool ExecutePendingTransactions()
+        {
+            bool any = false;
+            while (pending.Count > 0)
+            {
+                var t = pending[0];
+                pending.RemoveAt(0);
+                Run(t);
+                any = true;
+            }
+            return any;
+        }
+
+        internal int Run(FragmentTransaction t)
+        {
+            var record = new BackStackRecord { Name = t.backStackName, Index = t.addToBackStack ? nextIndex++ : -1 };
+            foreach (var op in t.ops) Apply(op, record, t.addToBackStack);
+            if (t.addToBackStack) backStack.Add(record);
+            return record.Index;
+        }
+
+        void Apply(FragmentTransaction.Op op, BackStackRecord record, bool keep)
+        {
+            var f = op.Fragment;
+            switch (op.Kind)
+            {
+                case "add":
+                    AddFragment(f, op.ContainerId, op.Tag);
+                    record.Undo.Add(() => RemoveFragment(f, false));
+                    break;
+                case "replace":
+                    foreach (var old in added.Where(x => x.containerId == op.ContainerId && x != f).ToList())
+                    {
+                        RemoveFragment(old, keep);
+                        record.Undo.Add(() => AddFragment(old, old.containerId, old.Tag));
+                    }
+                    AddFragment(f, op.ContainerId, op.Tag);
+                    record.Undo.Add(() => RemoveFragment(f, false));
+                    break;
+                case "remove":
+                    RemoveFragment(f, keep);
+                    record.Undo.Add(() => AddFragment(f, f.containerId, f.Tag));
+                    break;
+                case "hide":
+                    SetHidden(f, true);
+                    record.Undo.Add(() => SetHidden(f, false));
+                    break;
+                case "show":
+                    SetHidden(f, false);
+                    record.Undo.Add(() => SetHidden(f, true));
+                    break;
+                case "detach":
+                    f.detached = true;
+                    Move(f, Math.Min(0, HostState));
+                    record.Undo.Add(() => { f.detached = false; Move(f, HostState); });
+                    break;
+                case "attach":
+                    f.detached = false;
+                    Move(f, HostState);
+                    record.Undo.Add(() => { f.detached = true; Move(f, Math.Min(0, HostState)); });
+                    break;
+            }
+            if (keep) record.Fragments.Add(f);
+        }
+
+        void AddFragment(Fragment f, int containerId, string tag)
+        {
+            if (f.manager != null && f.manager != this) throw new Java.Lang.IllegalStateException($"Fragment {f} is already added to another FragmentManager");
+            if (added.Contains(f)) throw new Java.Lang.IllegalStateException("Fragment already added: " + f);
+            f.manager = this;
+            f.containerId = containerId;
+            if (tag != null) f.Tag = tag;
+            added.Add(f);
+            try { Move(f, HostState); }
+            catch
+            {
+                added.Remove(f);
+                f.manager = null;
+                throw;
+            }
+        }
+
+        void RemoveFragment(Fragment f, bool keep)
+        {
+            added.Remove(f);
+            Move(f, keep ? Math.Min(0, f.state) : -1);
+            if (!keep) f.manager = null;
+        }
+
+        void SetHidden(Fragment f, bool hidden)
+        {
+            if (f.hidden == hidden) return;
+            f.hidden = hidden;
+            if (f.View != null) f.View.Visibility = hidden ? ViewStates.Gone : ViewStates.Visible;
+        }
+
+        internal void MoveHost(int state)
+        {
+            hostState = state;
+            foreach (var f in added.ToList()) Move(f, f.detached ? Math.Min(0, state) : state);
+            if (state < 0)
+                foreach (var f in backStack.SelectMany(b => b.Fragments).Distinct().ToList()) Move(f, -1);
+        }
+
+        ViewGroup FindContainer(Fragment f)
+        {
+            var root = Parent != null ? Parent.View : activity.ContentView;
+            var found = root?.FindViewById(f.containerId);
+            if (found is ViewGroup group) return group;
+            string name = AppResources.Name(f.containerId);
+            throw new Java.Lang.IllegalArgumentException($"No view found for id 0x{f.containerId:x} ({(name == null ? "unknown" : Device.Package + ":id/" + name)}) for fragment {f}");
+        }
+
+        internal void Move(Fragment f, int target)
+        {
+            if (f.state < 0 && target >= 0)
+            {
+                if (!f.created) { f.created = true; f.OnCreate(null); }
+                f.state = 0;
+            }
+            if (f.state < 1 && target >= 1 && !f.detached)
+            {
+                f.CreateView(f.containerId == 0 ? null : FindContainer(f));
+                f.state = 1;
+            }
+            if (f.state < 2 && target >= 2 && f.state == 1)
+            {
+                f.OnStart();
+                f.state = 2;
+                f.Started();
+                f.Children?.ExecutePendingTransactions();
+                f.Children?.MoveHost(2);
+            }
+            if (f.state < 3 && target >= 3 && f.state == 2)
+            {
+                f.OnResume();
+                f.state = 3;
+                f.Children?.MoveHost(3);
+            }
+            if (f.state > 2 && target <= 2)
+            {
+                f.Children?.MoveHost(2);
+                f.OnPause();
+                f.state = 2;
+            }
+            if (f.state > 1 && target <= 1)
+            {
+                f.Children?.MoveHost(1);
+                f.OnStop();
+                f.state = 1;
+            }
+            if (f.state > 0 && target <= 0)
+            {
+                f.Children?.MoveHost(0);
+                f.DestroyView();
+                f.state = 0;
+            }
+            if (f.state >= 0 && target < 0)
+            {
+                f.Children?.MoveHost(-1);
+                if (!f.RetainInstance || f.manager == null || !added.Contains(f)) { f.OnDestroy(); f.created = false; }
+                f.state = -1;
+            }
+        }
+
+        public void PopBackStack() => UiThread.Post(() => PopBackStackImmediate());
+        public void PopBackStack(int id, int flags) => UiThread.Post(() => PopBackStackImmediate(id, flags));
+        public void PopBackStack(string name, int flags) => UiThread.Post(() => PopBackStackImmediate(name, flags));
+
+        public bool PopBackStackImmediate()
+        {
+            ExecutePendingTransactions();
+            if (backStack.Count == 0) return false;
+            Pop(backStack.Count - 1);
+            return true;
+        }
+
+        public bool PopBackStackImmediate(int id, int flags)
+        {
+            if (id < 0) throw new Java.Lang.IllegalArgumentException("Bad id: " + id);
+            ExecutePendingTransactions();
+            int index = backStack.FindLastIndex(b => b.Index == id);
+            return PopTo(index, flags);
+        }
+
+        public bool PopBackStackImmediate(string name, int flags)
+        {
+            ExecutePendingTransactions();
+            if (name == null) return (flags & PopBackStackInclusive) != 0 ? PopTo(0, flags) : PopTo(backStack.Count - 1, PopBackStackInclusive);
+            return PopTo(backStack.FindLastIndex(b => b.Name == name), flags);
+        }
+
+        bool PopTo(int index, int flags)
+        {
+            if (index < 0) return false;
+            int keep = (flags & PopBackStackInclusive) != 0 ? index : index + 1;
+            if (keep >= backStack.Count) return false;
+            for (int i = backStack.Count - 1; i >= keep; i--) Pop(i);
+            return true;
+        }
+
+        void Pop(int i)
+        {
+            var record = backStack[i];
+            backStack.RemoveAt(i);
+            for (int k = record.Undo.Count - 1; k >= 0; k--) record.Undo[k]();
+        }
+
+        class BackStackRecord
+        {
+            internal string Name;
+            internal int Index;
+            internal readonly List<Action> Undo = new List<Action>();
+            internal readonly List<Fragment> Fragments = new List<Fragment>();
+        }
+
+        internal IEnumerable<Fragment> Shown => added.Where(f => !f.hidden && !f.detached && f.state >= 1);
+    }
+
+    public class FragmentTransaction : Java.Lang.Object
+    {
+        internal class Op
+        {
+            internal string Kind;
+            internal Fragment Fragment;
+            internal int ContainerId;
+            internal string Tag;
+        }
+
+        readonly FragmentManager manager;
+        internal readonly List<Op> ops = new List<Op>();
+        internal bool addToBackStack, committed;
+        internal string backStackName;
+
+        internal FragmentTransaction(FragmentManager manager) { this.manager = manager; }
+
+        FragmentTransaction Add(string kind, Fragment f, int containerId, string tag)
+        {
+            if (f == null) throw new Java.Lang.IllegalArgumentException("Cannot " + kind + " a null fragment");
+            ops.Add(new Op { Kind = kind, Fragment = f, ContainerId = containerId, Tag = tag });
+            return this;
+        }
+
+        public FragmentTransaction Add(int containerViewId, Fragment fragment) => Add("add", fragment, containerViewId, null);
+        public FragmentTransaction Add(int containerViewId, Fragment fragment, string tag) => Add("add", fragment, containerViewId, tag);
+        public FragmentTransaction Add(Fragment fragment, string tag) => Add("add", fragment, 0, tag);
+        public FragmentTransaction Replace(int containerViewId, Fragment fragment) => Add("replace", fragment, containerViewId, null);
+        public FragmentTransaction Replace(int containerViewId, Fragment fragment, string tag) => Add("replace", fragment, containerViewId, tag);
+        public FragmentTransaction Remove(Fragment fragment) => Add("remove", fragment, 0, null);
+        public FragmentTransaction Hide(Fragment fragment) => Add("hide", fragment, 0, null);
+        public FragmentTransaction Show(Fragment fragment) => Add("show", fragment, 0, null);
+        public FragmentTransaction Detach(Fragment fragment) => Add("detach", fragment, 0, null);
+        public FragmentTransaction Attach(Fragment fragment) => Add("attach", fragment, 0, null);
+        public FragmentTransaction AddToBackStack(string name) { addToBackStack = true; backStackName = name; return this; }
+
+        public int Commit() => Enqueue(false);
+        public int CommitAllowingStateLoss() => Enqueue(true);
+        public void CommitNow() { Check(); manager.Run(this); }
+        public void CommitNowAllowingStateLoss() => CommitNow();
+
+        void Check()
+        {
+            if (committed) throw new Java.Lang.IllegalStateException("commit already called");
+            committed = true;
+        }
+
+        int Enqueue(bool allowStateLoss)
+        {
+            Check();
+            manager.Enqueue(this, allowStateLoss);
+            return -1;
+        }
+    }
+
+    public class DialogFragment : Fragment
+    {
+        public Dialog Dialog { get; private set; }
+
+        public virtual Dialog OnCreateDialog(Bundle savedInstanceState) => new Dialog(Activity);
+
+        public void Show(FragmentManager manager, string tag) => manager.BeginTransaction().Add(this, tag).Commit();
+
+        public virtual void Dismiss()
+        {
+            Dialog?.Dismiss();
+            if (IsAdded) FragmentManager.BeginTransaction().Remove(this).CommitAllowingStateLoss();
+        }
+
+        internal void Dismissed()
+        {
+            if (IsAdded) FragmentManager.BeginTransaction().Remove(this).CommitAllowingStateLoss();
+        }
+
+        internal override void CreateView(ViewGroup container)
+        {
+            if (containerId != 0) { base.CreateView(container); return; }
+            Dialog = OnCreateDialog(null);
+            Dialog.fragment = this;
+            View = OnCreateView(LayoutInflater.From(Activity), null, null);
+            if (View != null)
+            {
+                Dialog.SetContentView(View);
+                OnViewCreated(View, null);
+            }
+            OnActivityCreated(null);
+        }
+
+        internal override void Started() { if (Dialog != null && !Dialog.IsShowing) Dialog.Show(); }
+
+        internal override void DestroyView()
+        {
+            if (Dialog != null)
+            {
+                var d = Dialog;
+                d.fragment = null;
+                d.Dismiss();
+            }
+            base.DestroyView();
+        }
+    }
+
+    public abstract class FragmentPagerAdapter : AndroidX.ViewPager.Widget.PagerAdapter
+    {
+        readonly FragmentManager manager;
+        FragmentTransaction current;
+
+        protected FragmentPagerAdapter(FragmentManager fm) { manager = fm; }
+        protected FragmentPagerAdapter(FragmentManager fm, int behavior) : this(fm) { }
+
+        public abstract Fragment GetItem(int position);
+        public virtual long GetItemId(int position) => position;
+
+        public override Java.Lang.Object InstantiateItem(ViewGroup container, int position)
+        {
+            current ??= manager.BeginTransaction();
+            string tag = $"android:switcher:{container.Id}:{GetItemId(position)}";
+            var fragment = manager.FindFragmentByTag(tag);
+            if (fragment != null) current.Attach(fragment);
+            else
+            {
+                fragment = GetItem(position);
+                current.Add(container.Id, fragment, tag);
+            }
+            return fragment;
+        }
+
+        public override void DestroyItem(ViewGroup container, int position, Java.Lang.Object @object)
+        {
+            current ??= manager.BeginTransaction();
+            current.Detach((Fragment)@object);
+        }
+
+        public override void FinishUpdate(ViewGroup container)
+        {
+            if (current == null) return;
+            var t = current;
+            current = null;
+            t.CommitNowAllowingStateLoss();
+        }
+
+        public override bool IsViewFromObject(View view, Java.Lang.Object @object) => ((Fragment)@object).View == view;
+    }
+}
+
+namespace AndroidX.Core.App
+{
+    public class ComponentActivity : Activity { }
+}

@@ -1,0 +1,146 @@
+// Stands in for Android.Views.LayoutInflater: builds the stand-in views from the app's embedded layout XML.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Xml.Linq;
+using Android.Content;
+using Android.Widget;
+using AndroidStub;
+
+namespace Android.Views
+{
+    public class LayoutInflater : Java.Lang.Object
+    {
+        static Dictionary<string, Type> viewTypes;
+
+        LayoutInflater(Context context) { Context = context; }
+
+        public Context Context { get; }
+
+        public static LayoutInflater From(Context context) => new LayoutInflater(context);
+
+        public View Inflate(int resource, ViewGroup root) => Inflate(resource, root, root != null);
+
+        public View Inflate(int resource, ViewGroup root, bool attachToRoot)
+        {
+            var view = Android.Resource.Layout.Create(resource, Context);
+            if (view == null)
+            {
+                var xml = AppResources.Xml(resource)
+                    ?? throw new InflateException("Resource ID #0x" + resource.ToString("x") + " is not a layout");
+                if (xml.Name.LocalName == "merge")
+                {
+                    if (root == null || !attachToRoot) throw new InflateException("<merge /> can be used only with a valid ViewGroup root and attachToRoot=true");
+                    AddChildren(xml, root);
+                    return root;
+                }
+                view = Create(xml);
+            }
+            if (root != null && attachToRoot) { root.AddView(view); return root; }
+            return view;
+        }
+
+        View Create(XElement e)
+        {
+            string tag = e.Name.LocalName;
+            if (tag == "include")
+            {
+                var included = AppResources.Xml("layout", Attr(e, "layout").Split('/').Last());
+                var v = Create(included);
+                int id = ResId(Attr(e, "id"));
+                if (id != 0) v.Id = id;
+                ReadCommon(e, v);
+                return v;
+            }
+            if (tag == "view") tag = e.Attribute("class")?.Value;
+            var type = FindType(tag) ?? throw new InflateException($"Binary XML file: Error inflating class {tag}");
+            View view;
+            try { view = (View)Activator.CreateInstance(type, Context); }
+            catch (TargetInvocationException ex) { throw new InflateException($"Binary XML file: Error inflating class {tag}: {ex.InnerException?.Message}"); }
+            view.Id = ResId(Attr(e, "id"));
+            ReadCommon(e, view);
+            view.Inflated(e);
+            if (view is ViewGroup group) AddChildren(e, group);
+            return view;
+        }
+
+        void AddChildren(XElement e, ViewGroup group)
+        {
+            foreach (var child in e.Elements())
+                if (child.Name.LocalName == "merge") AddChildren(AppResources.Xml("layout", Attr(child, "layout").Split('/').Last()), group);
+                else if (child.Name.LocalName != "requestFocus") group.AddView(Create(child));
+        }
+
+        static void ReadCommon(XElement e, View view)
+        {
+            switch (Attr(e, "visibility"))
+            {
+                case "gone": view.Visibility = ViewStates.Gone; break;
+                case "invisible": view.Visibility = ViewStates.Invisible; break;
+                case "visible": view.Visibility = ViewStates.Visible; break;
+            }
+            if (Attr(e, "enabled") == "false") view.Enabled = false;
+            if (Attr(e, "clickable") == "true") view.Clickable = true;
+            if (Attr(e, "focusable") == "true") view.Focusable = true;
+            if (Attr(e, "tag") is string tag) view.Tag = AppResources.Resolve(tag);
+            if (Attr(e, "layout_width") != null || Attr(e, "layout_height") != null)
+                view.LayoutParameters = new ViewGroup.LayoutParams(Size(Attr(e, "layout_width")), Size(Attr(e, "layout_height")));
+        }
+
+        static int Size(string value) => value switch
+        {
+            "match_parent" or "fill_parent" => ViewGroup.LayoutParams.MatchParent,
+            null or "wrap_content" => ViewGroup.LayoutParams.WrapContent,
+            _ => int.TryParse(new string(value.TakeWhile(char.IsDigit).ToArray()), out int n) ? n : ViewGroup.LayoutParams.WrapContent
+        };
+
+        internal static string Attr(XElement e, string name) =>
+            e.Attributes().FirstOrDefault(a => a.Name.LocalName == name && a.Name.Namespace != XNamespace.None)?.Value
+            ?? e.Attribute(name)?.Value;
+
+        internal static int ResId(string reference)
+        {
+            if (string.IsNullOrEmpty(reference) || !reference.StartsWith("@")) return 0;
+            var parts = reference.TrimStart('@', '+').Split('/');
+            if (parts.Length != 2) return 0;
+            if (parts[0].StartsWith("android:")) return Android.Resource.Find(parts[0].Substring(8), parts[1]);
+            return AppResources.Id(parts[0], parts[1]);
+        }
+
+        static Type FindType(string tag)
+        {
+            if (tag == null) return null;
+            var key = tag.ToLowerInvariant();
+            if (viewTypes == null || !viewTypes.ContainsKey(key) && !viewTypes.ContainsKey("com." + key)) viewTypes = LoadViewTypes();
+            if (!tag.Contains('.'))
+                foreach (var ns in new[] { "android.widget.", "android.views.", "android.webkit." })
+                    if (viewTypes.TryGetValue(ns + key, out var t)) return t;
+            foreach (var name in new[] { key, key.StartsWith("com.google.") ? key.Substring(11) : null, key.StartsWith("com.") ? key.Substring(4) : null })
+                if (name != null && viewTypes.TryGetValue(name, out var t)) return t;
+            return null;
+        }
+
+        // The views can live in this assembly, the app, or any library beside the app that builds on this assembly.
+        static Dictionary<string, Type> LoadViewTypes()
+        {
+            var assemblies = new List<Assembly> { typeof(View).Assembly };
+            if (Device.App != null)
+            {
+                assemblies.Add(Device.App);
+                foreach (var file in System.IO.Directory.GetFiles(System.IO.Path.GetDirectoryName(Device.App.Location), "*.dll"))
+                    try
+                    {
+                        var a = Assembly.Load(AssemblyName.GetAssemblyName(file));
+                        if (a.GetReferencedAssemblies().Any(n => n.Name == typeof(View).Assembly.GetName().Name)) assemblies.Add(a);
+                    }
+                    catch (Exception) { }
+            }
+            var map = new Dictionary<string, Type>();
+            foreach (var t in assemblies.Distinct().SelectMany(a => { try { return a.GetTypes(); } catch (ReflectionTypeLoadException ex) { return ex.Types.Where(x => x != null).ToArray(); } }))
+                if (typeof(View).IsAssignableFrom(t) && !t.IsAbstract && t.FullName != null)
+                    map[t.FullName.Replace('+', '.').ToLowerInvariant()] = t;
+            return map;
+        }
+    }
+}

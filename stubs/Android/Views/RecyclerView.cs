@@ -1,0 +1,92 @@
+// Stands in for AndroidX.RecyclerView.Widget (RecyclerView, its Adapter and ViewHolder, LinearLayoutManager).
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Android.Content;
+using Android.Views;
+using AndroidStub;
+
+namespace AndroidX.RecyclerView.Widget
+{
+    public class RecyclerView : ViewGroup, IRows
+    {
+        readonly List<ViewHolder> holders = new List<ViewHolder>();
+        Adapter adapter;
+        LayoutManager layoutManager;
+        bool dirty;
+
+        public RecyclerView(Context context) : base(context) { }
+
+        public void SetLayoutManager(LayoutManager layout) => layoutManager = layout;
+
+        public void SetAdapter(Adapter value)
+        {
+            if (adapter != null) adapter.Changed -= MarkDirty;
+            adapter = value;
+            if (adapter != null) adapter.Changed += MarkDirty;
+            holders.Clear();
+            MarkDirty();
+        }
+
+        void MarkDirty() { dirty = true; PostLayout(); }
+
+        internal override IEnumerable<View> Children => holders.Select(h => h.ItemView);
+        public IReadOnlyList<View> Rows => holders.Select(h => h.ItemView).ToList();
+
+        // Without a layout manager RecyclerView lays out nothing, as on Android. Otherwise every row gets a
+        // holder (kept while its view type stays the same) bound to its position.
+        internal override void Layout()
+        {
+            if (dirty && adapter != null && layoutManager != null)
+            {
+                dirty = false;
+                int count = adapter.ItemCount;
+                if (holders.Count > count) holders.RemoveRange(count, holders.Count - count);
+                for (int i = 0; i < count; i++)
+                {
+                    int type = adapter.GetItemViewType(i);
+                    if (i == holders.Count || holders[i].ItemViewType != type)
+                    {
+                        var h = adapter.OnCreateViewHolder(this, type);
+                        h.ItemViewType = type;
+                        h.ItemView.Parent = this;
+                        if (i == holders.Count) holders.Add(h); else holders[i] = h;
+                    }
+                    holders[i].AdapterPosition = i;
+                    adapter.OnBindViewHolder(holders[i], i);
+                }
+            }
+            base.Layout();
+        }
+
+        public bool ClickRow(int position) => holders[position].ItemView.PerformClick();
+
+        public abstract class Adapter : Java.Lang.Object
+        {
+            internal event Action Changed;
+            public abstract int ItemCount { get; }
+            public abstract ViewHolder OnCreateViewHolder(ViewGroup parent, int viewType);
+            public abstract void OnBindViewHolder(ViewHolder holder, int position);
+            public virtual int GetItemViewType(int position) => 0;
+            public virtual long GetItemId(int position) => -1;
+            public void NotifyDataSetChanged() => Changed?.Invoke();
+            public void NotifyItemRemoved(int position) => Changed?.Invoke();
+            public void NotifyItemRangeChanged(int positionStart, int itemCount) => Changed?.Invoke();
+        }
+
+        public abstract class ViewHolder : Java.Lang.Object
+        {
+            protected ViewHolder(View itemView) { ItemView = itemView ?? throw new Java.Lang.IllegalArgumentException("itemView may not be null"); }
+            public View ItemView { get; }
+            public int AdapterPosition { get; internal set; } = -1;
+            public int ItemViewType { get; internal set; }
+        }
+
+        public abstract class LayoutManager : Java.Lang.Object { }
+    }
+
+    public class LinearLayoutManager : RecyclerView.LayoutManager
+    {
+        public LinearLayoutManager(Context context) { }
+    }
+}

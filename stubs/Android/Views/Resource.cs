@@ -1,0 +1,44 @@
+// Stands in for Android.Resource (android.R): the platform's own ids and list-row layouts the app names.
+using Android.Content;
+using Android.Views;
+using Android.Widget;
+
+namespace Android
+{
+    public static class Resource
+    {
+        public static class Id
+        {
+            public const int Content = 16908290, List = 16908298, Text1 = 16908308, Home = 16908332;
+        }
+
+        public static class Layout
+        {
+            public const int SimpleListItem1 = 17367043, SimpleSpinnerItem = 17367048, SimpleSpinnerDropDownItem = 17367049,
+                SimpleDropDownItem1Line = 17367050, SimpleListItemSingleChoice = 17367055;
+
+            // Each of these layouts is a single text row with the id android:id/text1.
+            internal static View Create(int layout, Context context)
+            {
+                TextView row;
+                switch (layout)
+                {
+                    case SimpleListItem1: case SimpleSpinnerItem: case SimpleDropDownItem1Line: row = new TextView(context); break;
+                    case SimpleSpinnerDropDownItem: case SimpleListItemSingleChoice: row = new CheckedTextView(context); break;
+                    default: return null;
+                }
+                row.Id = Id.Text1;
+                return row;
+            }
+        }
+
+        internal static int Find(string type, string name) => (type, name) switch
+        {
+            ("id", "content") => Id.Content,
+            ("id", "list") => Id.List,
+            ("id", "text1") => Id.Text1,
+            ("id", "home") => Id.Home,
+            _ => 0
+        };
+    }
+}

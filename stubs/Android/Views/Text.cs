@@ -1,0 +1,30 @@
+// Stands in for Android.Text, Android.Webkit and Android.Media as far as the app names them.
+using System;
+
+namespace Android.Text
+{
+    public class TextChangedEventArgs : EventArgs
+    {
+        public TextChangedEventArgs(Java.Lang.ICharSequence text, int start, int before, int after)
+        {
+            Text = text; Start = start; BeforeCount = before; AfterCount = after;
+        }
+        public Java.Lang.ICharSequence Text { get; }
+        public int Start { get; }
+        public int BeforeCount { get; }
+        public int AfterCount { get; }
+    }
+}
+
+namespace Android.Webkit
+{
+    public class WebView : Android.Views.ViewGroup
+    {
+        public WebView(Android.Content.Context context) : base(context) { }
+    }
+}
+
+namespace Android.Media
+{
+    public class MediaPlayer : Java.Lang.Object { }
+}
