@@ -42,12 +42,13 @@ namespace Android.Widget
         public override Java.Lang.Object GetItem(int position) => ArrayAdapter.Wrap(this[position]);
     }
 
+    // Like Xamarin's binding, it keeps a copy of the list it was given.
     public class ArrayAdapter : BaseAdapter
     {
         readonly Context context;
         readonly int resource;
         int dropDownResource;
-        protected readonly List<object> items;
+        readonly List<object> items;
 
         public ArrayAdapter(Context context, int textViewResourceId, IList objects)
         {
@@ -63,9 +64,6 @@ namespace Android.Widget
         public override Java.Lang.Object GetItem(int position) => Wrap(items[position]);
         public override long GetItemId(int position) => position;
         public void SetDropDownViewResource(int resource) => dropDownResource = resource;
-
-        public void Add(Java.Lang.Object item) { items.Add(item); NotifyDataSetChanged(); }
-        public void Clear() { items.Clear(); NotifyDataSetChanged(); }
 
         public override View GetView(int position, View convertView, ViewGroup parent) => Row(resource, position, convertView, parent);
         public override View GetDropDownView(int position, View convertView, ViewGroup parent) => Row(dropDownResource, position, convertView, parent);
@@ -83,10 +81,6 @@ namespace Android.Widget
     public class ArrayAdapter<T> : ArrayAdapter
     {
         public ArrayAdapter(Context context, int textViewResourceId, IList<T> objects) : base(context, textViewResourceId, objects.ToList()) { }
-        public ArrayAdapter(Context context, int textViewResourceId, T[] objects) : base(context, textViewResourceId, objects) { }
-
-        public new T GetItem(int position) => (T)items[position];
-        public void Add(T item) { items.Add(item); NotifyDataSetChanged(); }
     }
 
     public abstract class AdapterView : ViewGroup, IRows

@@ -237,10 +237,8 @@ namespace Android.Widget
 
         public sealed class ScaleType : Java.Lang.Object
         {
-            readonly string name;
-            ScaleType(string name) { this.name = name; }
-            public override string ToString() => name;
-            public static readonly ScaleType FitCenter = new ScaleType("FitCenter"), FitXy = new ScaleType("FitXy");
+            ScaleType() { }
+            public static readonly ScaleType FitCenter = new ScaleType(), FitXy = new ScaleType();
         }
     }
 
