@@ -29,7 +29,7 @@ namespace WELVONOR
             if (intent.Action != Intent.ActionBootCompleted)
                 return;
 
-            PendingIntent recurringReminder = PendingIntent.GetBroadcast(context, 0, new Intent(context, typeof(NewsReceiver)), PendingIntentFlags.UpdateCurrent);
+            PendingIntent recurringReminder = PendingIntent.GetBroadcast(context, 0, new Intent(context, typeof(NewsReceiver)), PendingIntentFlags.UpdateCurrent | PendingIntentFlags.Immutable);
             AlarmManager alarms = context.GetSystemService(Context.AlarmService).JavaCast<AlarmManager>();
             alarms.SetRepeating(AlarmType.RtcWakeup, FirstReminder(), AlarmManager.IntervalDay, recurringReminder);
         }

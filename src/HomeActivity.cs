@@ -171,10 +171,7 @@ namespace WELVONOR
             {
                 offers_toolBar.FindViewById<ImageButton>(Resource.Id.imgBack_offers).Click += (sender, e) =>
                 {
-                    for (int i = FragmentManager.BackStackEntryCount; i > 0; --i)
-                    {
-                        FragmentManager.PopBackStack(0, 0);
-                    }
+                    SupportFragmentManager.PopBackStack(null, 1);
                     FragmentTransaction transaction = SupportFragmentManager.BeginTransaction();
                     HomeMain offer = new HomeMain();
                     transaction.Replace(Resource.Id.frame_layout, offer);
@@ -186,10 +183,7 @@ namespace WELVONOR
                     offers_toolBar.FindViewById<ImageButton>(Resource.Id.imgBack_cda).Click += (sender, e) =>
                     {
 
-                        for (int i = FragmentManager.BackStackEntryCount; i > 0; --i)
-                        {
-                            FragmentManager.PopBackStack(0, 0);
-                        }
+                        SupportFragmentManager.PopBackStack(null, 1);
                         FragmentTransaction transaction = SupportFragmentManager.BeginTransaction();
                         CustomerDetailsForm1 offer = new CustomerDetailsForm1();
                         transaction.Replace(Resource.Id.frame_layout, offer);
@@ -201,10 +195,7 @@ namespace WELVONOR
                 offers_toolBar.FindViewById<ImageButton>(Resource.Id.imgBack_si).Click += (sender, e) =>
                 {
 
-                    for (int i = FragmentManager.BackStackEntryCount; i > 0; --i)
-                    {
-                        FragmentManager.PopBackStack(0, 0);
-                    }
+                    SupportFragmentManager.PopBackStack(null, 1);
                     FragmentTransaction transaction = SupportFragmentManager.BeginTransaction();
                     SITestdrive offer = new SITestdrive();
 
@@ -447,6 +438,8 @@ namespace WELVONOR
             }
 
             Fragment currentFragment = SupportFragmentManager.FindFragmentById(Resource.Id.frame_layout);
+            if (currentFragment is ServiceTab)
+                currentFragment = currentFragment.ChildFragmentManager.FindFragmentById(Resource.Id.service_frame_layout) ?? currentFragment;
             IBackButtonListener backListener = currentFragment as IBackButtonListener;
             if ((currentFragment.ToString().Contains("ServiceExp") ||
               currentFragment.ToString().Contains("ServiceOld")) &&
@@ -469,10 +462,7 @@ namespace WELVONOR
                backListener != null)
             {
                 backListener.OnBackPressed();
-                for (int i = FragmentManager.BackStackEntryCount; i > 0; --i)
-                {
-                    FragmentManager.PopBackStack(0, 0);
-                }
+                SupportFragmentManager.PopBackStack(null, 1);
             }
             base.OnBackPressed();
 
@@ -497,8 +487,6 @@ namespace WELVONOR
                     return;
             }
 
-
-            this.oldPosition = position;
 
             Fragment fragment = null;
             switch (position)
@@ -610,6 +598,8 @@ namespace WELVONOR
                 default:
                     break;
             }
+
+            this.oldPosition = position;
 
             if (position > 0)
             {

@@ -81,12 +81,23 @@ namespace WELVONOR
             EditText te2 = FindViewById<EditText>(Resource.Id.EdtPassword);
             var email = te1.Text;
             var password = te2.Text;
-            var result = await PostLoginAsync(email, password);
-            JObject joResult = JObject.Parse(result);
+            JObject joResult;
+            bool validation;
             // The login response carries "status" and "token"; on failure the same "token" field
-            // holds the message shown to the user. A non-success HTTP reply returns only the
-            // reason phrase, which is not JSON, so this parse throws in that case.
-            var validation = (bool)joResult["status"];
+            // holds the message shown to the user. A reply that cannot be read, or no reply,
+            // hides the spinner and gives the connection message.
+            try
+            {
+                joResult = JObject.Parse(await PostLoginAsync(email, password));
+                validation = (bool)joResult["status"];
+            }
+            catch (Exception)
+            {
+                progress.Hide();
+                btnLogin.Enabled = true;
+                Toast.MakeText(this, Settings.LocaleLanguage == "en" ? "Please check your internet connection.." : "Sila semak sambungan internet anda..", ToastLength.Short).Show();
+                return;
+            }
             if (validation)
             {
                 var access_token = joResult["token"].ToString();
@@ -226,16 +237,10 @@ namespace WELVONOR
             client.DefaultRequestHeaders.Add("ZUMO-API-VERSION", "2.0.0");
 
             var response = await client.SendAsync(req);
-            if (response.IsSuccessStatusCode)
-            {
-                var json = await response.Content.ReadAsStringAsync();
-                return json;
-
-            }
-
-            // Returned in place of a body so the caller always receives a string; the caller
-            // treats it as JSON.
-            return response.ReasonPhrase;
+            // The body is returned whatever the status, so an error reply's message reaches the
+            // caller.
+            var json = await response.Content.ReadAsStringAsync();
+            return json;
 
         }
     }

@@ -210,10 +210,6 @@ namespace WELVONOR
                         startupStatus.Text = "Retrieving data...";
                         DailyStart(0);
                     }
-                    // Any path that reaches this line stores 0, so the next launch always sees
-                    // Now.Ticks > 0 and takes the daily-sync branch again, which stores the next
-                    // 06:00 before this line clears it.
-                    Settings.LastSync = 0;
                 }
             }
         }
@@ -271,13 +267,13 @@ namespace WELVONOR
             Intent RecievedIntent = new Intent(this, typeof(NewsReceiver));
             // Request code 0 with UpdateCurrent reuses the same PendingIntent on every first
             // start, so the repeating alarm is replaced rather than duplicated.
-            PendingIntent recurringReminder = PendingIntent.GetBroadcast(this, 0, RecievedIntent, PendingIntentFlags.UpdateCurrent);
+            PendingIntent recurringReminder = PendingIntent.GetBroadcast(this, 0, RecievedIntent, PendingIntentFlags.UpdateCurrent | PendingIntentFlags.Immutable);
 
             AlarmManager alarms = this.GetSystemService(Android.Content.Context.AlarmService).JavaCast<AlarmManager>();
             // This alarm repeats once a day, starting from the time returned by
             // BootReceiver.FirstReminder(). RtcWakeup wakes the device when the alarm is due.
             alarms.SetRepeating(AlarmType.RtcWakeup, BootReceiver.FirstReminder(), AlarmManager.IntervalDay, recurringReminder);
-            PendingIntent.GetBroadcast(this, 0, RecievedIntent, 0);
+            PendingIntent.GetBroadcast(this, 0, RecievedIntent, PendingIntentFlags.Immutable);
         }
 
         private void LoadingIntro()
@@ -504,8 +500,8 @@ namespace WELVONOR
 
         }
 
-        public async void OnRequestPermissionsResult(int requestCode,
-           string[] permissions, int[] grantResults)
+        public override async void OnRequestPermissionsResult(int requestCode,
+           string[] permissions, Android.Content.PM.Permission[] grantResults)
         {
 
             switch (requestCode)
@@ -515,7 +511,7 @@ namespace WELVONOR
                         // requestCode 0 matches RequestLocationId, the code used by every
                         // permission request in this activity. Only the first result, coarse
                         // location, is checked.
-                        if (grantResults[0] == (int)Android.Content.PM.Permission.Granted)
+                        if (grantResults[0] == Android.Content.PM.Permission.Granted)
                         {
                             Toast.MakeText(this, "Location permission is available, getting lat/long.", ToastLength.Long).Show();
 
@@ -578,10 +574,9 @@ namespace WELVONOR
                 {
                     var Promotions = conn.Table<Promotion>().ToList();
                     var New = conn.Table<New>().ToList();
-                    // Max on an empty sequence of int throws, so both tables must already hold at
-                    // least one row when the daily path runs.
-                    lastPromo = Promotions.Max(x => (int)x.ItemId);
-                    lastNew = New.Max(x => (int)x.ItemId);
+                    // An empty table counts as last id 0, so the sync fetches every row.
+                    lastPromo = Promotions.Select(x => (int)x.ItemId).DefaultIfEmpty(0).Max();
+                    lastNew = New.Select(x => (int)x.ItemId).DefaultIfEmpty(0).Max();
                 }
             }
 

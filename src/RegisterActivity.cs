@@ -295,12 +295,23 @@ namespace WELVONOR
             }
 
             // The confirm password is sent too, so the service can run its own match check.
-            var response = await PostRegisterAsync(user, ic, email, mobileno, password, confpassword);
-
-            // The reply must be a JSON object with a boolean "status". When status is false,
-            // "messages" must be a string, because it is shown directly in the toast.
-            JObject results = JObject.Parse(response);
-            if ((bool)results["status"])
+            // The reply must be a JSON object with a boolean "status"; when status is false,
+            // "messages" is shown in the toast. No reply, or one that cannot be read, hides the
+            // spinner and gives the connection message.
+            JObject results;
+            bool status;
+            try
+            {
+                results = JObject.Parse(await PostRegisterAsync(user, ic, email, mobileno, password, confpassword));
+                status = (bool)results["status"];
+            }
+            catch (Exception)
+            {
+                progress.Hide();
+                Toast.MakeText(this, Settings.LocaleLanguage == "en" ? "Please check your internet connection.." : "Sila semak sambungan internet anda..", ToastLength.Short).Show();
+                return;
+            }
+            if (status)
             {
                 btnRegister.Enabled = true;
 
@@ -363,16 +374,9 @@ namespace WELVONOR
 
             var response = await client.SendAsync(request);
 
-            if (response.IsSuccessStatusCode == true)
-            {
-                // Only a success status returns the body. Otherwise the caller receives the status
-                // reason phrase.
-                return await response.Content.ReadAsStringAsync();
-            }
-            else
-            {
-                return response.ReasonPhrase;
-            }
+            // The body is returned whatever the status, so an error reply's message reaches the
+            // caller.
+            return await response.Content.ReadAsStringAsync();
         }
 
     }

@@ -59,9 +59,8 @@ namespace WELVONOR.Fragments
 
             tempPromotion = sQLiteConnection.Table<Promotion>().ToList();
 
-            // Same Ticks against Unix seconds window as EventFrag; only Type and the list shown
-            // differ.
-            tempPromotion = tempPromotion.Where(p => p.Type == 2 && p.PubStartDate.Ticks < DateTimeOffset.Now.ToUnixTimeSeconds() && p.PubEndDate.Ticks > DateTimeOffset.Now.ToUnixTimeSeconds() && p.Deleted == false).OrderByDescending(p => p.PubStartDate).ToList();
+            // Same publication window as EventFrag; only Type and the list shown differ.
+            tempPromotion = tempPromotion.Where(p => p.Type == 2 && p.PubStartDate <= DateTime.Now && p.PubEndDate >= DateTime.Now && p.Deleted == false).OrderByDescending(p => p.PubStartDate).ToList();
 
 
             adapters = new PromoRecycleAdapter(tempPromotion);

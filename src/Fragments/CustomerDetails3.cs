@@ -130,8 +130,7 @@ namespace WELVONOR.Fragments
             var dform2DT = new DateTime(System.Convert.ToInt32(dform2Date[2]), System.Convert.ToInt32(dform2Date[1]), System.Convert.ToInt32(dform2Date[0]), System.Convert.ToInt32(dform2Time[0]), System.Convert.ToInt32(dform2Time[1]), 0);
 
             TestDate = rootView.FindViewById<TextView>(Resource.Id.CDFTestDate);
-            // Displayed as dd-MM-yyyy HH:mm:ss, which is also what the back button forwards as
-            // "appointmentDate".
+            // Displayed as dd-MM-yyyy HH:mm:ss.
             TestDate.Text = dform2DT.ToString("dd-MM-yyyy HH:mm:ss");
             TestOutlet = rootView.FindViewById<TextView>(Resource.Id.CDFoutletname);
             TestOutlet.Text = Arguments.GetString("outlet");
@@ -249,7 +248,15 @@ namespace WELVONOR.Fragments
             progress.SetCancelable(false);
             progress.Show();
 
-            var status = await PostTFAsync(dform3DT, outletCode, salesadvisor, model, CDname.Text.ToString(), CDhp.Text.ToString(), CDemail.Text.ToString(), comment.Text.ToString());
+            string status;
+            try
+            {
+                status = await PostTFAsync(dform3DT, outletCode, salesadvisor, model, CDname.Text.ToString(), CDhp.Text.ToString(), CDemail.Text.ToString(), comment.Text.ToString());
+            }
+            catch (Exception)
+            {
+                status = "Failed to submit.";
+            }
 
             progress.Hide();
             // The status text is shown and navigation to HomeMain happens for both success and
@@ -264,7 +271,7 @@ namespace WELVONOR.Fragments
 
             FragmentTransaction fragmentTransaction = FragmentManager.BeginTransaction();
             HomeMain fragmentB = new HomeMain();
-            fragmentTransaction.Replace(Resource.Id.formcoordinator, fragmentB);
+            fragmentTransaction.Replace(Resource.Id.frame_layout, fragmentB);
             fragmentTransaction.Commit();
         }
 
@@ -320,35 +327,14 @@ namespace WELVONOR.Fragments
 
         private void BckCD1_Click(object sender, EventArgs e)
         {
-            FragmentTransaction ftCD2 = FragmentManager.BeginTransaction();
-            CustomerDetailsForm2 fragmentB = new CustomerDetailsForm2();
-            var bundle = new Bundle();
-            bundle.PutString("model", model);
-            bundle.PutString("state", state);
-            bundle.PutString("city", city);
-            bundle.PutString("outlet", outlet);
-            bundle.PutString("outletcode", outletCode);
-            bundle.PutString("salesAdvisor", salesadvisor);
-            bundle.PutString("salesAdvisorName", salesadvisorName);
-            // TestDate now holds "dd-MM-yyyy HH:mm:ss", which step two puts back in its date
-            // field.
-            bundle.PutString("appointmentDate", TestDate.Text.ToString());
-            bundle.PutString("testtime", time.ToString());
-            bundle.PutString("name", CDname.Text.ToString());
-            bundle.PutString("email", CDemail.Text.ToString());
-            bundle.PutString("phone", CDhp.Text.ToString());
-            bundle.PutString("comments", comment.Text.ToString());
-            fragmentB.Arguments = bundle;
-            ftCD2.Replace(Resource.Id.formcoordinator, fragmentB);
-            ftCD2.AddToBackStack(null);
-            ftCD2.Commit();
+            FragmentManager.PopBackStack();
         }
 
         public void OnBackPressed()
         {
             FragmentTransaction ftFTH = FragmentManager.BeginTransaction();
             CustomerDetailsForm2 fragmentB = new CustomerDetailsForm2();
-            ftFTH.Replace(Resource.Id.formcoordinator, fragmentB);
+            ftFTH.Replace(Resource.Id.frame_layout, fragmentB);
             ftFTH.AddToBackStack(null);
             ftFTH.Commit();
         }

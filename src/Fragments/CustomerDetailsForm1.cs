@@ -217,7 +217,8 @@ namespace WELVONOR.Fragments
 
             // Index 0 is the prompt row, so position N maps to outletState[N - 1]. Choosing the
             // prompt keeps the earlier state, and the city and outlet lists are still rebuilt from
-            // it; before any state is chosen the filter on an empty state matches no outlet.
+            // it and their values cleared; before any state is chosen the filter on an empty state
+            // matches no outlet.
             spinnerState.ItemSelected += (sender, e) =>
             {
                 if (e.Position > 0)
@@ -225,6 +226,7 @@ namespace WELVONOR.Fragments
                     state = outletState[e.Position - 1].ToString(); //Selected State
 
                 }
+                city = outlet = outletCode = string.Empty;
                 outletCity = tempOutlet.Where(x => x.State == state).Select(s => { return s.City; }).Distinct().ToList();
                 selCity = new List<string>();
                 if (Settings.LocaleLanguage == "en")
@@ -255,15 +257,15 @@ namespace WELVONOR.Fragments
                 spinnerOutlet.Adapter = outletAdapter;
             };
 
-            // Rebuilds the outlet list for the chosen state and city. Changing the state replaces
-            // this spinner's adapter, which reselects the prompt row, so the city field keeps its
-            // old value until a new city is picked.
+            // Rebuilds the outlet list for the chosen state and city and clears the outlet chosen
+            // from the old list.
             spinnerCity.ItemSelected += (sender, e) =>
             {
                 if (e.Position > 0)
                 {
                     city = outletCity[e.Position - 1].ToString(); //Selected City
                 }
+                outlet = outletCode = string.Empty;
                 outletName = tempOutlet.Where(s => s.State == state && s.City == city).Select(s => { return s.OutletName; }).Distinct().ToList();
                 selOutletName = new List<string>();
                 if (Settings.LocaleLanguage == "en")
@@ -393,7 +395,7 @@ namespace WELVONOR.Fragments
             else
             {
                 // Added to the back stack so going back returns to this form.
-                transaction.Replace(Resource.Id.contentFrame, custDetails);
+                transaction.Replace(Resource.Id.frame_layout, custDetails);
                 transaction.AddToBackStack(null);
                 transaction.Commit();
             }
@@ -430,9 +432,8 @@ namespace WELVONOR.Fragments
             return saList;
         }
         /// <summary>
-        /// Sets the outlet name and looks up its code. Matching is by name among sales outlets
-        /// only, so two outlets sharing a name resolve to the first row returned; First() throws if
-        /// no row matches.
+        /// Sets the outlet name and looks up its code among the sales outlets of the chosen state
+        /// and city; First() throws if no row matches.
         /// </summary>
         private void spinnerOutlet_ItemSelected(object sender, AdapterView.ItemSelectedEventArgs e)
         {
@@ -442,7 +443,7 @@ namespace WELVONOR.Fragments
                 // against the list behind the adapter currently set on this spinner.
                 outlet = outletName[e.Position - 1].ToString(); //Selected Outlet
                 var db = new SQLiteConnection(dbPath);
-                outletCode = db.Table<Outlet>().Where(s => s.OutletType.Contains("Sales") && s.OutletName == outlet).First().OutletCode.ToString();
+                outletCode = db.Table<Outlet>().Where(s => s.OutletType.Contains("Sales") && s.OutletName == outlet && s.State == state && s.City == city).First().OutletCode.ToString();
                 db.Close();
             }
         }
@@ -462,7 +463,7 @@ namespace WELVONOR.Fragments
             var transaction = FragmentManager.BeginTransaction();
             var mainPage = new HomeMain();
 
-            transaction.Replace(Resource.Id.contentFrame, mainPage);
+            transaction.Replace(Resource.Id.frame_layout, mainPage);
             transaction.Commit();
         }
     }

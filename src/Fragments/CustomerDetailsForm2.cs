@@ -122,17 +122,16 @@ namespace WELVONOR.Fragments
             comment.Invalidate();
             comment.RefreshDrawableState();
 
-            // Prefill from stored user details; the guards check a different field from the one
-            // being copied, so each branch depends on both UserPhone and UserName being non-null.
-            if (Settings.UserPhone.Length > 0)
+            // Prefill from stored user details.
+            if (Settings.UserName.Length > 0)
             {
                 CDname.Text = Settings.UserName.ToString();
             }
-            if (Settings.UserName.Length > 0)
+            if (Settings.UserPhone.Length > 0)
             {
                 CDhp.Text = Settings.UserPhone.ToString();
             }
-            if (Settings.UserName.Length > 0)
+            if (Settings.UserEmail.Length > 0)
             {
                 CDemail.Text = Settings.UserEmail.ToString();
             }
@@ -279,7 +278,7 @@ namespace WELVONOR.Fragments
                 return;
             }
 
-            ftCD2.Replace(Resource.Id.formcoordinator, fragmentB);
+            ftCD2.Replace(Resource.Id.frame_layout, fragmentB);
             ftCD2.AddToBackStack(null);
             ftCD2.Commit();
         }
@@ -300,9 +299,10 @@ namespace WELVONOR.Fragments
 
                 // "HH:mm" with the colon removed gives a number such as 0930 -> 930, so the check
                 // accepts 800 through 2000 inclusive; 20:01 gives 2001 and is rejected. The
-                // rejected time stays in TimeTxt until another one is chosen.
+                // rejected time is cleared from TimeTxt.
                 if (int.Parse(TimeTxt.Text.Replace(":", "")) < 800 || int.Parse(TimeTxt.Text.Replace(":", "")) > 2000)
                 {
+                    TimeTxt.Text = string.Empty;
                     View view = base.LayoutInflater.Inflate(Resource.Layout.Terms2, null);
                     view.FindViewById<TextView>(Resource.Id.Terms2).SetText(Resource.String.ZALBELIA2CD);
                     AndroidX.AppCompat.App.AlertDialog.Builder alertDialogCDForm2 = new AndroidX.AppCompat.App.AlertDialog.Builder(Activity, Resource.Style.Theme_AppCompat_Dialog_Alert);

@@ -59,9 +59,8 @@ namespace WELVONOR.Fragments
 
             tempPromotion = sQLiteConnection.Table<Promotion>().ToList();
 
-            // Ticks are compared with Unix seconds; a row passes only when start Ticks is below
-            // the current second count and end Ticks above it.
-            tempPromotion = tempPromotion.Where(p => p.Type == 1 && p.PubStartDate.Ticks < DateTimeOffset.Now.ToUnixTimeSeconds() && p.PubEndDate.Ticks > DateTimeOffset.Now.ToUnixTimeSeconds() && p.Deleted == false).OrderByDescending(p => p.PubStartDate).ToList();
+            // A row passes only inside its publication window.
+            tempPromotion = tempPromotion.Where(p => p.Type == 1 && p.PubStartDate <= DateTime.Now && p.PubEndDate >= DateTime.Now && p.Deleted == false).OrderByDescending(p => p.PubStartDate).ToList();
 
 
             adapters = new PromoRecycleAdapter(tempPromotion);

@@ -32,7 +32,7 @@ namespace WELVONOR.Fragments
             // Back stack entry lets the back button return from the form to this screen.
             FragmentTransaction transaction = FragmentManager.BeginTransaction();
             HelpForm fragmentOne = new HelpForm();
-            transaction.Replace(Resource.Id.container, fragmentOne);
+            transaction.Replace(Resource.Id.frame_layout, fragmentOne);
             transaction.AddToBackStack(null);
             transaction.Commit();
         }

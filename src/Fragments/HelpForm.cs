@@ -213,24 +213,25 @@ namespace WELVONOR.Fragments
                 progress.Show();
 
                 // Outlet code is sent as an empty string because this form has no outlet field.
-                string getresult = await PostGFAsync(txtName.Text.ToString(), txtPhone.Text.ToString(),txtEmail.Text.ToString(),txtRegNo.Text.ToString(),"",txtComment.Text.ToString());
-                // If the request throws, this line never runs and the spinner stays up, since the
-                // dialog cannot be cancelled.
+                string getresult;
+                try
+                {
+                    getresult = await PostGFAsync(txtName.Text.ToString(), txtPhone.Text.ToString(),txtEmail.Text.ToString(),txtRegNo.Text.ToString(),"",txtComment.Text.ToString());
+                }
+                catch (Exception)
+                {
+                    getresult = "Failed to submit feedback.";
+                }
                 progress.Hide();
                 Toast.MakeText(Activity, getresult, ToastLength.Long).Show();
 
                 // Pops every back stack entry so the back button cannot return to the submitted
                 // form or the help screen.
-                int count = FragmentManager.BackStackEntryCount;
-                while (count > 0)
-                {
-                    FragmentManager.PopBackStack(0, 0);
-                    count--;
-                }
+                FragmentManager.PopBackStack(null, 1);
 
                 AndroidX.Fragment.App.FragmentTransaction transaction = FragmentManager.BeginTransaction();
                 HomeMain fragmentOne = new HomeMain();
-                transaction.Replace(Resource.Id.container, fragmentOne);
+                transaction.Replace(Resource.Id.frame_layout, fragmentOne);
                 // Home is not added to the back stack, so it becomes the root after the stack is
                 // cleared.
                 transaction.Commit();

@@ -131,11 +131,10 @@ namespace WELVONOR.Fragments
                     Toast.MakeText(this.Activity, "Sila semak sambungan internet anda..", ToastLength.Long).Show();
             }
             else
-                lastversion = GetLastestVersion();
+                try { lastversion = GetLastestVersion(); } catch (Exception) { }
 
             // Any difference from the stored version triggers the prompt, including a server
-            // version lower than the installed one. The "0" returned on HTTP failure also differs
-            // unless AppVersion is 0.
+            // version lower than the installed one. A failed check leaves lastversion empty.
             if (!string.IsNullOrEmpty(lastversion) && lastversion != WELVONOR.Net.Helpers.Settings.AppVersion.ToString())
             {
                 View messageView = LayoutInflater.Inflate(Resource.Layout.showcontent, null, false);
@@ -176,7 +175,7 @@ namespace WELVONOR.Fragments
                 // and ToString throws.
                 return resultObject["version"].ToString();
             }
-            return "0";
+            return string.Empty;
         }
 
         private void ListItemClicked(int position)
@@ -184,7 +183,7 @@ namespace WELVONOR.Fragments
             var connected = Connectivity.NetworkAccess;
             var fragment = (AndroidX.Fragment.App.Fragment)null;
             String str = null;
-            ((HomeActivity)this.Activity).FindViewById<NavigationView>(Resource.Id.nav_view).SetCheckedItem(position);
+            ((HomeActivity)this.Activity).FindViewById<NavigationView>(Resource.Id.navigationView).SetCheckedItem(position);
             ((HomeActivity)this.Activity).SupportActionBar.SetHomeAsUpIndicator(Resource.Drawable.ic_menu_white_24dp);
             // Positions 1 to 9 match the button wiring in OnCreateView. 999 opens the profile and
             // is not wired to any button here.
@@ -256,7 +255,7 @@ namespace WELVONOR.Fragments
             }
             var trans = FragmentManager.BeginTransaction();
             // An unlisted position leaves fragment null when it reaches Replace.
-            trans.Replace(Resource.Id.main_container, fragment);
+            trans.Replace(Resource.Id.frame_layout, fragment);
             trans.AddToBackStack(str);
             trans.Commit();
         }

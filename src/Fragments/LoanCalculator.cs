@@ -179,6 +179,7 @@ namespace WELVONOR.Fragments
                 {
                     model = carModel[e.Position - 1].ToString();
                 }
+                variant = color = string.Empty;
 
                 // Variant, colour and region lists are narrowed to the chosen model and replaced
                 // with new adapters, each again led by a prompt entry.
@@ -234,6 +235,7 @@ namespace WELVONOR.Fragments
                 {
                     variant = carVariant[e.Position - 1].ToString();
                 }
+                color = string.Empty;
 
                 // Narrows colours and regions to the chosen model and variant.
                 carColor = tempModel.Where(s => s.Model == model && s.Variant == variant && s.Status.ToUpper() == "ACTIVE" && s.Deleted == false).Select(s => s.Color).Distinct().ToList();
@@ -384,8 +386,8 @@ namespace WELVONOR.Fragments
                     // 32,400.
                     var temp = decimal.Divide(decimal.Multiply(decimal.Multiply(p, r), t), 12);
                     // Instalment spreads principal plus total interest evenly over every month:
-                    // (90,000 + 32,400) / 108 = 1,133.33. With a loan period of 0, t is 0 and the
-                    // division throws.
+                    // (90,000 + 32,400) / 108 = 1,133.33. A loan period of 0 leaves the last result.
+                    if (t == 0) return;
                     var mi = decimal.Divide(decimal.Add(p, temp), t);
 
                     decimal mi1 = Convert.ToDecimal(mi);

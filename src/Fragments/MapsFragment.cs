@@ -198,7 +198,7 @@ namespace WELVONOR.Fragments
                 Bundle props = new Bundle();
                 props.PutString("SearchKeyword", searchTxt.Text);
                 mapSearch.Arguments = props;
-                transaction.Replace(Resource.Id.fragmentContainer, mapSearch);
+                transaction.Replace(Resource.Id.frame_layout, mapSearch);
                 transaction.AddToBackStack(null);
                 transaction.Commit();
             }
@@ -284,7 +284,7 @@ namespace WELVONOR.Fragments
             mapDetail.Arguments = args;
 
             AndroidX.Fragment.App.FragmentTransaction transaction = Activity.SupportFragmentManager.BeginTransaction();
-            transaction.Replace(Resource.Id.fragmentContainer, mapDetail);
+            transaction.Replace(Resource.Id.frame_layout, mapDetail);
             transaction.AddToBackStack(null);
             transaction.Commit();
 
@@ -325,7 +325,7 @@ namespace WELVONOR.Fragments
             {
                 outletList = (from o in db.Table<Outlet>() where o.PartsProvided.ToUpper() == "Y" select o).ToList();
             }
-
+            outletList.RemoveAll(o => o.STATUS?.ToUpper() != "ACTIVE");
 
             //Remove the added outlet
             if (markerList.Count > 0)

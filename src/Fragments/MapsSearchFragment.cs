@@ -45,7 +45,7 @@ namespace WELVONOR.Fragments
             mapDetail.Arguments = args;
 
             FragmentTransaction transaction = Activity.SupportFragmentManager.BeginTransaction();
-            transaction.Replace(Resource.Id.fragmentContainer, mapDetail);
+            transaction.Replace(Resource.Id.frame_layout, mapDetail);
             transaction.AddToBackStack(null);
             transaction.Commit();
         }

@@ -176,7 +176,7 @@ namespace WELVONOR.Fragments
             // Every click, matched or not, replaces the list and adds to the back stack, so Back
             // returns to the list.
             FragmentTransaction trans = this.Activity.SupportFragmentManager.BeginTransaction();
-            trans.Replace(Resource.Id.content_frame, fragment);
+            trans.Replace(Resource.Id.frame_layout, fragment);
             trans.AddToBackStack(null);
             trans.Commit();
         }
@@ -208,14 +208,12 @@ namespace WELVONOR.Fragments
         {
             base.OnStop();
 
-            // Inflated before the null check, so a missing toolbar fails on RemoveAllViews before
-            // the check is reached.
             var toolbar = ((HomeActivity)Activity).FindViewById<AndroidX.AppCompat.Widget.Toolbar>(Resource.Id.toolbar);
             var headView = this.LayoutInflater.Inflate(Resource.Layout.toolbar_home, null);
-            toolbar.RemoveAllViews();
-            toolbar.AddView(headView);
             if (toolbar != null)
             {
+                toolbar.RemoveAllViews();
+                toolbar.AddView(headView);
                 ((HomeActivity)Activity).SetSupportActionBar(toolbar);
 
                 ((HomeActivity)Activity).SupportActionBar.SetHomeAsUpIndicator(Resource.Drawable.menu_button);

@@ -95,9 +95,7 @@ using System.Threading.Tasks;
                         mycardata = db.Table<WELVONOR.Net.Models.MyCarList>().ToList();
 
 
-                        // Unlike the spinner list, this filter does not check Deleted, so every
-                        // row for the user and registration number is shown.
-                        var filtermycardata = mycardata.Where(x => x.Email.ToUpper().ToString() == strEmail && x.CarRegNo == regNo).ToList();
+                        var filtermycardata = mycardata.Where(x => x.Email.ToUpper().ToString() == strEmail && x.CarRegNo == regNo && x.Deleted == false).ToList();
                         adapters = new MyCarRecycleAdapter(this, filtermycardata);
                         mRecycleView.SetAdapter(adapters);
                     }
@@ -163,7 +161,7 @@ using System.Threading.Tasks;
             // The parent fragment's manager is used, so TabFragment5 replaces the container that
             // hosts this fragment's parent.
             var trans = ParentFragment.FragmentManager.BeginTransaction();
-            trans.Replace(Resource.Id.fragment_container, tabFragment);
+            trans.Replace(Resource.Id.frame_layout, tabFragment);
             trans.AddToBackStack(null);
             trans.Commit();
         }

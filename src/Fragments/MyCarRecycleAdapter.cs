@@ -108,6 +108,8 @@ namespace WELVONOR.Fragments
         {
             
             MyCarViewHolder vh = holder as MyCarViewHolder;
+            vh.Unbind?.Invoke();
+            vh.topUpBtn.Visibility = vh.viewHistoryBtn.Visibility = vh.serviceRecallBtn.Visibility = vh.viewVoucherBtn.Visibility = ViewStates.Gone;
 
             List<ServiceRecall> serviceRecall = new List<ServiceRecall>();
             List<ServiceVoucher> serviceVoucher = new List<ServiceVoucher>();
@@ -217,7 +219,7 @@ namespace WELVONOR.Fragments
             // Mileage is shown as given, with no unit or formatting.
             vh.lastMileageText.Text = mMyCarList[position].LastSvcMilage.ToString();
 
-            vh.delMyCarBtn.Click += (s, e) =>
+            EventHandler delClick = (s, e) =>
             {
                 AlertDialog.Builder alertDialog = new AlertDialog.Builder(_activity.Context);
                 alertDialog.SetTitle("Remove from save location");
@@ -258,10 +260,8 @@ namespace WELVONOR.Fragments
 
                         Toast.MakeText(_activity.Context, statuscode, ToastLength.Long).Show();
 
-                        // Each pass pops the back stack down to entry 0, so every fragment pushed
-                        // above the first entry is discarded before the tab screen is replaced.
-                        for (int i = _activity.ParentFragment.FragmentManager.BackStackEntryCount; i > 0; --i)
-                            _activity.ParentFragment.FragmentManager.PopBackStack(0, 0);
+                        // The whole back stack is discarded before the tab screen is replaced.
+                        _activity.ParentFragment.FragmentManager.PopBackStack(null, 1);
 
                         TabFragment5 fragment = new TabFragment5();
                         Bundle bundle = new Bundle();
@@ -270,7 +270,7 @@ namespace WELVONOR.Fragments
                         fragment.Arguments = bundle;
 
                         FragmentTransaction fragmentTx = _activity.ParentFragment.FragmentManager.BeginTransaction();
-                        fragmentTx.Replace(Resource.Id.content_frame, fragment);
+                        fragmentTx.Replace(Resource.Id.frame_layout, fragment);
                         fragmentTx.Commit();
 
                     }
@@ -290,7 +290,7 @@ namespace WELVONOR.Fragments
                 dialog.Show();
             };
 
-            vh.topUpBtn.Click += (s, e) =>
+            EventHandler topUpClick = (s, e) =>
             {
 
                 Topupdetails fragobj = new Topupdetails();
@@ -305,12 +305,12 @@ namespace WELVONOR.Fragments
                 fragobj.Arguments = bundle;
 
                 FragmentTransaction fragmentTx = _activity.ParentFragment.FragmentManager.BeginTransaction();
-                fragmentTx.Replace(Resource.Id.content_frame, fragobj);
+                fragmentTx.Replace(Resource.Id.frame_layout, fragobj);
                 fragmentTx.AddToBackStack(null);
                 fragmentTx.Commit();
             };
 
-            vh.viewHistoryBtn.Click += (s, e) =>
+            EventHandler historyClick = (s, e) =>
             {
 
                 TopupHistory fragobj = new TopupHistory();
@@ -326,12 +326,12 @@ namespace WELVONOR.Fragments
                 fragobj.Arguments = bundle;
 
                 FragmentTransaction fragmentTx = _activity.ParentFragment.FragmentManager.BeginTransaction();
-                fragmentTx.Replace(Resource.Id.content_frame, fragobj);
+                fragmentTx.Replace(Resource.Id.frame_layout, fragobj);
                 fragmentTx.AddToBackStack(null);
                 fragmentTx.Commit();
             };
 
-            vh.serviceRecallBtn.Click += (s, e) =>
+            EventHandler recallClick = (s, e) =>
             {
 
                 ServiceRecallFrag fragobj = new ServiceRecallFrag();
@@ -342,12 +342,12 @@ namespace WELVONOR.Fragments
                 fragobj.Arguments = bundle;
 
                 FragmentTransaction fragmentTx = _activity.ParentFragment.FragmentManager.BeginTransaction();
-                fragmentTx.Replace(Resource.Id.content_frame, fragobj);
+                fragmentTx.Replace(Resource.Id.frame_layout, fragobj);
                 fragmentTx.AddToBackStack(null);
                 fragmentTx.Commit();
             };
 
-            vh.viewVoucherBtn.Click += (s, e) =>
+            EventHandler voucherClick = (s, e) =>
             {
 
                 // The disclaimer dialog is shown without waiting for it to close. The voucher
@@ -390,11 +390,24 @@ namespace WELVONOR.Fragments
                 fragobj.Arguments = bundle;
 
                 FragmentTransaction fragmentTx = _activity.ParentFragment.FragmentManager.BeginTransaction();
-                fragmentTx.Replace(Resource.Id.content_frame, fragobj);
+                fragmentTx.Replace(Resource.Id.frame_layout, fragobj);
                 fragmentTx.AddToBackStack(null);
                 fragmentTx.Commit();
             };
 
+            vh.delMyCarBtn.Click += delClick;
+            vh.topUpBtn.Click += topUpClick;
+            vh.viewHistoryBtn.Click += historyClick;
+            vh.serviceRecallBtn.Click += recallClick;
+            vh.viewVoucherBtn.Click += voucherClick;
+            vh.Unbind = () =>
+            {
+                vh.delMyCarBtn.Click -= delClick;
+                vh.topUpBtn.Click -= topUpClick;
+                vh.viewHistoryBtn.Click -= historyClick;
+                vh.serviceRecallBtn.Click -= recallClick;
+                vh.viewVoucherBtn.Click -= voucherClick;
+            };
         }
 
         /// <summary>
@@ -637,6 +650,11 @@ namespace WELVONOR.Fragments
             get;
             set;
         }
+
+        /// <summary>
+        /// Removes the click handlers of the last bind, so a rebound card acts only for its new car.
+        /// </summary>
+        public Action Unbind { get; set; }
 
         public MyCarViewHolder(View itemview, Action<int> listener) : base(itemview)
         {

@@ -50,7 +50,7 @@ namespace WELVONOR.Fragments
             {
                 result = paid ? new Topupthankyou() : (Fragment)new TopupFailed();
                 args.PutString("MyOrderId", id);
-                containerId = Resource.Id.homelayout;
+                containerId = Resource.Id.frame_layout;
             }
             args.PutString("MyOrderStatus", status);
             result.Arguments = args;

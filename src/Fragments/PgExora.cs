@@ -88,7 +88,7 @@ namespace WELVONOR.Fragments
         {
             FragmentTransaction trans = this.FragmentManager.BeginTransaction();
             Pgexora_radioEManual radio_eman = new Pgexora_radioEManual();
-            trans.Replace(Resource.Id.FrameLayout, radio_eman);
+            trans.Replace(Resource.Id.frame_layout, radio_eman);
             trans.AddToBackStack(null);
             trans.Commit();
         }
@@ -98,7 +98,7 @@ namespace WELVONOR.Fragments
             // Back returns here because the transaction is put on the back stack.
             FragmentTransaction trans = this.FragmentManager.BeginTransaction();
             Testdrive td = new Testdrive();
-            trans.Replace(Resource.Id.FrameLayout, td);
+            trans.Replace(Resource.Id.frame_layout, td);
             trans.AddToBackStack(null);
             trans.Commit();
         }
@@ -122,7 +122,7 @@ namespace WELVONOR.Fragments
             // Shows the virtual guide in the main frame; Back comes back to this page.
             FragmentTransaction trans = this.FragmentManager.BeginTransaction();
             PgExora_vg td = new PgExora_vg();
-            trans.Replace(Resource.Id.FrameLayout, td);
+            trans.Replace(Resource.Id.frame_layout, td);
             trans.AddToBackStack(null);
             trans.Commit();
         }

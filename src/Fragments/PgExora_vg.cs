@@ -36,11 +36,11 @@ namespace WELVONOR.Fragments
 
         private void download_Click(object sender, EventArgs e)
         {
-            // Each navigation replaces whatever fragment sits in mainFrame and pushes the change
+            // Each navigation replaces whatever fragment sits in frame_layout and pushes the change
             // on the back stack, so Back returns to this screen.
             var transaction = FragmentManager.BeginTransaction();
             var anotherFragment = new Pgexora_radioEManual();
-            transaction.Replace(Resource.Id.mainFrame, anotherFragment);
+            transaction.Replace(Resource.Id.frame_layout, anotherFragment);
             transaction.AddToBackStack(null);
             transaction.Commit();
         }
@@ -71,7 +71,7 @@ namespace WELVONOR.Fragments
             // so it stays visible over the new screen.
             var transaction = FragmentManager.BeginTransaction();
             var anotherFragment = new VGExoraSaga();
-            transaction.Replace(Resource.Id.mainFrame, anotherFragment);
+            transaction.Replace(Resource.Id.frame_layout, anotherFragment);
             transaction.AddToBackStack(null);
             transaction.Commit();
 

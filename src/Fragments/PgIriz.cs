@@ -92,7 +92,7 @@ namespace WELVONOR.Fragments
             // Adds to the back stack so Back leaves the test-drive form and returns to this page.
             FragmentTransaction trans = this.FragmentManager.BeginTransaction();
             Testdrive td = new Testdrive();
-            trans.Replace(Resource.Id.FrameLayout, td);
+            trans.Replace(Resource.Id.frame_layout, td);
             trans.AddToBackStack(null);
             trans.Commit();
         }
@@ -115,7 +115,7 @@ namespace WELVONOR.Fragments
             // Swaps the main frame to the virtual guide; it stays on the back stack.
             FragmentTransaction trans = this.FragmentManager.BeginTransaction();
             PgIriz_vg td = new PgIriz_vg();
-            trans.Replace(Resource.Id.FrameLayout, td);
+            trans.Replace(Resource.Id.frame_layout, td);
             trans.AddToBackStack(null);
             trans.Commit();
         }

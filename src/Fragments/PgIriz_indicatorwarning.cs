@@ -63,7 +63,7 @@ namespace WELVONOR.Fragments
             var transaction = this.FragmentManager.BeginTransaction();
             // Executive opens VGPersonaIrizMC, a guide shared by name with Persona.
             var newpgpersonaiirizmc = new VGPersonaIrizMC();
-            transaction.Replace(Resource.Id.frameContainer, newpgpersonaiirizmc);
+            transaction.Replace(Resource.Id.frame_layout, newpgpersonaiirizmc);
             transaction.AddToBackStack(null);
             transaction.Commit();
 
@@ -85,7 +85,7 @@ namespace WELVONOR.Fragments
             var transaction = this.FragmentManager.BeginTransaction();
             // Premium opens VGPersonaIrizMCPremium.
             var newpgpersonairizmcpremium = new VGPersonaIrizMCPremium();
-            transaction.Replace(Resource.Id.frameContainer, newpgpersonairizmcpremium);
+            transaction.Replace(Resource.Id.frame_layout, newpgpersonairizmcpremium);
             transaction.AddToBackStack(null);
             transaction.Commit();
 

@@ -42,7 +42,7 @@ namespace WELVONOR.Fragments
         {
             var transaction = FragmentManager.BeginTransaction();
             var anotherFragment = new Pgiriz_quickstartguide();
-            transaction.Replace(Resource.Id.mainFrame, anotherFragment);
+            transaction.Replace(Resource.Id.frame_layout, anotherFragment);
             transaction.AddToBackStack(null);
             transaction.Commit();
         }
@@ -51,7 +51,7 @@ namespace WELVONOR.Fragments
         {
             var transaction = FragmentManager.BeginTransaction();
             var anotherFragment = new Pgiriz_radioEManual();
-            transaction.Replace(Resource.Id.mainFrame, anotherFragment);
+            transaction.Replace(Resource.Id.frame_layout, anotherFragment);
             transaction.AddToBackStack(null);
             transaction.Commit();
         }
@@ -65,7 +65,7 @@ namespace WELVONOR.Fragments
 
             var transaction = FragmentManager.BeginTransaction();
             var anotherFragment = new PgIriz_indicatorwarning();
-            transaction.Replace(Resource.Id.mainFrame, anotherFragment);
+            transaction.Replace(Resource.Id.frame_layout, anotherFragment);
             transaction.AddToBackStack(null);
             transaction.Commit();
         }

@@ -79,7 +79,7 @@ namespace WELVONOR.Fragments
             // Back returns to this page because the replace is put on the back stack.
             FragmentTransaction trans = this.FragmentManager.BeginTransaction();
             Testdrive td = new Testdrive();
-            trans.Replace(Resource.Id.FrameLayout, td);
+            trans.Replace(Resource.Id.frame_layout, td);
             trans.AddToBackStack(null);
             trans.Commit();
         }

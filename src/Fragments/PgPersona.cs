@@ -81,7 +81,7 @@ namespace WELVONOR.Fragments
             // Because of the back stack, Back leaves the test-drive form and returns to this page.
             FragmentTransaction trans = this.FragmentManager.BeginTransaction();
             Testdrive td = new Testdrive();
-            trans.Replace(Resource.Id.FrameLayout, td);
+            trans.Replace(Resource.Id.frame_layout, td);
             trans.AddToBackStack(null);
             trans.Commit();
         }
@@ -103,7 +103,7 @@ namespace WELVONOR.Fragments
             // Opens the virtual guide in the main frame; Back returns here.
             FragmentTransaction trans = this.FragmentManager.BeginTransaction();
             PgPersona_vg td = new PgPersona_vg();
-            trans.Replace(Resource.Id.FrameLayout, td);
+            trans.Replace(Resource.Id.frame_layout, td);
             trans.AddToBackStack(null);
             trans.Commit();
         }

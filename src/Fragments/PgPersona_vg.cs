@@ -7,7 +7,7 @@ using AndroidX.AppCompat.App;
 namespace WELVONOR.Fragments
 {
     /// <summary>
-    /// Persona model screen: indicator, download and quick-start buttons each replace mainFrame
+    /// Persona model screen: indicator, download and quick-start buttons each replace frame_layout
     /// with their own screen and add it to the back stack.
     /// </summary>
     public class PgPersona_vg : Fragment
@@ -42,7 +42,7 @@ namespace WELVONOR.Fragments
         {
             var transaction = FragmentManager.BeginTransaction();
             var anotherFragment = new Pgpersona_quickstartguide();
-            transaction.Replace(Resource.Id.mainFrame, anotherFragment);
+            transaction.Replace(Resource.Id.frame_layout, anotherFragment);
             transaction.AddToBackStack(null);
             transaction.Commit();
         }
@@ -51,7 +51,7 @@ namespace WELVONOR.Fragments
         {
             var transaction = FragmentManager.BeginTransaction();
             var anotherFragment = new Pgpersona_radioEManual();
-            transaction.Replace(Resource.Id.mainFrame, anotherFragment);
+            transaction.Replace(Resource.Id.frame_layout, anotherFragment);
             transaction.AddToBackStack(null);
             transaction.Commit();
         }
@@ -65,7 +65,7 @@ namespace WELVONOR.Fragments
 
             var transaction = FragmentManager.BeginTransaction();
             var anotherFragment = new Pgpersona_indicatorwarning();
-            transaction.Replace(Resource.Id.mainFrame, anotherFragment);
+            transaction.Replace(Resource.Id.frame_layout, anotherFragment);
             transaction.AddToBackStack(null);
             transaction.Commit();
         }

@@ -78,7 +78,7 @@ namespace WELVONOR.Fragments
             // The replace goes on the back stack, so Back brings the user here again.
             FragmentTransaction trans = this.FragmentManager.BeginTransaction();
             Testdrive td = new Testdrive();
-            trans.Replace(Resource.Id.FrameLayout, td);
+            trans.Replace(Resource.Id.frame_layout, td);
             trans.AddToBackStack(null);
             trans.Commit();
         }

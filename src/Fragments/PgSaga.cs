@@ -101,7 +101,7 @@ namespace WELVONOR.Fragments
             // this model page.
             var trans = FragmentManager.BeginTransaction();
             Testdrive frag = new Testdrive();
-            trans.Replace(Resource.Id.nav_host_fragment, frag);
+            trans.Replace(Resource.Id.frame_layout, frag);
             trans.AddToBackStack(null);
             trans.Commit();
         }
@@ -130,7 +130,7 @@ namespace WELVONOR.Fragments
         {
             var trans = FragmentManager.BeginTransaction();
             Pgsaga_vg frag = new Pgsaga_vg();
-            trans.Replace(Resource.Id.nav_host_fragment, frag);
+            trans.Replace(Resource.Id.frame_layout, frag);
             trans.AddToBackStack(null);
             trans.Commit();
         }

@@ -67,7 +67,7 @@ namespace WELVONOR.Fragments
             var transaction = this.FragmentManager.BeginTransaction();
             // The 2019 button opens VGExoraSaga, while the other button opens VGSaga.
             var newfragment = new VGExoraSaga();
-            transaction.Replace(Resource.Id.frameContainer, newfragment);
+            transaction.Replace(Resource.Id.frame_layout, newfragment);
             transaction.AddToBackStack(null);
             transaction.Commit();
 
@@ -89,7 +89,7 @@ namespace WELVONOR.Fragments
             var transaction = this.FragmentManager.BeginTransaction();
             // The Active button opens VGSaga. This tips flow is the same as the 2019 button's.
             var newfragment = new VGSaga();
-            transaction.Replace(Resource.Id.frameContainer, newfragment);
+            transaction.Replace(Resource.Id.frame_layout, newfragment);
             transaction.AddToBackStack(null);
             transaction.Commit();
 

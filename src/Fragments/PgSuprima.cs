@@ -86,7 +86,7 @@ namespace WELVONOR.Fragments
         {
             var trans = FragmentManager.BeginTransaction();
             Testdrive frag = new Testdrive();
-            trans.Replace(Resource.Id.nav_host_fragment, frag);
+            trans.Replace(Resource.Id.frame_layout, frag);
             trans.AddToBackStack(null);
             trans.Commit();
         }

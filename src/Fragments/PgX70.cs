@@ -118,7 +118,7 @@ namespace WELVONOR.Fragments
         {
             var trans = FragmentManager.BeginTransaction();
             PgX70_vg frag = new PgX70_vg();
-            trans.Replace(Resource.Id.nav_host_fragment, frag);
+            trans.Replace(Resource.Id.frame_layout, frag);
             trans.AddToBackStack(null);
             trans.Commit();
         }

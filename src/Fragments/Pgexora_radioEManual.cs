@@ -59,11 +59,11 @@ namespace WELVONOR.Fragments
 
         private void oldmanual_Click(object sender, EventArgs e)
         {
-            // The all-models list replaces this screen inside frameContainer. It is put on the
+            // The all-models list replaces this screen inside frame_layout. It is put on the
             // back stack so Back returns here.
             var transaction = this.FragmentManager.BeginTransaction();
             var newmember = new Pgallmodels_radioEManual();
-            transaction.Replace(Resource.Id.frameContainer, newmember);
+            transaction.Replace(Resource.Id.frame_layout, newmember);
             transaction.AddToBackStack(null);
             transaction.Commit();
         }

@@ -62,7 +62,7 @@ namespace WELVONOR.Fragments
             // Standard goes to the year list with no dialog.
             var transaction = this.FragmentManager.BeginTransaction();
             var newmember = new Pgiriz_radioEManualStandard();
-            transaction.Replace(Resource.Id.frameContainer, newmember);
+            transaction.Replace(Resource.Id.frame_layout, newmember);
             transaction.AddToBackStack(null);
             transaction.Commit();
 
@@ -79,7 +79,7 @@ namespace WELVONOR.Fragments
             // still shows over the new fragment.
             var transaction = this.FragmentManager.BeginTransaction();
             var newmember = new Pgiriz_radioEManualExecutive();
-            transaction.Replace(Resource.Id.frameContainer, newmember);
+            transaction.Replace(Resource.Id.frame_layout, newmember);
             transaction.AddToBackStack(null);
             transaction.Commit();
 
@@ -105,7 +105,7 @@ namespace WELVONOR.Fragments
             // Premium shows no dialog, unlike Executive.
             var transaction = this.FragmentManager.BeginTransaction();
             var newmember = new Pgiriz_radioEManualPremium();
-            transaction.Replace(Resource.Id.frameContainer, newmember);
+            transaction.Replace(Resource.Id.frame_layout, newmember);
             transaction.AddToBackStack(null);
             transaction.Commit();
         }

@@ -57,7 +57,7 @@ namespace WELVONOR.Fragments
 
             var transaction = FragmentManager.BeginTransaction();
             var anotherFragment = new VGPersonaIrizMC();
-            transaction.Replace(Resource.Id.mainFrame, anotherFragment);
+            transaction.Replace(Resource.Id.frame_layout, anotherFragment);
             transaction.AddToBackStack(null);
             transaction.Commit();
 
@@ -84,7 +84,7 @@ namespace WELVONOR.Fragments
             // text is the same for both.
             var transaction = FragmentManager.BeginTransaction();
             var anotherFragment = new VGPersonaIrizMCPremium();
-            transaction.Replace(Resource.Id.mainFrame, anotherFragment);
+            transaction.Replace(Resource.Id.frame_layout, anotherFragment);
             transaction.AddToBackStack(null);
             transaction.Commit();
 

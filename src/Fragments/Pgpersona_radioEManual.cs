@@ -45,14 +45,14 @@ namespace WELVONOR.Fragments
         }
 
         /// <summary>
-        /// Same pattern for every button here: replace mainFrame and add to the back stack so Back
+        /// Same pattern for every button here: replace frame_layout and add to the back stack so Back
         /// comes back to this menu.
         /// </summary>
         private void oldmanual_Click(object sender, EventArgs e)
         {
             var transaction = FragmentManager.BeginTransaction();
             var anotherFragment = new Pgallmodels_radioEManual();
-            transaction.Replace(Resource.Id.mainFrame, anotherFragment);
+            transaction.Replace(Resource.Id.frame_layout, anotherFragment);
             transaction.AddToBackStack(null);
             transaction.Commit();
 
@@ -62,7 +62,7 @@ namespace WELVONOR.Fragments
         {
             var transaction = FragmentManager.BeginTransaction();
             var anotherFragment = new Pgpersona_radioEManualStandard();
-            transaction.Replace(Resource.Id.mainFrame, anotherFragment);
+            transaction.Replace(Resource.Id.frame_layout, anotherFragment);
             transaction.AddToBackStack(null);
             transaction.Commit();
 
@@ -76,7 +76,7 @@ namespace WELVONOR.Fragments
         {
             var transaction = FragmentManager.BeginTransaction();
             var anotherFragment = new Pgpersona_radioEManualExecutive();
-            transaction.Replace(Resource.Id.mainFrame, anotherFragment);
+            transaction.Replace(Resource.Id.frame_layout, anotherFragment);
             transaction.AddToBackStack(null);
             transaction.Commit();
 
@@ -106,7 +106,7 @@ namespace WELVONOR.Fragments
         {
             var transaction = FragmentManager.BeginTransaction();
             var anotherFragment = new Pgpersona_radioEManualPremium();
-            transaction.Replace(Resource.Id.mainFrame, anotherFragment);
+            transaction.Replace(Resource.Id.frame_layout, anotherFragment);
             transaction.AddToBackStack(null);
             transaction.Commit();
 

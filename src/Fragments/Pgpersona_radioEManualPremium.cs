@@ -43,13 +43,9 @@ namespace WELVONOR.Fragments
             return view;
         }
 
-        /// <summary>
-        /// This handler, reached from the 2019 button, opens the URL written below. That is the
-        /// same address the 2022 handler uses.
-        /// </summary>
         private void ButtonPremium2019_Click(object sender, EventArgs e)
         {
-            Intent intent = new Intent(Intent.ActionView, Android.Net.Uri.Parse("https://manuals.example/gallery/persona/2022_PERSONAMC2_Premium_InfotainmentSystemManual.pdf"));
+            Intent intent = new Intent(Intent.ActionView, Android.Net.Uri.Parse("https://manuals.example/gallery/persona/2019_PERSONA_Premium_InfotainmentSystemManual.pdf"));
             StartActivity(intent);
 
         }

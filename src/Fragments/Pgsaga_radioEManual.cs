@@ -48,7 +48,7 @@ namespace WELVONOR.Fragments
         {
             var transaction = FragmentManager.BeginTransaction();
             var anotherFragment = new Pgallmodels_radioEManual();
-            transaction.Replace(Resource.Id.mainFrame, anotherFragment);
+            transaction.Replace(Resource.Id.frame_layout, anotherFragment);
             transaction.AddToBackStack(null);
             transaction.Commit();
 

@@ -47,7 +47,7 @@ namespace WELVONOR.Fragments
         {
             var trans = FragmentManager.BeginTransaction();
             Pgsaga_radioEManual frag = new Pgsaga_radioEManual();
-            trans.Replace(Resource.Id.nav_host_fragment, frag);
+            trans.Replace(Resource.Id.frame_layout, frag);
             trans.AddToBackStack(null);
             trans.Commit();
 
@@ -73,7 +73,7 @@ namespace WELVONOR.Fragments
         {
             var trans = FragmentManager.BeginTransaction();
             PgSaga_indicatorwarning frag = new PgSaga_indicatorwarning();
-            trans.Replace(Resource.Id.nav_host_fragment, frag);
+            trans.Replace(Resource.Id.frame_layout, frag);
             trans.AddToBackStack(null);
             trans.Commit();
         }

@@ -39,6 +39,11 @@ namespace WELVONOR.Fragments
             ImageService.Instance.LoadUrl(mPromoList[position].ImageUrl.ToString())
                   .Retry(3, 200)
                   .Into(vh.promoImg);
+        }
+
+        public override RecyclerView.ViewHolder OnCreateViewHolder(ViewGroup parent, int viewType)
+        {
+            var vh = new PromoViewHolder(LayoutInflater.From(parent.Context).Inflate(Resource.Layout.parts_row, parent, false), OnClick);
 
             IShare share = Plugin.Share.CrossShare.Current;
 
@@ -46,22 +51,18 @@ namespace WELVONOR.Fragments
             {
                 var options = new ShareMessage();
 
-                options.Title = mPromoList[position].Title.ToString();
-                options.Text = mPromoList[position].Description.ToString();
-                options.Url = mPromoList[position].LinkUrl.ToString();
+                options.Title = mPromoList[vh.AdapterPosition].Title.ToString();
+                options.Text = mPromoList[vh.AdapterPosition].Description.ToString();
+                options.Url = mPromoList[vh.AdapterPosition].LinkUrl.ToString();
                 share.Share(options);
 
             };
 
             vh.exploreBtn.Click += (object sender, EventArgs e) =>
             {
-                share.OpenBrowser(mPromoList[position].LinkUrl.ToString());
+                share.OpenBrowser(mPromoList[vh.AdapterPosition].LinkUrl.ToString());
             };
-        }
-
-        public override RecyclerView.ViewHolder OnCreateViewHolder(ViewGroup parent, int viewType)
-        {
-            return new PromoViewHolder(LayoutInflater.From(parent.Context).Inflate(Resource.Layout.parts_row, parent, false), OnClick);
+            return vh;
         }
 
         void OnClick(int obj)

@@ -83,7 +83,7 @@ namespace WELVONOR.Fragments
             // get models
             var testdriveVehicles = db.Table<TdModel>().ToList();
 
-            testdriveVehicles = testdriveVehicles.Where(x => x.ROADTAXEXPIRYDATE.Ticks > DateTimeOffset.Now.AddDays(1).ToUnixTimeSeconds() && x.Deleted == false).OrderBy(m => m.MODEL).ToList();
+            testdriveVehicles = testdriveVehicles.Where(x => x.ROADTAXEXPIRYDATE > DateTime.Now.AddDays(1) && x.Deleted == false).OrderBy(m => m.MODEL).ToList();
           
             // define outlets
             var outlets = db.Table<Outlet>().ToList();
@@ -212,8 +212,8 @@ namespace WELVONOR.Fragments
                 }
 
                 // Changing the model rebuilds the state, city and outlet lists so they only offer
-                // places that have this model. The state and city values already chosen are not
-                // cleared here.
+                // places that have this model, and clears the values chosen from them.
+                state = city = outlet = outletCode = string.Empty;
                 stateTD = outletList.Where(x=>x.model == model).Select(s => s.state).Distinct().ToList();
 
                 ddlStateListTD = new List<string>();
@@ -290,6 +290,7 @@ namespace WELVONOR.Fragments
 
                 // City and outlet lists are narrowed by both the chosen model and state. Until a
                 // model is picked, model is empty and these filters work with that empty value.
+                city = outlet = outletCode = string.Empty;
                 cityTD = outletList.Where(x => x.model == model && x.state == state).Select(s => s.city).Distinct().ToList();
 
                 ddlCityListTD = new List<string>();
@@ -346,6 +347,7 @@ namespace WELVONOR.Fragments
 
                 // Outlets are narrowed by model, state and city together, the last step of the
                 // cascade.
+                outlet = outletCode = string.Empty;
                 var spinnerOutletCode = outletList.Where(s => s.model == model && s.state == state && s.city == city).ToList();
 
                 outletCodeTD = new List<string>();
@@ -429,7 +431,7 @@ namespace WELVONOR.Fragments
             else
             {
                 // Adding to the back stack lets Back on the next step return to this screen.
-                fragmentTransaction.Replace(Resource.Id.FragmentContainer, obj_fragment);
+                fragmentTransaction.Replace(Resource.Id.frame_layout, obj_fragment);
                 fragmentTransaction.AddToBackStack(null);
                 fragmentTransaction.Commit();
             }
@@ -460,7 +462,7 @@ namespace WELVONOR.Fragments
 
             HomeMain obj_fragment = new HomeMain();
 
-            fragmentTransaction.Replace(Resource.Id.FragmentContainer, obj_fragment);
+            fragmentTransaction.Replace(Resource.Id.frame_layout, obj_fragment);
             fragmentTransaction.Commit();                      
         }
         #endregion

@@ -114,7 +114,7 @@ namespace WELVONOR.Fragments
 
                             frag.Arguments = bundle;
 
-                            transaction.Replace(Resource.Id.content_frame, frag);
+                            transaction.Replace(Resource.Id.frame_layout, frag);
                             transaction.AddToBackStack(null);
                             transaction.Commit();
                         }
@@ -159,7 +159,7 @@ namespace WELVONOR.Fragments
             }
             catch (System.Exception ex)
             {
-                return (ex.InnerException ?? ex).Message.ToString();
+                return "No";
             }
         }
 

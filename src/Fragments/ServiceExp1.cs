@@ -93,7 +93,7 @@ namespace WELVONOR.Fragments
             frag.Arguments = bundle;
 
             FragmentTransaction transaction = FragmentManager.BeginTransaction();
-            transaction.Replace(Resource.Id.content_frame, frag);
+            transaction.Replace(Resource.Id.frame_layout, frag);
             transaction.AddToBackStack(null);
             transaction.Commit();
         }

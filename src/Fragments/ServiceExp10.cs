@@ -145,21 +145,25 @@ namespace WELVONOR.Fragments
 
                     // The progress dialog is shown before the await and hidden after it. Being
                     // non-cancelable, it keeps the user from leaving mid-submit.
-                    var msg = await PostSFAsync();
+                    string msg;
+                    try
+                    {
+                        msg = await PostSFAsync();
+                    }
+                    catch (System.Exception)
+                    {
+                        msg = "Failed to submit feedback.";
+                    }
                     progress.Hide();
                     Toast.MakeText(Activity, msg, ToastLength.Long).Show();
 
-                    // Each call pops back to the first back-stack entry, inclusively, so the stack
-                    // is emptied before HomeMain replaces the content. That way Back cannot return
-                    // into the feedback flow.
-                    for (var i = FragmentManager.BackStackEntryCount; i > 0; i--)
-                    {
-                        FragmentManager.PopBackStack(0, 0);
-                    }
+                    // The whole back stack is popped before HomeMain replaces the content. That way
+                    // Back cannot return into the feedback flow.
+                    FragmentManager.PopBackStack(null, 1);
 
                     FragmentTransaction transaction = FragmentManager.BeginTransaction();
                     HomeMain frag = new HomeMain();
-                    transaction.Replace(Resource.Id.content_frame, frag);
+                    transaction.Replace(Resource.Id.frame_layout, frag);
                     transaction.Commit();
                 }
 
@@ -215,20 +219,20 @@ namespace WELVONOR.Fragments
 
         /// <summary>
         /// The back button and the system back key both reopen ServiceExp1 at index 4 with the
-        /// current answers, so choices made here are carried back. "RoNo" is not included in this
-        /// bundle.
+        /// current answers and the RO number, so choices made here are carried back.
         /// </summary>
         void Bck9_Click(object sender, EventArgs e)
         {
             FragmentTransaction transaction = FragmentManager.BeginTransaction();
             ServiceExp1 frag = new ServiceExp1();
             Bundle bundle = new Bundle();
+            bundle.PutString("RoNo", roNo);
             bundle.PutInt("No", 4);
             bundle.PutParcelableArray("Question", lstQuestion.ToArray());
 
             frag.Arguments = bundle;
 
-            transaction.Replace(Resource.Id.content_frame, frag);
+            transaction.Replace(Resource.Id.frame_layout, frag);
             transaction.AddToBackStack(null);
             transaction.Commit();
         }
@@ -238,12 +242,13 @@ namespace WELVONOR.Fragments
             FragmentTransaction transaction = FragmentManager.BeginTransaction();
             ServiceExp1 frag = new ServiceExp1();
             Bundle bundle = new Bundle();
+            bundle.PutString("RoNo", roNo);
             bundle.PutInt("No", 4);
             bundle.PutParcelableArray("Question", lstQuestion.ToArray());
 
             frag.Arguments = bundle;
 
-            transaction.Replace(Resource.Id.content_frame, frag);
+            transaction.Replace(Resource.Id.frame_layout, frag);
             transaction.AddToBackStack(null);
             transaction.Commit();
         }

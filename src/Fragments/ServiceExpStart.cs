@@ -34,7 +34,7 @@ namespace WELVONOR.Fragments
             FragmentTransaction transaction = FragmentManager.BeginTransaction();
             ServiceExp frag = new ServiceExp();
 
-            transaction.Replace(Resource.Id.content_frame, frag);
+            transaction.Replace(Resource.Id.frame_layout, frag);
             transaction.AddToBackStack(null);
             transaction.Commit();
         }

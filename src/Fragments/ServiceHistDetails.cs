@@ -171,7 +171,7 @@ namespace WELVONOR.Fragments
                             fh.Arguments = bundle;
 
                             FragmentTransaction transaction = FragmentManager.BeginTransaction();
-                            transaction.Replace(Resource.Id.content_frame, fh);
+                            transaction.Replace(Resource.Id.frame_layout, fh);
                             transaction.AddToBackStack(null);
                             transaction.Commit();
                         }
@@ -225,7 +225,7 @@ namespace WELVONOR.Fragments
                 fh.Arguments = bundle;
 
                 FragmentTransaction transaction = FragmentManager.BeginTransaction();
-                transaction.Replace(Resource.Id.content_frame, fh);
+                transaction.Replace(Resource.Id.frame_layout, fh);
                 transaction.AddToBackStack(null);
                 transaction.Commit();
             }

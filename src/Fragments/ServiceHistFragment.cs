@@ -28,7 +28,7 @@ namespace WELVONOR.Fragments
         private ProgressBar progress;
 
         List<MyServiceList> serviceList;
-		string dbPath = System.IO.Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.LocalApplicationData), "welvonor.db");
+		string dbPath = System.IO.Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal), "welvonor.db");
 		List<string> mycarlist;
 		
 		public override void OnCreate(Bundle savedInstanceState)
@@ -142,7 +142,7 @@ namespace WELVONOR.Fragments
 			bundle.PutInt("tabId", 1);
 			pagerAdapter.Arguments = bundle;
 			var trans = ParentFragment.FragmentManager.BeginTransaction();
-			trans.Replace(Resource.Id.frameLayout, pagerAdapter);
+			trans.Replace(Resource.Id.frame_layout, pagerAdapter);
 			trans.Commit();
 		}
 
@@ -157,7 +157,7 @@ namespace WELVONOR.Fragments
 			bundle.PutString("roNumber", selectedCar.RONumber);
 			detailsFragment.Arguments = bundle;
 			var trans = Activity.SupportFragmentManager.BeginTransaction();
-            trans.Replace(Resource.Id.frameLayout, detailsFragment);
+            trans.Replace(Resource.Id.frame_layout, detailsFragment);
             // On the back stack, Back returns from the details to this list.
             trans.AddToBackStack(null);
             trans.Commit();

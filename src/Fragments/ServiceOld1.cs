@@ -1,14 +1,10 @@
-using Android.App;
 using Android.Content;
 using Android.OS;
-using Android.Provider;
 using Android.Runtime;
 using Android.Views;
 using Android.Widget;
 using WELVONOR.Helpers;
 using WELVONOR.Net.Helpers;
-using Settings = WELVONOR.Net.Helpers.Settings;
-using FragmentTransaction = AndroidX.Fragment.App.FragmentTransaction;
 using WELVONOR.Net.Models;
 using AndroidX.Fragment.App;
 using System;
@@ -182,6 +178,7 @@ namespace WELVONOR.Fragments
             // Picking the prompt (position 0) leaves the previous state as it was. The filtering
             // below then still uses that old value, or an empty one if nothing was chosen before.
             spinnerState.ItemSelected += (sender, e) => {
+                city = outlet = string.Empty;
                 if (e.Position > 0)
                 {
                     state = this.outletState[e.Position - 1].ToString();
@@ -223,9 +220,9 @@ namespace WELVONOR.Fragments
                 spinnerOutlet.Adapter = outletAdapter;
             };
 
-            // As with state, the prompt keeps the last city. The filter uses both state and city,
-            // so a city left over from another state can give an empty outlet list.
+            // As with state, the prompt keeps the last city. The filter uses both state and city.
             spinnerCity.ItemSelected += (sender, e) => {
+                outlet = string.Empty;
                 if (e.Position > 0)
                 {
                     city = this.outletCity[e.Position - 1].ToString();
@@ -257,6 +254,7 @@ namespace WELVONOR.Fragments
                 if (e.Position > 0)
                 {
                     model = this.models[e.Position - 1].ToString();
+                    state = city = outlet = string.Empty;
 
                     // For "X70", only outlets flagged X70 == "Y" are offered. Other models get
                     // every active service outlet. Both queries drop outlets with a null state or
@@ -321,15 +319,15 @@ namespace WELVONOR.Fragments
         }
 
         /// <summary>
-        /// Position 0 is the prompt and leaves the outlet unchanged. Any other position indexes
-        /// tempOutletCode, whatever filter the last state or city choice applied.
+        /// Position 0 is the prompt and leaves the outlet unchanged. Any other position looks the
+        /// shown name up in tempOutletCode, the outlets of the chosen state and city.
         /// </summary>
         private void spinnerOutlet_ItemSelected(object sender, AdapterView.ItemSelectedEventArgs e)
         {
             if (e.Position > 0)
             {
                 // The outlet is stored as its OutletCode, not the name shown in the spinner.
-                outlet = this.tempOutletCode[e.Position - 1].OutletCode.ToString();
+                outlet = this.tempOutletCode.First(o => o.OutletName == outletName[e.Position - 1]).OutletCode.ToString();
             }
         }
 
@@ -428,25 +426,22 @@ namespace WELVONOR.Fragments
             // stack, so Back returns here.
             bundle.PutSerializable("Appointment", svcForm);
             frag1.Arguments = bundle;
-            trans.Replace(Resource.Id.contentLandingsIntent, frag1);
+            trans.Replace(Resource.Id.service_frame_layout, frag1);
             trans.AddToBackStack(null);
             trans.Commit();
         }
 
         /// <summary>
-        /// Pops one entry per back-stack entry counted at the start, then shows HomeMain in
-        /// FragmentLayout without adding it to the back stack.
+        /// Pops the whole back stack, then shows HomeMain in frame_layout without adding it to the
+        /// back stack.
         /// </summary>
         public void OnBackPressed()
         {
-            for (int i = FragmentManager.BackStackEntryCount; i > 0; i--)
-            {
-                FragmentManager.PopBackStack(0, 0);
-            }
+            Activity.SupportFragmentManager.PopBackStack(null, 1);
 
-            FragmentTransaction trans = FragmentManager.BeginTransaction();
+            FragmentTransaction trans = Activity.SupportFragmentManager.BeginTransaction();
             var frag1 = new HomeMain();
-            trans.Replace(Resource.Id.FragmentLayout, frag1);
+            trans.Replace(Resource.Id.frame_layout, frag1);
             trans.Commit();
         }
     }

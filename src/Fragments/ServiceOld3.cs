@@ -149,9 +149,10 @@ namespace WELVONOR.Fragments
 
                 // "HH:mm" without the colon becomes a number such as 08:00 -> 800 or 17:30 ->
                 // 1730. Times from 800 to 1700 inclusive are accepted, so 17:00 passes and 17:01
-                // does not. The text field still keeps the rejected time.
+                // does not. A rejected time is cleared from the field.
                 if (Int32.Parse(EditTime.Text.Replace(":", "")) < 800 || Int32.Parse(EditTime.Text.Replace(":", "")) > 1700)
                 {
+                    EditTime.Text = string.Empty;
                     var view = LayoutInflater.Inflate(Resource.Layout.custom_alert_dialog_error, null);
                     view.FindViewById<TextView>(Resource.Id.text).SetText(Resource.String.available_time);
                     AlertDialog.Builder alert = new AlertDialog.Builder(Activity, Resource.Style.AlertDialogTheme);
@@ -229,21 +230,19 @@ namespace WELVONOR.Fragments
             // repeats the same query.
             var counter = 0;
             var stateHoliday = 0;
-            // DateFrom is compared as text against selectdt.ToString(). That string follows the
-            // device culture and includes a midnight time, so stored holidays only match if they
-            // were saved in that same format.
-            counter += holidays.Where(s => s.State.ToUpper() == "FEDERAL" && s.DateFrom == selectdt.ToString()).Count();
+            // DateFrom is read as a date and compared with the chosen day.
+            counter += holidays.Where(s => s.State.ToUpper() == "FEDERAL" && DateTime.TryParse(s.DateFrom, out var d) && d.Date == selectdt).Count();
             if (counter == 0)
             {
                 // Uses the first matching outlet row for the state and the outlet code.
-                counter += holidays.Where(s => s.State.ToUpper() == outletInfo.FirstOrDefault().State.ToUpper() && s.DateFrom == selectdt.ToString()).Count();
+                counter += holidays.Where(s => s.State.ToUpper() == outletInfo.FirstOrDefault().State.ToUpper() && DateTime.TryParse(s.DateFrom, out var d) && d.Date == selectdt).Count();
                 if (counter > 0)
                 {
                     stateHoliday = 1;
                 }
                 else
                 {
-                    counter += holidays.Where(s => s.TYPE == "OUT" && s.State.ToUpper() == outletInfo.FirstOrDefault().OutletCode.ToUpper() && s.DateFrom == selectdt.ToString()).Count();
+                    counter += holidays.Where(s => s.TYPE == "OUT" && s.State.ToUpper() == outletInfo.FirstOrDefault().OutletCode.ToUpper() && DateTime.TryParse(s.DateFrom, out var d) && d.Date == selectdt).Count();
                     stateHoliday = 2;
                 }
             }
@@ -256,15 +255,15 @@ namespace WELVONOR.Fragments
 
                 if (stateHoliday == 0)
                 {
-                    nameHoliday = holidays.Where(s => s.State.ToUpper() == "FEDERAL" && s.DateFrom == selectdt.ToString()).Select(o => o.NAME).FirstOrDefault().ToString();
+                    nameHoliday = holidays.Where(s => s.State.ToUpper() == "FEDERAL" && DateTime.TryParse(s.DateFrom, out var d) && d.Date == selectdt).Select(o => o.NAME).FirstOrDefault().ToString();
                 }
                 else if (stateHoliday == 1)
                 {
-                    nameHoliday = holidays.Where(s => s.State.ToUpper() == outletInfo.FirstOrDefault().State.ToUpper() && s.DateFrom == selectdt.ToString()).Select(o => o.NAME).FirstOrDefault().ToString();
+                    nameHoliday = holidays.Where(s => s.State.ToUpper() == outletInfo.FirstOrDefault().State.ToUpper() && DateTime.TryParse(s.DateFrom, out var d) && d.Date == selectdt).Select(o => o.NAME).FirstOrDefault().ToString();
                 }
                 else if (stateHoliday == 2)
                 {
-                    nameHoliday = holidays.Where(s => s.TYPE == "OUT" && s.State.ToUpper() == outletInfo.FirstOrDefault().OutletCode.ToUpper() && s.DateFrom == selectdt.ToString()).Select(o => o.NAME).FirstOrDefault().ToString();
+                    nameHoliday = holidays.Where(s => s.TYPE == "OUT" && s.State.ToUpper() == outletInfo.FirstOrDefault().OutletCode.ToUpper() && DateTime.TryParse(s.DateFrom, out var d) && d.Date == selectdt).Select(o => o.NAME).FirstOrDefault().ToString();
                 }
 
                 var view1 = LayoutInflater.Inflate(Resource.Layout.custom_alert_dialog_error, null);
@@ -455,7 +454,7 @@ namespace WELVONOR.Fragments
 
             // Navigation happens only after every check has passed. The back stack entry lets the
             // system back button return to this step.
-            trans.Replace(Resource.Id.content_frame, frag4);
+            trans.Replace(Resource.Id.service_frame_layout, frag4);
             trans.AddToBackStack(null);
             trans.Commit();
         }
@@ -510,7 +509,7 @@ namespace WELVONOR.Fragments
 
             ServiceOld1 frag2 = new ServiceOld1();
 
-            trans.Replace(Resource.Id.content_frame, frag2);
+            trans.Replace(Resource.Id.service_frame_layout, frag2);
             trans.AddToBackStack(null);
             trans.Commit();
         }
@@ -524,7 +523,7 @@ namespace WELVONOR.Fragments
 
             ServiceOld1 frag2 = new ServiceOld1();
 
-            trans.Replace(Resource.Id.content_frame, frag2);
+            trans.Replace(Resource.Id.service_frame_layout, frag2);
             trans.AddToBackStack(null);
             trans.Commit();
         }

@@ -157,8 +157,16 @@ namespace WELVONOR.Fragments
                     progress.Show();
 
                     // The spinner cannot be dismissed by touch, so it stays up until the post
-                    // finishes; if PostSBAsync throws, Hide is never reached.
-                    string result = await PostSBAsync();
+                    // finishes; a network failure counts as a failed submit.
+                    string result;
+                    try
+                    {
+                        result = await PostSBAsync();
+                    }
+                    catch (Exception)
+                    {
+                        result = "Failed to submit.";
+                    }
 
                     progress.Hide();
 
@@ -224,16 +232,11 @@ namespace WELVONOR.Fragments
         }
 
         /// <summary>
-        /// Back goes to the previous step by replacing the container and pushing this change onto
-        /// the back stack, rather than popping the stack.
+        /// Back pops this step, which returns to the previous one.
         /// </summary>
         public void OnBackPressed()
         {
-            var transaction = FragmentManager.BeginTransaction();
-            ServiceOld3 svcFrag = new ServiceOld3();
-            transaction.Replace(Resource.Id.svcfragContainer, svcFrag);
-            transaction.AddToBackStack(null);
-            transaction.Commit();
+            FragmentManager.PopBackStack();
         }
     }
 }

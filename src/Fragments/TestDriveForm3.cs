@@ -35,7 +35,7 @@ namespace WELVONOR.Fragments
             view.FindViewById<TextView>(Resource.Id.tdPhone).Text = args.GetString("Phone");
             view.FindViewById<TextView>(Resource.Id.tdDate).Text = args.GetString("TestdriveDate");
             view.FindViewById<TextView>(Resource.Id.tdAdvisor).Text = args.GetString("SaName");
-            view.FindViewById<TextView>(Resource.Id.tdOutlet).Text = args.GetString("Outlet") + ", " + args.GetString("City") + ", " + args.GetString("State");
+            view.FindViewById<TextView>(Resource.Id.tdOutletName).Text = args.GetString("Outlet") + ", " + args.GetString("City") + ", " + args.GetString("State");
 
             view.FindViewById<Button>(Resource.Id.btnTestDriveSubmit).Click += Submit_Click;
             return view;

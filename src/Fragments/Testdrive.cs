@@ -192,9 +192,10 @@ namespace WELVONOR.Fragments
                     model = this.models[e.Position - 1].ToString();
                 }
 
-                // Picking a model narrows state, city and outlet to rows that stock it. Until a
-                // model is chosen, model is empty and these lists come out holding only the
-                // prompt.
+                // Picking a model narrows state, city and outlet to rows that stock it and clears
+                // the values chosen from them. Until a model is chosen, model is empty and these
+                // lists come out holding only the prompt.
+                state = city = outlet = outletCode = string.Empty;
                 stateTD = outletList.Where(x=>x.Model == model).Select(s => s.State).Distinct().ToList();
                 selstateTD = new List<string>();
 
@@ -264,8 +265,9 @@ namespace WELVONOR.Fragments
                     state = stateTD[e.Position - 1].ToString();
                 }
 
-                // City and outlet are filtered by both model and state, so the last city and
-                // outlet picks are not cleared when the state changes.
+                // City and outlet are filtered by both model and state, and the last city and
+                // outlet picks are cleared when the state changes.
+                city = outlet = outletCode = string.Empty;
                 cityTD = outletList.Where(x => x.Model == model && x.State == state).Select(s => s.City).Distinct().ToList();
                 selcityTD = new List<string>();
 
@@ -316,6 +318,7 @@ namespace WELVONOR.Fragments
                 }
                 // Only the outlet list depends on city. Both outlet lists are replaced together so
                 // SpinnerOutlet_ItemSelected reads name and code from the same index.
+                outlet = outletCode = string.Empty;
                 var joined = outletList.Where(s => s.Model == model && s.State == state && s.City == city).ToList();
 
                 outletCodeTD = new List<string>();
@@ -419,9 +422,9 @@ namespace WELVONOR.Fragments
                 return;
             }
 
-            // Replacing nav_host_fragment and adding to the back stack lets the back button return
+            // Replacing frame_layout and adding to the back stack lets the back button return
             // to this screen.
-            ft.Replace(Resource.Id.nav_host_fragment, frag);
+            ft.Replace(Resource.Id.frame_layout, frag);
             ft.AddToBackStack(null);
             ft.Commit();
 

@@ -63,10 +63,10 @@ namespace WELVONOR.Fragments
             var list = db.Table<TPOrderHistory>().ToList();
             TPOrderHistory orderHist = list.Where(x => x.Email.ToUpper() == email && x.OrderNo == orderNo && x.Deleted == false).FirstOrDefault();
 
+            if (orderHist == null) return view;
             var listMyCar = db.Table<MyCarList>().ToList();
-            // orderHist is dereferenced without a check, so an order missing from the synced table
-            // throws here.
             MyCarList mycarlist = listMyCar.Where(x => x.Email.ToUpper() == email && x.RegNo == orderHist.RegNo.ToString() && x.Deleted == false).FirstOrDefault();
+            if (mycarlist == null) return view;
 
                 string iccid = orderHist.IccId.ToString();
                 string regNo = orderHist.RegNo.ToString();
@@ -84,18 +84,13 @@ namespace WELVONOR.Fragments
                 bundle.PutString("model", model);
                 prompt.Arguments = bundle;
 
-                // PopBackStack(0, 0) pops only the top entry per call, so it runs once per stack
-                // entry to return the stack to its root before replacing the container.
-                for (int i = FragmentManager.BackStackEntryCount; i > 0; i--)
-                {
-                    FragmentManager.PopBackStack(0, 0);
-
-                }
+                // The whole back stack is popped before replacing the container.
+                FragmentManager.PopBackStack(null, 1);
 
                 // Not added to the back stack, so Back from the next screen does not come back to
                 // this result screen.
                 FragmentTransaction transaction = Activity.SupportFragmentManager.BeginTransaction();
-                transaction.Replace(Resource.Id.fragmentContainer, prompt);
+                transaction.Replace(Resource.Id.frame_layout, prompt);
                 transaction.Commit();
 
 
@@ -109,14 +104,10 @@ namespace WELVONOR.Fragments
                 bundle.PutString("regno", regNo);
                 prompt.Arguments = bundle;
 
-                for (int i = FragmentManager.BackStackEntryCount; i > 0; i--)
-                {
-                    FragmentManager.PopBackStack(0, 0);
-
-                }
+                FragmentManager.PopBackStack(null, 1);
 
                 FragmentTransaction transaction = Activity.SupportFragmentManager.BeginTransaction();
-                transaction.Replace(Resource.Id.fragmentContainer, prompt);
+                transaction.Replace(Resource.Id.frame_layout, prompt);
                 transaction.Commit();
 
 

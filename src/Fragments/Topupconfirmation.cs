@@ -94,14 +94,11 @@ namespace WELVONOR.Fragments
 
                 var transaction = Activity.SupportFragmentManager.BeginTransaction();
 
-                transaction.Replace(Resource.Id.homelayout, fragment);
+                transaction.Replace(Resource.Id.frame_layout, fragment);
 
-                // The back stack is popped after the transaction is built but before it is
+                // The back stack is emptied after the transaction is built but before it is
                 // committed, so the replace happens on an empty stack.
-                for (int i = FragmentManager.BackStackEntryCount; i > 0; i--)
-                {
-                    FragmentManager.PopBackStack(0, 0);
-                }
+                FragmentManager.PopBackStack(null, 1);
                 transaction.Commit();
             };
 
@@ -115,9 +112,6 @@ namespace WELVONOR.Fragments
                     // unchanged.
                     var amounttopup = string.Format("{0:N2}", this.Arguments.GetString("Amount"));
 
-                    // The order is created before the payment-method check, so pressing confirm
-                    // while the prompt is selected still posts an order.
-                    var OrderNo = ConfirmOrder(regno, cbal, OfferId, Amount, Description, iccid, chassis);
                     var paymentType = view.FindViewById<Spinner>(Resource.Id.ddltopupGateway).SelectedItem.ToString();
                     if (paymentType == "Payment Method")
                     {
@@ -130,14 +124,12 @@ namespace WELVONOR.Fragments
                     }
                     else
                     {
+                        var OrderNo = ConfirmOrder(regno, cbal, OfferId, Amount, Description, iccid, chassis);
                         // Only a non-empty order number other than "0" counts as a confirmed
                         // order.
                         if (!string.IsNullOrEmpty(OrderNo) && OrderNo != "0" && OrderNo.Length > 0)
                         {
-                            for (int i = FragmentManager.BackStackEntryCount; i > 0; i--)
-                            {
-                                FragmentManager.PopBackStack(0, 0);
-                            }
+                            FragmentManager.PopBackStack(null, 1);
 
                             var fragment = new PaymentActivity();
 
@@ -148,7 +140,7 @@ namespace WELVONOR.Fragments
                             fragment.Arguments = args;
 
                             var transaction = Activity.SupportFragmentManager.BeginTransaction();
-                            transaction.Replace(Resource.Id.homelayout, fragment);
+                            transaction.Replace(Resource.Id.frame_layout, fragment);
                             transaction.Commit();
 
                         }

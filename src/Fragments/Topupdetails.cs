@@ -205,7 +205,7 @@ namespace WELVONOR.Fragments
             bundle.PutString("iccid", iccid);
             bundle.PutString("chassis", chassis);
             prompt.Arguments = bundle;
-            transaction.Replace(Resource.Id.fragmentContainer, prompt);
+            transaction.Replace(Resource.Id.frame_layout, prompt);
             // Added to the back stack so Back returns from the confirmation screen to this one.
             transaction.AddToBackStack(null);
             transaction.Commit();
@@ -225,7 +225,7 @@ namespace WELVONOR.Fragments
             bundle.PutString("iccid", iccid);
             bundle.PutString("chassis", chassis);
             prompt.Arguments = bundle;
-            transaction.Replace(Resource.Id.fragmentContainer, prompt);
+            transaction.Replace(Resource.Id.frame_layout, prompt);
             transaction.AddToBackStack(null);
             transaction.Commit();
         }
@@ -244,7 +244,7 @@ namespace WELVONOR.Fragments
             bundle.PutString("iccid", iccid);
             bundle.PutString("chassis", chassis);
             prompt.Arguments = bundle;
-            transaction.Replace(Resource.Id.fragmentContainer, prompt);
+            transaction.Replace(Resource.Id.frame_layout, prompt);
             transaction.AddToBackStack(null);
             transaction.Commit();
         }

@@ -56,10 +56,10 @@ namespace WELVONOR.Fragments
             var list = db.Table<TPOrderHistory>().ToList();
             TPOrderHistory orderHist = list.Where(x => x.Email.ToUpper() == email && x.OrderNo == orderNo && x.Deleted == false).FirstOrDefault();
 
+            if (orderHist == null) return view;
             var listMyCar = db.Table<MyCarList>().ToList();
-            // Needs both the order and the matching car row; either missing throws on the
-            // dereferences below.
             MyCarList mycarlist = listMyCar.Where(x => x.Email.ToUpper() == email && x.RegNo == orderHist.RegNo.ToString() && x.Deleted == false).FirstOrDefault();
+            if (mycarlist == null) return view;
 
             string iccid = orderHist.IccId.ToString();
             string regNo = orderHist.RegNo.ToString();
@@ -77,16 +77,12 @@ namespace WELVONOR.Fragments
                 bundle.PutString("model", model);
                 prompt.Arguments = bundle;
 
-                // Empties the back stack one entry at a time so the next screen becomes the root
+                // Empties the back stack so the next screen becomes the root
                 // and Back does not return to payment screens.
-                for (int i = FragmentManager.BackStackEntryCount; i > 0; i--)
-                {
-                    FragmentManager.PopBackStack(0, 0);
-
-                }
+                FragmentManager.PopBackStack(null, 1);
 
                 FragmentTransaction transaction = Activity.SupportFragmentManager.BeginTransaction();
-                transaction.Replace(Resource.Id.fragmentContainer, prompt);
+                transaction.Replace(Resource.Id.frame_layout, prompt);
                 transaction.Commit();
             };
 
@@ -98,14 +94,10 @@ namespace WELVONOR.Fragments
                 bundle.PutString("regno", regNo);
                 prompt.Arguments = bundle;
 
-                for (int i = FragmentManager.BackStackEntryCount; i > 0; i--)
-                {
-                    FragmentManager.PopBackStack(0, 0);
-
-                }
+                FragmentManager.PopBackStack(null, 1);
 
                 FragmentTransaction transaction = Activity.SupportFragmentManager.BeginTransaction();
-                transaction.Replace(Resource.Id.fragmentContainer, prompt);
+                transaction.Replace(Resource.Id.frame_layout, prompt);
                 transaction.Commit();
 
 

@@ -65,7 +65,7 @@ namespace WELVONOR.Services
 
             // Request code 0 is shared by all three senders, and OneShot lets the pending intent
             // fire only once.
-            var pendingIntent = PendingIntent.GetActivity(this, 0, intent, PendingIntentFlags.OneShot);
+            var pendingIntent = PendingIntent.GetActivity(this, 0, intent, PendingIntentFlags.OneShot | PendingIntentFlags.Immutable);
 
             // From Android 8 (API 26) a notification must name a channel. The channel ID set on
             // the builder must match the one created below.
@@ -124,7 +124,7 @@ namespace WELVONOR.Services
         {
             var intent = new Intent(this, typeof(MainActivity));
             intent.AddFlags(ActivityFlags.ClearTop);
-            var pendingIntent = PendingIntent.GetActivity(this, 0, intent, PendingIntentFlags.OneShot);
+            var pendingIntent = PendingIntent.GetActivity(this, 0, intent, PendingIntentFlags.OneShot | PendingIntentFlags.Immutable);
 
             if (Build.VERSION.SdkInt >= BuildVersionCodes.O)
             {
@@ -176,7 +176,7 @@ namespace WELVONOR.Services
         {
             var intent = new Intent(this, typeof(ForgotActivity));
             intent.AddFlags(ActivityFlags.ClearTop);
-            var pendingIntent = PendingIntent.GetActivity(this, 0, intent, PendingIntentFlags.OneShot);
+            var pendingIntent = PendingIntent.GetActivity(this, 0, intent, PendingIntentFlags.OneShot | PendingIntentFlags.Immutable);
 
             if (Build.VERSION.SdkInt >= BuildVersionCodes.O)
             {

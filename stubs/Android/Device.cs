@@ -350,6 +350,9 @@ namespace AndroidStub
                     case "time" when w.Length == 3:
                         Reply(TopDialog is TimePickerDialog tp ? tp.Answer(Int(w[1]), Int(w[2])) : "no time picker shown");
                         return;
+                    case "notification":
+                        if (!NotificationManager.Instance.Tap()) Device.Print("no notification");
+                        return;
                     case "alarm":
                         if (AlarmManager.Instance.Fire() == 0) Device.Print("no alarm set");
                         return;

@@ -20,6 +20,20 @@ namespace WELVONOR.Tests
             UiThread.WaitIdle();
         }
 
+        // The app started again (a new process), its data folder kept unless asked; returns what the launch printed.
+        public string Relaunch(bool keepData = true)
+        {
+            var kept = DataDir + "-kept";
+            if (Directory.Exists(kept)) Directory.Delete(kept, true);
+            if (keepData) Directory.Move(DataDir, kept);
+            var output = new StringWriter();
+            Device.Boot(typeof(WELVONOR.Droid.SplashActivity).Assembly, DataDir, output);
+            if (keepData) { Directory.Delete(DataDir, true); Directory.Move(kept, DataDir); }
+            Device.Launch();
+            UiThread.WaitIdle();
+            return output.ToString();
+        }
+
         public string Do(params string[] commands)
         {
             var output = "";

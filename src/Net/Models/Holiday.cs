@@ -2,8 +2,7 @@ namespace WELVONOR.Net.Models
 {
     /// <summary>
     /// A public holiday or outlet closure. State is "FEDERAL", a state name, or the outlet code when
-    /// TYPE is "OUT". DateFrom is kept as the device writes DateTime.ToString(), which the booking
-    /// screens compare it with.
+    /// TYPE is "OUT". DateFrom is the day as date text.
     /// </summary>
     public class Holiday
     {

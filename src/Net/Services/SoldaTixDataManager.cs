@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Net.Http;
@@ -34,7 +33,7 @@ namespace WELVONOR.Net.Services
         /// <summary>First run: every shared table the screens read.</summary>
         public Task<string> SyncAsync()
         {
-            return Join(Pull<Outlet>(), Pull<Product>(), Pull<ServicePackage>(), Pull<Holiday>(StoreHolidays), Pull<Procare>(),
+            return Join(Pull<Outlet>(), Pull<Product>(), Pull<ServicePackage>(), Pull<Holiday>(), Pull<Procare>(),
                 Pull<TdModel>(), Pull<Promotion>(), Pull<New>(StoreNews));
         }
 
@@ -146,18 +145,6 @@ namespace WELVONOR.Net.Services
             var read = db.Table<New>().ToList().ToDictionary(x => x.Id, x => x.IsRead);
             foreach (var row in rows)
                 row.IsRead = read.TryGetValue(row.Id, out var isRead) ? isRead : 0;
-            return Replace(db, rows);
-        }
-
-        /// <summary>
-        /// The booking screens compare DateFrom with DateTime.ToString() of the chosen day, so the
-        /// server's ISO dates are stored in that form.
-        /// </summary>
-        static int StoreHolidays(SQLiteConnection db, List<Holiday> rows)
-        {
-            foreach (var row in rows)
-                if (DateTime.TryParse(row.DateFrom, CultureInfo.InvariantCulture, DateTimeStyles.RoundtripKind, out var date))
-                    row.DateFrom = date.Date.ToString();
             return Replace(db, rows);
         }
 

@@ -360,6 +360,8 @@ namespace Android.App
     public class Notification : Java.Lang.Object
     {
         internal string Title, Text, ChannelId;
+        internal PendingIntent ContentIntent;
+        internal bool AutoCancel;
 
         public class Style : Java.Lang.Object
         {
@@ -380,9 +382,9 @@ namespace Android.App
             public Builder SetContentTitle(string title) { n.Title = title; return this; }
             public Builder SetContentText(string text) { n.Text = text; return this; }
             public Builder SetSmallIcon(int icon) => this;
-            public Builder SetAutoCancel(bool autoCancel) => this;
+            public Builder SetAutoCancel(bool autoCancel) { n.AutoCancel = autoCancel; return this; }
             public Builder SetChannelId(string channelId) { n.ChannelId = channelId; return this; }
-            public Builder SetContentIntent(PendingIntent intent) => this;
+            public Builder SetContentIntent(PendingIntent intent) { n.ContentIntent = intent; return this; }
             public Builder SetStyle(Style style) { this.style = style; return this; }
             public Notification Build()
             {
@@ -411,10 +413,25 @@ namespace Android.App
         public static NotificationManager FromContext(Context context) => Instance;
         public void CreateNotificationChannel(NotificationChannel channel) { lock (Channels) Channels[channel.Id] = channel; }
 
+        int lastId;
+
         public void Notify(int id, Notification notification)
         {
-            lock (Shown) Shown[id] = notification;
+            lock (Shown) { Shown[id] = notification; lastId = id; }
             Device.Print($"[notification] {notification.Title}: {notification.Text}");
+        }
+
+        // The user taps the newest notification: its content intent is sent; auto-cancel removes it.
+        internal bool Tap()
+        {
+            Notification n;
+            lock (Shown)
+            {
+                if (!Shown.TryGetValue(lastId, out n)) return false;
+                if (n.AutoCancel) Shown.Remove(lastId);
+            }
+            n.ContentIntent?.Send();
+            return true;
         }
 
     }

@@ -107,7 +107,8 @@ namespace Firebase.Messaging
         internal RemoteMessage(string from, System.Collections.Generic.IDictionary<string, string> data)
         {
             From = from;
-            if (data.TryGetValue("title", out var title) && data.TryGetValue("body", out var body))
+            // title and body alone make a notification message; with any other key it is a data message.
+            if (data.Count == 2 && data.TryGetValue("title", out var title) && data.TryGetValue("body", out var body))
             {
                 notification = new Notification(title, body);
                 data.Remove("title");

@@ -103,7 +103,7 @@ namespace AndroidX.Fragment.App
 
         internal readonly List<Fragment> added = new List<Fragment>();
         readonly List<BackStackRecord> backStack = new List<BackStackRecord>();
-        readonly List<FragmentTransaction> pending = new List<FragmentTransaction>();
+        readonly List<Action> pending = new List<Action>();
         readonly FragmentActivity activity;
         int nextIndex, hostState;
 
@@ -125,7 +125,13 @@ namespace AndroidX.Fragment.App
             if (Host == null || Host.IsDestroyed) throw new Java.Lang.IllegalStateException("Activity has been destroyed");
             if (!allowStateLoss && activity != null && activity.created && !activity.started && !activity.IsFinishing)
                 throw new Java.Lang.IllegalStateException("Can not perform this action after onSaveInstanceState");
-            pending.Add(t);
+            Schedule(() => Run(t));
+        }
+
+        // Commits and asynchronous pops share one queue and run in the order they were asked for.
+        void Schedule(Action op)
+        {
+            pending.Add(op);
             UiThread.Post(() => ExecutePendingTransactions());
         }
 
@@ -134,9 +140,9 @@ namespace AndroidX.Fragment.App
             bool any = false;
             while (pending.Count > 0)
             {
-                var t = pending[0];
+                var op = pending[0];
                 pending.RemoveAt(0);
-                Run(t);
+                op();
                 any = true;
             }
             return any;
@@ -294,29 +300,44 @@ namespace AndroidX.Fragment.App
             }
         }
 
-        public void PopBackStack() => UiThread.Post(() => PopBackStackImmediate());
-        public void PopBackStack(int id, int flags) => UiThread.Post(() => PopBackStackImmediate(id, flags));
-        public void PopBackStack(string name, int flags) => UiThread.Post(() => PopBackStackImmediate(name, flags));
+        public void PopBackStack() => Schedule(() => PopLast());
+        public void PopBackStack(int id, int flags)
+        {
+            if (id < 0) throw new Java.Lang.IllegalArgumentException("Bad id: " + id);
+            Schedule(() => PopId(id, flags));
+        }
+        public void PopBackStack(string name, int flags) => Schedule(() => PopName(name, flags));
 
         public bool PopBackStackImmediate()
         {
             ExecutePendingTransactions();
-            if (backStack.Count == 0) return false;
-            Pop(backStack.Count - 1);
-            return true;
+            return PopLast();
         }
 
         public bool PopBackStackImmediate(int id, int flags)
         {
             if (id < 0) throw new Java.Lang.IllegalArgumentException("Bad id: " + id);
             ExecutePendingTransactions();
-            int index = backStack.FindLastIndex(b => b.Index == id);
-            return PopTo(index, flags);
+            return PopId(id, flags);
         }
 
         public bool PopBackStackImmediate(string name, int flags)
         {
             ExecutePendingTransactions();
+            return PopName(name, flags);
+        }
+
+        bool PopLast()
+        {
+            if (backStack.Count == 0) return false;
+            Pop(backStack.Count - 1);
+            return true;
+        }
+
+        bool PopId(int id, int flags) => PopTo(backStack.FindLastIndex(b => b.Index == id), flags);
+
+        bool PopName(string name, int flags)
+        {
             if (name == null) return (flags & PopBackStackInclusive) != 0 ? PopTo(0, flags) : PopTo(backStack.Count - 1, PopBackStackInclusive);
             return PopTo(backStack.FindLastIndex(b => b.Name == name), flags);
         }

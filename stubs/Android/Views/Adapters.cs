@@ -89,11 +89,10 @@ namespace Android.Widget
         IAdapter adapter;
         bool dirty;
 
-        protected AdapterView(Context context) : base(context) { }
+        protected AdapterView(Context context) : base(context) { Clickable = true; }
 
         public event EventHandler<ItemClickEventArgs> ItemClick;
         public event EventHandler<ItemSelectedEventArgs> ItemSelected;
-        public event EventHandler<NothingSelectedEventArgs> NothingSelected;
 
         public class ItemClickEventArgs : EventArgs
         {
@@ -111,12 +110,6 @@ namespace Android.Widget
             public View View { get; }
             public int Position { get; }
             public long Id { get; }
-        }
-
-        public class NothingSelectedEventArgs : EventArgs
-        {
-            public NothingSelectedEventArgs(AdapterView parent) { Parent = parent; }
-            public AdapterView Parent { get; }
         }
 
         internal IAdapter RawAdapter
@@ -141,7 +134,8 @@ namespace Android.Widget
         protected virtual void AdapterSet() { }
 
         internal override IEnumerable<View> Children => rows;
-        public IReadOnlyList<View> Rows => rows;
+        IReadOnlyList<View> IRows.Rows => rows;
+        bool IRows.ClickRow(int position) => ClickRow(position);
 
         // After a data change, asks the adapter for every row, handing back the row view it made last time as convertView.
         internal override void Layout()
@@ -161,20 +155,17 @@ namespace Android.Widget
 
         internal virtual View RowView(int position, View convertView) => adapter.GetView(position, convertView, this);
 
-        public bool PerformItemClick(View view, int position, long id)
+        internal int RowOf(View row) => rows.IndexOf(row);
+
+        internal virtual bool ClickRow(int position)
         {
             if (ItemClick == null) return false;
-            ItemClick(this, new ItemClickEventArgs(this, view, position, id));
+            ItemClick(this, new ItemClickEventArgs(this, rows[position], position, adapter.GetItemId(position)));
             return true;
         }
 
-        public virtual bool ClickRow(int position) => PerformItemClick(rows[position], position, adapter.GetItemId(position));
-
-        protected void RaiseSelected(View view, int position)
-        {
-            if (position >= 0) ItemSelected?.Invoke(this, new ItemSelectedEventArgs(this, view, position, adapter.GetItemId(position)));
-            else NothingSelected?.Invoke(this, new NothingSelectedEventArgs(this));
-        }
+        protected void RaiseSelected(View view, int position) =>
+            ItemSelected?.Invoke(this, new ItemSelectedEventArgs(this, view, position, adapter.GetItemId(position)));
     }
 
     public abstract class AbsListView : AdapterView
@@ -200,7 +191,6 @@ namespace Android.Widget
         public Java.Lang.Object SelectedItem => GetItemAtPosition(selected);
 
         public void SetSelection(int position) { selected = position >= 0 && position < Count ? position : selected; Report(); }
-        public void SetSelection(int position, bool animate) => SetSelection(position);
 
         protected override void AdapterSet() { reported = -1; selected = -1; }
 
@@ -215,22 +205,23 @@ namespace Android.Widget
         {
             if (selected == reported) return;
             reported = selected;
-            selectedView = selected < 0 ? null : RawAdapter.GetView(selected, selectedView, this);
+            if (selected < 0) return;
+            selectedView = RawAdapter.GetView(selected, selectedView, this);
             RaiseSelected(selectedView, selected);
         });
 
         internal override View RowView(int position, View convertView) => Adapter.GetDropDownView(position, convertView, this);
 
-        public override bool ClickRow(int position) { SetSelection(position); return true; }
+        internal override bool ClickRow(int position) { SetSelection(position); return true; }
 
-        internal override string Describe() => selected < 0 ? "" : $" selected={selected} \"{SelectedItem}\"";
+        internal override string Describe() => selected < 0 ? "" : $" selected={selected} " + ViewCommands.Quote(SelectedItem?.ToString() ?? "null");
     }
 }
 
 namespace AndroidStub
 {
     // Views whose rows come from an adapter; the device numbers these rows.
-    public interface IRows
+    interface IRows
     {
         IReadOnlyList<Android.Views.View> Rows { get; }
         bool ClickRow(int position);

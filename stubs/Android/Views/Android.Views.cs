@@ -1,4 +1,4 @@
-// Stands in for Android.Views (View, ViewGroup, menus, window flags, gravity) as Xamarin.Android binds them.
+// Stands in for Android.Views (View, ViewGroup, menus, window manager, gravity) as Xamarin.Android binds them.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -17,10 +17,10 @@ namespace Android.Views
         public View(Context context) { Context = context; }
 
         public Context Context { get; }
-        public virtual int Id { get; set; }
+        public int Id { get; set; }
         public Java.Lang.Object Tag { get; set; }
         public ViewStates Visibility { get; set; }
-        public virtual bool Enabled { get; set; } = true;
+        public bool Enabled { get; set; } = true;
         public bool Clickable { get; set; }
         internal bool Focusable { get; set; }
         public IViewParent Parent { get; internal set; }
@@ -34,6 +34,8 @@ namespace Android.Views
             Click(this, EventArgs.Empty);
             return true;
         }
+
+        internal bool TakesClicks => Clickable || Click != null;
 
         public virtual View FindViewById(int id) => id != 0 && Id == id ? this : null;
         public T FindViewById<T>(int id) where T : View => (T)FindViewById(id);

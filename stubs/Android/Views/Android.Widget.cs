@@ -20,7 +20,9 @@ namespace Android.Widget
 
         Toast(string text) { this.text = text; }
 
-        public static Toast MakeText(Context context, string text, ToastLength duration) => new Toast(text);
+        // As on Android, only a thread with a looper (here: the UI thread) can make a toast.
+        public static Toast MakeText(Context context, string text, ToastLength duration) => UiThread.IsCurrent ? new Toast(text)
+            : throw new Java.Lang.RuntimeException("Can't toast on a thread that has not called Looper.prepare()");
 
         public void Show() => Device.Print("[toast] " + text);
     }
@@ -64,7 +66,7 @@ namespace Android.Widget
 
     public class EditText : TextView
     {
-        public EditText(Context context) : base(context) { Focusable = true; }
+        public EditText(Context context) : base(context) { Focusable = true; Clickable = true; }
     }
 
     public class Button : TextView

@@ -13,7 +13,6 @@ namespace Android.Graphics
         public Color(int r, int g, int b) : this(unchecked((int)0xff000000) | r << 16 | g << 8 | b) { }
 
         public int ToArgb() => argb;
-        public override string ToString() => "#" + argb.ToString("x8");
 
         public static Color ParseColor(string colorString)
         {
@@ -35,16 +34,16 @@ namespace Android.Graphics
 
     public class PorterDuff : Java.Lang.Object
     {
-        public enum Mode { Clear, Src, Dst, SrcOver, DstOver, SrcIn, DstIn, SrcOut, DstOut, SrcAtop, DstAtop, Xor, Darken, Lighten, Multiply, Screen, Add, Overlay }
+        public enum Mode { Multiply = 13 }
     }
 
     // A bitmap the stand-in cannot draw: it keeps where it was decoded from, and decoding fails (null) as on
     // Android when the source is missing or is not an image.
     public class Bitmap : Java.Lang.Object
     {
-        internal Bitmap(string source) { Source = source; }
-        public string Source { get; }
-        public override string ToString() => Source;
+        readonly string source;
+        internal Bitmap(string source) { this.source = source; }
+        public override string ToString() => source;
 
         internal static bool IsImage(byte[] b, int offset, int length) =>
             length >= 4 && (b[offset] == 0x89 && b[offset + 1] == (byte)'P'

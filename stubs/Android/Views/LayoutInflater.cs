@@ -46,8 +46,7 @@ namespace Android.Views
             string tag = e.Name.LocalName;
             if (tag == "include")
             {
-                var included = AppResources.Xml("layout", Attr(e, "layout").Split('/').Last());
-                var v = Create(included);
+                var v = Create(Included(e));
                 int id = ResId(Attr(e, "id"));
                 if (id != 0) v.Id = id;
                 ReadCommon(e, v);
@@ -65,10 +64,14 @@ namespace Android.Views
             return view;
         }
 
+        static XElement Included(XElement include) =>
+            AppResources.Xml("layout", Attr(include, "layout")?.Split('/').Last() ?? "")
+            ?? throw new InflateException("You must specify a valid layout reference: " + Attr(include, "layout"));
+
         void AddChildren(XElement e, ViewGroup group)
         {
             foreach (var child in e.Elements())
-                if (child.Name.LocalName == "merge") AddChildren(AppResources.Xml("layout", Attr(child, "layout").Split('/').Last()), group);
+                if (child.Name.LocalName == "include" && Included(child).Name.LocalName == "merge") AddChildren(Included(child), group);
                 else if (child.Name.LocalName != "requestFocus") group.AddView(Create(child));
         }
 
@@ -111,12 +114,20 @@ namespace Android.Views
         static Type FindType(string tag)
         {
             if (tag == null) return null;
-            var key = tag.ToLowerInvariant();
-            if (viewTypes == null || !viewTypes.ContainsKey(key) && !viewTypes.ContainsKey("com." + key)) viewTypes = LoadViewTypes();
-            if (!tag.Contains('.'))
-                foreach (var ns in new[] { "android.widget.", "android.views.", "android.webkit." })
-                    if (viewTypes.TryGetValue(ns + key, out var t)) return t;
-            foreach (var name in new[] { key, key.StartsWith("com.google.") ? key.Substring(11) : null, key.StartsWith("com.") ? key.Substring(4) : null })
+            viewTypes ??= LoadViewTypes();
+            var type = Lookup(tag.ToLowerInvariant());
+            if (type == null) { viewTypes = LoadViewTypes(); type = Lookup(tag.ToLowerInvariant()); }
+            return type;
+        }
+
+        // A bare tag is a platform view; a dotted one is the .NET type of that full name, where Java's
+        // com.google. / com. package prefixes may be missing from the .NET name.
+        static Type Lookup(string key)
+        {
+            var names = key.Contains('.')
+                ? new[] { key, key.StartsWith("com.google.") ? key.Substring(11) : null, key.StartsWith("com.") ? key.Substring(4) : null }
+                : new[] { "android.widget." + key, "android.views." + key, "android.webkit." + key };
+            foreach (var name in names)
                 if (name != null && viewTypes.TryGetValue(name, out var t)) return t;
             return null;
         }
@@ -128,7 +139,8 @@ namespace Android.Views
             if (Device.App != null)
             {
                 assemblies.Add(Device.App);
-                foreach (var file in System.IO.Directory.GetFiles(System.IO.Path.GetDirectoryName(Device.App.Location), "*.dll"))
+                var dir = System.IO.Path.GetDirectoryName(Device.App.Location);
+                foreach (var file in string.IsNullOrEmpty(dir) ? new string[0] : System.IO.Directory.GetFiles(dir, "*.dll"))
                     try
                     {
                         var a = Assembly.Load(AssemblyName.GetAssemblyName(file));

@@ -137,27 +137,22 @@ namespace Android.Gms.Maps.Model
         public double Longitude { get; }
     }
 
-    public sealed class BitmapDescriptor : Java.Lang.Object
-    {
-        internal BitmapDescriptor(int resourceId) { ResourceId = resourceId; }
-        internal int ResourceId { get; }
-    }
+    public sealed class BitmapDescriptor : Java.Lang.Object { }
 
     public static class BitmapDescriptorFactory
     {
-        public static BitmapDescriptor FromResource(int resourceId) => new BitmapDescriptor(resourceId);
+        public static BitmapDescriptor FromResource(int resourceId) => new BitmapDescriptor();
     }
 
     public class MarkerOptions : Java.Lang.Object
     {
-        public LatLng Position { get; private set; }
-        public string Title { get; private set; }
-        public string Snippet { get; private set; }
-        public BitmapDescriptor Icon { get; private set; }
+        internal LatLng Position { get; private set; }
+        internal string Title { get; private set; }
+        internal string Snippet { get; private set; }
         public MarkerOptions SetPosition(LatLng position) { Position = position; return this; }
         public MarkerOptions SetTitle(string title) { Title = title; return this; }
         public MarkerOptions SetSnippet(string snippet) { Snippet = snippet; return this; }
-        public MarkerOptions SetIcon(BitmapDescriptor icon) { Icon = icon; return this; }
+        public MarkerOptions SetIcon(BitmapDescriptor icon) => this;
     }
 
     public sealed class Marker : Java.Lang.Object
@@ -167,15 +162,14 @@ namespace Android.Gms.Maps.Model
         internal Marker(GoogleMap map, MarkerOptions options)
         {
             this.map = map;
-            Position = options.Position ?? throw new Java.Lang.IllegalArgumentException("no position");
+            Position = options.Position ?? throw new Java.Lang.IllegalArgumentException("latlng cannot be null - a position is required.");
             Title = options.Title;
             Snippet = options.Snippet;
         }
 
-        public LatLng Position { get; set; }
-        public string Title { get; set; }
-        public string Snippet { get; set; }
-        public Java.Lang.Object Tag { get; set; }
+        public LatLng Position { get; }
+        public string Title { get; }
+        public string Snippet { get; }
         public void Remove() => map.Markers.Remove(this);
     }
 }

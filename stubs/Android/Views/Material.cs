@@ -1,4 +1,4 @@
-// Stands in for the support views: ViewPager/PagerAdapter, DrawerLayout, AppCompat Toolbar, GravityCompat, Material TabLayout and NavigationView.
+// Stands in for the support views: ViewPager/PagerAdapter, DrawerLayout, AppCompat Toolbar, GravityCompat, Material TabLayout, NavigationView, BottomNavigationView.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -158,7 +158,7 @@ namespace AndroidX.Core.View
 {
     public static class GravityCompat
     {
-        public const int Start = 8388611, End = 8388613;
+        public const int Start = 8388611;
     }
 }
 
@@ -167,16 +167,7 @@ namespace AndroidX.AppCompat.Widget
     public class Toolbar : ViewGroup
     {
         public Toolbar(Context context) : base(context) { }
-        public string Title { get; set; }
-        public int NavigationIcon { get; private set; }
-        public void SetNavigationIcon(int resId) => NavigationIcon = resId;
-
-        internal override void Inflated(XElement e)
-        {
-            if (LayoutInflater.Attr(e, "title") is string t) Title = AppResources.Resolve(t);
-        }
-
-        internal override string Describe() => Title == null ? "" : " " + ViewCommands.Quote(Title);
+        public void SetNavigationIcon(int resId) { }
     }
 }
 
@@ -192,7 +183,7 @@ namespace Google.Android.Material.Tabs
 
         public TabLayout(Context context) : base(context) { }
 
-        public int TabCount => pager?.Adapter?.Count ?? 0;
+        int TabCount => pager?.Adapter?.Count ?? 0;
 
         public void SetupWithViewPager(ViewPager viewPager) => SetupWithViewPager(viewPager, true);
 
@@ -209,7 +200,7 @@ namespace Google.Android.Material.Tabs
         void PageChanged(int position) => selected = position;
         void AdapterChanged() => selected = 0;
 
-        public bool SelectTab(int position)
+        internal bool SelectTab(int position)
         {
             if (position < 0 || position >= TabCount) return false;
             selected = position;
@@ -240,14 +231,13 @@ namespace Google.Android.Material.Navigation
             public IMenuItem MenuItem { get; }
         }
 
-        public IMenu Menu { get; } = new ViewMenu();
+        internal ViewMenu Menu { get; } = new ViewMenu();
         public View GetHeaderView(int index) => index >= 0 && index < headers.Count ? headers[index] : null;
 
         public void SetCheckedItem(int id)
         {
-            var menu = (ViewMenu)Menu;
-            if (menu.FindItem(id) == null) return;
-            foreach (var item in menu.Items) item.SetChecked(item.ItemId == id);
+            if (Menu.FindItem(id) == null) return;
+            foreach (var item in Menu.Items) item.SetChecked(item.ItemId == id);
         }
 
         internal override void Inflated(XElement e)
@@ -263,7 +253,7 @@ namespace Google.Android.Material.Navigation
         }
 
         internal override IEnumerable<string> DumpLines() =>
-            ((ViewMenu)Menu).Items.Where(i => i.IsVisible).Select(i => $"{AppResources.Name(i.ItemId) ?? "-"} MenuItem {ViewCommands.Quote(i.TitleFormatted.ToString())}{(i.IsChecked ? " checked" : "")}");
+            Menu.Items.Where(i => i.IsVisible).Select(i => $"{AppResources.Name(i.ItemId) ?? "-"} MenuItem {ViewCommands.Quote(i.TitleFormatted.ToString())}{(i.IsChecked ? " checked" : "")}");
 
         internal bool Select(IMenuItem item)
         {

@@ -15,7 +15,7 @@ namespace AndroidX.RecyclerView.Widget
         LayoutManager layoutManager;
         bool dirty;
 
-        public RecyclerView(Context context) : base(context) { }
+        public RecyclerView(Context context) : base(context) { Clickable = true; }
 
         public void SetLayoutManager(LayoutManager layout) => layoutManager = layout;
 
@@ -31,7 +31,7 @@ namespace AndroidX.RecyclerView.Widget
         void MarkDirty() { dirty = true; PostLayout(); }
 
         internal override IEnumerable<View> Children => holders.Select(h => h.ItemView);
-        public IReadOnlyList<View> Rows => holders.Select(h => h.ItemView).ToList();
+        IReadOnlyList<View> IRows.Rows => holders.Select(h => h.ItemView).ToList();
 
         // Without a layout manager RecyclerView lays out nothing, as on Android. Otherwise every row gets a
         // holder (kept while its view type stays the same) bound to its position.
@@ -59,7 +59,7 @@ namespace AndroidX.RecyclerView.Widget
             base.Layout();
         }
 
-        public bool ClickRow(int position) => holders[position].ItemView.PerformClick();
+        bool IRows.ClickRow(int position) => holders[position].ItemView.PerformClick();
 
         public abstract class Adapter : Java.Lang.Object
         {

@@ -26,10 +26,8 @@ namespace AndroidStub
             if (v.Visibility != ViewStates.Visible) return;
             var indent = new string(' ', depth * 2);
             w.WriteLine($"{indent}{prefix}{IdName(v.Id)} {v.GetType().Name}{v.Describe()}{(v.Enabled ? "" : " disabled")}");
-            if (v is IRows list)
-                for (int i = 0; i < list.Rows.Count; i++) Dump(list.Rows[i], w, depth + 1, $"[{i}] ");
-            else
-                foreach (var c in v.Children) Dump(c, w, depth + 1, "");
+            int row = 0;
+            foreach (var c in v.Children) Dump(c, w, depth + 1, v is IRows ? $"[{row++}] " : "");
             foreach (var line in v.DumpLines()) w.WriteLine($"{indent}  {line}");
         }
 
@@ -58,8 +56,19 @@ namespace AndroidStub
         {
             var v = Find(root, id);
             if (v == null) return false;
-            if (Usable(v)) v.PerformClick();
+            if (Usable(v)) Click(v);
             return true;
+        }
+
+        // As a touch does: the tapped view takes the click if it is clickable, else the nearest clickable
+        // parent, or the list whose row it is in.
+        static void Click(View v)
+        {
+            for (; v != null; v = v.Parent as View)
+            {
+                if (v.TakesClicks) { v.PerformClick(); return; }
+                if (v.Parent is AdapterView list) { list.ClickRow(list.RowOf(v)); return; }
+            }
         }
 
         public static bool TapRow(View root, string listId, int n, string idInRow)
@@ -71,7 +80,7 @@ namespace AndroidStub
 
         public static bool Type(View root, string id, string text)
         {
-            if (!(Find(root, id) is TextView v)) return false;
+            if (!(Find(root, id) is EditText v)) return false;
             if (Usable(v)) v.Text = text;
             return true;
         }
@@ -104,7 +113,7 @@ namespace AndroidStub
         {
             root.Layout();
             foreach (var nav in root.ViewTree().OfType<NavigationView>())
-                if (((ViewMenu)nav.Menu).Find(itemId) is IMenuItem item && nav.Select(item)) return true;
+                if (nav.Menu.Find(itemId) is IMenuItem item && nav.Select(item)) return true;
             return false;
         }
 
