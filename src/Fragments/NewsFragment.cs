@@ -5,6 +5,7 @@ using Android.Views;
 using Android.Widget;
 using AndroidX.Fragment.App;
 using Com.Nex3z.Notificationbadge;
+using Google.Android.Material.Navigation;
 using SQLite;
 using WELVONOR.Net.Models;
 
@@ -33,9 +34,9 @@ namespace WELVONOR.Fragments
             }
             listNews.Adapter = new ArrayAdapter<string>(Activity, Android.Resource.Layout.SimpleListItem1, news.Select(x => x.Title + "\n" + x.Description).ToList());
 
-            var badge = Activity.FindViewById<NotificationBadge>(Resource.Id.badge);
-            if (badge != null)
-                badge.SetNumber(0);
+            var navigationView = Activity.FindViewById<NavigationView>(Resource.Id.navigationView);
+            if (navigationView != null)
+                navigationView.GetHeaderView(0).FindViewById<NotificationBadge>(Resource.Id.badge).SetNumber(0);
 
             return view;
         }

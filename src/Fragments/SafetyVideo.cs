@@ -146,7 +146,8 @@ namespace WELVONOR.Fragments
 
                 HttpResponseMessage response = await client.SendAsync(request);
                 string promoVid = await response.Content.ReadAsStringAsync();
-                WELVONOR.Net.Helpers.Settings.SafetyVideoString = promoVid;
+                if (response.IsSuccessStatusCode)
+                    WELVONOR.Net.Helpers.Settings.SafetyVideoString = promoVid;
                 Items = JsonConvert.DeserializeObject<List<YouTube>>(promoVid);
             }
             catch (Exception ex)
@@ -251,19 +252,9 @@ namespace WELVONOR.Fragments
             }
         }
 
-        public void onDestroy()
+        public override void OnDestroy()
         {
             base.OnDestroy();
-            youtubeFrag.Dispose();
-        }
-        public void onPause()
-        {
-            base.OnPause();
-            youtubeFrag.Dispose();
-        }
-        public void onStop()
-        {
-            base.OnStop();
             youtubeFrag.Dispose();
         }
     }

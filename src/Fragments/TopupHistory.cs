@@ -51,11 +51,10 @@ namespace WELVONOR.Fragments
 
             lock (dbLock)
             {
-                // This read's result is discarded; it only opens the connection and touches the
-                // table before the sync.
+                // Only opens the connection and makes sure the table exists before the sync.
                 using (var db = new SQLiteConnection(dbPath))
                 {
-                    var list = db.Table<TPOrderHistory>().ToList();
+                    db.CreateTable<TPOrderHistory>();
                 }
             }
 

@@ -28,7 +28,8 @@ namespace AndroidStub
         static StringBuilder capture;
         static readonly XNamespace android = "http://schemas.android.com/apk/res/android";
 
-        internal static string Package = "app", VersionName = "1.0";
+        internal static string Package = "app";
+        public static string VersionName { get; internal set; } = "1.0";
         internal static int VersionCode = 1;
         internal static HashSet<string> Permissions = new HashSet<string>();
 
@@ -50,6 +51,7 @@ namespace AndroidStub
             App = app;
             Out = output ?? TextWriter.Null;
             Online = true;
+            Latitude = Longitude = 0; PlaceName = null;
             ActivityStack.Reset();
             Dialog.Showing.Clear();
             PendingIntent.Reset();
@@ -247,8 +249,9 @@ namespace AndroidStub
         {
             Load();
             if (!kinds.TryGetValue(type, out var t)) return 0;
-            var f = t.GetFields(BindingFlags.Public | BindingFlags.Static)
-                .FirstOrDefault(x => string.Equals(x.Name, name, StringComparison.OrdinalIgnoreCase));
+            var fields = t.GetFields(BindingFlags.Public | BindingFlags.Static);
+            var f = fields.FirstOrDefault(x => x.Name == name)
+                ?? fields.FirstOrDefault(x => string.Equals(x.Name, name, StringComparison.OrdinalIgnoreCase));
             return f == null ? 0 : (int)f.GetValue(null);
         }
 
@@ -356,10 +359,10 @@ namespace AndroidStub
                     case "alarm":
                         if (AlarmManager.Instance.Fire() == 0) Device.Print("no alarm set");
                         return;
-                    case "location" when w.Length == 3 &&
+                    case "location" when w.Length >= 3 &&
                         double.TryParse(w[1], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out var lat) &&
                         double.TryParse(w[2], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out var lon):
-                        Device.Latitude = lat; Device.Longitude = lon; return;
+                        Device.Latitude = lat; Device.Longitude = lon; Device.PlaceName = w.Length > 3 ? Rest(line, 3) : null; return;
                     case "online": Device.Online = true; return;
                     case "offline": Device.Online = false; return;
                     case "quit": return;

@@ -1,7 +1,6 @@
 // Stands in for Plugin.DeviceInfo: the device's id (kept in its data folder), model, OS version and the app's versionName.
 using System;
 using System.IO;
-using System.Xml.Linq;
 using AndroidStub;
 using Plugin.DeviceInfo.Abstractions;
 
@@ -42,20 +41,6 @@ namespace Plugin.DeviceInfo
         public string Model => Android.OS.Build.Model;
         public Platform Platform => Platform.Android;
         public string Version => Android.OS.Build.VERSION.Release;
-        public string AppVersion => Manifest.VersionName;
-    }
-
-    static class Manifest
-    {
-        static readonly XNamespace android = "http://schemas.android.com/apk/res/android";
-
-        internal static string VersionName
-        {
-            get
-            {
-                using var stream = Device.App.GetManifestResourceStream("AndroidManifest.xml");
-                return (string)XDocument.Load(stream).Root.Attribute(android + "versionName");
-            }
-        }
+        public string AppVersion => Device.VersionName;
     }
 }

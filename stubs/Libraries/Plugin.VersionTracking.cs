@@ -27,7 +27,7 @@ namespace Plugin.VersionTracking
         static string History => Path.Combine(Device.DataDir, "version_tracking");
 
         public bool IsFirstLaunchEver { get; private set; }
-        public string CurrentVersion => Plugin.DeviceInfo.Manifest.VersionName;
+        public string CurrentVersion => Device.VersionName;
 
         public void Track()
         {

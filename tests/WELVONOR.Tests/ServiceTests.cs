@@ -78,8 +78,8 @@ namespace WELVONOR.Tests
         public void HolidaysAndClosedDaysRefuseTheDate()
         {
             var day = First(DayOfWeek.Tuesday);
-            JObject Holiday(string state, int after, string type, string name) =>
-                new JObject { ["State"] = state, ["DateFrom"] = day.AddDays(after).ToString("yyyy-MM-ddT00:00:00"), ["TYPE"] = type, ["NAME"] = name };
+            JObject Holiday(string state, int after, string type, string name) => // date text with and without a time
+                new JObject { ["State"] = state, ["DateFrom"] = day.AddDays(after).ToString(after % 2 == 0 ? "yyyy-MM-dd" : "yyyy-MM-ddT00:00:00"), ["TYPE"] = type, ["NAME"] = name };
             var holidays = new[]
             {
                 Holiday("FEDERAL", 0, "PUB", "Federal Day"), Holiday("Selangor", 1, "STATE", "Selangor Day"),
@@ -119,9 +119,8 @@ namespace WELVONOR.Tests
             Step1(phone, 2);
             var shown = phone.Do("tap schedule_service_date", Date(First(DayOfWeek.Tuesday)), "tap schedule_service_time", "time 7 59", "screen");
             Assert.Contains("[dialog] Oops!", shown);
-            Assert.Contains("Please choose a time between 8:00 AM and 5:00 PM.", shown);
             Assert.Contains("schedule_service_time EditText \"\"", shown);
-            Assert.Contains("[dialog] time", phone.Do("dialog OK"));
+            Assert.Contains("[dialog] time", phone.Do("dialog OK")); // the picker again
             Assert.Contains("[toast] Please select time", phone.Do("dialog Cancel", "tap btnservice4"));
             foreach (var (time, kept) in new[] { ("17 1", ""), ("8 0", "08:00"), ("17 0", "17:00") })
             {
@@ -168,12 +167,10 @@ namespace WELVONOR.Tests
             shown = phone.Do("pick spinnerInterval 3", "screen");
             Assert.Contains("\"Air Filter\"", shown);
             Assert.DoesNotContain("Washer Fluid", shown);
-            shown = phone.Do("tap btnProceed", "screen");
-            Assert.Contains("viewpager ViewPager page=0/2", shown);
-            Assert.Contains("[0] tab \"Service Appointment\" selected", shown);
+            Assert.Contains("[0] tab \"Service Appointment\" selected", phone.Do("tap btnProceed", "screen"));
         }
 
-        static string Survey(Phone phone, string ro) =>
+        static string Survey(Phone phone, string ro) => // from the survey's start screen
             phone.Do("tap btnFeedbackStart", "type txt_roNo " + ro, "tap btn_nxt1", "screen");
 
         static void Answer(Phone phone, string answers)

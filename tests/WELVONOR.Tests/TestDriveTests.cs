@@ -8,7 +8,7 @@ namespace WELVONOR.Tests
     {
         static readonly DateTime Tomorrow = DateTime.Today.AddDays(1);
 
-        // Home (skipping sign-in, or as the registered user of testdata.json), then one of the home toolbar's buttons.
+        // Home, skipping sign-in or as the registered user of testdata.json.
         static Phone Home(bool signIn = false)
         {
             var phone = new Phone();

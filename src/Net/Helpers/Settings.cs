@@ -6,7 +6,8 @@ namespace WELVONOR.Net.Helpers
 {
     /// <summary>
     /// The app's values kept across launches in its default shared preferences. Unset strings read
-    /// as "" (callers use .Length without null checks), flags as false and numbers as 0.
+    /// as "" (callers use .Length without null checks), flags as false and numbers as 0; the position
+    /// reads as the one that logout restores.
     /// </summary>
     public static class Settings
     {
@@ -31,8 +32,8 @@ namespace WELVONOR.Net.Helpers
         public static string UserPhone { get => Get(nameof(UserPhone)); set => Set(nameof(UserPhone), value); }
         public static string UsericNo { get => Get(nameof(UsericNo)); set => Set(nameof(UsericNo), value); }
         public static string UserAvatar { get => Get(nameof(UserAvatar)); set => Set(nameof(UserAvatar), value); }
-        public static string UserLatitude { get => Get(nameof(UserLatitude)); set => Set(nameof(UserLatitude), value); }
-        public static string UserLongitude { get => Get(nameof(UserLongitude)); set => Set(nameof(UserLongitude), value); }
+        public static string UserLatitude { get => Get(nameof(UserLatitude), "3.04254"); set => Set(nameof(UserLatitude), value); }
+        public static string UserLongitude { get => Get(nameof(UserLongitude), "101.56019"); set => Set(nameof(UserLongitude), value); }
         public static string UserSubLocality { get => Get(nameof(UserSubLocality)); set => Set(nameof(UserSubLocality), value); }
         public static string UserLocality { get => Get(nameof(UserLocality)); set => Set(nameof(UserLocality), value); }
         public static string UserCountry { get => Get(nameof(UserCountry)); set => Set(nameof(UserCountry), value); }

@@ -199,9 +199,11 @@ namespace Android.Widget
         public ScrollView(Context context) : base(context) { }
     }
 
-    public class TableLayout : LinearLayout
+    public class TableLayout : LinearLayout, IRows
     {
         public TableLayout(Context context) : base(context) { }
+        IReadOnlyList<View> IRows.Rows => Children.ToList();
+        bool IRows.ClickRow(int position) => Children.ElementAt(position).PerformClick();
     }
 
     public class TableRow : LinearLayout

@@ -75,6 +75,9 @@ namespace AndroidStub
         {
             if (!(Find(root, listId) is IRows list) || n < 0 || n >= list.Rows.Count) return false;
             if (idInRow == null) { if (Usable((View)list)) list.ClickRow(n); return true; }
+            // a view without an id (e.g. a button made in code) is named by its class
+            var unnamed = Visible(list.Rows[n]).FirstOrDefault(v => v.Id == 0 && v.GetType().Name == idInRow);
+            if (unnamed != null) { if (Usable(unnamed)) Click(unnamed); return true; }
             return Tap(list.Rows[n], idInRow);
         }
 
