@@ -14,6 +14,7 @@ class Program
         var dataDir = Path.Combine(Path.GetTempPath(), "welvonor-device-" + Environment.ProcessId);
         Device.Boot(typeof(WELVONOR.Droid.SplashActivity).Assembly, dataDir, Console.Out);
         Device.Launch();
+        UiThread.WaitIdle();
         new DeviceConsole().Run(Console.In);
         backend.Stop();
     }

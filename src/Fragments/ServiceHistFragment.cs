@@ -143,6 +143,7 @@ namespace WELVONOR.Fragments
 			pagerAdapter.Arguments = bundle;
 			var trans = ParentFragment.FragmentManager.BeginTransaction();
 			trans.Replace(Resource.Id.frame_layout, pagerAdapter);
+			trans.AddToBackStack(null);
 			trans.Commit();
 		}
 

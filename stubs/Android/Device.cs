@@ -51,7 +51,6 @@ namespace AndroidStub
             App = app;
             Out = output ?? TextWriter.Null;
             Online = true;
-            Latitude = Longitude = 0; PlaceName = null;
             ActivityStack.Reset();
             Dialog.Showing.Clear();
             PendingIntent.Reset();

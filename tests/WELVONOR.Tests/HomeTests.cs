@@ -1,7 +1,11 @@
 using System;
+using System.IO;
 using System.Linq;
+using System.Threading;
 using Newtonsoft.Json.Linq;
+using SQLite;
 using WELVONOR.Net.Helpers;
+using WELVONOR.Net.Models;
 using Xunit;
 
 namespace WELVONOR.Tests
@@ -125,8 +129,10 @@ namespace WELVONOR.Tests
             {
                 Settings.LastSync = DateTime.Now.AddDays(-1).Ticks;
                 phone.Relaunch();
+                // the daily sync is not awaited by the launch (B13): let it store the new row first
+                using (var db = new SQLiteConnection(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "welvonor.db")))
+                    SpinWait.SpinUntil(() => db.Table<New>().Any(n => n.Id == 4), 5000);
                 var home = phone.Do("tap skipButton", "screen");
-                System.IO.File.AppendAllText("/tmp/job9dbg.txt", "=====\n" + home.Split("cart FrameLayout")[1]);
                 Assert.Contains("badge NotificationBadge\n            - TextView \"1\"", home.Replace("\r", ""));
             });
         }
@@ -160,11 +166,11 @@ namespace WELVONOR.Tests
             Assert.Contains("[toast] Child Seat Fitting", titled);
             Assert.Contains("[video] cue Qp4sT9vWx1c", titled);
             // the list is kept in Settings: a later open shows it without asking the server
-            var videos = Phone.Backend.Store.Rows("YouTube");
-            var first = videos[0];
-            videos.RemoveAt(0);
+            var store = Phone.Backend.Store;
+            var first = store.Rows("YouTube")[0];
+            lock (store.Lock) store.Rows("YouTube").Remove(first);
             try { Assert.Contains("title TextView \"Safe Driving in the Rain\"", phone.Do("back", "menu safetyvideoItem", "screen")); }
-            finally { videos.Insert(0, first); }
+            finally { lock (store.Lock) store.Rows("YouTube").Insert(0, first); }
         }
 
         [Fact]

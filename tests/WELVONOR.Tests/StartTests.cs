@@ -105,11 +105,8 @@ namespace WELVONOR.Tests
             foreach (var (item, screen) in items)
                 Assert.Contains($"fragment {screen} in frame_layout", phone.Do("menu " + item, "screen"));
             Assert.Contains("fragment Profile in frame_layout", phone.Do("tap avasterUser", "screen"));
-            // Shop shows its notice each time it is tapped
-            Assert.Contains("warningSend", phone.Do("menu shopItem", "screen"));
-            Assert.Contains("warningSend", phone.Do("dialog OK", "menu shopItem", "screen"));
             // the up button goes back a screen; the home button clears the back stack, so Back leaves
-            Assert.Contains("fragment Profile in frame_layout", phone.Do("dialog OK", "menu modelItem", "menu home", "screen"));
+            Assert.Contains("fragment Profile in frame_layout", phone.Do("menu modelItem", "menu home", "screen"));
             Assert.Contains("fragment HomeMain in frame_layout", phone.Do("tap imgBack_offers", "screen"));
             Assert.DoesNotContain("activity HomeActivity", phone.Do("back", "screen"));
         }

@@ -104,6 +104,8 @@ namespace AndroidX.Fragment.App
         internal readonly List<Fragment> added = new List<Fragment>();
         readonly List<BackStackRecord> backStack = new List<BackStackRecord>();
         readonly List<Action> pending = new List<Action>();
+        List<Fragment> settling;
+        readonly HashSet<Fragment> dropping = new HashSet<Fragment>();
         readonly FragmentActivity activity;
         int nextIndex, hostState;
 
@@ -189,12 +191,12 @@ namespace AndroidX.Fragment.App
                 case "detach":
                     f.detached = true;
                     Move(f, Math.Min(0, HostState));
-                    record.Undo.Add(() => { f.detached = false; Move(f, HostState); });
+                    record.Undo.Add(() => { f.detached = false; Settle(f); });
                     break;
                 case "attach":
                     f.detached = false;
                     Move(f, HostState);
-                    record.Undo.Add(() => { f.detached = true; Move(f, Math.Min(0, HostState)); });
+                    record.Undo.Add(() => { f.detached = true; Settle(f); });
                     break;
             }
             if (keep) record.Fragments.Add(f);
@@ -208,6 +210,7 @@ namespace AndroidX.Fragment.App
             f.containerId = containerId;
             if (tag != null) f.Tag = tag;
             added.Add(f);
+            if (settling != null) { dropping.Remove(f); Settle(f); return; }
             try { Move(f, HostState); }
             catch
             {
@@ -220,9 +223,24 @@ namespace AndroidX.Fragment.App
         void RemoveFragment(Fragment f, bool keep)
         {
             added.Remove(f);
+            if (settling != null)
+            {
+                if (!keep) dropping.Add(f);
+                Settle(f);
+                return;
+            }
             Move(f, keep ? Math.Min(0, f.state) : -1);
             if (!keep) f.manager = null;
         }
+
+        // While a pop undoes its records, fragments only change lists; each moves once, at the end, to the state it ends in.
+        void Settle(Fragment f)
+        {
+            if (settling == null) Move(f, Expected(f));
+            else if (!settling.Contains(f)) settling.Add(f);
+        }
+
+        int Expected(Fragment f) => added.Contains(f) ? (f.detached ? Math.Min(0, HostState) : HostState) : dropping.Contains(f) ? -1 : Math.Min(0, f.state);
 
         void SetHidden(Fragment f, bool hidden)
         {
@@ -330,7 +348,7 @@ namespace AndroidX.Fragment.App
         bool PopLast()
         {
             if (backStack.Count == 0) return false;
-            Pop(backStack.Count - 1);
+            PopFrom(backStack.Count - 1);
             return true;
         }
 
@@ -347,15 +365,34 @@ namespace AndroidX.Fragment.App
             if (index < 0) return false;
             int keep = (flags & PopBackStackInclusive) != 0 ? index : index + 1;
             if (keep >= backStack.Count) return false;
-            for (int i = backStack.Count - 1; i >= keep; i--) Pop(i);
+            PopFrom(keep);
             return true;
         }
 
-        void Pop(int i)
+        // Pops the records from the top down to `keep` together, as AndroidX does: screens in between that end up removed are never rebuilt.
+        void PopFrom(int keep)
         {
-            var record = backStack[i];
-            backStack.RemoveAt(i);
-            for (int k = record.Undo.Count - 1; k >= 0; k--) record.Undo[k]();
+            settling = new List<Fragment>();
+            try
+            {
+                for (int i = backStack.Count - 1; i >= keep; i--)
+                {
+                    var record = backStack[i];
+                    backStack.RemoveAt(i);
+                    for (int k = record.Undo.Count - 1; k >= 0; k--) record.Undo[k]();
+                }
+            }
+            finally
+            {
+                var moved = settling;
+                settling = null;
+                try { foreach (var f in moved) Move(f, Expected(f)); }
+                finally
+                {
+                    foreach (var f in dropping) f.manager = null;
+                    dropping.Clear();
+                }
+            }
         }
 
         class BackStackRecord
