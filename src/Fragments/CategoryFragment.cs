@@ -51,7 +51,7 @@ namespace WELVONOR.Fragments
         private void Open(Fragment frag)
         {
             FragmentTransaction transaction = Activity.SupportFragmentManager.BeginTransaction();
-            transaction.Replace(Resource.Id.contentFrame, frag);
+            transaction.Replace(Resource.Id.frame_layout, frag);
             transaction.AddToBackStack(null);
             transaction.Commit();
         }

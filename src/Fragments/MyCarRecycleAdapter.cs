@@ -414,7 +414,7 @@ namespace WELVONOR.Fragments
         /// A non-success status returns an empty list, which keeps the recall button hidden. The
         /// call blocks the caller until the response arrives.
         /// </summary>
-        private List<ServiceRecall> GetServiceRecall(string VIN)
+        internal static List<ServiceRecall> GetServiceRecall(string VIN)
         {
             HttpClient client = new HttpClient();
             client.BaseAddress = new Uri("https://mobile-api.example/tables/ServiceRecall?VIN=" + VIN + "&access_token=" + Settings.UserToken + "");
@@ -440,7 +440,7 @@ namespace WELVONOR.Fragments
         /// A non-success status returns an empty list, which keeps the voucher button hidden. The
         /// request has the same form as the recall lookup but targets the voucher table.
         /// </summary>
-        private List<ServiceVoucher> GetServiceVoucher(string VIN)
+        internal static List<ServiceVoucher> GetServiceVoucher(string VIN)
         {
             HttpClient client = new HttpClient();
             client.BaseAddress = new Uri("https://mobile-api.example/tables/ServiceVoucherv2?VIN=" + VIN + "&access_token=" + Settings.UserToken + "");

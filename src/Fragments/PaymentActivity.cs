@@ -38,25 +38,22 @@ namespace WELVONOR.Fragments
 
             Fragment result;
             var args = new Bundle();
-            int containerId;
             if (id.StartsWith("order_"))
             {
                 result = new ThankYouFragment();
                 args.PutString("MyOrderId", id.Substring("order_".Length));
                 args.PutString("MyOrderAmount", Arguments.GetString("Amount"));
-                containerId = Resource.Id.contentFrame;
             }
             else
             {
                 result = paid ? new Topupthankyou() : (Fragment)new TopupFailed();
                 args.PutString("MyOrderId", id);
-                containerId = Resource.Id.frame_layout;
             }
             args.PutString("MyOrderStatus", status);
             result.Arguments = args;
 
             var transaction = Activity.SupportFragmentManager.BeginTransaction();
-            transaction.Replace(containerId, result);
+            transaction.Replace(Resource.Id.frame_layout, result);
             transaction.Commit();
         }
 

@@ -27,7 +27,7 @@ namespace WELVONOR.Fragments
             view.FindViewById<Button>(Resource.Id.btnCheckout).Click += delegate
             {
                 FragmentTransaction transaction = Activity.SupportFragmentManager.BeginTransaction();
-                transaction.Replace(Resource.Id.contentFrame, ProductCheckoutFragment.NewInstance());
+                transaction.Replace(Resource.Id.frame_layout, ProductCheckoutFragment.NewInstance());
                 transaction.AddToBackStack(null);
                 transaction.Commit();
             };

@@ -76,7 +76,7 @@ namespace WELVONOR.Fragments
                 FragmentManager.PopBackStack(0, 0);
             }
             var transaction = FragmentManager.BeginTransaction();
-            transaction.Replace(Resource.Id.fragment_container, new HomeMain());
+            transaction.Replace(Resource.Id.frame_layout, new HomeMain());
             transaction.Commit();
         }
 

@@ -102,6 +102,9 @@ namespace AndroidX.ViewPager.Widget
             base.Layout();
         }
 
+        // Android finds a view in every page the pager holds, on screen or not.
+        public override View FindViewById(int id) => id != 0 && Id == id ? this : base.Children.Select(c => c.FindViewById(id)).FirstOrDefault(v => v != null);
+
         // Only the current page is on screen.
         internal override IEnumerable<View> Children =>
             adapter != null && pages.TryGetValue(current, out var page) ? base.Children.Where(v => adapter.IsViewFromObject(v, page)) : Enumerable.Empty<View>();
