@@ -71,10 +71,7 @@ namespace WELVONOR.Fragments
             progress.Hide();
             Toast.MakeText(Activity, status, ToastLength.Long).Show();
 
-            for (int i = FragmentManager.BackStackEntryCount; i > 0; i--)
-            {
-                FragmentManager.PopBackStack(0, 0);
-            }
+            FragmentManager.PopBackStack(null, 1);
             var transaction = FragmentManager.BeginTransaction();
             transaction.Replace(Resource.Id.frame_layout, new HomeMain());
             transaction.Commit();

@@ -3,6 +3,7 @@ using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Diagnostics.Tracing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -90,8 +91,8 @@ namespace AndroidStub
                 var intent = new Android.Content.Intent(Application.Current, launcher);
                 intent.AddFlags(Android.Content.ActivityFlags.NewTask);
                 Application.Current.StartActivity(intent);
+                Task.Run(() => Firebase.Iid.FirebaseInstanceId.Instance.Token);
             });
-            Task.Run(() => Firebase.Iid.FirebaseInstanceId.Instance.Token);
         }
     }
 
@@ -101,7 +102,7 @@ namespace AndroidStub
         {
             internal readonly BlockingCollection<Action> Queue = new BlockingCollection<Action>();
             internal Thread Thread;
-            internal int Busy, Operations;
+            internal int Busy, Operations, Running;
             public override void Post(SendOrPostCallback d, object state) => Enqueue(this, () => d(state));
             public override void Send(SendOrPostCallback d, object state) => UiThread.Send(() => d(state));
             public override void OperationStarted() => Interlocked.Increment(ref Operations);
@@ -109,32 +110,40 @@ namespace AndroidStub
             public override SynchronizationContext CreateCopy() => this;
         }
 
-        class HttpObserver : IObserver<DiagnosticListener>, IObserver<KeyValuePair<string, object>>
+        // HttpClient's own telemetry: RequestStop comes once the response body is read, not at its headers.
+        class HttpRequests : EventListener
         {
-            public void OnNext(DiagnosticListener listener)
+            protected override void OnEventSourceCreated(EventSource source)
             {
-                if (listener.Name == "HttpHandlerDiagnosticListener") listener.Subscribe(this);
+                if (source.Name == "System.Net.Http") EnableEvents(source, EventLevel.Informational);
             }
-            public void OnNext(KeyValuePair<string, object> e)
+            protected override void OnEventWritten(EventWrittenEventArgs e)
             {
-                if (e.Key == "System.Net.Http.HttpRequestOut.Start") Interlocked.Increment(ref requests);
-                else if (e.Key == "System.Net.Http.HttpRequestOut.Stop") Interlocked.Decrement(ref requests);
+                if (e.EventName == "RequestStart") Interlocked.Increment(ref requests);
+                else if (e.EventName == "RequestStop") Interlocked.Decrement(ref requests);
             }
-            public void OnCompleted() { }
-            public void OnError(Exception error) { }
+        }
+
+        // Work the app started (Task.Run, QueueUserWorkItem, awaits, timers) carries the UI thread's execution context:
+        // each pool thread counts itself while it runs such work, so WaitIdle sees background work until it ends.
+        static readonly AsyncLocal<Loop> owner = new AsyncLocal<Loop>(OwnerChanged);
+        [ThreadStatic] static Loop counted;
+
+        static void OwnerChanged(AsyncLocalValueChangedArgs<Loop> e)
+        {
+            if (!e.ThreadContextChanged || !Thread.CurrentThread.IsThreadPoolThread) return;
+            if (counted != null) Interlocked.Decrement(ref counted.Running);
+            counted = e.CurrentValue;
+            if (counted != null) Interlocked.Increment(ref counted.Running);
         }
 
         static Loop loop;
         static int requests;
-        static bool observing;
+        static HttpRequests observing;
 
         internal static void Start()
         {
-            if (!observing)
-            {
-                observing = true;
-                DiagnosticListener.AllListeners.Subscribe(new HttpObserver());
-            }
+            observing ??= new HttpRequests();
             loop?.Queue.CompleteAdding();
             var fresh = new Loop();
             fresh.Thread = new Thread(() => Run(fresh)) { IsBackground = true, Name = "main" };
@@ -145,6 +154,7 @@ namespace AndroidStub
         static void Run(Loop l)
         {
             SynchronizationContext.SetSynchronizationContext(l);
+            owner.Value = l;
             foreach (var action in l.Queue.GetConsumingEnumerable())
             {
                 try { if (l == loop) action(); }
@@ -201,7 +211,8 @@ namespace AndroidStub
                 if (clock.Elapsed > limit) return false;
                 Thread.Sleep(20);
                 var l = loop;
-                bool idle = Volatile.Read(ref l.Busy) <= 0 && Volatile.Read(ref l.Operations) <= 0 && Volatile.Read(ref requests) <= 0;
+                bool idle = Volatile.Read(ref l.Busy) <= 0 && Volatile.Read(ref l.Operations) <= 0 && Volatile.Read(ref requests) <= 0
+                    && Volatile.Read(ref l.Running) <= 0 && ThreadPool.PendingWorkItemCount == 0;
                 quiet = idle ? quiet + 1 : 0;
             }
             return true;

@@ -208,12 +208,6 @@ namespace Backend
                         ["items"] = new JArray(rows.Where(v => Store.Get(v, "PlaylistId") == null || Store.Is(v, "PlaylistId", r.Q("playlistId"))).Take(max)
                             .Select(v => new JObject { ["snippet"] = new JObject { ["title"] = Store.Get(v, "Title"), ["resourceId"] = new JObject { ["kind"] = "youtube#video", ["videoId"] = Store.Get(v, "VideoId") } } }))
                     });
-                case "search":
-                    return Response.Json(new JObject
-                    {
-                        ["kind"] = "youtube#searchListResponse",
-                        ["items"] = new JArray(rows.Take(max).Select(v => new JObject { ["id"] = new JObject { ["kind"] = "youtube#video", ["videoId"] = Store.Get(v, "VideoId") } }))
-                    });
             }
             return Response.Text(404, "");
         }
