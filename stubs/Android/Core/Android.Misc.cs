@@ -39,7 +39,7 @@ namespace Android.Net
 
     public class NetworkInfo : Java.Lang.Object
     {
-        public bool IsConnectedOrConnecting => true;
+        public bool IsConnectedOrConnecting => AndroidStub.Device.Online;
     }
 
     public class ConnectivityManager : Java.Lang.Object
