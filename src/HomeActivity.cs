@@ -56,6 +56,7 @@ namespace WELVONOR
         Android.Content.Intent intent;
         string dbPath = System.IO.Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal), "welvonor.db");
         private int oldPosition = -1;
+        private Fragment oldFragment;
         static readonly object dbLock = new object();
         protected override void OnCreate(Bundle savedInstanceState)
         {
@@ -483,7 +484,7 @@ namespace WELVONOR
 
             if (this.SupportFragmentManager.BackStackEntryCount > 0)
             {
-                if (position == this.oldPosition)
+                if (position == this.oldPosition && SupportFragmentManager.FindFragmentById(Resource.Id.frame_layout) == this.oldFragment)
                     return;
             }
 
@@ -600,6 +601,7 @@ namespace WELVONOR
             }
 
             this.oldPosition = position;
+            this.oldFragment = fragment;
 
             if (position > 0)
             {

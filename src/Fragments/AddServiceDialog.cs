@@ -74,7 +74,7 @@ namespace WELVONOR.Fragments
                 message = "Please select date";
             else if (string.IsNullOrEmpty(txtWorkshop.Text))
                 message = "Please enter workshop";
-            else if (string.IsNullOrEmpty(txtMileage.Text))
+            else if (!int.TryParse(txtMileage.Text, out _))
                 message = "Please enter mileage";
             else if (string.IsNullOrEmpty(txtDescription.Text))
                 message = "Please enter description";

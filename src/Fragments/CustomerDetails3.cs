@@ -264,10 +264,7 @@ namespace WELVONOR.Fragments
             Toast.MakeText(Activity, status, ToastLength.Long).Show();
             // Pops every back-stack entry so Back from HomeMain does not return into the booking
             // steps.
-            for (int i = FragmentManager.BackStackEntryCount; i > 0; i--)
-            {
-                FragmentManager.PopBackStack(0,0);
-            }
+            FragmentManager.PopBackStack(null, 1);
 
             FragmentTransaction fragmentTransaction = FragmentManager.BeginTransaction();
             HomeMain fragmentB = new HomeMain();

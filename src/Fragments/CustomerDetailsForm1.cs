@@ -454,12 +454,7 @@ namespace WELVONOR.Fragments
         /// </summary>
         public void OnBackPressed()
         {
-            int count = FragmentManager.BackStackEntryCount;
-            while (count > 0)
-            {
-                FragmentManager.PopBackStack(0, 0);
-                count = count - 1;
-            }
+            FragmentManager.PopBackStack(null, 1);
             var transaction = FragmentManager.BeginTransaction();
             var mainPage = new HomeMain();
 

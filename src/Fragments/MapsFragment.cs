@@ -325,7 +325,7 @@ namespace WELVONOR.Fragments
             {
                 outletList = (from o in db.Table<Outlet>() where o.PartsProvided.ToUpper() == "Y" select o).ToList();
             }
-            outletList.RemoveAll(o => o.STATUS?.ToUpper() != "ACTIVE");
+
 
             //Remove the added outlet
             if (markerList.Count > 0)

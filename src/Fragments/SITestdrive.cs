@@ -453,10 +453,7 @@ namespace WELVONOR.Fragments
         public void OnBackPressed()
         {
             // Clear all fragment backstack
-            for (int i = FragmentManager.BackStackEntryCount; i > 0; i--)
-            {
-                FragmentManager.PopBackStack(0, 0);
-            }
+            FragmentManager.PopBackStack(null, 1);
 
             var fragmentTransaction = FragmentManager.BeginTransaction();
 

@@ -58,6 +58,7 @@ namespace WELVONOR.Tests
                 Assert.Contains($"fragment {screen} in frame_layout", phone.Do("tap " + tile, "screen"));
                 Assert.Contains("fragment HomeMain in frame_layout", phone.Do("back", "screen"));
             }
+            Assert.Contains("fragment HomeMain in frame_layout", phone.Do("tap btn_promotion", "menu homeItem", "screen"));
             Assert.Contains("activity LoginActivity", phone.Do("tap btn_mycar", "screen"));
         }
 

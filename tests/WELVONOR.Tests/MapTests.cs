@@ -16,7 +16,7 @@ namespace WELVONOR.Tests
         }
 
         [Fact]
-        public void MapPinsActiveSalesOutletsThenServiceOutlets()
+        public void MapPinsSalesOutletsThenServiceOutlets()
         {
             var phone = AtMap();
             var map = phone.Do("screen");
@@ -24,12 +24,13 @@ namespace WELVONOR.Tests
             Assert.Contains("[0] marker \"Shah Alam Auto Centre\" snippet=\"OUT001\"", map);
             Assert.Contains("[1] marker \"Petaling Jaya Showroom\" snippet=\"OUT002\"", map);
             Assert.Contains("[2] marker \"Johor Bahru Auto Hub\" snippet=\"OUT004\"", map);
+            Assert.Contains("[3] marker \"Butterworth Motors\" snippet=\"OUT005\"", map);
             Assert.DoesNotContain("OUT003", map);
-            Assert.DoesNotContain("OUT005", map);
             map = phone.Do("tap btnService", "screen");
             Assert.Contains("[1] marker \"Cheras Service Point\" snippet=\"OUT003\"", map);
+            Assert.Contains("[3] marker \"Butterworth Motors\" snippet=\"OUT005\"", map);
             Assert.DoesNotContain("OUT002", map);
-            Assert.DoesNotContain("[3] marker", map);
+            Assert.DoesNotContain("[4] marker", map);
         }
 
         [Fact]

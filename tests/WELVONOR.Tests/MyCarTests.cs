@@ -76,21 +76,21 @@ namespace WELVONOR.Tests
             var phone = MyCar();
             var shown = phone.Do("pick Model 1", "tap CarList 0 topUpButton", "screen");
             Assert.Contains("fragment Topupdetails in frame_layout", shown);
-            Assert.Contains("onegbtext TextView \"RM 8.00\"", shown);
+            Assert.Contains("onegbtext TextView \"RM 9.50\"", shown);
             Assert.Contains("topupphone TextView \"0171234567\"", shown);
             Assert.Contains("fragment Topupdetails in frame_layout", phone.Do("tap topup3gb", "tap btnback_confr_topup", "screen"));
 
             int orders = Phone.Backend.Store.Rows("TPOrderHistory").Count;
             shown = phone.Do("tap topup5gb", "tap btnConfirm_order_topup", "screen");
             Assert.Contains("[toast] Please select payment method", shown);
-            Assert.Contains("txt_Amount_confr TextView \"30.00\"", shown);
+            Assert.Contains("txt_Amount_confr TextView \"31.50\"", shown);
             Assert.Equal(orders, Phone.Backend.Store.Rows("TPOrderHistory").Count);
 
             shown = phone.Do("pick ddltopupGateway 1", "tap btnConfirm_order_topup", "screen");
             Assert.Contains("fragment TopupFailed in frame_layout", shown);
             Assert.Contains("was Unsuccessful", shown);
             var order = Phone.Backend.Store.Rows("TPOrderHistory").Last();
-            Assert.Equal(new[] { "JQK5678", Sim, "3" }, new[] { "RegNo", "IccId", "PaymentStatus" }.Select(k => Store.Get(order, k)));
+            Assert.Equal(new[] { "JQK5678", Sim, "29902102", "3" }, new[] { "RegNo", "IccId", "OfferId", "PaymentStatus" }.Select(k => Store.Get(order, k)));
             Assert.Contains("fragment Topupdetails in frame_layout", phone.Do("tap viewInternet", "screen"));
         }
 
@@ -132,8 +132,9 @@ namespace WELVONOR.Tests
 
             // a line the user adds shows with a delete button, which removes it
             phone.Do("back", "page tabviewpager 1", "tap imgAddJob", "tap txtAddServiceDate", "date 2025 1 6", "type txtAddServiceWorkshop Home garage",
-                "type txtAddServiceMileage 9000", "type txtAddServiceDescription WIPER BLADES", "type txtAddServiceAmount 45.50");
-            Assert.Contains("[toast] Success", phone.Do("tap btnAddServiceSave"));
+                "type txtAddServiceMileage 23,100 km", "type txtAddServiceDescription WIPER BLADES", "type txtAddServiceAmount 45.50");
+            Assert.Contains("[toast] Please enter mileage", phone.Do("tap btnAddServiceSave"));
+            Assert.Contains("[toast] Success", phone.Do("type txtAddServiceMileage 9000", "tap btnAddServiceSave"));
             shown = phone.Do("page tabviewpager 1", "pick pnlModel 1", "tap listService 2", "screen");
             Assert.Contains("resWorkshop TextView \"Home garage\"", shown);
             Assert.Contains("ImageButton src=@drawable/ic_action_close_s", shown);

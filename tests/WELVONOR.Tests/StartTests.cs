@@ -150,6 +150,7 @@ namespace WELVONOR.Tests
             var shown = phone.Do("notification", "screen");
             Assert.Contains("activity HomeActivity", shown);
             Assert.Contains("Offer: Free check [OK]", shown);
+            Assert.Contains("[dialog] Offer: Second", phone.Do("dialog OK", "push PushID=100 title=Offer body=Second", "notification"));
         }
     }
 }

@@ -63,6 +63,7 @@ namespace WELVONOR.Tests
             screen = DateTimeAndSubmit(phone, "Home way");
             Assert.Contains("[toast] Success", screen);
             Assert.Contains("fragment HomeMain in frame_layout", screen);
+            Assert.Contains("drawer-open", phone.Do("menu home", "screen"));
             AssertPosted(Posted("Home way"), "SAGA", "OUT001", "Hafiz Rahman", "hafiz@example.com", "0197654321");
         }
 

@@ -281,6 +281,7 @@ namespace Android.App
         readonly Context context;
         readonly int requestCode;
         Intent intent;
+        bool oneShot;
 
         PendingIntent(Kind kind, Context context, int requestCode, Intent intent)
         {
@@ -300,7 +301,7 @@ namespace Android.App
                     return same;
                 }
                 if (same != null) issued.Remove(same);
-                var created = new PendingIntent(kind, context, requestCode, intent);
+                var created = new PendingIntent(kind, context, requestCode, intent) { oneShot = flags.HasFlag(PendingIntentFlags.OneShot) };
                 issued.Add(created);
                 return created;
             }
@@ -313,6 +314,7 @@ namespace Android.App
 
         public void Send()
         {
+            if (oneShot) lock (issued) issued.Remove(this);
             switch (kind)
             {
                 case Kind.Activity:
