@@ -10,7 +10,7 @@ using Xunit;
 
 namespace WELVONOR.Tests
 {
-    // Issue 9: home tiles and version check, promotions, news, about, safety videos, prayer times, shop.
+    // Covers home tiles and version check, promotions, news, about, safety videos, prayer times, shop.
     public class HomeTests
     {
         static Phone AtHome(out string home)
@@ -130,7 +130,7 @@ namespace WELVONOR.Tests
             {
                 Settings.LastSync = DateTime.Now.AddDays(-1).Ticks;
                 phone.Relaunch();
-                // the daily sync is not awaited by the launch (B13): let it store the new row first
+                // the daily sync is not awaited by the launch: let it store the new row first
                 using (var db = new SQLiteConnection(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "welvonor.db")))
                     SpinWait.SpinUntil(() => db.Table<New>().Any(n => n.Id == 4), 5000);
                 var home = phone.Do("tap skipButton", "screen");

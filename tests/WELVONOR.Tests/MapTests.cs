@@ -2,7 +2,7 @@ using Xunit;
 
 namespace WELVONOR.Tests
 {
-    // Issue 13: dealer outlets on the map: filters, search and details.
+    // Covers dealer outlets on the map: filters, search and details.
     public class MapTests
     {
         // The device has a fix before the app starts, so the launch stores the position the map centres on.

@@ -2,7 +2,7 @@ using Xunit;
 
 namespace WELVONOR.Tests
 {
-    // Issue 12: car models and their pages, vehicle guides with warning lights and manuals, parts catalogue, favourites.
+    // Covers car models and their pages, vehicle guides with warning lights and manuals, parts catalogue, favourites.
     public class ModelTests
     {
         static Phone AtHome(params string[] then)

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace WELVONOR.Tests
 {
-    // Issue 14: My car (cars, recalls and vouchers), data top-up, service history.
+    // Covers My car (cars, recalls and vouchers), data top-up, service history.
     // testdata.json: zul@example.com owns JQK5678 (head unit with a SIM, a voucher) and VBN3030 (a recall).
     public class MyCarTests
     {

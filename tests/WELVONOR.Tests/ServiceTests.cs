@@ -5,7 +5,7 @@ using Xunit;
 
 namespace WELVONOR.Tests
 {
-    // Issue 10: service booking, the service-cost calculator, the service survey and the assistance form.
+    // Covers service booking, the service-cost calculator, the service survey and the assistance form.
     public class ServiceTests
     {
         static Phone Home(string drawerItem)

@@ -9,7 +9,7 @@ using Xunit;
 
 namespace WELVONOR.Tests
 {
-    // Issue 8: launch, intro, sign-in, registration, home with its drawer, logout, later launches, pushes.
+    // Covers launch, intro, sign-in, registration, home with its drawer, logout, later launches, pushes.
     public class StartTests
     {
         static SQLiteConnection Db() => new SQLiteConnection(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "welvonor.db"));
