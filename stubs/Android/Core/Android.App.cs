@@ -37,8 +37,7 @@ namespace Android.App
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public sealed class IntentFilterAttribute : Attribute
     {
-        public IntentFilterAttribute(string[] actions) { Actions = actions; }
-        public string[] Actions { get; }
+        public IntentFilterAttribute(string[] actions) { }
     }
 
     public class Application : ContextWrapper
@@ -55,13 +54,11 @@ namespace Android.App
     {
         internal bool created, started, resumed, destroyed;
         View content;
-        FragmentManager platformFragments;
 
         public Intent Intent { get; set; }
         public bool IsFinishing { get; private set; }
         public bool IsDestroyed => destroyed;
         public override Context ApplicationContext => Application.Current;
-        public FragmentManager FragmentManager => platformFragments ??= new FragmentManager();
         public LayoutInflater LayoutInflater => LayoutInflater.From(this);
         public IWindowManager WindowManager => PhoneWindowManager.Instance;
         internal View ContentView => content;
@@ -69,10 +66,6 @@ namespace Android.App
         protected virtual void OnCreate(Bundle savedInstanceState) { }
         protected virtual void OnStart() { }
         protected virtual void OnResume() { }
-        protected virtual void OnPause() { }
-        protected virtual void OnStop() { }
-        protected virtual void OnDestroy() { }
-        public virtual void OnLowMemory() { }
         public virtual void OnConfigurationChanged(Android.Content.Res.Configuration newConfig) { }
         public virtual bool OnOptionsItemSelected(IMenuItem item) => false;
         public virtual void OnRequestPermissionsResult(int requestCode, string[] permissions, Permission[] grantResults) { }
@@ -81,7 +74,6 @@ namespace Android.App
         public virtual void SetContentView(int layoutResId) => SetContentView(LayoutInflater.Inflate(layoutResId, null));
         public virtual void SetContentView(View view) => content = view;
         public T FindViewById<T>(int id) where T : View => content?.FindViewById<T>(id);
-        public View FindViewById(int id) => content?.FindViewById(id);
 
         public void RunOnUiThread(Action action)
         {
@@ -131,7 +123,6 @@ namespace Android.App
         {
             if (!resumed) return;
             resumed = false;
-            OnPause();
             Paused();
         }
         internal void PerformStop()
@@ -139,7 +130,6 @@ namespace Android.App
             PerformPause();
             if (!started) return;
             started = false;
-            OnStop();
             Stopped();
         }
         internal void PerformDestroy()
@@ -149,7 +139,6 @@ namespace Android.App
             destroyed = true;
             IsFinishing = true;
             Destroying();
-            OnDestroy();
             Dialog.DismissAll(this);
         }
         internal virtual void Created() { }
@@ -158,12 +147,6 @@ namespace Android.App
         internal virtual void Stopped() { }
         internal virtual void Resumed() { }
         internal virtual void Destroying() { }
-    }
-
-    public class FragmentManager : Java.Lang.Object
-    {
-        public int BackStackEntryCount => 0;
-        public void PopBackStack(int id, int flags) { }
     }
 
     static class ActivityStack
@@ -272,7 +255,7 @@ namespace Android.App
     }
 
     [Flags]
-    public enum PendingIntentFlags { OneShot = 0x40000000, NoCreate = 0x20000000, CancelCurrent = 0x10000000, UpdateCurrent = 0x08000000, Immutable = 0x04000000, Mutable = 0x02000000 }
+    public enum PendingIntentFlags { OneShot = 0x40000000, UpdateCurrent = 0x08000000, Immutable = 0x04000000 }
 
     public sealed class PendingIntent : Java.Lang.Object
     {
@@ -295,12 +278,11 @@ namespace Android.App
             lock (issued)
             {
                 var same = issued.FirstOrDefault(p => p.kind == kind && p.requestCode == requestCode && p.intent.Component?.Type == intent.Component?.Type && p.intent.Action == intent.Action);
-                if (same != null && !flags.HasFlag(PendingIntentFlags.CancelCurrent))
+                if (same != null)
                 {
                     if (flags.HasFlag(PendingIntentFlags.UpdateCurrent)) same.intent.extras = intent.extras;
                     return same;
                 }
-                if (same != null) issued.Remove(same);
                 var created = new PendingIntent(kind, context, requestCode, intent) { oneShot = flags.HasFlag(PendingIntentFlags.OneShot) };
                 issued.Add(created);
                 return created;
@@ -326,11 +308,9 @@ namespace Android.App
                     break;
             }
         }
-
-        public override string ToString() => kind + " " + intent;
     }
 
-    public enum AlarmType { ElapsedRealtime = 3, ElapsedRealtimeWakeup = 2, Rtc = 1, RtcWakeup = 0 }
+    public enum AlarmType { RtcWakeup = 0 }
 
     public class AlarmManager : Java.Lang.Object
     {
@@ -356,8 +336,8 @@ namespace Android.App
         }
     }
 
-    public enum NotificationImportance { Unspecified = -1000, None = 0, Min = 1, Low = 2, Default = 3, High = 4, Max = 5 }
-    public enum NotificationVisibility { Secret = -1, Private = 0, Public = 1 }
+    public enum NotificationImportance { High = 4 }
+    public enum NotificationVisibility { Public = 1 }
 
     public class Notification : Java.Lang.Object
     {
@@ -398,10 +378,8 @@ namespace Android.App
 
     public class NotificationChannel : Java.Lang.Object
     {
-        public NotificationChannel(string id, string name, NotificationImportance importance) { Id = id; Name = name; }
+        public NotificationChannel(string id, string name, NotificationImportance importance) { Id = id; }
         public string Id { get; }
-        public string Name { get; }
-        public string Description { get; set; }
         public NotificationVisibility LockscreenVisibility { get; set; }
         public void EnableVibration(bool vibration) { }
     }

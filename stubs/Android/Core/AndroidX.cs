@@ -19,8 +19,7 @@ namespace AndroidX.AppCompat.App
 
     public class ActionBar : Java.Lang.Object
     {
-        internal ActionBar(AndroidX.AppCompat.Widget.Toolbar toolbar) { Toolbar = toolbar; }
-        internal AndroidX.AppCompat.Widget.Toolbar Toolbar { get; }
+        internal ActionBar(AndroidX.AppCompat.Widget.Toolbar toolbar) { }
         internal bool HomeAsUp { get; private set; }
         public void SetDisplayHomeAsUpEnabled(bool showHomeAsUp) => HomeAsUp = showHomeAsUp;
         public void SetHomeButtonEnabled(bool enabled) { }
@@ -122,8 +121,7 @@ namespace Firebase.Messaging
 
         public class Notification : Java.Lang.Object
         {
-            internal Notification(string title, string body) { Title = title; Body = body; }
-            public string Title { get; }
+            internal Notification(string title, string body) { Body = body; }
             public string Body { get; }
         }
     }

@@ -19,12 +19,10 @@ namespace Android.App
         internal AndroidX.Fragment.App.DialogFragment fragment;
 
         public Dialog(Context context) { Context = context; }
-        public Dialog(Context context, int themeResId) : this(context) { }
         public Context Context { get; }
         public bool IsShowing { get; private set; }
         public bool Cancelable { get; private set; } = true;
 
-        public virtual void SetTitle(string title) => this.title = title;
         public void SetContentView(View view) => this.view = view;
         public void SetCancelable(bool flag) => Cancelable = flag;
 
@@ -87,7 +85,6 @@ namespace Android.App
     {
         internal string title, message;
         internal View view;
-        internal bool cancelable = true;
         internal readonly Dictionary<int, (string, EventHandler<DialogClickEventArgs>)> buttons =
             new Dictionary<int, (string, EventHandler<DialogClickEventArgs>)>();
 
@@ -96,7 +93,6 @@ namespace Android.App
             d.title = title;
             d.message = message;
             d.view = view;
-            d.SetCancelable(cancelable);
             foreach (var kv in buttons) d.buttons[kv.Key] = kv.Value;
             return d;
         }
@@ -106,32 +102,13 @@ namespace Android.App
     {
         protected AlertDialog(Context context) : base(context) { }
         public void SetMessage(string message) => this.message = message;
-
-        public class Builder : Java.Lang.Object
-        {
-            readonly Context context;
-            readonly DialogSpec spec = new DialogSpec();
-            public Builder(Context context) { this.context = context; }
-            public Builder(Context context, int themeResId) : this(context) { }
-            public Context Context => context;
-            public Builder SetTitle(string title) { spec.title = title; return this; }
-            public Builder SetMessage(string message) { spec.message = message; return this; }
-            public Builder SetView(View view) { spec.view = view; return this; }
-            public Builder SetCancelable(bool cancelable) { spec.cancelable = cancelable; return this; }
-            public Builder SetPositiveButton(string text, EventHandler<DialogClickEventArgs> handler) { spec.buttons[-1] = (text, handler); return this; }
-            public Builder SetNegativeButton(string text, EventHandler<DialogClickEventArgs> handler) { spec.buttons[-2] = (text, handler); return this; }
-            public Builder SetNeutralButton(string text, EventHandler<DialogClickEventArgs> handler) { spec.buttons[-3] = (text, handler); return this; }
-            public AlertDialog Create() => spec.Fill(new AlertDialog(context));
-            public AlertDialog Show() { var d = Create(); d.Show(); return d; }
-        }
     }
 
-    public enum ProgressDialogStyle { Spinner = 0, Horizontal = 1 }
+    public enum ProgressDialogStyle { Spinner = 0 }
 
     public class ProgressDialog : AlertDialog
     {
         public ProgressDialog(Context context) : base(context) { }
-        public ProgressDialog(Context context, int theme) : base(context) { }
         public bool Indeterminate { get; set; }
         public void SetProgressStyle(ProgressDialogStyle style) { }
     }
@@ -226,11 +203,9 @@ namespace AndroidX.AppCompat.App
             readonly Android.App.DialogSpec spec = new Android.App.DialogSpec();
             public Builder(Context context) { this.context = context; }
             public Builder(Context context, int themeResId) : this(context) { }
-            public Context Context => context;
             public Builder SetTitle(string title) { spec.title = title; return this; }
             public Builder SetMessage(string message) { spec.message = message; return this; }
             public Builder SetView(View view) { spec.view = view; return this; }
-            public Builder SetCancelable(bool cancelable) { spec.cancelable = cancelable; return this; }
             public Builder SetPositiveButton(string text, EventHandler<DialogClickEventArgs> handler) { spec.buttons[-1] = (text, handler); return this; }
             public Builder SetNegativeButton(string text, EventHandler<DialogClickEventArgs> handler) { spec.buttons[-2] = (text, handler); return this; }
             public Builder SetNeutralButton(string text, EventHandler<DialogClickEventArgs> handler) { spec.buttons[-3] = (text, handler); return this; }

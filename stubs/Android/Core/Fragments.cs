@@ -13,7 +13,7 @@ namespace AndroidX.Fragment.App
     public class Fragment : Java.Lang.Object
     {
         internal int state = -1;
-        internal bool created, detached, hidden;
+        internal bool created, detached;
         internal int containerId;
         internal FragmentManager manager;
         FragmentManager children;
@@ -28,7 +28,6 @@ namespace AndroidX.Fragment.App
         public FragmentManager ChildFragmentManager => children ??= new FragmentManager(this);
         public Fragment ParentFragment => manager?.Parent;
         public bool IsAdded => manager != null && manager.added.Contains(this);
-        public bool IsVisible => IsAdded && !hidden && View != null && View.Visibility == ViewStates.Visible;
         public bool RetainInstance { get; set; }
         public Android.Content.Res.Resources Resources => Context.Resources;
         public LayoutInflater LayoutInflater => LayoutInflater.From(Activity);
@@ -39,8 +38,6 @@ namespace AndroidX.Fragment.App
         public virtual void OnCreate(Bundle savedInstanceState) { }
         public virtual View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState) => null;
         public virtual void OnViewCreated(View view, Bundle savedInstanceState) { }
-        public virtual void OnActivityCreated(Bundle savedInstanceState) { }
-        public virtual void OnStart() { }
         public virtual void OnResume() { }
         public virtual void OnPause() { }
         public virtual void OnStop() { }
@@ -48,7 +45,6 @@ namespace AndroidX.Fragment.App
         public virtual void OnDestroy() { }
         public virtual void OnSaveInstanceState(Bundle outState) { }
         public virtual void OnLowMemory() { }
-        public virtual void OnConfigurationChanged(Android.Content.Res.Configuration newConfig) { }
         public virtual void OnActivityResult(int requestCode, int resultCode, Intent data) { }
 
         internal FragmentManager Children => children;
@@ -58,10 +54,8 @@ namespace AndroidX.Fragment.App
             if (View != null)
             {
                 container?.AddView(View);
-                if (hidden) View.Visibility = ViewStates.Gone;
                 OnViewCreated(View, null);
             }
-            OnActivityCreated(null);
         }
         internal virtual void DestroyView()
         {
@@ -74,7 +68,7 @@ namespace AndroidX.Fragment.App
         public override string ToString() => $"{GetType().Name}{{{GetHashCode():x7}{(containerId != 0 ? $" id=0x{containerId:x}" : "")}{(Tag != null ? " tag=" + Tag : "")}}}";
     }
 
-    public class FragmentActivity : AndroidX.Core.App.ComponentActivity
+    public class FragmentActivity : Activity
     {
         FragmentManager fragments;
         public FragmentManager SupportFragmentManager => fragments ??= new FragmentManager(this);
@@ -118,7 +112,6 @@ namespace AndroidX.Fragment.App
 
         public FragmentTransaction BeginTransaction() => new FragmentTransaction(this);
         public int BackStackEntryCount => backStack.Count;
-        public IList<Fragment> Fragments => added.ToList();
         public Fragment FindFragmentById(int id) => added.LastOrDefault(f => f.containerId == id) ?? backStack.SelectMany(b => b.Fragments).LastOrDefault(f => f.containerId == id);
         public Fragment FindFragmentByTag(string tag) => added.LastOrDefault(f => f.Tag == tag) ?? backStack.SelectMany(b => b.Fragments).LastOrDefault(f => f.Tag == tag);
 
@@ -180,14 +173,6 @@ namespace AndroidX.Fragment.App
                     RemoveFragment(f, keep);
                     record.Undo.Add(() => AddFragment(f, f.containerId, f.Tag));
                     break;
-                case "hide":
-                    SetHidden(f, true);
-                    record.Undo.Add(() => SetHidden(f, false));
-                    break;
-                case "show":
-                    SetHidden(f, false);
-                    record.Undo.Add(() => SetHidden(f, true));
-                    break;
                 case "detach":
                     f.detached = true;
                     Move(f, Math.Min(0, HostState));
@@ -242,13 +227,6 @@ namespace AndroidX.Fragment.App
 
         int Expected(Fragment f) => added.Contains(f) ? (f.detached ? Math.Min(0, HostState) : HostState) : dropping.Contains(f) ? -1 : Math.Min(0, f.state);
 
-        void SetHidden(Fragment f, bool hidden)
-        {
-            if (f.hidden == hidden) return;
-            f.hidden = hidden;
-            if (f.View != null) f.View.Visibility = hidden ? ViewStates.Gone : ViewStates.Visible;
-        }
-
         internal void MoveHost(int state)
         {
             hostState = state;
@@ -280,7 +258,6 @@ namespace AndroidX.Fragment.App
             }
             if (f.state < 2 && target >= 2 && f.state == 1)
             {
-                f.OnStart();
                 f.state = 2;
                 f.Started();
                 f.Children?.ExecutePendingTransactions();
@@ -330,19 +307,6 @@ namespace AndroidX.Fragment.App
         {
             ExecutePendingTransactions();
             return PopLast();
-        }
-
-        public bool PopBackStackImmediate(int id, int flags)
-        {
-            if (id < 0) throw new Java.Lang.IllegalArgumentException("Bad id: " + id);
-            ExecutePendingTransactions();
-            return PopId(id, flags);
-        }
-
-        public bool PopBackStackImmediate(string name, int flags)
-        {
-            ExecutePendingTransactions();
-            return PopName(name, flags);
         }
 
         bool PopLast()
@@ -403,7 +367,7 @@ namespace AndroidX.Fragment.App
             internal readonly List<Fragment> Fragments = new List<Fragment>();
         }
 
-        internal IEnumerable<Fragment> Shown => added.Where(f => !f.hidden && !f.detached && f.state >= 1);
+        internal IEnumerable<Fragment> Shown => added.Where(f => !f.detached && f.state >= 1);
     }
 
     public class FragmentTransaction : Java.Lang.Object
@@ -430,22 +394,17 @@ namespace AndroidX.Fragment.App
             return this;
         }
 
-        public FragmentTransaction Add(int containerViewId, Fragment fragment) => Add("add", fragment, containerViewId, null);
         public FragmentTransaction Add(int containerViewId, Fragment fragment, string tag) => Add("add", fragment, containerViewId, tag);
         public FragmentTransaction Add(Fragment fragment, string tag) => Add("add", fragment, 0, tag);
         public FragmentTransaction Replace(int containerViewId, Fragment fragment) => Add("replace", fragment, containerViewId, null);
-        public FragmentTransaction Replace(int containerViewId, Fragment fragment, string tag) => Add("replace", fragment, containerViewId, tag);
         public FragmentTransaction Remove(Fragment fragment) => Add("remove", fragment, 0, null);
-        public FragmentTransaction Hide(Fragment fragment) => Add("hide", fragment, 0, null);
-        public FragmentTransaction Show(Fragment fragment) => Add("show", fragment, 0, null);
         public FragmentTransaction Detach(Fragment fragment) => Add("detach", fragment, 0, null);
         public FragmentTransaction Attach(Fragment fragment) => Add("attach", fragment, 0, null);
         public FragmentTransaction AddToBackStack(string name) { addToBackStack = true; backStackName = name; return this; }
 
         public int Commit() => Enqueue(false);
         public int CommitAllowingStateLoss() => Enqueue(true);
-        public void CommitNow() { Check(); manager.Run(this); }
-        public void CommitNowAllowingStateLoss() => CommitNow();
+        public void CommitNowAllowingStateLoss() { Check(); manager.Run(this); }
 
         void Check()
         {
@@ -491,7 +450,6 @@ namespace AndroidX.Fragment.App
                 Dialog.SetContentView(View);
                 OnViewCreated(View, null);
             }
-            OnActivityCreated(null);
         }
 
         internal override void Started() { if (Dialog != null && !Dialog.IsShowing) Dialog.Show(); }
@@ -514,7 +472,6 @@ namespace AndroidX.Fragment.App
         FragmentTransaction current;
 
         protected FragmentPagerAdapter(FragmentManager fm) { manager = fm; }
-        protected FragmentPagerAdapter(FragmentManager fm, int behavior) : this(fm) { }
 
         public abstract Fragment GetItem(int position);
         public virtual long GetItemId(int position) => position;
@@ -549,9 +506,4 @@ namespace AndroidX.Fragment.App
 
         public override bool IsViewFromObject(View view, Java.Lang.Object @object) => ((Fragment)@object).View == view;
     }
-}
-
-namespace AndroidX.Core.App
-{
-    public class ComponentActivity : Activity { }
 }
