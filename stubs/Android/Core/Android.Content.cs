@@ -43,14 +43,14 @@ namespace Android.Content
     {
     }
 
-    public enum FileCreationMode { Private = 0, WorldReadable = 1, WorldWriteable = 2, Append = 32768, MultiProcess = 4 }
+    public enum FileCreationMode { Private = 0 }
 
     [Flags]
     public enum ActivityFlags
     {
-        NoHistory = 0x40000000, SingleTop = 0x20000000, NewTask = 0x10000000, MultipleTask = 0x08000000,
-        ClearTop = 0x04000000, ForwardResult = 0x02000000, NoAnimation = 0x00010000, ReorderToFront = 0x00020000,
-        ClearTask = 0x00008000, NewDocument = 0x00080000, GrantReadUriPermission = 1,
+        SingleTop = 0x20000000, NewTask = 0x10000000,
+        ClearTop = 0x04000000,
+        ClearTask = 0x00008000, NewDocument = 0x00080000,
     }
 
     public class ComponentName : Java.Lang.Object
@@ -122,20 +122,15 @@ namespace Android.Content
 
     public interface IDialogInterface : Android.Runtime.IJavaObject
     {
-        void Cancel();
-        void Dismiss();
     }
 
     public class DialogClickEventArgs : EventArgs
     {
-        public DialogClickEventArgs(int which) { Which = which; }
-        public int Which { get; }
+        public DialogClickEventArgs(int which) { }
     }
 
     public interface ISharedPreferences : Android.Runtime.IJavaObject
     {
-        IDictionary<string, object> All { get; }
-        bool Contains(string key);
         ISharedPreferencesEditor Edit();
         string GetString(string key, string defValue);
         int GetInt(string key, int defValue);
@@ -150,7 +145,6 @@ namespace Android.Content
         ISharedPreferencesEditor PutLong(string key, long value);
         ISharedPreferencesEditor PutBoolean(string key, bool value);
         ISharedPreferencesEditor Remove(string key);
-        ISharedPreferencesEditor Clear();
         bool Commit();
         void Apply();
     }
@@ -206,8 +200,6 @@ namespace Android.Content
             lock (values) return values.TryGetValue(key, out var v) ? (v is T t ? t : throw new InvalidCastException($"{v.GetType().Name} cannot be cast to {typeof(T).Name}")) : defValue;
         }
 
-        public IDictionary<string, object> All { get { lock (values) return new Dictionary<string, object>(values); } }
-        public bool Contains(string key) { lock (values) return values.ContainsKey(key); }
         public ISharedPreferencesEditor Edit() => new Editor(this);
         public string GetString(string key, string defValue) => Get(key, defValue);
         public int GetInt(string key, int defValue) => Get(key, defValue);
@@ -218,7 +210,6 @@ namespace Android.Content
         {
             readonly SharedPreferences prefs;
             readonly Dictionary<string, object> changes = new Dictionary<string, object>();
-            bool clear;
             public Editor(SharedPreferences prefs) { this.prefs = prefs; }
             ISharedPreferencesEditor Put(string key, object value) { changes[key] = value; return this; }
             public ISharedPreferencesEditor PutString(string key, string value) => Put(key, value);
@@ -226,16 +217,13 @@ namespace Android.Content
             public ISharedPreferencesEditor PutLong(string key, long value) => Put(key, value);
             public ISharedPreferencesEditor PutBoolean(string key, bool value) => Put(key, value);
             public ISharedPreferencesEditor Remove(string key) => Put(key, null);
-            public ISharedPreferencesEditor Clear() { clear = true; return this; }
             public bool Commit()
             {
                 lock (prefs.values)
                 {
-                    if (clear) prefs.values.Clear();
                     foreach (var kv in changes)
                         if (kv.Value == null) prefs.values.Remove(kv.Key); else prefs.values[kv.Key] = kv.Value;
                     changes.Clear();
-                    clear = false;
                     prefs.Save();
                 }
                 return true;
@@ -250,9 +238,9 @@ namespace Android.Content.PM
     public enum Permission { Denied = -1, Granted = 0 }
 
     [Flags]
-    public enum ConfigChanges { Mcc = 1, Mnc = 2, Locale = 4, Touchscreen = 8, Keyboard = 16, KeyboardHidden = 32, Navigation = 64, Orientation = 128, ScreenLayout = 256, UiMode = 512, ScreenSize = 1024, SmallestScreenSize = 2048, LayoutDirection = 8192, FontScale = 1073741824 }
+    public enum ConfigChanges { Locale = 4, Orientation = 128 }
 
-    public enum ScreenOrientation { Unspecified = -1, Landscape = 0, Portrait = 1, User = 2, Behind = 3, Sensor = 4, Nosensor = 5, SensorLandscape = 6, SensorPortrait = 7, FullSensor = 10, Locked = 14 }
+    public enum ScreenOrientation { Portrait = 1 }
 
     public enum LaunchMode { Multiple = 0, SingleTop = 1, SingleTask = 2, SingleInstance = 3 }
 }

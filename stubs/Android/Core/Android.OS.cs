@@ -8,17 +8,11 @@ namespace Android.OS
     {
         protected readonly Dictionary<string, object> map = new Dictionary<string, object>();
         public ICollection<string> KeySet() => map.Keys;
-        public bool ContainsKey(string key) => map.ContainsKey(key);
         public void PutString(string key, string value) => map[key] = value;
         internal void PutStringArray(string key, string[] value) => map[key] = value;
         public void PutInt(string key, int value) => map[key] = value;
-        public void PutLong(string key, long value) => map[key] = value;
-        public void PutBoolean(string key, bool value) => map[key] = value;
         public string GetString(string key) => map.TryGetValue(key, out var v) ? v as string : null;
-        public string GetString(string key, string defaultValue) => GetString(key) ?? defaultValue;
         public int GetInt(string key, int defaultValue = 0) => map.TryGetValue(key, out var v) && v is int i ? i : defaultValue;
-        public long GetLong(string key, long defaultValue = 0) => map.TryGetValue(key, out var v) && v is long l ? l : defaultValue;
-        public bool GetBoolean(string key, bool defaultValue = false) => map.TryGetValue(key, out var v) && v is bool b ? b : defaultValue;
         public Java.Lang.Object Get(string key) => map.TryGetValue(key, out var v) ? Wrap(v) : null;
 
         static Java.Lang.Object Wrap(object v) => v switch
@@ -27,7 +21,6 @@ namespace Android.OS
             Java.Lang.Object o => o,
             string s => new Java.Lang.String(s),
             int i => new Java.Lang.Integer(i),
-            bool b => new Java.Lang.Boolean(b),
             _ => new Android.Runtime.JavaObject(v),
         };
         protected void CopyFrom(BaseBundle other) { foreach (var kv in other.map) map[kv.Key] = kv.Value; }
@@ -45,7 +38,7 @@ namespace Android.OS
 
     public enum BuildVersionCodes
     {
-        Base = 1, Kitkat = 19, Lollipop = 21, M = 23, N = 24, NMr1 = 25, O = 26, OMr1 = 27, P = 28, Q = 29, R = 30,
+        O = 26, Q = 29,
     }
 
     public static class Build
@@ -78,7 +71,7 @@ namespace Android.OS
     }
 
     [Flags]
-    public enum ParcelableWriteFlags { None = 0, ReturnValue = 1 }
+    public enum ParcelableWriteFlags { }
 
     public sealed class Parcel : Java.Lang.Object
     {

@@ -8,17 +8,12 @@ namespace Java.Lang
     public class Object : IDisposable, Android.Runtime.IJavaObject
     {
         public Object() { }
-        public IntPtr Handle => IntPtr.Zero;
-        public void Dispose() { Dispose(true); }
-        protected virtual void Dispose(bool disposing) { }
+        public void Dispose() { }
         public T JavaCast<T>() where T : class => this as T;
         public static implicit operator Object(string value) => value == null ? null : new String(value);
-        public static implicit operator Object(int value) => new Integer(value);
-        public static implicit operator Object(bool value) => new Boolean(value);
-        public static explicit operator string(Object value) => value?.ToString();
     }
 
-    public interface ICharSequence : IEnumerable<char>, Android.Runtime.IJavaObject
+    public interface ICharSequence : Android.Runtime.IJavaObject
     {
         int Length();
     }
@@ -28,11 +23,7 @@ namespace Java.Lang
         readonly string value;
         public String(string value) { this.value = value ?? ""; }
         public int Length() => value.Length;
-        public IEnumerator<char> GetEnumerator() => value.GetEnumerator();
-        IEnumerator IEnumerable.GetEnumerator() => value.GetEnumerator();
         public override string ToString() => value;
-        public override bool Equals(object o) => o is String s && s.value == value;
-        public override int GetHashCode() => value.GetHashCode();
     }
 
     public sealed class Integer : Object
@@ -40,43 +31,20 @@ namespace Java.Lang
         readonly int value;
         public Integer(int value) { this.value = value; }
         public override string ToString() => value.ToString();
-        public override bool Equals(object o) => o is Integer i && i.value == value;
-        public override int GetHashCode() => value;
-    }
-
-    public sealed class Boolean : Object
-    {
-        readonly bool value;
-        public Boolean(bool value) { this.value = value; }
-        public override string ToString() => value ? "true" : "false";
-        public override bool Equals(object o) => o is Boolean b && b.value == value;
-        public override int GetHashCode() => value ? 1 : 0;
-    }
-
-    public interface IRunnable : Android.Runtime.IJavaObject { void Run(); }
-
-    public class Runnable : Object, IRunnable
-    {
-        readonly Action action;
-        public Runnable(Action action) { this.action = action; }
-        public void Run() => action?.Invoke();
     }
 
     public class Throwable : System.Exception
     {
-        public Throwable() { }
         public Throwable(string message) : base(message) { }
     }
 
     public class Exception : Throwable
     {
-        public Exception() { }
         public Exception(string message) : base(message) { }
     }
 
     public class RuntimeException : Exception
     {
-        public RuntimeException() { }
         public RuntimeException(string message) : base(message) { }
     }
 
@@ -109,8 +77,7 @@ namespace Java.Interop
     [AttributeUsage(AttributeTargets.Method)]
     public sealed class ExportFieldAttribute : Attribute
     {
-        public ExportFieldAttribute(string name) { Name = name; }
-        public string Name { get; }
+        public ExportFieldAttribute(string name) { }
     }
 }
 
@@ -118,10 +85,8 @@ namespace Java.Util
 {
     public class Locale : Java.Lang.Object
     {
-        public Locale(string language) { Language = language; }
-        public string Language { get; }
+        public Locale(string language) { }
         internal static readonly Locale Default = new Locale("en");
-        public override string ToString() => Language;
     }
 
     public enum CalendarField { Year = 1, Month = 2, Date = 5, DayOfMonth = 5 }
@@ -143,7 +108,7 @@ namespace Java.Util
 
 namespace Android.Runtime
 {
-    public interface IJavaObject : IDisposable { IntPtr Handle { get; } }
+    public interface IJavaObject : IDisposable { }
 
     [AttributeUsage(AttributeTargets.Parameter | AttributeTargets.ReturnValue)]
     public sealed class GeneratedEnumAttribute : Attribute { }
@@ -155,32 +120,21 @@ namespace Android.Runtime
         public override string ToString() => Instance?.ToString();
     }
 
-    public class JavaList : Java.Lang.Object, IList
+    public class JavaList : Java.Lang.Object
     {
         protected readonly List<object> items = new List<object>();
         public Java.Lang.Object Get(int location) => items[location] as Java.Lang.Object ?? (items[location] == null ? null : new JavaObject(items[location]));
         public int Count => items.Count;
         public int Size() => items.Count;
-        public int Add(object value) { items.Add(value); return items.Count - 1; }
         public void Clear() => items.Clear();
-        public bool Contains(object value) => items.Contains(value);
-        public int IndexOf(object value) => items.IndexOf(value);
-        public void Insert(int index, object value) => items.Insert(index, value);
-        public void Remove(object value) => items.Remove(value);
         public void RemoveAt(int index) => items.RemoveAt(index);
-        public bool IsFixedSize => false;
         public bool IsReadOnly => false;
-        object IList.this[int index] { get => items[index]; set => items[index] = value; }
-        public void CopyTo(Array array, int index) => ((ICollection)items).CopyTo(array, index);
-        public bool IsSynchronized => false;
-        public object SyncRoot => items;
         public IEnumerator GetEnumerator() => items.GetEnumerator();
     }
 
     public class JavaList<T> : JavaList, IList<T>
     {
         public JavaList() { }
-        public JavaList(IEnumerable<T> items) { foreach (var i in items) this.items.Add(i); }
         public T this[int index] { get => (T)items[index]; set => items[index] = value; }
         public void Add(T item) => items.Add(item);
         public void Add(int location, T item) => items.Insert(location, item);

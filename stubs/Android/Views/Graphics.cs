@@ -28,7 +28,7 @@ namespace Android.Graphics
     }
 
     [Flags]
-    public enum PaintFlags { AntiAlias = 1, UnderlineText = 8, StrikeThruText = 16 }
+    public enum PaintFlags { UnderlineText = 8 }
 
     public class Paint : Java.Lang.Object { }
 

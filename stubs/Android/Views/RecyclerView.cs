@@ -34,7 +34,7 @@ namespace AndroidX.RecyclerView.Widget
         IReadOnlyList<View> IRows.Rows => holders.Select(h => h.ItemView).ToList();
 
         // Without a layout manager RecyclerView lays out nothing, as on Android. Otherwise every row gets a
-        // holder (kept while its view type stays the same) bound to its position.
+        // holder bound to its position.
         internal override void Layout()
         {
             if (dirty && adapter != null && layoutManager != null)
@@ -44,13 +44,11 @@ namespace AndroidX.RecyclerView.Widget
                 if (holders.Count > count) holders.RemoveRange(count, holders.Count - count);
                 for (int i = 0; i < count; i++)
                 {
-                    int type = adapter.GetItemViewType(i);
-                    if (i == holders.Count || holders[i].ItemViewType != type)
+                    if (i == holders.Count)
                     {
-                        var h = adapter.OnCreateViewHolder(this, type);
-                        h.ItemViewType = type;
+                        var h = adapter.OnCreateViewHolder(this, 0);
                         h.ItemView.Parent = this;
-                        if (i == holders.Count) holders.Add(h); else holders[i] = h;
+                        holders.Add(h);
                     }
                     holders[i].AdapterPosition = i;
                     adapter.OnBindViewHolder(holders[i], i);
@@ -67,9 +65,7 @@ namespace AndroidX.RecyclerView.Widget
             public abstract int ItemCount { get; }
             public abstract ViewHolder OnCreateViewHolder(ViewGroup parent, int viewType);
             public abstract void OnBindViewHolder(ViewHolder holder, int position);
-            public virtual int GetItemViewType(int position) => 0;
             public virtual long GetItemId(int position) => -1;
-            public void NotifyDataSetChanged() => Changed?.Invoke();
             public void NotifyItemRemoved(int position) => Changed?.Invoke();
             public void NotifyItemRangeChanged(int positionStart, int itemCount) => Changed?.Invoke();
         }
@@ -79,7 +75,6 @@ namespace AndroidX.RecyclerView.Widget
             protected ViewHolder(View itemView) { ItemView = itemView ?? throw new Java.Lang.IllegalArgumentException("itemView may not be null"); }
             public View ItemView { get; }
             public int AdapterPosition { get; internal set; } = -1;
-            public int ItemViewType { get; internal set; }
         }
 
         public abstract class LayoutManager : Java.Lang.Object { }

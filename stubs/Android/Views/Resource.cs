@@ -9,7 +9,7 @@ namespace Android
     {
         public static class Id
         {
-            public const int Content = 16908290, List = 16908298, Text1 = 16908308, Home = 16908332;
+            public const int Text1 = 16908308, Home = 16908332;
         }
 
         public static class Layout
@@ -34,8 +34,6 @@ namespace Android
 
         internal static int Find(string type, string name) => (type, name) switch
         {
-            ("id", "content") => Id.Content,
-            ("id", "list") => Id.List,
             ("id", "text1") => Id.Text1,
             ("id", "home") => Id.Home,
             _ => 0

@@ -7,12 +7,7 @@ namespace Android.Text
     {
         public TextChangedEventArgs(Java.Lang.ICharSequence text, int start, int before, int after)
         {
-            Text = text; Start = start; BeforeCount = before; AfterCount = after;
         }
-        public Java.Lang.ICharSequence Text { get; }
-        public int Start { get; }
-        public int BeforeCount { get; }
-        public int AfterCount { get; }
     }
 }
 
