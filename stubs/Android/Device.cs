@@ -31,7 +31,6 @@ namespace AndroidStub
 
         internal static string Package = "app";
         public static string VersionName { get; internal set; } = "1.0";
-        internal static int VersionCode = 1;
         internal static HashSet<string> Permissions = new HashSet<string>();
 
         public static void Print(string line)
@@ -77,7 +76,6 @@ namespace AndroidStub
                 var root = XDocument.Load(manifest).Root;
                 Package = (string)root.Attribute("package") ?? Package;
                 VersionName = (string)root.Attribute(android + "versionName") ?? VersionName;
-                VersionCode = int.TryParse((string)root.Attribute(android + "versionCode"), out var code) ? code : VersionCode;
                 Permissions = root.Elements("uses-permission").Select(e => (string)e.Attribute(android + "name")).ToHashSet();
             }
         }
@@ -351,7 +349,6 @@ namespace AndroidStub
                     case "pick" when w.Length == 3: found = root != null && ViewCommands.Pick(root, a1, Int(w[2])); break;
                     case "page" when w.Length == 3: found = root != null && ViewCommands.Page(root, a1, Int(w[2])); break;
                     case "marker" when w.Length == 2: found = root != null && ViewCommands.Marker(root, Int(a1)); break;
-                    case "info" when w.Length == 2: found = root != null && ViewCommands.Info(root, Int(a1)); break;
                     case "menu" when w.Length == 2: Menu(root, a1); return;
                     case "back": Back(); return;
                     case "dialog" when w.Length >= 2:

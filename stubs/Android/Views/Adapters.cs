@@ -13,7 +13,6 @@ namespace Android.Widget
     {
         int Count { get; }
         Java.Lang.Object GetItem(int position);
-        long GetItemId(int position);
         View GetView(int position, View convertView, ViewGroup parent);
     }
 
@@ -47,13 +46,12 @@ namespace Android.Widget
     {
         readonly Context context;
         readonly int resource;
-        int dropDownResource;
         readonly List<object> items;
 
         public ArrayAdapter(Context context, int textViewResourceId, IList objects)
         {
             this.context = context;
-            resource = dropDownResource = textViewResourceId;
+            resource = textViewResourceId;
             items = objects.Cast<object>().ToList();
         }
 
@@ -63,10 +61,8 @@ namespace Android.Widget
         public override int Count => items.Count;
         public override Java.Lang.Object GetItem(int position) => Wrap(items[position]);
         public override long GetItemId(int position) => position;
-        public void SetDropDownViewResource(int resource) => dropDownResource = resource;
 
         public override View GetView(int position, View convertView, ViewGroup parent) => Row(resource, position, convertView, parent);
-        public override View GetDropDownView(int position, View convertView, ViewGroup parent) => Row(dropDownResource, position, convertView, parent);
 
         View Row(int layout, int position, View convertView, ViewGroup parent)
         {
@@ -96,20 +92,14 @@ namespace Android.Widget
 
         public class ItemClickEventArgs : EventArgs
         {
-            public ItemClickEventArgs(AdapterView parent, View view, int position, long id) { Parent = parent; View = view; Position = position; Id = id; }
-            public AdapterView Parent { get; }
-            public View View { get; }
+            public ItemClickEventArgs(int position) { Position = position; }
             public int Position { get; }
-            public long Id { get; }
         }
 
         public class ItemSelectedEventArgs : EventArgs
         {
-            public ItemSelectedEventArgs(AdapterView parent, View view, int position, long id) { Parent = parent; View = view; Position = position; Id = id; }
-            public AdapterView Parent { get; }
-            public View View { get; }
+            public ItemSelectedEventArgs(int position) { Position = position; }
             public int Position { get; }
-            public long Id { get; }
         }
 
         internal IAdapter RawAdapter
@@ -160,12 +150,12 @@ namespace Android.Widget
         internal virtual bool ClickRow(int position)
         {
             if (ItemClick == null) return false;
-            ItemClick(this, new ItemClickEventArgs(this, rows[position], position, adapter.GetItemId(position)));
+            ItemClick(this, new ItemClickEventArgs(position));
             return true;
         }
 
-        protected void RaiseSelected(View view, int position) =>
-            ItemSelected?.Invoke(this, new ItemSelectedEventArgs(this, view, position, adapter.GetItemId(position)));
+        protected void RaiseSelected(int position) =>
+            ItemSelected?.Invoke(this, new ItemSelectedEventArgs(position));
     }
 
     public abstract class AbsListView : AdapterView
@@ -207,7 +197,7 @@ namespace Android.Widget
             reported = selected;
             if (selected < 0) return;
             selectedView = RawAdapter.GetView(selected, selectedView, this);
-            RaiseSelected(selectedView, selected);
+            RaiseSelected(selected);
         });
 
         internal override View RowView(int position, View convertView) => Adapter.GetDropDownView(position, convertView, this);

@@ -18,7 +18,6 @@ namespace Android.Views
 
         public Context Context { get; }
         public int Id { get; set; }
-        public Java.Lang.Object Tag { get; set; }
         public ViewStates Visibility { get; set; }
         public bool Enabled { get; set; } = true;
         public bool Clickable { get; set; }
@@ -75,9 +74,6 @@ namespace Android.Views
         internal override IEnumerable<View> Children => children;
 
         public void AddView(View child) => AddView(child, -1);
-        public void AddView(View child, LayoutParams p) { child.LayoutParameters = p; AddView(child, -1); }
-        public void AddView(View child, int width, int height) => AddView(child, new LayoutParams(width, height));
-        public void AddView(View child, int index, LayoutParams p) { child.LayoutParameters = p; AddView(child, index); }
         public virtual void AddView(View child, int index)
         {
             if (child.Parent != null)
@@ -111,9 +107,7 @@ namespace Android.Views
         public class LayoutParams : Java.Lang.Object
         {
             public const int MatchParent = -1, FillParent = -1, WrapContent = -2;
-            public LayoutParams(int width, int height) { Width = width; Height = height; }
-            public int Width { get; set; }
-            public int Height { get; set; }
+            public LayoutParams(int width, int height) { }
         }
     }
 
@@ -125,16 +119,12 @@ namespace Android.Views
     public interface IMenu : Android.Runtime.IJavaObject
     {
         IMenuItem Add(int groupId, int itemId, int order, string title);
-        IMenuItem FindItem(int id);
         int Size();
     }
 
     public interface IMenuItem : Android.Runtime.IJavaObject
     {
         int ItemId { get; }
-        Java.Lang.ICharSequence TitleFormatted { get; }
-        bool IsChecked { get; }
-        bool IsVisible { get; }
         IMenuItem SetChecked(bool value);
         IMenuItem SetVisible(bool value);
     }
@@ -179,8 +169,7 @@ namespace Android.Views
     [Flags]
     public enum GravityFlags
     {
-        NoGravity = 0, Left = 3, Right = 5, Top = 48, Bottom = 80, CenterVertical = 16, CenterHorizontal = 1,
-        Center = 17, Start = 8388611, End = 8388613, FillHorizontal = 7, FillVertical = 112, Fill = 119
+        Left = 3, Right = 5, Start = 8388611, End = 8388613
     }
 
 }

@@ -89,8 +89,6 @@ namespace Android.Widget
 
         public class CheckedChangeEventArgs : EventArgs
         {
-            public CheckedChangeEventArgs(bool isChecked) { IsChecked = isChecked; }
-            public bool IsChecked { get; }
         }
 
         public bool Checked
@@ -100,7 +98,7 @@ namespace Android.Widget
             {
                 if (isChecked == value) return;
                 isChecked = value;
-                CheckedChange?.Invoke(this, new CheckedChangeEventArgs(value));
+                CheckedChange?.Invoke(this, new CheckedChangeEventArgs());
                 (Parent as RadioGroup)?.ChildChanged(this);
             }
         }
@@ -133,7 +131,7 @@ namespace Android.Widget
         public void SetGravity(GravityFlags gravity) { }
     }
 
-    public enum Orientation { Horizontal = 0, Vertical = 1 }
+    public enum Orientation { Vertical = 1 }
 
     public class RadioGroup : LinearLayout
     {
@@ -194,11 +192,6 @@ namespace Android.Widget
         public FrameLayout(Context context) : base(context) { }
     }
 
-    public class ScrollView : FrameLayout
-    {
-        public ScrollView(Context context) : base(context) { }
-    }
-
     public class TableLayout : LinearLayout, IRows
     {
         public TableLayout(Context context) : base(context) { }
@@ -211,8 +204,7 @@ namespace Android.Widget
         public TableRow(Context context) : base(context) { }
         public new class LayoutParams : ViewGroup.LayoutParams
         {
-            public LayoutParams(int width, int height, float weight) : base(width, height) { Weight = weight; }
-            public float Weight { get; }
+            public LayoutParams(int width, int height, float weight) : base(width, height) { }
         }
     }
 
@@ -254,7 +246,6 @@ namespace Android.Widget
     public class ProgressBar : View
     {
         public ProgressBar(Context context) : base(context) { }
-        public bool Indeterminate { get; set; } = true;
         public Drawable IndeterminateDrawable { get; } = new Drawable();
     }
 

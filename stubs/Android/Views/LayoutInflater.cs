@@ -86,17 +86,7 @@ namespace Android.Views
             if (Attr(e, "enabled") == "false") view.Enabled = false;
             if (Attr(e, "clickable") == "true") view.Clickable = true;
             if (Attr(e, "focusable") == "true") view.Focusable = true;
-            if (Attr(e, "tag") is string tag) view.Tag = AppResources.Resolve(tag);
-            if (Attr(e, "layout_width") != null || Attr(e, "layout_height") != null)
-                view.LayoutParameters = new ViewGroup.LayoutParams(Size(Attr(e, "layout_width")), Size(Attr(e, "layout_height")));
         }
-
-        static int Size(string value) => value switch
-        {
-            "match_parent" or "fill_parent" => ViewGroup.LayoutParams.MatchParent,
-            null or "wrap_content" => ViewGroup.LayoutParams.WrapContent,
-            _ => int.TryParse(new string(value.TakeWhile(char.IsDigit).ToArray()), out int n) ? n : ViewGroup.LayoutParams.WrapContent
-        };
 
         internal static string Attr(XElement e, string name) =>
             e.Attributes().FirstOrDefault(a => a.Name.LocalName == name && a.Name.Namespace != XNamespace.None)?.Value

@@ -51,25 +51,15 @@ namespace Android.Gms.Maps
 
         public event EventHandler<MarkerClickEventArgs> MarkerClick;
         public event EventHandler<MapClickEventArgs> MapClick;
-        public event EventHandler<InfoWindowClickEventArgs> InfoWindowClick;
 
         public class MarkerClickEventArgs : EventArgs
         {
-            public MarkerClickEventArgs(bool handled, Marker marker) { Handled = handled; Marker = marker; }
-            public bool Handled { get; set; }
+            public MarkerClickEventArgs(Marker marker) { Marker = marker; }
             public Marker Marker { get; }
         }
 
         public class MapClickEventArgs : EventArgs
         {
-            public MapClickEventArgs(LatLng point) { Point = point; }
-            public LatLng Point { get; }
-        }
-
-        public class InfoWindowClickEventArgs : EventArgs
-        {
-            public InfoWindowClickEventArgs(Marker marker) { Marker = marker; }
-            public Marker Marker { get; }
         }
 
         public Marker AddMarker(MarkerOptions options)
@@ -78,8 +68,6 @@ namespace Android.Gms.Maps
             Markers.Add(marker);
             return marker;
         }
-
-        public void Clear() => Markers.Clear();
 
         public void MoveCamera(CameraUpdate update)
         {
@@ -90,16 +78,9 @@ namespace Android.Gms.Maps
         internal bool ClickMarker(int n)
         {
             if (n < 0 || n >= Markers.Count) return false;
-            var e = new MarkerClickEventArgs(true, Markers[n]);
+            var e = new MarkerClickEventArgs(Markers[n]);
             MarkerClick?.Invoke(this, e);
-            if (MarkerClick == null || !e.Handled) CameraTarget = Markers[n].Position;
-            return true;
-        }
-
-        internal bool ClickInfoWindow(int n)
-        {
-            if (n < 0 || n >= Markers.Count) return false;
-            InfoWindowClick?.Invoke(this, new InfoWindowClickEventArgs(Markers[n]));
+            if (MarkerClick == null) CameraTarget = Markers[n].Position;
             return true;
         }
     }

@@ -18,7 +18,6 @@ namespace AndroidX.ViewPager.Widget
             throw new Java.Lang.RuntimeException("Required method instantiateItem was not overridden");
         public virtual void DestroyItem(ViewGroup container, int position, Java.Lang.Object @object) =>
             throw new Java.Lang.RuntimeException("Required method destroyItem was not overridden");
-        public virtual void StartUpdate(ViewGroup container) { }
         public virtual void SetPrimaryItem(ViewGroup container, int position, Java.Lang.Object @object) { }
         public virtual void FinishUpdate(ViewGroup container) { }
         public virtual Java.Lang.ICharSequence GetPageTitleFormatted(int position) => null;
@@ -47,7 +46,6 @@ namespace AndroidX.ViewPager.Widget
                 if (adapter != null)
                 {
                     adapter.Changed -= Populate;
-                    adapter.StartUpdate(this);
                     foreach (var p in pages) adapter.DestroyItem(this, p.Key, p.Value);
                     adapter.FinishUpdate(this);
                 }
@@ -84,7 +82,6 @@ namespace AndroidX.ViewPager.Widget
             if (adapter == null) return;
             int count = adapter.Count;
             if (current >= count) current = Math.Max(0, count - 1);
-            adapter.StartUpdate(this);
             foreach (var p in pages.Where(p => p.Key < current - 1 || p.Key > current + 1 || p.Key >= count).ToList())
             {
                 adapter.DestroyItem(this, p.Key, p.Value);
@@ -125,8 +122,6 @@ namespace AndroidX.DrawerLayout.Widget
         {
             void OnDrawerClosed(View drawerView);
             void OnDrawerOpened(View drawerView);
-            void OnDrawerSlide(View drawerView, float slideOffset);
-            void OnDrawerStateChanged(int newState);
         }
 
         bool open;
@@ -229,8 +224,7 @@ namespace Google.Android.Material.Navigation
 
         public class NavigationItemSelectedEventArgs : EventArgs
         {
-            public NavigationItemSelectedEventArgs(bool handled, IMenuItem menuItem) { Handled = handled; MenuItem = menuItem; }
-            public bool Handled { get; set; }
+            public NavigationItemSelectedEventArgs(IMenuItem menuItem) { MenuItem = menuItem; }
             public IMenuItem MenuItem { get; }
         }
 
@@ -261,9 +255,9 @@ namespace Google.Android.Material.Navigation
         internal bool Select(IMenuItem item)
         {
             if (NavigationItemSelected == null) return false;
-            var e = new NavigationItemSelectedEventArgs(true, item);
+            var e = new NavigationItemSelectedEventArgs(item);
             NavigationItemSelected(this, e);
-            if (e.Handled) SetCheckedItem(item.ItemId);
+            SetCheckedItem(item.ItemId);
             return true;
         }
     }

@@ -127,6 +127,5 @@ namespace AndroidStub
         }
 
         public static bool Marker(View root, int n) => Map(root)?.ClickMarker(n) == true;
-        public static bool Info(View root, int n) => Map(root)?.ClickInfoWindow(n) == true;
     }
 }
