@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
-using System.Text.RegularExpressions;
 using Newtonsoft.Json.Linq;
 
 namespace Backend
@@ -15,7 +14,7 @@ namespace Backend
         readonly Store store;
 
         static readonly HashSet<string> Reserved = new HashSet<string>(StringComparer.OrdinalIgnoreCase)
-            { "access_token", "$filter", "$orderby", "$top", "$skip", "$select", "$inlinecount", "__includeDeleted", "__systemproperties", "ZUMO-API-VERSION" };
+            { "access_token" };
 
         public Routes(Server server)
         {
@@ -36,7 +35,6 @@ namespace Backend
                     string table = path.Substring(8).Split('/')[0];
                     if (r.Method == "GET") return TableGet(r, table);
                     if (r.Method == "POST") return TablePost(r, table);
-                    return Response.Text(405, "");
                 }
                 switch (r.Method + " " + p)
                 {
@@ -51,7 +49,6 @@ namespace Backend
                     case "POST /api/serviceslot": return ServiceSlot(r.Form());
                     case "POST /api/serviceapt": return ServiceApt(r.Json());
                     case "POST /api/checkro": return CheckRO(r.Json());
-                    case "GET /api/profileimage": return FileAt(Path.Combine("profiles", r.Q("blobName") ?? ""));
                 }
                 if (r.Method == "GET") return File(r);
                 return Response.Text(404, "");
@@ -116,7 +113,7 @@ namespace Backend
 
         Response Forgot(Request r)
         {
-            string email = r.Form().TryGetValue("email", out var e) ? e : (string)r.Json()["email"];
+            r.Form().TryGetValue("email", out var email);
             var user = FindUser((email ?? "").Trim());
             if (user == null) return Response.Json(new JObject { ["status"] = false, ["messages"] = "This e-mail is not registered." });
             store.Insert("PasswordReset", new JObject { ["email"] = Store.Get(user, "email") });
@@ -158,16 +155,6 @@ namespace Backend
             rows = rows.ToList();
             foreach (var kv in r.Query.Where(kv => !Reserved.Contains(kv.Key) && !kv.Key.Equals("VIN", StringComparison.OrdinalIgnoreCase)))
                 if (rows.Any(x => Store.Prop(x, kv.Key) != null)) rows = rows.Where(x => Store.Is(x, kv.Key, kv.Value)).ToList();
-            if (r.Q("$filter") != null) rows = rows.Where(x => Filter(x, r.Q("$filter"))).ToList();
-            if (r.Q("$orderby") != null)
-            {
-                var o = r.Q("$orderby").Split(' ');
-                var sorted = rows.OrderBy(x => Store.Get(x, o[0]), Comparer<string>.Create(Compare)).ToList();
-                if (o.Length > 1 && o[1].Equals("desc", StringComparison.OrdinalIgnoreCase)) sorted.Reverse();
-                rows = sorted;
-            }
-            if (int.TryParse(r.Q("$skip"), out var skip)) rows = rows.Skip(skip);
-            if (int.TryParse(r.Q("$top"), out var top)) rows = rows.Take(top);
             return Response.Json(new JArray(rows.Select(x => x.DeepClone())));
         }
 
@@ -200,7 +187,6 @@ namespace Backend
                 case "servicebook": return ServiceBook(r.Json());
             }
             var row = r.Json();
-            if (user != null && Store.Get(row, "Email") == null) row["Email"] = user;
             return Response.Json(store.Insert(table, row), 201);
         }
 
@@ -217,7 +203,7 @@ namespace Backend
         Response AddCar(string user, JObject body)
         {
             if (user == null) return Unauthorized();
-            string reg = (Store.Get(body, "RegNo") ?? Store.Get(body, "CarRegNo") ?? "").Replace(" ", "").ToUpperInvariant();
+            string reg = (Store.Get(body, "CarRegNo") ?? "").Replace(" ", "").ToUpperInvariant();
             string chassis = (Store.Get(body, "Chassis") ?? "").Trim().ToUpperInvariant();
             if (reg.Length == 0) return Response.Json(new JObject { ["error"] = "Car registration number is required." }, 400);
             if (store.Rows("MyCarList").Any(c => Store.Is(c, "Email", user) && !Store.Deleted(c)
@@ -247,13 +233,9 @@ namespace Backend
             Store.Set(row, "Email", user);
             Store.Set(row, "Chassis", "");
             Store.Set(row, "Deleted", false);
-            if (string.IsNullOrEmpty(Store.Get(row, "RONumber")))
-                row["RONumber"] = "M" + DateTime.Now.ToString("yyMMdd") + (store.Rows("MyServiceList").Count + 1).ToString("D4");
+            row["RONumber"] = "M" + DateTime.Now.ToString("yyMMdd") + (store.Rows("MyServiceList").Count + 1).ToString("D4");
             DateTime date = ParseDate(Store.Get(row, "RODate")) ?? DateTime.Today;
-            if (Store.Get(row, "RODate") == null) row["RODate"] = date.ToString("dd/MM/yyyy");
-            if (Store.Get(row, "RORefDate") == null) row["RORefDate"] = date.ToString("yyyy-MM-ddTHH:mm:ss");
-            if (Store.Get(row, "TotalInvoice") == null) row["TotalInvoice"] = 0;
-            if (Store.Get(row, "Quantity") == null) row["Quantity"] = 1;
+            row["RORefDate"] = date.ToString("yyyy-MM-ddTHH:mm:ss");
             return Response.Json(store.Insert("MyServiceList", row), 201);
         }
 
@@ -273,45 +255,6 @@ namespace Backend
         }
 
         static string Ago(int n, string unit) { return n + " " + unit + (n == 1 ? "" : "s") + " ago"; }
-
-        // ---- OData-style $filter: clauses "Column op value" joined by "and"; a column the row lacks does not filter it ----
-
-        static bool Filter(JObject row, string filter)
-        {
-            foreach (var clause in Regex.Split(filter, @"\s+and\s+", RegexOptions.IgnoreCase))
-            {
-                var m = Regex.Match(clause.Trim().Trim('(', ')').Trim(), @"^(\w+)\s+(eq|ne|gt|ge|lt|le)\s+(.+)$", RegexOptions.IgnoreCase);
-                if (!m.Success || Store.Prop(row, m.Groups[1].Value) == null) continue;
-                string value = m.Groups[3].Value.Trim().TrimEnd(')');
-                var lit = Regex.Match(value, @"^(?:datetime(?:offset)?)?'(.*)'$", RegexOptions.IgnoreCase);
-                if (lit.Success) value = lit.Groups[1].Value.Replace("''", "'");
-                if (value == "null") value = null;
-                int c = Compare(Store.Get(row, m.Groups[1].Value), value);
-                bool ok;
-                switch (m.Groups[2].Value.ToLowerInvariant())
-                {
-                    case "eq": ok = c == 0; break;
-                    case "ne": ok = c != 0; break;
-                    case "gt": ok = c > 0; break;
-                    case "ge": ok = c >= 0; break;
-                    case "lt": ok = c < 0; break;
-                    default: ok = c <= 0; break;
-                }
-                if (!ok) return false;
-            }
-            return true;
-        }
-
-        static int Compare(string a, string b)
-        {
-            if (a == null || b == null) return a == b ? 0 : a == null ? -1 : 1;
-            if (decimal.TryParse(a, NumberStyles.Any, CultureInfo.InvariantCulture, out var x) && decimal.TryParse(b, NumberStyles.Any, CultureInfo.InvariantCulture, out var y))
-                return x.CompareTo(y);
-            var da = ParseDate(a);
-            var db = ParseDate(b);
-            if (da != null && db != null) return da.Value.CompareTo(db.Value);
-            return string.Compare(a, b, StringComparison.OrdinalIgnoreCase);
-        }
 
         static readonly string[] DateFormats = { "yyyy-M-d", "d - M - yyyy", "d-M-yyyy", "dd/MM/yyyy", "dd/MM/yyyy HH:mm:ss", "yyyy-MM-ddTHH:mm:ss", "yyyy-MM-dd" };
 

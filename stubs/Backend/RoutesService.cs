@@ -19,7 +19,7 @@ namespace Backend
 
         int PackageMinutes(string package)
         {
-            var row = store.Rows("ServicePackage").FirstOrDefault(p => Store.Is(p, "PkgName", package) || Store.Is(p, "PkgCode", package));
+            var row = store.Rows("ServicePackage").FirstOrDefault(p => Store.Is(p, "PkgName", package));
             return double.TryParse(Store.Get(row ?? new JObject(), "Hours"), NumberStyles.Any, CultureInfo.InvariantCulture, out var h) ? (int)(h * 60) : 60;
         }
 
@@ -162,8 +162,7 @@ namespace Backend
         /// <summary>The card-payment gateway (billing stand-in): unpaid unless a test set Server.Paid.</summary>
         Response Payment(Request r)
         {
-            var f = r.Form();
-            var b = (r.Headers.TryGetValue("Content-Type", out var ct) && ct.Contains("json")) ? r.Json() : JObject.FromObject(f);
+            var b = r.Json();
             string id = Store.Get(b, "Id");
             if (string.IsNullOrEmpty(id)) return Response.Json(new JObject { ["error"] = "Order id is required." }, 400);
             bool paid = server.Paid;

@@ -19,7 +19,7 @@ namespace Backend
         Response Shop(Request r, string call)
         {
             if (call.StartsWith("api/")) call = call.Substring(4);
-            string email = r.Q("email") ?? r.Q("emailId") ?? r.Q("customerEmail") ?? r.Q("EmailId");
+            string email = r.Q("email") ?? r.Q("emailId") ?? r.Q("customerEmail");
             var orders = store.Rows("ShopOrder");
             switch (r.Method + " " + call)
             {

@@ -201,7 +201,7 @@ namespace Backend
             return d;
         }
 
-        /// <summary>Reads HTTP/1.1 requests (Content-Length or chunked bodies) from a stream.</summary>
+        /// <summary>Reads HTTP/1.1 requests (Content-Length bodies) from a stream.</summary>
         class HttpReader
         {
             readonly Stream s;
@@ -276,25 +276,7 @@ namespace Backend
                 req.Query = ParseQuery(req.RawQuery);
 
                 byte[] body;
-                if (req.Headers.TryGetValue("Transfer-Encoding", out var te) && te.Contains("chunked"))
-                {
-                    var ms = new MemoryStream();
-                    while (true)
-                    {
-                        string size = (await ReadLine() ?? "0").Split(';')[0].Trim();
-                        long n = Convert.ToInt64(size.Length == 0 ? "0" : size, 16);
-                        if (n == 0)
-                        {
-                            while (!string.IsNullOrEmpty(await ReadLine())) { }
-                            break;
-                        }
-                        var chunk = await ReadBytes(n);
-                        ms.Write(chunk, 0, chunk.Length);
-                        await ReadLine();
-                    }
-                    body = ms.ToArray();
-                }
-                else if (req.Headers.TryGetValue("Content-Length", out var cl) && long.TryParse(cl, out var n))
+                if (req.Headers.TryGetValue("Content-Length", out var cl) && long.TryParse(cl, out var n))
                     body = await ReadBytes(n);
                 else
                     body = new byte[0];

@@ -79,9 +79,8 @@ namespace FFImageLoading
     public class ImageService
     {
         public static ImageService Instance { get; } = new ImageService();
-        public Config.Configuration Configuration { get; private set; } = new Config.Configuration();
 
-        public void Initialize(Config.Configuration configuration) => Configuration = configuration;
+        public void Initialize(Config.Configuration configuration) { }
         public TaskParameter LoadUrl(string url) => new TaskParameter(ImageSource.Url, url);
     }
 

@@ -6,7 +6,7 @@ using Plugin.DeviceInfo.Abstractions;
 
 namespace Plugin.DeviceInfo.Abstractions
 {
-    public enum Platform { Android, iOS }
+    public enum Platform { Android }
 
     public interface IDeviceInfo
     {

@@ -1,5 +1,5 @@
 // Stands in for Plugin.Permissions (the permission names the app checks).
 namespace Plugin.Permissions.Abstractions
 {
-    public enum Permission { Unknown, Location }
+    public enum Permission { Location }
 }

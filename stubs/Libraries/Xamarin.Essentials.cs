@@ -4,7 +4,7 @@ using AndroidStub;
 
 namespace Xamarin.Essentials
 {
-    public enum NetworkAccess { Unknown = 0, None = 1, Local = 2, ConstrainedInternet = 3, Internet = 4 }
+    public enum NetworkAccess { None = 1, Internet = 4 }
 
     public static class Connectivity
     {
