@@ -28,7 +28,6 @@ namespace Backend
             lock (store.Lock)
             {
                 if (p.StartsWith("/apishop_dev/api")) return Shop(r, p.Substring(16).Trim('/'));
-                if (p.StartsWith("/youtube/v3/")) return YouTubeApi(r, p.Substring(12));
                 if (p.StartsWith("/version/") && p.EndsWith(".json")) return Version(p.Substring(9, p.Length - 14));
                 if (p.StartsWith("/tables/"))
                 {

@@ -1,4 +1,4 @@
-// Stands in for the app's web services: service booking and slots, feedback, car connectivity, top-up, card payment and the video API.
+// Stands in for the app's web services: service booking and slots, feedback, car connectivity, top-up and card payment.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -187,51 +187,6 @@ namespace Backend
             var shop = id.StartsWith("order_") ? store.Rows("ShopOrder").FirstOrDefault(o => Store.Is(o, "OrderId", id.Substring(6))) : null;
             if (shop != null) Store.Set(shop, "PaymentStatus", paid ? "Paid" : "Pending");
             return Response.Json(new JObject { ["Id"] = id, ["Amount"] = Store.Get(b, "Amount"), ["paid"] = paid, ["status"] = paid ? "Paid" : "Unpaid" });
-        }
-
-        // ---- YouTube Data API v3 replies built from the YouTube table ----
-
-        Response YouTubeApi(Request r, string call)
-        {
-            var rows = store.Rows("YouTube").Select(Video).ToList();
-            int max = int.TryParse(r.Q("maxResults"), out var m) ? m : 5;
-            switch (call)
-            {
-                case "videos":
-                    var ids = (r.Q("id") ?? "").Split(',');
-                    return Response.Json(new JObject { ["kind"] = "youtube#videoListResponse", ["items"] = new JArray(rows.Where(v => ids.Contains(Store.Get(v, "VideoId"))).Select(VideoItem)) });
-                case "playlistitems":
-                    return Response.Json(new JObject
-                    {
-                        ["kind"] = "youtube#playlistItemListResponse",
-                        ["items"] = new JArray(rows.Where(v => Store.Get(v, "PlaylistId") == null || Store.Is(v, "PlaylistId", r.Q("playlistId"))).Take(max)
-                            .Select(v => new JObject { ["snippet"] = new JObject { ["title"] = Store.Get(v, "Title"), ["resourceId"] = new JObject { ["kind"] = "youtube#video", ["videoId"] = Store.Get(v, "VideoId") } } }))
-                    });
-            }
-            return Response.Text(404, "");
-        }
-
-        static JObject VideoItem(JObject v)
-        {
-            string id = Store.Get(v, "VideoId");
-            var thumbs = new JObject();
-            foreach (var (size, file) in new[] { ("default", "default"), ("medium", "mqdefault"), ("high", "hqdefault"), ("standard", "sddefault"), ("maxres", "maxresdefault") })
-                thumbs[size] = new JObject { ["url"] = "https://i.ytimg.com/vi/" + id + "/" + file + ".jpg" };
-            return new JObject
-            {
-                ["kind"] = "youtube#video", ["id"] = id,
-                ["snippet"] = new JObject
-                {
-                    ["title"] = Store.Get(v, "Title"), ["description"] = Store.Get(v, "Description"), ["channelTitle"] = Store.Get(v, "ChannelTitle"),
-                    ["playlistId"] = Store.Get(v, "PlaylistId"), ["publishedAt"] = Store.Get(v, "PublishedAt"), ["thumbnails"] = thumbs,
-                    ["tags"] = Store.Prop(v, "Tags")?.Value.DeepClone() ?? new JArray()
-                },
-                ["statistics"] = new JObject
-                {
-                    ["viewCount"] = Store.Get(v, "ViewCount") ?? "0", ["likeCount"] = Store.Get(v, "LikeCount") ?? "0", ["dislikeCount"] = "0",
-                    ["favoriteCount"] = "0", ["commentCount"] = Store.Get(v, "CommentCount") ?? "0"
-                }
-            };
         }
     }
 }

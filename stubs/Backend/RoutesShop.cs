@@ -25,7 +25,6 @@ namespace Backend
             {
                 case "GET faqdetails/get": return Table(store.Rows("FAQDetails"));
                 case "GET category": return Table(Categories(null));
-                case "GET category/get": return Table(Categories(r.Q("catId")));
                 case "GET product/get":
                     return Table(store.Rows("ShopProduct").Where(p => Store.Is(p, "CategoryId", r.Q("id"))
                         && (Store.Get(p, "Name") ?? "").IndexOf(r.Q("searchText") ?? "", StringComparison.OrdinalIgnoreCase) >= 0));
@@ -66,7 +65,6 @@ namespace Backend
                         ["Shipment"] = Store.Is(JObject.FromObject(r.Query), "shipment", "True"), ["PushNotification"] = Store.Is(JObject.FromObject(r.Query), "pushNote", "True")
                     });
                     return Response.Text(200, "true");
-                case "GET complainttype/get": return Table(store.Rows("ComplaintType"));
                 case "GET complaint/get": return Response.Text(200, store.Rows("Complaint").Select(c => Dec(Store.Get(c, "ticketId"))).DefaultIfEmpty(0).Max().ToString(CultureInfo.InvariantCulture));
                 case "POST complaint/post":
                     if (string.IsNullOrEmpty(r.Q("message")) || string.IsNullOrEmpty(r.Q("ticketId"))) return Response.Text(200, "0");

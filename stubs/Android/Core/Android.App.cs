@@ -179,7 +179,7 @@ namespace Android.App
             var attr = type.GetCustomAttribute<ActivityAttribute>();
             var mode = attr?.LaunchMode ?? LaunchMode.Multiple;
             var flags = intent.Flags;
-            bool singleTop = flags.HasFlag(ActivityFlags.SingleTop) || mode == LaunchMode.SingleTop;
+            bool singleTop = mode == LaunchMode.SingleTop;
             var previous = Top;
             var toFinish = new List<Activity>();
 
@@ -188,7 +188,7 @@ namespace Android.App
             else
             {
                 var existing = Stack.LastOrDefault(a => a.GetType() == type && !a.IsFinishing);
-                bool clearTop = flags.HasFlag(ActivityFlags.ClearTop) || mode == LaunchMode.SingleTask || mode == LaunchMode.SingleInstance;
+                bool clearTop = flags.HasFlag(ActivityFlags.ClearTop);
                 if (existing != null && clearTop)
                 {
                     toFinish.AddRange(Stack.Skip(Stack.IndexOf(existing) + 1));

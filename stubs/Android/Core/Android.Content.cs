@@ -48,7 +48,7 @@ namespace Android.Content
     [Flags]
     public enum ActivityFlags
     {
-        SingleTop = 0x20000000, NewTask = 0x10000000,
+        NewTask = 0x10000000,
         ClearTop = 0x04000000,
         ClearTask = 0x00008000, NewDocument = 0x00080000,
     }
@@ -242,7 +242,7 @@ namespace Android.Content.PM
 
     public enum ScreenOrientation { Portrait = 1 }
 
-    public enum LaunchMode { Multiple = 0, SingleTop = 1, SingleTask = 2, SingleInstance = 3 }
+    public enum LaunchMode { Multiple = 0, SingleTop = 1 }
 }
 
 namespace Android.Content.Res

@@ -29,10 +29,6 @@ namespace AndroidX.AppCompat.App
     public class ActionBarDrawerToggle : Java.Lang.Object, AndroidX.DrawerLayout.Widget.DrawerLayout.IDrawerListener
     {
         public ActionBarDrawerToggle(Activity activity, AndroidX.DrawerLayout.Widget.DrawerLayout drawerLayout, int openDrawerContentDescRes, int closeDrawerContentDescRes) { }
-        public virtual void OnDrawerClosed(View drawerView) { }
-        public virtual void OnDrawerOpened(View drawerView) { }
-        public virtual void OnDrawerSlide(View drawerView, float slideOffset) { }
-        public virtual void OnDrawerStateChanged(int newState) { }
     }
 }
 

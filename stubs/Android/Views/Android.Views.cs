@@ -126,7 +126,6 @@ namespace Android.Views
     {
         int ItemId { get; }
         IMenuItem SetChecked(bool value);
-        IMenuItem SetVisible(bool value);
     }
 
     public class MenuInflater : Java.Lang.Object
@@ -143,13 +142,8 @@ namespace Android.Views
         {
             foreach (var e in parent.Elements())
             {
-                if (e.Name.LocalName == "group") { Fill(e, menu, LayoutInflater.ResId(LayoutInflater.Attr(e, "id"))); continue; }
                 if (e.Name.LocalName != "item") continue;
-                var item = menu.Add(groupId, LayoutInflater.ResId(LayoutInflater.Attr(e, "id")), menu.Size(), AndroidStub.AppResources.Resolve(LayoutInflater.Attr(e, "title")) ?? "");
-                if (LayoutInflater.Attr(e, "visible") == "false") item.SetVisible(false);
-                if (LayoutInflater.Attr(e, "checked") == "true") item.SetChecked(true);
-                var sub = e.Element(e.Name.Namespace + "menu");
-                if (sub != null) Fill(sub, menu, groupId);
+                menu.Add(groupId, LayoutInflater.ResId(LayoutInflater.Attr(e, "id")), menu.Size(), AndroidStub.AppResources.Resolve(LayoutInflater.Attr(e, "title")) ?? "");
             }
         }
     }
@@ -200,7 +194,7 @@ namespace AndroidStub
         public int Size() => items.Count;
 
         public Android.Views.IMenuItem Find(string idName) =>
-            items.FirstOrDefault(i => i.IsVisible && string.Equals(AppResources.Name(i.ItemId), idName, StringComparison.OrdinalIgnoreCase));
+            items.FirstOrDefault(i => string.Equals(AppResources.Name(i.ItemId), idName, StringComparison.OrdinalIgnoreCase));
     }
 
     public class ViewMenuItem : Java.Lang.Object, Android.Views.IMenuItem
@@ -209,8 +203,6 @@ namespace AndroidStub
         public int ItemId { get; }
         public Java.Lang.ICharSequence TitleFormatted { get; }
         public bool IsChecked { get; private set; }
-        public bool IsVisible { get; private set; } = true;
         public Android.Views.IMenuItem SetChecked(bool value) { IsChecked = value; return this; }
-        public Android.Views.IMenuItem SetVisible(bool value) { IsVisible = value; return this; }
     }
 }

@@ -44,15 +44,6 @@ namespace Android.Views
         View Create(XElement e)
         {
             string tag = e.Name.LocalName;
-            if (tag == "include")
-            {
-                var v = Create(Included(e));
-                int id = ResId(Attr(e, "id"));
-                if (id != 0) v.Id = id;
-                ReadCommon(e, v);
-                return v;
-            }
-            if (tag == "view") tag = e.Attribute("class")?.Value;
             var type = FindType(tag) ?? throw new InflateException($"Binary XML file: Error inflating class {tag}");
             View view;
             try { view = (View)Activator.CreateInstance(type, Context); }
@@ -64,15 +55,10 @@ namespace Android.Views
             return view;
         }
 
-        static XElement Included(XElement include) =>
-            AppResources.Xml("layout", Attr(include, "layout")?.Split('/').Last() ?? "")
-            ?? throw new InflateException("You must specify a valid layout reference: " + Attr(include, "layout"));
-
         void AddChildren(XElement e, ViewGroup group)
         {
             foreach (var child in e.Elements())
-                if (child.Name.LocalName == "include" && Included(child).Name.LocalName == "merge") AddChildren(Included(child), group);
-                else if (child.Name.LocalName != "requestFocus") group.AddView(Create(child));
+                group.AddView(Create(child));
         }
 
         static void ReadCommon(XElement e, View view)

@@ -114,21 +114,13 @@ namespace AndroidX.DrawerLayout.Widget
 {
     public class DrawerLayout : ViewGroup
     {
-        IDrawerListener listener;
-
         public DrawerLayout(Context context) : base(context) { }
 
-        public interface IDrawerListener : Android.Runtime.IJavaObject
-        {
-            void OnDrawerClosed(View drawerView);
-            void OnDrawerOpened(View drawerView);
-        }
+        public interface IDrawerListener : Android.Runtime.IJavaObject { }
 
         bool open;
 
-        public void SetDrawerListener(IDrawerListener l) => listener = l;
-
-        View Drawer => GetChildAt(ChildCount - 1);
+        public void SetDrawerListener(IDrawerListener l) { }
 
         public bool IsDrawerOpen(int gravity) => open;
 
@@ -136,7 +128,6 @@ namespace AndroidX.DrawerLayout.Widget
         {
             if (open) return;
             open = true;
-            listener?.OnDrawerOpened(Drawer);
         }
 
         public void CloseDrawer(int gravity) => CloseDrawers();
@@ -145,7 +136,6 @@ namespace AndroidX.DrawerLayout.Widget
         {
             if (!open) return;
             open = false;
-            listener?.OnDrawerClosed(Drawer);
         }
 
         internal override string Describe() => open ? " drawer-open" : " drawer-closed";
@@ -250,7 +240,7 @@ namespace Google.Android.Material.Navigation
         }
 
         internal override IEnumerable<string> DumpLines() =>
-            Menu.Items.Where(i => i.IsVisible).Select(i => $"{AppResources.Name(i.ItemId) ?? "-"} MenuItem {ViewCommands.Quote(i.TitleFormatted.ToString())}{(i.IsChecked ? " checked" : "")}");
+            Menu.Items.Select(i => $"{AppResources.Name(i.ItemId) ?? "-"} MenuItem {ViewCommands.Quote(i.TitleFormatted.ToString())}{(i.IsChecked ? " checked" : "")}");
 
         internal bool Select(IMenuItem item)
         {
