@@ -83,7 +83,6 @@ namespace Android.Views
             if (string.IsNullOrEmpty(reference) || !reference.StartsWith("@")) return 0;
             var parts = reference.TrimStart('@', '+').Split('/');
             if (parts.Length != 2) return 0;
-            if (parts[0].StartsWith("android:")) return Android.Resource.Find(parts[0].Substring(8), parts[1]);
             return AppResources.Id(parts[0], parts[1]);
         }
 

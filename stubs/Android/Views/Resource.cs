@@ -31,12 +31,5 @@ namespace Android
                 return row;
             }
         }
-
-        internal static int Find(string type, string name) => (type, name) switch
-        {
-            ("id", "text1") => Id.Text1,
-            ("id", "home") => Id.Home,
-            _ => 0
-        };
     }
 }
