@@ -13,9 +13,6 @@ namespace Backend
         readonly Server server;
         readonly Store store;
 
-        static readonly HashSet<string> Reserved = new HashSet<string>(StringComparer.OrdinalIgnoreCase)
-            { "access_token" };
-
         public Routes(Server server)
         {
             this.server = server;
@@ -152,7 +149,7 @@ namespace Backend
                     break;
             }
             rows = rows.ToList();
-            foreach (var kv in r.Query.Where(kv => !Reserved.Contains(kv.Key) && !kv.Key.Equals("VIN", StringComparison.OrdinalIgnoreCase)))
+            foreach (var kv in r.Query.Where(kv => !kv.Key.Equals("access_token", StringComparison.OrdinalIgnoreCase) && !kv.Key.Equals("VIN", StringComparison.OrdinalIgnoreCase)))
                 if (rows.Any(x => Store.Prop(x, kv.Key) != null)) rows = rows.Where(x => Store.Is(x, kv.Key, kv.Value)).ToList();
             return Response.Json(new JArray(rows.Select(x => x.DeepClone())));
         }

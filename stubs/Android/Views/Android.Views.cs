@@ -135,16 +135,8 @@ namespace Android.Views
         public void Inflate(int menuRes, IMenu menu)
         {
             var xml = AndroidStub.AppResources.Xml(menuRes) ?? throw new InflateException("No menu resource #0x" + menuRes.ToString("x"));
-            Fill(xml, menu, 0);
-        }
-
-        static void Fill(XElement parent, IMenu menu, int groupId)
-        {
-            foreach (var e in parent.Elements())
-            {
-                if (e.Name.LocalName != "item") continue;
-                menu.Add(groupId, LayoutInflater.ResId(LayoutInflater.Attr(e, "id")), menu.Size(), AndroidStub.AppResources.Resolve(LayoutInflater.Attr(e, "title")) ?? "");
-            }
+            foreach (var e in xml.Elements().Where(e => e.Name.LocalName == "item"))
+                menu.Add(0, LayoutInflater.ResId(LayoutInflater.Attr(e, "id")), menu.Size(), AndroidStub.AppResources.Resolve(LayoutInflater.Attr(e, "title")) ?? "");
         }
     }
 
