@@ -172,7 +172,9 @@ namespace WELVONOR.Fragments
                 }
 
                 // Selecting a state replaces both the city and outlet adapters, which narrows
-                // outlets to the state and resets the city spinner to its prompt.
+                // outlets to the state and resets the city spinner to its prompt, and clears the
+                // city and outlet chosen from the old lists.
+                city = outlet = string.Empty;
                 outletCity = tempOutlet.Where(x => x.State == state).Select(s => s.City).Distinct().ToList();
 
                 selCity = new List<string>();
@@ -219,8 +221,9 @@ namespace WELVONOR.Fragments
                     city = outletCity[e.Position - 1].ToString();
                 }
 
-                // Outlets are narrowed by both state and city; with no state chosen yet, state is
-                // empty and no outlet matches.
+                // Outlets are narrowed by both state and city, and the outlet chosen from the old
+                // list is cleared; with no state chosen yet, state is empty and no outlet matches.
+                outlet = string.Empty;
                 outletName = tempOutlet.Where(s => s.State == state && s.City == city).Select(s => s.OutletName).Distinct().ToList();
 
                 selOutletName = new List<string>();
