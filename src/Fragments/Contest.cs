@@ -173,12 +173,8 @@ namespace WELVONOR.Fragments
         /// </summary>
         public void OnBackPressed()
         {
-            // Each pop is asynchronous; the loop issues one request per entry counted at the
-            // start.
-            for (int i = FragmentManager.BackStackEntryCount; i > 0; i--)
-            {
-                FragmentManager.PopBackStack(0, 0);
-            }
+            // One inclusive pop with no name clears every back-stack entry.
+            FragmentManager.PopBackStack(null, 1);
 
             FragmentTransaction transaction = FragmentManager.BeginTransaction();
             HomeMain fragmentHome = new HomeMain();
