@@ -287,7 +287,7 @@ namespace WELVONOR.Fragments
             // Sent as local time with no offset, in ISO-like form, e.g. 2024-03-05T14:30:00.
             dictionary.Add("appointmentDate", date2.ToString("yyyy-MM-ddTHH:mm:ss"));
             dictionary.Add("outlet", outlet);
-            dictionary.Add("salesAdvisor", salesadvisor);
+            dictionary.Add("salesAdvisor", salesadvisor ?? "");
             dictionary.Add("model", model);
             dictionary.Add("name", name);
             dictionary.Add("phone", phone);
