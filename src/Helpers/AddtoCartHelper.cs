@@ -261,9 +261,9 @@ namespace WELVONOR.Helpers
 
                 quantitycheck = ApiHelper.GetProductQuantity(result.ProductId);
 
-                // Requires stock strictly above the new quantity: with stock 3 and quantity 1 it
-                // raises to 2, but with stock 3 and quantity 2 it refuses, since 3 is not above 3.
-                if (quantitycheck > (quantity + 1))
+                // Requires stock to cover the new quantity: with stock 3 and quantity 2 it raises
+                // to 3, but with stock 3 and quantity 3 it refuses.
+                if (quantitycheck >= (quantity + 1))
                 {
                     quantity = quantity + 1;
                     if (WELVONOR.Net.Helpers.Settings.LocaleLanguage == "en")
@@ -325,14 +325,13 @@ namespace WELVONOR.Helpers
                 // Despite its name, this list holds the signed-in user's own rows.
                 var allguestproducts = db.Table<AddtoCartItem>().Where(x => x.UserName == UserName).ToList();
                 List<AddtoCartItem> existingproducts = new List<AddtoCartItem>();
-                // When still a guest this stays empty, so the else branch only rewrites guest rows
-                // to "Guest".
+                // When still a guest this stays empty, so nothing is moved.
                 if (UserName != "Guest")
                 {
                     existingproducts = db.Table<AddtoCartItem>().Where(x => x.UserName == "Guest").ToList();
                 }
-                // If the user has no rows of their own, the else branch loops over those empty
-                // rows, so guest rows keep the name "Guest".
+                // If the user has no rows of their own, the else branch moves every guest row to
+                // the user.
                 if(allguestproducts.Count > 0 && existingproducts.Count > 0)
                 {
                     foreach(var guest in existingproducts)
@@ -342,8 +341,9 @@ namespace WELVONOR.Helpers
                         var existProduct = allguestproducts.Where(x => x.ProductId == guest.ProductId).FirstOrDefault();
                         if(existProduct != null && existProduct.ProductId > 0)
                         {
-                            // Only the quantity is summed; ProductTotalPrice keeps the old value.
+                            // The quantity is summed and the total repriced from it.
                             existProduct.ProductQuantity = existProduct.ProductQuantity + guest.ProductQuantity;
+                            existProduct.ProductTotalPrice = existProduct.ProductPrice * existProduct.ProductQuantity;
                             db.Update(existProduct);
                             db.Delete(guest);
                         }
@@ -356,7 +356,7 @@ namespace WELVONOR.Helpers
                 }
                 else
                 {
-                    foreach (var guest in allguestproducts)
+                    foreach (var guest in existingproducts)
                     {
                         guest.UserName = UserName;
                         db.Update(guest);
@@ -366,15 +366,15 @@ namespace WELVONOR.Helpers
         }
 
         /// <summary>
-        /// Deletes the current user's rows; if there are none, every row in the table is deleted,
-        /// whichever user owns it.
+        /// Deletes the current user's rows and the "Guest" rows shown with them; other users'
+        /// rows stay.
         /// </summary>
         public static void DeleteProductByUserName()
         {
             UserName = GetUserName();
             SQLite.SQLiteConnection db = new SQLite.SQLiteConnection(dbPath);
             var tableInfo = db.Table<AddtoCartItem>();
-            var userproducts = db.Table<AddtoCartItem>().Where(x => x.UserName == UserName).ToList();
+            var userproducts = db.Table<AddtoCartItem>().Where(x => x.UserName == UserName || x.UserName == "Guest").ToList();
             if (userproducts.Count > 0)
             {
                 foreach (var product in userproducts)
@@ -387,7 +387,7 @@ namespace WELVONOR.Helpers
             }
             else
             {
-                userproducts = tableInfo.ToList();
+                userproducts = tableInfo.Where(x => x.UserName == "Guest").ToList();
                 foreach (var product in userproducts)
                 {
                     if (product != null)
