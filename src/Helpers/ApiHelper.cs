@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Net.Http;
 using Newtonsoft.Json;
 
@@ -378,18 +379,17 @@ namespace WELVONOR.Helpers
                     client.DefaultRequestHeaders.Accept.Add(new System.Net.Http.Headers.MediaTypeWithQualityHeaderValue("application/json"));
                     client.DefaultRequestHeaders.Add("User-Agent", "MyShop Official");
 
-                    // Decimal totals are concatenated with the current culture's formatting. In a
-                    // culture that uses a comma as decimal separator 12.50 is sent as "12,50", and
-                    // the comma is not escaped.
+                    // Decimal totals are written with the invariant culture, so 12.50 is sent as
+                    // "12.50" whatever the device's culture.
                     var parameter = "email=" + Uri.EscapeDataString(email ?? "") + "&billingId=" + Uri.EscapeDataString(BillingAddress ?? "") + "&shippingId=" + Uri.EscapeDataString(ShippingAddress ?? "") +
                         "&orderStatusId=" + orderStatusId + "&shippingStatusId=" + shippingStatusId + "&paymentStatusId=" + paymentStatusId
-                        + "&orderSubtotalInclTax=" + orderSubtotalInclTax + "&orderSubtotalExclTax=" + orderSubtotalExclTax +
-                        "&orderTax=" + orderTax + "&orderTotal=" + orderTotal + "&productId=" + Uri.EscapeDataString(productId ?? "") + "&quantity=" + Uri.EscapeDataString(quantity ?? "") +
+                        + "&orderSubtotalInclTax=" + orderSubtotalInclTax.ToString(CultureInfo.InvariantCulture) + "&orderSubtotalExclTax=" + orderSubtotalExclTax.ToString(CultureInfo.InvariantCulture) +
+                        "&orderTax=" + orderTax.ToString(CultureInfo.InvariantCulture) + "&orderTotal=" + orderTotal.ToString(CultureInfo.InvariantCulture) + "&productId=" + Uri.EscapeDataString(productId ?? "") + "&quantity=" + Uri.EscapeDataString(quantity ?? "") +
                         "&unitPriceInclTax=" + Uri.EscapeDataString(unitPriceInclTax ?? "") + "&unitPriceExclTax=" + Uri.EscapeDataString(unitPriceExclTax ?? "")
                         + "&priceInclTax=" + Uri.EscapeDataString(priceInclTax ?? "") + "&priceExclTax=" + Uri.EscapeDataString(priceExclTax ?? "") +
-                        "&OrderShippingInclTax=" + OrderShippingInclTax + "&OrderShippingExclTax=" + OrderShippingExclTax
-                        + "&OrderSubTotalDiscountInclTax=" + OrderSubTotalDiscountInclTax +
-                        "&OrderSubTotalDiscountExclTax=" + OrderSubTotalDiscountExclTax;
+                        "&OrderShippingInclTax=" + OrderShippingInclTax.ToString(CultureInfo.InvariantCulture) + "&OrderShippingExclTax=" + OrderShippingExclTax.ToString(CultureInfo.InvariantCulture)
+                        + "&OrderSubTotalDiscountInclTax=" + OrderSubTotalDiscountInclTax.ToString(CultureInfo.InvariantCulture) +
+                        "&OrderSubTotalDiscountExclTax=" + OrderSubTotalDiscountExclTax.ToString(CultureInfo.InvariantCulture);
                     var request = ApiUrl + "ConfirmOrder/Post?" + parameter;
                     var httpRequest = new HttpRequestMessage(HttpMethod.Post, new Uri(request));
 
