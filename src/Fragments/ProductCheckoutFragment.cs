@@ -1,6 +1,7 @@
 using Android.Graphics;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Net.Http;
 using System.Threading.Tasks;
@@ -217,9 +218,9 @@ namespace WELVONOR.Fragments
                                  // only detects the first item.
                                  if (String.IsNullOrEmpty(pid) && String.IsNullOrEmpty(pprice) && String.IsNullOrEmpty(pquantity))
                                  {
-                                     pid = item.ProductId.ToString(); pprice = item.ProductPrice.ToString(); pquantity = item.ProductQuantity.ToString();
+                                     pid = item.ProductId.ToString(); pprice = item.ProductPrice.ToString(CultureInfo.InvariantCulture); pquantity = item.ProductQuantity.ToString();
                                  }
-                                 else { pid += "," + item.ProductId.ToString(); pprice += "," + item.ProductPrice.ToString(); pquantity += "," + item.ProductQuantity.ToString(); }
+                                 else { pid += "," + item.ProductId.ToString(); pprice += "," + item.ProductPrice.ToString(CultureInfo.InvariantCulture); pquantity += "," + item.ProductQuantity.ToString(); }
                              }
                              confirmOrderDetails.productId = pid;
                              confirmOrderDetails.quantity = pquantity;
@@ -236,15 +237,8 @@ namespace WELVONOR.Fragments
                              confirmOrderDetails.BillingAddress = billingaddressId;
                              confirmOrderDetails.ShippingAddress = shippingaddressId;
 
-                             // The order is saved before the payment method is checked, so a
-                             // missing payment choice leaves a saved order behind.
-                             var result = ApiHelper.SaveOrder(confirmOrderDetails);
-                             amount = pprice.ToString();
-
-
-                             // With a null result, concatenation still gives "order_", so pono is
-                             // never empty; the result checks below do the real test.
-                             pono = "order_" + result;
+                             // The payment method is checked before the order is saved, so a
+                             // missing payment choice leaves no saved order behind.
                              paymentType = ssSpinner.SelectedItem.ToString();
                              if (paymentType == "Payment Method")
                              {
@@ -253,6 +247,13 @@ namespace WELVONOR.Fragments
                                  confirmorder.Enabled = true;
                                  return;
                              }
+                             var result = ApiHelper.SaveOrder(confirmOrderDetails);
+                             amount = pprice.ToString();
+
+
+                             // With a null result, concatenation still gives "order_", so pono is
+                             // never empty; the result checks below do the real test.
+                             pono = "order_" + result;
 
                              if (!String.IsNullOrEmpty(pono) && result != "0" && result.Length > 0)
                              {
@@ -266,7 +267,7 @@ namespace WELVONOR.Fragments
                                  // after the order is placed.
                                  for (int i = FragmentManager.BackStackEntryCount; i > 0; i--)
                                  {
-                                     FragmentManager.PopBackStack(0, 0);
+                                     FragmentManager.PopBackStack(0, 1);
                                  }
 
                                  PaymentActivity f = new PaymentActivity();
@@ -333,10 +334,10 @@ namespace WELVONOR.Fragments
             System.Threading.ThreadPool.QueueUserWorkItem(o => SlowMethod());
         }
         /// <summary>
-        /// Runs on the UI thread from the spinner callback and blocks it with .Result until the
-        /// HTTP call finishes.
+        /// Runs on the UI thread from the spinner callback and awaits the HTTP call, so the thread
+        /// is not blocked while it runs.
         /// </summary>
-        private void getShippingValue()
+        private async Task getShippingValue()
         {
             // The strings are cleared first so ids from an earlier build are not repeated in the
             // query.
@@ -350,20 +351,31 @@ namespace WELVONOR.Fragments
             }
             // Reset first, so a failed request leaves zero, which the order button then rejects.
             shippingValue = 0;
-            using (var httpclient = new HttpClient())
+            try
             {
-                httpclient.DefaultRequestHeaders.Accept.Add(new System.Net.Http.Headers.MediaTypeWithQualityHeaderValue("application/json"));
-                httpclient.DefaultRequestHeaders.Add("User-Agent", "MyNorthwind Official");
-
-                string uri1 = ApiHelper.ApiUrl + "ShippingCost/get?productIds=" + ProductIds2 + "&productQty=" + ProductQty2 + "&shippingAddress=" + shippingaddressId;
-                var responseApi = httpclient.GetAsync(uri1).Result;
-                if (responseApi.IsSuccessStatusCode)
+                using (var httpclient = new HttpClient())
                 {
-                    // The body is a JSON number or string; quotes are stripped before parsing.
-                    // Text that is not numeric throws here.
-                    shippingValue = Convert.ToDecimal(responseApi.Content.ReadAsStringAsync().Result.Replace("\"", ""));
+                    httpclient.DefaultRequestHeaders.Accept.Add(new System.Net.Http.Headers.MediaTypeWithQualityHeaderValue("application/json"));
+                    httpclient.DefaultRequestHeaders.Add("User-Agent", "MyNorthwind Official");
 
+                    string uri1 = ApiHelper.ApiUrl + "ShippingCost/get?productIds=" + ProductIds2 + "&productQty=" + ProductQty2 + "&shippingAddress=" + shippingaddressId;
+                    var responseApi = await httpclient.GetAsync(uri1);
+                    if (responseApi.IsSuccessStatusCode)
+                    {
+                        // The body is a JSON number or string; quotes are stripped before parsing.
+                        // Text that is not numeric throws here and is caught below.
+                        shippingValue = Convert.ToDecimal((await responseApi.Content.ReadAsStringAsync()).Replace("\"", ""), CultureInfo.InvariantCulture);
+
+                    }
                 }
+            }
+            catch (Exception)
+            {
+                if (Settings.LocaleLanguage == "en")
+                {
+                    Toast.MakeText(Activity, "Please contact Northwind Shop, unable to estimate your shipping cost!", ToastLength.Short).Show();
+                }
+                else { Toast.MakeText(Activity, "Sila hubungi Northwind Shop, tidak dapat menganggarkan kos penghantaran!", ToastLength.Short).Show(); }
             }
 
 
@@ -407,9 +419,8 @@ namespace WELVONOR.Fragments
         private void billingASpinner_ItemSelected(Object sender, AdapterView.ItemSelectedEventArgs e)
         {
             var position = e.Position;
-            // Position 0 counts as "none chosen", so the first address in sorted order can never
-            // be selected.
-            if (position > 0)
+            // The list has no prompt entry, so position 0 is the first address in sorted order.
+            if (position >= 0)
             {
                 var details = addressCustomerList.ElementAt(position);
                 billingaddressId = details.id.ToString();
@@ -417,15 +428,15 @@ namespace WELVONOR.Fragments
             else { billingaddressId = string.Empty; }
         }
 
-        private void shippingASpinner_ItemSelected(Object sender, AdapterView.ItemSelectedEventArgs e)
+        private async void shippingASpinner_ItemSelected(Object sender, AdapterView.ItemSelectedEventArgs e)
         {
             var position = e.Position;
-            if (position > 0)
+            if (position >= 0)
             {
                 var details = addressCustomerList.ElementAt(position);
                 shippingaddressId = details.id.ToString();
                 // Picking a shipping address triggers the cost request and refreshes the totals.
-                getShippingValue();
+                await getShippingValue();
             }
             else
             {
