@@ -49,20 +49,6 @@ namespace WELVONOR.Fragments
             vh.OrderStatus.Text = item.OrderStatus.ToString();
             // 12-hour clock with AM/PM marker, e.g. "05-03-2021 02:30 PM".
             vh.OrderDate.Text = item.OrderDate.ToString("dd-MM-yyyy hh:mm tt");
-
-            // The handler is attached on every bind; the id is read from myOrderList[position]
-            // when the button is pressed.
-            vh.OrderView.Click += (sender, e) => {
-                var myOrderDetailFrag = new MyOrderDetailFragment();
-                Bundle b = new Bundle();
-                b.PutInt("MyOrderId", myOrderList[position].OrderId);
-                myOrderDetailFrag.Arguments = b;
-                // The context must be a FragmentActivity for this cast to succeed.
-                var transaction = ((FragmentActivity)context).SupportFragmentManager.BeginTransaction();
-                transaction.Replace(Resource.Id.fragment_container, myOrderDetailFrag);
-                transaction.AddToBackStack(null);
-                transaction.Commit();
-            };
         }
 
         public override RecyclerView.ViewHolder OnCreateViewHolder(ViewGroup parent, int viewType)
@@ -71,6 +57,20 @@ namespace WELVONOR.Fragments
                         Inflate(Resource.Layout.custom_myorders, parent, false);
 
             MyOrderViewHolder vh = new MyOrderViewHolder(itemView);
+
+            // The handler is attached once per row; the id is read from the row's current
+            // position when the button is pressed.
+            vh.OrderView.Click += (sender, e) => {
+                var myOrderDetailFrag = new MyOrderDetailFragment();
+                Bundle b = new Bundle();
+                b.PutInt("MyOrderId", myOrderList[vh.AdapterPosition].OrderId);
+                myOrderDetailFrag.Arguments = b;
+                // The context must be a FragmentActivity for this cast to succeed.
+                var transaction = ((FragmentActivity)context).SupportFragmentManager.BeginTransaction();
+                transaction.Replace(Resource.Id.fragment_container, myOrderDetailFrag);
+                transaction.AddToBackStack(null);
+                transaction.Commit();
+            };
             return vh;
         }
 

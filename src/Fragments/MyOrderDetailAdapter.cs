@@ -80,37 +80,10 @@ namespace WELVONOR.Fragments
             if (myOrderProductList[position].Status)
             {
                 vh.Feedback.Visibility = ViewStates.Visible;
-                // Handlers pile up on each bind; the ids are read from the list by position when
-                // pressed.
-                vh.Feedback.Click += (sender, e) =>
-                {
-                    var productFeedbackFrag = new ProductFeedbackFragment();
-                    Bundle b = new Bundle();
-                    b.PutInt("MyOrderId", myOrderProductList[position].OrderId);
-                    b.PutInt("MyProductId", myOrderProductList[position].ProductId);
-                    productFeedbackFrag.Arguments = b;
-                    var transaction = ((FragmentActivity)context).SupportFragmentManager.BeginTransaction();
-                    transaction.Replace(Resource.Id.fragment_container, productFeedbackFrag);
-                    transaction.AddToBackStack(null);
-                    transaction.Commit();
-                };
 
                 //Complaint if status = true
 
                 vh.Complaint.Visibility = ViewStates.Visible;
-                vh.Complaint.Click += (sender, e) =>
-                {
-                    // Complaint opens a ticket for this order and product.
-                    var ticketDetailFrag = new TicketFragment();
-                    Bundle b = new Bundle();
-                    b.PutInt("MyOrderId", myOrderProductList[position].OrderId);
-                    b.PutInt("MyProductId", myOrderProductList[position].ProductId);
-                    ticketDetailFrag.Arguments = b;
-                    var transaction = ((FragmentActivity)context).SupportFragmentManager.BeginTransaction();
-                    transaction.Replace(Resource.Id.fragment_container, ticketDetailFrag);
-                    transaction.AddToBackStack(null);
-                    transaction.Commit();
-                };
             }
         }
 
@@ -120,6 +93,33 @@ namespace WELVONOR.Fragments
                         Inflate(Resource.Layout.custom_myorderdetail, parent, false);
 
             MyOrderDetailViewHolder vh = new MyOrderDetailViewHolder(itemView);
+            // Handlers are attached once per row; the ids are read from the list by the row's
+            // current position when pressed.
+            vh.Feedback.Click += (sender, e) =>
+            {
+                var productFeedbackFrag = new ProductFeedbackFragment();
+                Bundle b = new Bundle();
+                b.PutInt("MyOrderId", myOrderProductList[vh.AdapterPosition].OrderId);
+                b.PutInt("MyProductId", myOrderProductList[vh.AdapterPosition].ProductId);
+                productFeedbackFrag.Arguments = b;
+                var transaction = ((FragmentActivity)context).SupportFragmentManager.BeginTransaction();
+                transaction.Replace(Resource.Id.fragment_container, productFeedbackFrag);
+                transaction.AddToBackStack(null);
+                transaction.Commit();
+            };
+            vh.Complaint.Click += (sender, e) =>
+            {
+                // Complaint opens a ticket for this order and product.
+                var ticketDetailFrag = new TicketFragment();
+                Bundle b = new Bundle();
+                b.PutInt("MyOrderId", myOrderProductList[vh.AdapterPosition].OrderId);
+                b.PutInt("MyProductId", myOrderProductList[vh.AdapterPosition].ProductId);
+                ticketDetailFrag.Arguments = b;
+                var transaction = ((FragmentActivity)context).SupportFragmentManager.BeginTransaction();
+                transaction.Replace(Resource.Id.fragment_container, ticketDetailFrag);
+                transaction.AddToBackStack(null);
+                transaction.Commit();
+            };
             return vh;
         }
     }
@@ -211,34 +211,10 @@ namespace WELVONOR.Fragments
             if (myOrderProductList[position].Status == true)
             {
                 vh.Feedback.Visibility = ViewStates.Visible;
-                vh.Feedback.Click += (sender, e) =>
-                {
-                    var productFeedbackFrag = new ProductFeedbackFragment();
-                    Bundle b = new Bundle();
-                    b.PutInt("MyOrderId", myOrderProductList[position].OrderId);
-                    b.PutInt("MyProductId", myOrderProductList[position].ProductId);
-                    productFeedbackFrag.Arguments = b;
-                    var transaction = ((FragmentActivity)context).SupportFragmentManager.BeginTransaction();
-                    transaction.Replace(Resource.Id.fragment_container, productFeedbackFrag);
-                    transaction.AddToBackStack(null);
-                    transaction.Commit();
-                };
 
                 //Complaint if status = true
 
                 vh.Complaint.Visibility = ViewStates.Visible;
-                vh.Complaint.Click += (sender, e) =>
-                {
-                    var ticketDetailFrag = new TicketFragment();
-                    Bundle b = new Bundle();
-                    b.PutInt("MyOrderId", myOrderProductList[position].OrderId);
-                    b.PutInt("MyProductId", myOrderProductList[position].ProductId);
-                    ticketDetailFrag.Arguments = b;
-                    var transaction = ((FragmentActivity)context).SupportFragmentManager.BeginTransaction();
-                    transaction.Replace(Resource.Id.fragment_container, ticketDetailFrag);
-                    transaction.AddToBackStack(null);
-                    transaction.Commit();
-                };
             }
         }
 
@@ -248,6 +224,30 @@ namespace WELVONOR.Fragments
                         Inflate(Resource.Layout.custom_myorderdetail_new, parent, false);
 
             MyOrderDetailNewViewHolder vh = new MyOrderDetailNewViewHolder(itemView);
+            vh.Feedback.Click += (sender, e) =>
+            {
+                var productFeedbackFrag = new ProductFeedbackFragment();
+                Bundle b = new Bundle();
+                b.PutInt("MyOrderId", myOrderProductList[vh.AdapterPosition].OrderId);
+                b.PutInt("MyProductId", myOrderProductList[vh.AdapterPosition].ProductId);
+                productFeedbackFrag.Arguments = b;
+                var transaction = ((FragmentActivity)context).SupportFragmentManager.BeginTransaction();
+                transaction.Replace(Resource.Id.fragment_container, productFeedbackFrag);
+                transaction.AddToBackStack(null);
+                transaction.Commit();
+            };
+            vh.Complaint.Click += (sender, e) =>
+            {
+                var ticketDetailFrag = new TicketFragment();
+                Bundle b = new Bundle();
+                b.PutInt("MyOrderId", myOrderProductList[vh.AdapterPosition].OrderId);
+                b.PutInt("MyProductId", myOrderProductList[vh.AdapterPosition].ProductId);
+                ticketDetailFrag.Arguments = b;
+                var transaction = ((FragmentActivity)context).SupportFragmentManager.BeginTransaction();
+                transaction.Replace(Resource.Id.fragment_container, ticketDetailFrag);
+                transaction.AddToBackStack(null);
+                transaction.Commit();
+            };
             return vh;
         }
     }
