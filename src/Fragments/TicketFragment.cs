@@ -81,9 +81,8 @@ namespace WELVONOR.Fragments
                 {
 
                     vh.TicketRadioButton.Checked = true;
-                    // SelectedRB starts null and is only reassigned while it is non-null, so this
-                    // branch never runs.
-                    if (SelectedRB != null && vh.TicketRadioButton != SelectedRB)
+                    // The checked button is remembered, so the next row's click unchecks it.
+                    if (vh.TicketRadioButton != SelectedRB)
                     {
                         SelectedRB = vh.TicketRadioButton;
                     }
@@ -117,8 +116,8 @@ namespace WELVONOR.Fragments
     }
 
     /// <summary>
-    /// Only TicketRadioGroup is looked up here; the other properties stay null unless something
-    /// else assigns them.
+    /// Looks up the row's label, radio button and group; ClickHandler stays null unless something
+    /// else assigns it.
     /// </summary>
     public class TicketAdapterViewHolder : RecyclerView.ViewHolder
     {
@@ -129,6 +128,8 @@ namespace WELVONOR.Fragments
         public TicketAdapterViewHolder(View itemview) : base(itemview)
         {
             TicketRadioGroup = itemview.FindViewById<RadioGroup>(Resource.Id.ticketRadioGroup);
+            TicketRadioButton = itemview.FindViewById<RadioButton>(Resource.Id.ticketRadioButton);
+            TicketTypeName = itemview.FindViewById<TextView>(Resource.Id.ticketTypeName);
         }
 
     }
