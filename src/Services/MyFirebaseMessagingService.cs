@@ -37,7 +37,7 @@ namespace WELVONOR.Services
                 }
                 else
                 {
-                    SendNotification(message.Data.Values.First());
+                    SendNotification(message.Data?.Values.FirstOrDefault());
                 }
 
             }
@@ -64,8 +64,9 @@ namespace WELVONOR.Services
             }
 
             // Request code 0 is shared by all three senders, and OneShot lets the pending intent
-            // fire only once.
-            var pendingIntent = PendingIntent.GetActivity(this, 0, intent, PendingIntentFlags.OneShot | PendingIntentFlags.Immutable);
+            // fire only once. UpdateCurrent puts this push's extras into a pending intent that is
+            // still waiting from an earlier, untapped push.
+            var pendingIntent = PendingIntent.GetActivity(this, 0, intent, PendingIntentFlags.OneShot | PendingIntentFlags.UpdateCurrent | PendingIntentFlags.Immutable);
 
             // From Android 8 (API 26) a notification must name a channel. The channel ID set on
             // the builder must match the one created below.

@@ -150,7 +150,8 @@ namespace WELVONOR.Tests
             var shown = phone.Do("notification", "screen");
             Assert.Contains("activity HomeActivity", shown);
             Assert.Contains("Offer: Free check [OK]", shown);
-            Assert.Contains("[dialog] Offer: Second", phone.Do("dialog OK", "push PushID=100 title=Offer body=Second", "notification"));
+            // a second push before the first is tapped: the tap opens the newer one
+            Assert.Contains("[dialog] Offer: Second", phone.Do("dialog OK", "push PushID=100 title=Offer body=First", "push PushID=100 title=Offer body=Second", "notification"));
         }
     }
 }
