@@ -112,16 +112,18 @@ namespace WELVONOR
                 btnLogin.Enabled = true;
 
                 // The profile is fetched only after the token is stored in Settings, because the
-                // request is built from Settings.UserToken.
-                var sdata = await GetProfileAsync(Settings.UserToken);
+                // request is built from Settings.UserToken. No reply leaves the stored profile
+                // untouched, as an empty one does.
+                string sdata;
+                try { sdata = await GetProfileAsync(Settings.UserToken); } catch (Exception) { sdata = string.Empty; }
                 UpdateProfileUI(sdata);
 
-                // Blocks the UI thread until the car sync finishes, so the progress dialog stays
-                // up and HomeActivity opens only after local car data is in place.
-                Task.Run(async () =>
+                // Awaits the car sync, so the progress dialog stays up and HomeActivity opens only
+                // after local car data is in place.
+                await Task.Run(async () =>
                 {
                     await SoldaTixDataManager.DefaultManager.MyCarSyncAsync();
-                }).Wait();
+                });
 
                 progress.Hide();
 
@@ -187,7 +189,9 @@ namespace WELVONOR
             // Sent on every backend call; the same header appears in the login request.
             httpClient.DefaultRequestHeaders.Add("ZUMO-API-VERSION", "2.0.0");
             var httpResponse = await httpClient.SendAsync(httpRequest);
-            resultContent = await httpResponse.Content.ReadAsStringAsync();
+            // An error reply's body is not a profile, so only a success body is returned.
+            if (httpResponse.IsSuccessStatusCode)
+                resultContent = await httpResponse.Content.ReadAsStringAsync();
             return resultContent;
         }
 
