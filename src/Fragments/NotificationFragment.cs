@@ -75,9 +75,8 @@ namespace WELVONOR.Fragments
                     if (layout3 != null)
                     {
                         var mtitle3 = layout3.FindViewById<TextView>(Resource.Id.notifi_title_push);
-                        // The push layout uses its own title id; its switch is found by a raw
-                        // resource id.
-                        togglePush = layout3.FindViewById<ToggleButton>(0x7f090446);
+                        // The push layout uses its own title and switch ids.
+                        togglePush = layout3.FindViewById<ToggleButton>(Resource.Id.notifyswitch_push);
                         mtitle3.Text = "Push Notification";
                     }
                     if (toggleShip != null)
@@ -201,8 +200,7 @@ namespace WELVONOR.Fragments
             string reqParam = "emailId=" + Uri.EscapeDataString(model.emailId ?? "") + "&shipment=" + model.shipment + "&offer=" + model.offer + "&pushNote=" + model.pushNote;
             HttpContent queryString = new StringContent("");
             queryString.Headers.ContentType = new MediaTypeHeaderValue("application/json");
-            // .Result blocks the calling thread until the POST completes.
-            HttpResponseMessage post = httpClient.PostAsync(url+reqParam, queryString).Result;
+            HttpResponseMessage post = await httpClient.PostAsync(url+reqParam, queryString);
             if (post.IsSuccessStatusCode)
             {
                 return await post.Content.ReadAsStringAsync();
