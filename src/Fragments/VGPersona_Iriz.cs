@@ -152,7 +152,7 @@ namespace WELVONOR.Fragments
             image2.SetImageResource(Resource.Drawable.VG_Iriz_RSWarning);
 
             TextView text = (TextView)view.FindViewById(Resource.Id.text_1);
-            text.SetText(Resource.String.VG_Iriz_LowCoolantWarning);
+            text.SetText(Resource.String.srs);
 
             var alertDialog = new AndroidX.AppCompat.App.AlertDialog.Builder(Activity, Resource.Style.AlertDialogTheme);
             alertDialog.SetView(view);
@@ -172,7 +172,7 @@ namespace WELVONOR.Fragments
             image3.SetImageResource(Resource.Drawable.VG_Iriz_HighBeamIndicator);
 
             TextView text = (TextView)view.FindViewById(Resource.Id.text_1);
-            text.SetText(Resource.String.VG_Iriz_BatteryChange);
+            text.SetText(Resource.String.high_beam);
 
             var alertDialog = new AndroidX.AppCompat.App.AlertDialog.Builder(Activity, Resource.Style.AlertDialogTheme);
             alertDialog.SetView(view);
