@@ -14,6 +14,7 @@ using Plugin.ExternalMaps;
 using Plugin.ExternalMaps.Abstractions;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Net.Http;
 using System.Net.Http.Headers;
@@ -39,6 +40,7 @@ namespace WELVONOR.Fragments
             MapsDetailFragment w = new MapsDetailFragment();
             w.outletData = outlet;
             w.Arguments = new Bundle();
+            w.Arguments.PutString("Outlet", JsonConvert.SerializeObject(outlet));
             return w;
         }
 
@@ -237,7 +239,7 @@ namespace WELVONOR.Fragments
             map.UiSettings.MyLocationButtonEnabled = false;
             map.UiSettings.MapToolbarEnabled = false;
 
-            var location = new LatLng(Convert.ToDouble(outletData.Latitude), Convert.ToDouble(outletData.Longitude));
+            var location = new LatLng(Convert.ToDouble(outletData.Latitude, CultureInfo.InvariantCulture), Convert.ToDouble(outletData.Longitude, CultureInfo.InvariantCulture));
             MarkerOptions markerOpt = new MarkerOptions();
             markerOpt.SetTitle(outletData.OutletName);
             markerOpt.SetPosition(location);
@@ -254,7 +256,7 @@ namespace WELVONOR.Fragments
 
         void MapClick()
         {
-            CrossExternalMaps.Current.NavigateTo(outletData.OutletName, Convert.ToDouble(outletData.Latitude), Convert.ToDouble(outletData.Longitude), NavigationType.Default);
+            CrossExternalMaps.Current.NavigateTo(outletData.OutletName, Convert.ToDouble(outletData.Latitude, CultureInfo.InvariantCulture), Convert.ToDouble(outletData.Longitude, CultureInfo.InvariantCulture), NavigationType.Default);
         }
 
         void HandleMapClick(object sender, GoogleMap.MapClickEventArgs e)
@@ -290,8 +292,8 @@ namespace WELVONOR.Fragments
 
         private List<AwardList> GetAward(string outlet)
         {
-            // Each call creates a new HttpClient and waits on .Result; a failure status returns an
-            // empty list, but a network error throws to the caller.
+            // Each call creates a new HttpClient and waits on .Result; a failure status or a
+            // network error returns an empty list.
             var client2 = new HttpClient();
             // The outlet code is appended without URL escaping, so it has to be safe to use
             // directly in a query string.
@@ -301,7 +303,14 @@ namespace WELVONOR.Fragments
             client2.DefaultRequestHeaders.Add("ZUMO-API-VERSION", "2.0.0");
 
             HttpResponseMessage response2 = null;
-            response2 = client2.SendAsync(request2).Result;
+            try
+            {
+                response2 = client2.SendAsync(request2).Result;
+            }
+            catch (Exception)
+            {
+                return new List<AwardList>();
+            }
 
             List<AwardList> collect = new List<AwardList>();
 

@@ -12,6 +12,7 @@ using System.Threading.Tasks;
 using WELVONOR.Net.Helpers;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using WELVONOR.Net.Models;
 using Android.Content.PM;
 using AndroidX.Core.Content;
@@ -343,9 +344,9 @@ namespace WELVONOR.Fragments
 
             foreach (var outlet in outletList)
             {
-                // Double.Parse uses the current culture and throws on an empty or malformed
-                // coordinate. A single bad row aborts drawing the remaining pins.
-                LatLng markerLatlng = new LatLng(Double.Parse(outlet.Latitude), Double.Parse(outlet.Longitude));
+                // Stored coordinates use a dot whatever the device's language. Double.Parse throws
+                // on an empty or malformed coordinate. A single bad row aborts drawing the remaining pins.
+                LatLng markerLatlng = new LatLng(Double.Parse(outlet.Latitude, CultureInfo.InvariantCulture), Double.Parse(outlet.Longitude, CultureInfo.InvariantCulture));
                 UpdateOutlet(outlet.OutletName.ToString(), markerLatlng, outlet.OutletCode);
             }
 

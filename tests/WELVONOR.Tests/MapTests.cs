@@ -1,3 +1,7 @@
+using System;
+using System.Globalization;
+using System.Net;
+using System.Net.Http;
 using Xunit;
 
 namespace WELVONOR.Tests
@@ -65,6 +69,29 @@ namespace WELVONOR.Tests
             Assert.Contains("[intent] android.intent.action.DIAL tel:07-33301234", phone.Do("tap txtPhone"));
             Assert.Contains("[intent] android.intent.action.VIEW geo:1.4927,103.7414", phone.Do("marker 0"));
             Assert.Contains("fragment MapsFragment in frame_layout", phone.Do("back", "screen"));
+
+            // with no network the details still open, without the award badge
+            var proxy = HttpClient.DefaultProxy;
+            HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:9");
+            try { details = phone.Do("marker 1", "screen"); }
+            finally { HttpClient.DefaultProxy = proxy; }
+            Assert.DoesNotContain("[crash]", details);
+            Assert.Contains("txtOutletName TextView \"Petaling Jaya Showroom\"", details);
+        }
+
+        [Fact]
+        public void PinsAndDetailsKeepTheStoredCoordinatesInACommaDecimalLanguage()
+        {
+            var culture = CultureInfo.DefaultThreadCurrentCulture;
+            CultureInfo.DefaultThreadCurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                var phone = AtMap();
+                Assert.Contains("[2] marker \"Johor Bahru Auto Hub\" snippet=\"OUT004\" at 1.4927,103.7414", phone.Do("screen"));
+                Assert.Contains("[0] marker \"Johor Bahru Auto Hub\" at 1.4927,103.7414", phone.Do("marker 2", "screen"));
+                Assert.Contains("[intent] android.intent.action.VIEW geo:1.4927,103.7414", phone.Do("marker 0"));
+            }
+            finally { CultureInfo.DefaultThreadCurrentCulture = culture; }
         }
     }
 }
