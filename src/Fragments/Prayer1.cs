@@ -166,6 +166,7 @@ namespace WELVONOR.Fragments
             SQLiteConnection _Db = new SQLiteConnection(dbPath, true);
             var zx = _Db.Table<ZonSolat>().ToList();
             var jx = _Db.Table<WaktuSolat>().ToList();
+            _Db.Close();
 
             // At the prompt the previous selectedZone is kept, so its times stay shown.
             if (e.Position > 0)

@@ -39,6 +39,10 @@ namespace WELVONOR.Tests
             ["ImageUrl"] = $"https://media-store.example/promo/{id}.jpg", ["LinkUrl"] = $"https://media-store.example/promo/{id}.html",
         };
 
+        // Handles this process holds on the app's database file.
+        static int OpenDbFiles() =>
+            new DirectoryInfo("/proc/self/fd").GetFiles().Count(f => f.LinkTarget?.EndsWith("welvonor.db") == true);
+
         static int[] PromoRows(string screen) =>
             screen.Split('\n').Where(l => l.Contains("promoImage")).Select(l => int.Parse(l.Split("/promo/")[1].Split('.')[0])).ToArray();
 
@@ -184,6 +188,10 @@ namespace WELVONOR.Tests
             var times = phone.Do("pick solatzone 2", "screen");
             Assert.Contains("textImsak TextView \"05:52:00\"", times);
             Assert.Contains("textIsya TextView \"20:23:00\"", times);
+            // choosing zones again leaves no database file open
+            int open = OpenDbFiles();
+            phone.Do("pick solatzone 1", "pick solatzone 2", "pick solatzone 1", "pick solatzone 2");
+            Assert.InRange(OpenDbFiles(), 0, open);
             phone.Relaunch();
             var again = phone.Do("tap skipButton", "menu packageItem", "screen");
             Assert.Contains("solatnegeri Spinner selected=2 \"Selangor\"", again);
