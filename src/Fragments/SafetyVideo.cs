@@ -118,7 +118,7 @@ namespace WELVONOR.Fragments
 
 
 
-            Activity.RunOnUiThread(() =>
+            Activity?.RunOnUiThread(() =>
             {
                 adapters = new VideoAdapter(Activity, Items, this);
                 intentsList.Adapter = adapters;
