@@ -70,12 +70,13 @@ namespace WELVONOR.Fragments
         public TextView channelTitle { get; set; }
 
         /// <summary>
-        /// The listener parameter is accepted but not wired to any view here.
+        /// A tap on the row calls the listener with the row's position at tap time.
         /// </summary>
         public VideoViewHolder(View itemview, Action<int> listener) : base(itemview)
         {
             titleVideo = itemview.FindViewById<TextView>(Resource.Id.titleVideo);
             channelTitle = itemview.FindViewById<TextView>(Resource.Id.channelTitle);
+            itemview.Click += (sender, e) => listener(AdapterPosition);
         }
     }
 }
