@@ -55,8 +55,14 @@ namespace WELVONOR.Fragments
 
         void WebClient_DownloadStringCompleted(object sender, DownloadStringCompletedEventArgs e)
         {
-            Activity.RunOnUiThread(() =>
+            Activity?.RunOnUiThread(() =>
             {
+                if (e.Error != null)
+                {
+                    progress.Visibility = ViewStates.Gone;
+                    Toast.MakeText(Activity, e.Error.Message, ToastLength.Short).Show();
+                    return;
+                }
                 itemPromo = JsonConvert.DeserializeObject<List<Promotion>>(e.Result);
                 adapters = new PromoListAdapter(Activity, itemPromo);
                 listPromo.Adapter = adapters;
