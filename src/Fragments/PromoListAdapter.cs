@@ -6,6 +6,8 @@ using Android.Content;
 using Android.Graphics;
 using Android.Views;
 using Android.Widget;
+using FFImageLoading;
+using FFImageLoading.Views;
 using WELVONOR.Net.Models;
 
 namespace WELVONOR.Fragments
@@ -51,13 +53,13 @@ namespace WELVONOR.Fragments
             TextView Caption = view.FindViewById<TextView>(Resource.Id.captionid);
             Caption.Text = item.LinkUrl;
 
-            using (var ImgImageView = view.FindViewById<ImageView>(Resource.Id.part_image))
-            {
-                string imgUrl = item.ImageUrl;
+            var ImgImageView = view.FindViewById<ImageViewAsync>(Resource.Id.part_image);
+            string imgUrl = item.ImageUrl;
 
-                Bitmap imgBitmap = GetImageBitmapFromUrl(imgUrl);
-                ImgImageView.SetImageBitmap(imgBitmap);
-            }
+            // Loaded off the UI thread and cached by the image loader, as the promotion cards are.
+            ImageService.Instance.LoadUrl(imgUrl)
+                  .Retry(3, 200)
+                  .Into(ImgImageView);
 
             return view;
         }
