@@ -42,8 +42,8 @@ namespace WELVONOR.Fragments
         {
             var view = inflater.Inflate(Resource.Layout.model, container, false);
 
-            // This fragment swaps its own header into the shared activity toolbar; OnStop puts the
-            // home header and menu icon back.
+            // This fragment swaps its own header into the shared activity toolbar; OnDestroyView
+            // puts the home header and menu icon back.
             var toolbar = ((HomeActivity)Activity).FindViewById<AndroidX.AppCompat.Widget.Toolbar>(Resource.Id.toolbar);
             if (toolbar != null)
             {
@@ -204,9 +204,9 @@ namespace WELVONOR.Fragments
             return models;
         }
 
-        public override void OnStop()
+        public override void OnDestroyView()
         {
-            base.OnStop();
+            base.OnDestroyView();
 
             var toolbar = ((HomeActivity)Activity).FindViewById<AndroidX.AppCompat.Widget.Toolbar>(Resource.Id.toolbar);
             var headView = this.LayoutInflater.Inflate(Resource.Layout.toolbar_home, null);
