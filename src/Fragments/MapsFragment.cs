@@ -345,7 +345,8 @@ namespace WELVONOR.Fragments
             foreach (var outlet in outletList)
             {
                 // Stored coordinates use a dot whatever the device's language. Double.Parse throws
-                // on an empty or malformed coordinate. A single bad row aborts drawing the remaining pins.
+                // on an empty or malformed coordinate. A single bad row aborts drawing the remaining
+                // pins.
                 LatLng markerLatlng = new LatLng(Double.Parse(outlet.Latitude, CultureInfo.InvariantCulture), Double.Parse(outlet.Longitude, CultureInfo.InvariantCulture));
                 UpdateOutlet(outlet.OutletName.ToString(), markerLatlng, outlet.OutletCode);
             }
