@@ -58,7 +58,6 @@ namespace WELVONOR.Fragments
 
             // Loaded off the UI thread and cached by the image loader, as the promotion cards are.
             ImageService.Instance.LoadUrl(imgUrl)
-                  .Retry(3, 200)
                   .Into(ImgImageView);
 
             return view;
