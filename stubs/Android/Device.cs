@@ -51,6 +51,7 @@ namespace AndroidStub
             App = app;
             Out = output ?? TextWriter.Null;
             Online = true;
+            if (!(System.Net.Http.HttpClient.DefaultProxy is NetworkProxy)) System.Net.Http.HttpClient.DefaultProxy = new NetworkProxy { Inner = System.Net.Http.HttpClient.DefaultProxy };
             ActivityStack.Reset();
             Dialog.Showing.Clear();
             PendingIntent.Reset();
@@ -78,6 +79,15 @@ namespace AndroidStub
                 VersionName = (string)root.Attribute(android + "versionName") ?? VersionName;
                 Permissions = root.Elements("uses-permission").Select(e => (string)e.Attribute(android + "name")).ToHashSet();
             }
+        }
+
+        // Offline, the app's HTTP requests go to a closed port and fail as they do with no network.
+        class NetworkProxy : System.Net.IWebProxy
+        {
+            internal System.Net.IWebProxy Inner;
+            public System.Net.ICredentials Credentials { get; set; }
+            public Uri GetProxy(Uri destination) => Online ? Inner.GetProxy(destination) : new Uri("http://127.0.0.1:9");
+            public bool IsBypassed(Uri host) => Online && Inner.IsBypassed(host);
         }
 
         public static void Launch()
