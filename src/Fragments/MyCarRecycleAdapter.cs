@@ -109,7 +109,7 @@ namespace WELVONOR.Fragments
             
             MyCarViewHolder vh = holder as MyCarViewHolder;
             vh.Unbind?.Invoke();
-            vh.topUpBtn.Visibility = vh.viewHistoryBtn.Visibility = vh.serviceRecallBtn.Visibility = vh.viewVoucherBtn.Visibility = ViewStates.Gone;
+            vh.topUpBtn.Visibility = vh.viewHistoryBtn.Visibility = vh.serviceRecallBtn.Visibility = vh.viewVoucherBtn.Visibility = vh.disclaimerMyCar.Visibility = ViewStates.Gone;
 
             List<ServiceRecall> serviceRecall = new List<ServiceRecall>();
             List<ServiceVoucher> serviceVoucher = new List<ServiceVoucher>();
@@ -169,6 +169,13 @@ namespace WELVONOR.Fragments
             // The disclaimer appears only for this brand when no chassis number is stored, meaning
             // the car could not be matched. Tapping it opens the dialer with the number prefilled
             // rather than placing the call.
+            EventHandler dialClick = (s, e) =>
+            {
+                var uri = Android.Net.Uri.Parse("tel:18005550100 ");
+                var intent = new Intent(Intent.ActionDial, uri);
+                _activity.StartActivity(intent);
+            };
+
             if (mMyCarList[position].CarBrand == "PROTON" && mMyCarList[position].Chassis == null)
             {
                 vh.disclaimerMyCar.Visibility = ViewStates.Visible;
@@ -182,12 +189,7 @@ namespace WELVONOR.Fragments
                     vh.disclaimerMyCar.Text = "Kami tidak dapat memadankan maklumat kereta Veltra anda di dalam sistem kami. Sila hubungi Talian Khidmat Pelanggan VELTRA di 1-800-555-0100 untuk mengesahkan butiran anda.";
                 }
 
-                vh.disclaimerMyCar.Click += (s, e) =>
-                {
-                    var uri = Android.Net.Uri.Parse("tel:18005550100 ");
-                    var intent = new Intent(Intent.ActionDial, uri);
-                    _activity.StartActivity(intent);
-                };
+                vh.disclaimerMyCar.Click += dialClick;
 
             }
 
@@ -226,10 +228,11 @@ namespace WELVONOR.Fragments
                 alertDialog.SetMessage("Are you sure you want to remove item?");
                 alertDialog.SetPositiveButton("REMOVE", async (senderAlert, args) => {
 
+                    ProgressDialog progress = null;
                     try
                     {
 
-                        ProgressDialog progress = new ProgressDialog(_activity.Context);
+                        progress = new ProgressDialog(_activity.Context);
                         progress.Indeterminate = true;
                         progress.SetProgressStyle(ProgressDialogStyle.Spinner);
                         progress.SetMessage("Loading... Please wait...");
@@ -254,7 +257,7 @@ namespace WELVONOR.Fragments
                         {
                             await SoldaTixDataManager.DefaultManager.MyCarSyncAsync();
                         });
-                        task.Wait();
+                        await task;
 
                         progress.Hide();
 
@@ -277,7 +280,8 @@ namespace WELVONOR.Fragments
                     catch (Exception ex)
                     {
                         Console.WriteLine(ex.Message);
-                        throw ex;
+                        progress?.Hide();
+                        Toast.MakeText(_activity.Context, ex.Message, ToastLength.Long).Show();
                     }
 
 
@@ -407,12 +411,13 @@ namespace WELVONOR.Fragments
                 vh.viewHistoryBtn.Click -= historyClick;
                 vh.serviceRecallBtn.Click -= recallClick;
                 vh.viewVoucherBtn.Click -= voucherClick;
+                vh.disclaimerMyCar.Click -= dialClick;
             };
         }
 
         /// <summary>
-        /// A non-success status returns an empty list, which keeps the recall button hidden. The
-        /// call blocks the caller until the response arrives.
+        /// A non-success status or a failed request returns an empty list, which keeps the recall
+        /// button hidden. The call blocks the caller until the response arrives.
         /// </summary>
         internal static List<ServiceRecall> GetServiceRecall(string VIN)
         {
@@ -425,7 +430,15 @@ namespace WELVONOR.Fragments
             client.DefaultRequestHeaders.Add("ZUMO-API-VERSION", "2.0.0");
 
             HttpResponseMessage response = null;
-            response = client.SendAsync(request).Result;
+            try
+            {
+                response = client.SendAsync(request).Result;
+            }
+            catch (Exception ex)
+            {
+                Console.WriteLine(ex.Message);
+                return new List<ServiceRecall>();
+            }
 
             List<ServiceRecall> serviceRecall = new List<ServiceRecall>();
             if(response.IsSuccessStatusCode)
@@ -437,8 +450,8 @@ namespace WELVONOR.Fragments
         }
 
         /// <summary>
-        /// A non-success status returns an empty list, which keeps the voucher button hidden. The
-        /// request has the same form as the recall lookup but targets the voucher table.
+        /// A non-success status or a failed request returns an empty list, which keeps the voucher
+        /// button hidden. The request has the same form as the recall lookup but targets the voucher table.
         /// </summary>
         internal static List<ServiceVoucher> GetServiceVoucher(string VIN)
         {
@@ -451,7 +464,15 @@ namespace WELVONOR.Fragments
             client.DefaultRequestHeaders.Add("ZUMO-API-VERSION", "2.0.0");
 
             HttpResponseMessage response = null;
-            response = client.SendAsync(request).Result;
+            try
+            {
+                response = client.SendAsync(request).Result;
+            }
+            catch (Exception ex)
+            {
+                Console.WriteLine(ex.Message);
+                return new List<ServiceVoucher>();
+            }
 
             List<ServiceVoucher> serviceVoucher = new List<ServiceVoucher>();
             if (response.IsSuccessStatusCode)
@@ -501,7 +522,8 @@ namespace WELVONOR.Fragments
 
         /// <summary>
         /// The request uses POST with the VIN and token in the query string and no body. Any
-        /// exception is rethrown, so a network failure during binding propagates to the caller.
+        /// exception gives an empty identifier, so a network failure during binding leaves the
+        /// connectivity buttons hidden.
         /// </summary>
         private static string PostCheckIHU(string VIN)
         {
@@ -538,7 +560,7 @@ namespace WELVONOR.Fragments
             {
 
                 iccid = "";
-                throw ex;
+                Console.WriteLine(ex.Message);
             }
 
             return iccid;

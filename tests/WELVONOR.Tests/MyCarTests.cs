@@ -62,6 +62,12 @@ namespace WELVONOR.Tests
 
             phone.Do("tap CarList 0 itemDelMyCar", "dialog CANCEL");
             Assert.Contains("txtViewRegNo TextView \"WXY1234\"", phone.Do("screen"));
+            // with no network the removal fails with its reason and the car stays
+            shown = phone.Do("offline", "tap CarList 0 itemDelMyCar", "dialog REMOVE", "online", "screen");
+            Assert.DoesNotContain("[crash]", shown);
+            Assert.Contains("[toast] Connection refused", shown);
+            Assert.DoesNotContain("Loading... Please wait...", shown.Substring(shown.LastIndexOf("activity ")));
+            Assert.Contains("txtViewRegNo TextView \"WXY1234\"", shown);
             shown = phone.Do("tap CarList 0 itemDelMyCar", "dialog REMOVE", "screen");
             Assert.Contains("[toast] Success", shown);
             Assert.Contains("fragment TabFragment5 in frame_layout", shown);
@@ -176,6 +182,11 @@ namespace WELVONOR.Tests
             Assert.Equal(new[] { true, true, false, true }, buttons.Select(b => shown.Contains(b + " Button")));
             shown = phone.Do("pick Model 2", "screen");
             Assert.Equal(new[] { false, false, true, false }, buttons.Select(b => shown.Contains(b + " Button")));
+            // with no network the card still shows, without the buttons its lookups would show
+            shown = phone.Do("offline", "pick Model 1", "online", "screen");
+            Assert.DoesNotContain("[crash]", shown);
+            Assert.Contains("txtViewRegNo TextView \"JQK5678\"", shown);
+            Assert.Equal(new[] { false, false, false, false }, buttons.Select(b => shown.Contains(b + " Button")));
         }
     }
 }
