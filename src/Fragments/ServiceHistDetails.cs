@@ -146,9 +146,10 @@ namespace WELVONOR.Fragments
                     imgDelete.Click += async (c, e) =>
                     {
 
+                        ProgressDialog progress2 = null;
                         try
                         {
-                            ProgressDialog progress2 = new ProgressDialog(Activity);
+                            progress2 = new ProgressDialog(Activity);
                             progress2.Indeterminate = true;
                             progress2.SetProgressStyle(ProgressDialogStyle.Spinner);
                             progress2.SetMessage("Loading... Please wait...");
@@ -178,7 +179,8 @@ namespace WELVONOR.Fragments
                         catch (System.Exception ex)
                         {
                             Console.WriteLine(ex.Message.ToString());
-                            throw ex;
+                            progress2?.Hide();
+                            Toast.MakeText(Activity, ex.Message, ToastLength.Long).Show();
                         }
 
 

@@ -250,9 +250,9 @@ namespace WELVONOR.Fragments
         }
         
         /// <summary>
-        /// POSTs with the ICCID and user token in the query string. A non-success status gives an
-        /// empty CreditBalance with a null balance, which sends OnCreateView down the error-dialog
-        /// branch.
+        /// POSTs with the ICCID and user token in the query string. A non-success status or a failed
+        /// request gives an empty CreditBalance with a null balance, which sends OnCreateView down
+        /// the error-dialog branch.
         /// </summary>
         CreditBalance CheckCreditBalance(string ICCID)
         {
@@ -266,9 +266,17 @@ namespace WELVONOR.Fragments
 
 
             var httpResponseMessage = default(HttpResponseMessage);
-            // Blocks on .Result, so a network exception propagates to the caller rather than
-            // producing an empty result.
-            httpResponseMessage = httpClient.SendAsync(httpRequestMessage).Result;
+            // Blocks on .Result; a network exception gives an empty result, like a non-success
+            // status.
+            try
+            {
+                httpResponseMessage = httpClient.SendAsync(httpRequestMessage).Result;
+            }
+            catch (Exception ex)
+            {
+                Console.WriteLine(ex.Message);
+                return new CreditBalance();
+            }
 
             CreditBalance creditbal = new CreditBalance();
             if (httpResponseMessage.IsSuccessStatusCode)
@@ -280,8 +288,8 @@ namespace WELVONOR.Fragments
             return creditbal;
         }
         /// <summary>
-        /// Fetches the top-up offer table; a non-success status gives an empty list, which keeps
-        /// the field defaults.
+        /// Fetches the top-up offer table; a non-success status or a failed request gives an empty
+        /// list, which keeps the field defaults.
         /// </summary>
         List<TopUpList> GetTopUpList()
         {
@@ -294,7 +302,15 @@ namespace WELVONOR.Fragments
             httpClient.DefaultRequestHeaders.Add("ZUMO-API-VERSION", "2.0.0");
 
             var httpResponseMessage = default(HttpResponseMessage);
-            httpResponseMessage = httpClient.SendAsync(httpRequestMessage).Result;
+            try
+            {
+                httpResponseMessage = httpClient.SendAsync(httpRequestMessage).Result;
+            }
+            catch (Exception ex)
+            {
+                Console.WriteLine(ex.Message);
+                return new List<TopUpList>();
+            }
 
             List<TopUpList> datalist = new List<TopUpList>();
             if (httpResponseMessage.IsSuccessStatusCode)

@@ -98,6 +98,12 @@ namespace WELVONOR.Tests
             var order = Phone.Backend.Store.Rows("TPOrderHistory").Last();
             Assert.Equal(new[] { "JQK5678", Sim, "29902102", "3" }, new[] { "RegNo", "IccId", "OfferId", "PaymentStatus" }.Select(k => Store.Get(order, k)));
             Assert.Contains("fragment Topupdetails in frame_layout", phone.Do("tap viewInternet", "screen"));
+
+            // with no network the offers screen falls back to its own prices and an unknown balance
+            shown = phone.Do("tap topup3gb", "offline", "tap btnback_confr_topup", "online", "screen");
+            Assert.DoesNotContain("[crash]", shown);
+            Assert.Contains("topupbalance TextView \"-- GB\"", shown);
+            Assert.Contains("threegbtext TextView \"RM 21.00\"", shown);
         }
 
         [Fact]
@@ -144,6 +150,10 @@ namespace WELVONOR.Tests
             shown = phone.Do("page tabviewpager 1", "pick pnlModel 1", "tap listService 2", "screen");
             Assert.Contains("resWorkshop TextView \"Home garage\"", shown);
             Assert.Contains("ImageButton src=@drawable/ic_action_close_s", shown);
+            shown = phone.Do("offline", "tap serviceinfo 0 ImageButton", "online", "screen");
+            Assert.DoesNotContain("[crash]", shown);
+            Assert.Contains("[toast] Connection refused", shown);
+            Assert.Contains("resWorkshop TextView \"Home garage\"", shown);
             Assert.Contains("[toast] Success", phone.Do("tap serviceinfo 0 ImageButton"));
             Assert.True(Store.Deleted(Phone.Backend.Store.Rows("MyServiceList").Last(r => Store.Is(r, "OutletName", "Home garage"))));
         }
