@@ -169,7 +169,7 @@ namespace WELVONOR.Fragments
 
         /// <summary>
         /// Posts the top-up order as JSON and returns the "orderno" field of the response, or an
-        /// empty string when the status is not a success.
+        /// empty string when the status is not a success or the request fails.
         /// </summary>
         private static string ConfirmOrder(string regno, string cbal, string OfferId, string Amount, string Description, string iccid, string chassis)
         {
@@ -231,9 +231,10 @@ namespace WELVONOR.Fragments
             }
             catch (Exception ex)
             {
-                // Rethrowing with "throw ex" resets the stack trace, and any error ends in the
-                // click handler, which has no catch.
-                throw ex;
+                // A failed request gives no order number, which the click handler reports as an
+                // order not confirmed.
+                Console.WriteLine(ex.Message);
+                return string.Empty;
             }
 
         }
