@@ -27,9 +27,9 @@ namespace WELVONOR.Fragments
         private static object collisionLock = new object();
         private string dbPath = Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal), "welvonor.db");
         /// <summary>
-        /// The stamp is taken once per fragment instance, so every photo taken on this screen
-        /// overwrites the same file name and the saved row points at that name even if no photo was
-        /// taken.
+        /// The stamp is taken when the fragment is created and again after each save, so photos
+        /// taken before a save overwrite the same file name, a saved row's file is never reused, and
+        /// the saved row points at that name even if no photo was taken.
         /// </summary>
         private string filename = DateTime.Now.ToString("yyyyMMddHHmmss");
         private ImageViewAsync locPic;
@@ -114,8 +114,8 @@ namespace WELVONOR.Fragments
                 {
                     Directory.CreateDirectory(sdImageMainDirectory);
                 }
-                // Overwrite is on because the name repeats for every photo taken while this
-                // fragment lives.
+                // Overwrite is on because the name repeats for every photo taken until the next
+                // save.
                 File.Copy(file.Path, Path.Combine(sdImageMainDirectory, $"{filename}.jpg"), true);
 
                 Bitmap bitmap = BitmapFactory.DecodeFile(Path.Combine(sdImageMainDirectory, $"{filename}.jpg"));
@@ -164,6 +164,7 @@ namespace WELVONOR.Fragments
                 location.Deleted = false;
 
                 db.Insert(location);
+                filename = DateTime.Now.ToString("yyyyMMddHHmmss");
             }
 
             // After saving, the list screen replaces this one and goes on the back stack, so Back
@@ -179,8 +180,8 @@ namespace WELVONOR.Fragments
 
 
         /// <summary>
-        /// Runs as async void from OnCreate: any exception rethrown here is not observed by the
-        /// caller and goes to the app's unhandled handler.
+        /// Runs as async void from OnCreate: a failed lookup is shown as a toast and leaves the
+        /// stored values unchanged.
         /// </summary>
         private async void GetLocation()
         {
@@ -237,9 +238,12 @@ namespace WELVONOR.Fragments
                 }
 
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                throw ex;
+                if (Net.Helpers.Settings.LocaleLanguage == "en")
+                    Toast.MakeText(Activity, "Unable to get GPS Location", ToastLength.Long).Show();
+                else
+                    Toast.MakeText(Activity, "Tidak dapat mengesan lokasi GPS", ToastLength.Long).Show();
             }
         }
 
