@@ -62,6 +62,12 @@ namespace WELVONOR.Tests
 
             phone.Do("tap CarList 0 itemDelMyCar", "dialog CANCEL");
             Assert.Contains("txtViewRegNo TextView \"WXY1234\"", phone.Do("screen"));
+            // with no network the removal fails with its reason and the car stays
+            shown = phone.Do("offline", "tap CarList 0 itemDelMyCar", "dialog REMOVE", "online", "screen");
+            Assert.DoesNotContain("[crash]", shown);
+            Assert.Contains("[toast] Connection refused", shown);
+            Assert.DoesNotContain("Loading... Please wait...", shown.Substring(shown.LastIndexOf("activity ")));
+            Assert.Contains("txtViewRegNo TextView \"WXY1234\"", shown);
             shown = phone.Do("tap CarList 0 itemDelMyCar", "dialog REMOVE", "screen");
             Assert.Contains("[toast] Success", shown);
             Assert.Contains("fragment TabFragment5 in frame_layout", shown);
@@ -92,6 +98,12 @@ namespace WELVONOR.Tests
             var order = Phone.Backend.Store.Rows("TPOrderHistory").Last();
             Assert.Equal(new[] { "JQK5678", Sim, "29902102", "3" }, new[] { "RegNo", "IccId", "OfferId", "PaymentStatus" }.Select(k => Store.Get(order, k)));
             Assert.Contains("fragment Topupdetails in frame_layout", phone.Do("tap viewInternet", "screen"));
+
+            // with no network the offers screen falls back to its own prices and an unknown balance
+            shown = phone.Do("tap topup3gb", "offline", "tap btnback_confr_topup", "online", "screen");
+            Assert.DoesNotContain("[crash]", shown);
+            Assert.Contains("topupbalance TextView \"-- GB\"", shown);
+            Assert.Contains("threegbtext TextView \"RM 21.00\"", shown);
         }
 
         [Fact]
@@ -138,6 +150,10 @@ namespace WELVONOR.Tests
             shown = phone.Do("page tabviewpager 1", "pick pnlModel 1", "tap listService 2", "screen");
             Assert.Contains("resWorkshop TextView \"Home garage\"", shown);
             Assert.Contains("ImageButton src=@drawable/ic_action_close_s", shown);
+            shown = phone.Do("offline", "tap serviceinfo 0 ImageButton", "online", "screen");
+            Assert.DoesNotContain("[crash]", shown);
+            Assert.Contains("[toast] Connection refused", shown);
+            Assert.Contains("resWorkshop TextView \"Home garage\"", shown);
             Assert.Contains("[toast] Success", phone.Do("tap serviceinfo 0 ImageButton"));
             Assert.True(Store.Deleted(Phone.Backend.Store.Rows("MyServiceList").Last(r => Store.Is(r, "OutletName", "Home garage"))));
         }
@@ -176,6 +192,11 @@ namespace WELVONOR.Tests
             Assert.Equal(new[] { true, true, false, true }, buttons.Select(b => shown.Contains(b + " Button")));
             shown = phone.Do("pick Model 2", "screen");
             Assert.Equal(new[] { false, false, true, false }, buttons.Select(b => shown.Contains(b + " Button")));
+            // with no network the card still shows, without the buttons its lookups would show
+            shown = phone.Do("offline", "pick Model 1", "online", "screen");
+            Assert.DoesNotContain("[crash]", shown);
+            Assert.Contains("txtViewRegNo TextView \"JQK5678\"", shown);
+            Assert.Equal(new[] { false, false, false, false }, buttons.Select(b => shown.Contains(b + " Button")));
         }
     }
 }
