@@ -75,8 +75,9 @@ namespace WELVONOR.Fragments
                     if (layout3 != null)
                     {
                         var mtitle3 = layout3.FindViewById<TextView>(Resource.Id.notifi_title_push);
-                        // The push layout uses its own title and switch ids.
-                        togglePush = layout3.FindViewById<ToggleButton>(Resource.Id.notifyswitch_push);
+                        // The push layout uses its own title id; its switch is found by a raw
+                        // resource id.
+                        togglePush = layout3.FindViewById<ToggleButton>(0x7f090446);
                         mtitle3.Text = "Push Notification";
                     }
                     if (toggleShip != null)
