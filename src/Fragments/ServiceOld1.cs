@@ -332,14 +332,14 @@ namespace WELVONOR.Fragments
         }
 
         /// <summary>
-        /// Position N reads packages[N-1], the filtered list ordered by PkgCode. Only the package
-        /// name is kept.
+        /// Position N reads servicePackage[N-1], the distinct package names the spinner shows.
+        /// Only the package name is kept.
         /// </summary>
         private void spinnerService_ItemSelected(object sender, AdapterView.ItemSelectedEventArgs e)
         {
             if (e.Position > 0)
             {
-                sPackage = this.packages[e.Position - 1].PkgName.ToString();
+                sPackage = this.servicePackage[e.Position - 1].ToString();
             }
 
         }

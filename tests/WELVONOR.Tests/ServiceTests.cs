@@ -156,6 +156,25 @@ namespace WELVONOR.Tests
         }
 
         [Fact]
+        public void ServiceTypeKeepsThePackageShownWhenNamesRepeat()
+        {
+            var repeated = new JObject { ["PkgCode"] = "P011", ["PkgName"] = "Periodic Maintenance", ["Hours"] = 2 };
+            var store = Phone.Backend.Store;
+            lock (store.Lock) store.Rows("ServicePackage").Add(repeated);
+            try
+            {
+                var phone = Home("serviceItem");
+                phone.Do("pick SpinnerOModel 7", "pick OutletStateSpinner 1", "pick OutletCitySpinner 1",
+                    "pick OutletNameSpinner 1", "pick ServiceTypeSpinner 3", "tap oldNext");
+                Assert.Contains("catSvcPkg TextView \"Brake Service\"", Step2(phone, First(DayOfWeek.Tuesday)));
+            }
+            finally
+            {
+                lock (store.Lock) store.Rows("ServicePackage").Remove(repeated);
+            }
+        }
+
+        [Fact]
         public void ServiceCostFillsItsTableThenProceedsToBooking()
         {
             var phone = Home("serviceItem");
