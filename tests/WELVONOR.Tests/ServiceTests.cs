@@ -41,6 +41,7 @@ namespace WELVONOR.Tests
             var phone = Home("serviceItem");
             Assert.Contains("[toast] Model is mandatory", phone.Do("tap oldNext"));
             Assert.Contains("fragment ServiceOld3 in service_frame_layout", Step1(phone, 1));
+            Assert.Contains("fragment ServiceOld3 in service_frame_layout", phone.Do("menu modelItem", "back", "screen")); // the step is kept
             Assert.Contains("fragment ServiceOld1 in service_frame_layout", phone.Do("back", "screen"));
             Step1(phone, 1);
             var day = First(DayOfWeek.Tuesday);
