@@ -13,6 +13,7 @@ using System.Text;
 using Newtonsoft.Json.Linq;
 using Android.Runtime;
 using System.Net.Http;
+using System.Threading.Tasks;
 
 namespace WELVONOR.Fragments
 {
@@ -48,7 +49,7 @@ namespace WELVONOR.Fragments
         /// Checks run in order: empty, then exactly 10 characters, then network access, then the
         /// server check. Only when all pass does the flow move on.
         /// </summary>
-        void Nxt1_Click(object sender, EventArgs e)
+        async void Nxt1_Click(object sender, EventArgs e)
         {
             if (string.IsNullOrEmpty(roNo.Text))
             {
@@ -98,7 +99,7 @@ namespace WELVONOR.Fragments
                     else
                     {
                         //Check RO NO
-                        if (GetRONumber(roNo.Text) == "No")
+                        if (await GetRONumber(roNo.Text) == "No")
                         {
                             Toast.MakeText(Activity, "Sorry! RO Number has been used.", ToastLength.Short).Show();
                         }
@@ -124,11 +125,10 @@ namespace WELVONOR.Fragments
         }
 
         /// <summary>
-        /// Posts {"SId": rono} and returns the response's "errors" field as text. It blocks on
-        /// .Result, so it must not be awaited from a context that is itself waiting on the UI
-        /// thread.
+        /// Posts {"SId": rono} and returns the response's "errors" field as text. The request is
+        /// awaited, so the UI thread is not blocked while it runs.
         /// </summary>
-        protected string GetRONumber(string rono)
+        protected async Task<string> GetRONumber(string rono)
         {
             try
             {
@@ -144,14 +144,14 @@ namespace WELVONOR.Fragments
 
                     HttpRequestMessage request = new HttpRequestMessage(HttpMethod.Post, client.BaseAddress) { Content = content };
 
-                    HttpResponseMessage response = client.SendAsync(request).Result;
+                    HttpResponseMessage response = await client.SendAsync(request);
                     using (HttpContent result = response.Content)
                     {
-                        var returnString = result.ReadAsStringAsync();
+                        var returnString = await result.ReadAsStringAsync();
 
                         // Parsing expects a JSON object with an "errors" key. A missing key makes
                         // the indexer null, which throws inside the try.
-                        JObject messageobj = JObject.Parse(returnString.Result);
+                        JObject messageobj = JObject.Parse(returnString);
                         return messageobj["errors"].ToString();
                     }
 
