@@ -101,9 +101,17 @@ namespace WELVONOR.Fragments
 
         private async void Sbmt_Click(object sender, EventArgs e)
         {
-            // Because this handler is async void, an exception from the request is not caught here
-            // and ends the app.
-            string result = await PostSBAsync();
+            // Because this handler is async void, an exception from the request is caught here
+            // and counts as a failed submit.
+            string result;
+            try
+            {
+                result = await PostSBAsync();
+            }
+            catch (Exception)
+            {
+                result = "Failed to submit.";
+            }
             Toast.MakeText(Activity, result, ToastLength.Long).Show();
 
             // Recreating the activity discards this review screen whether the submit succeeded or
