@@ -55,6 +55,7 @@ namespace WELVONOR.Fragments
         string saName;
         string sFrom;
         string sTo;
+        double stime;
         Button nxt2;
         Button bck;
 
@@ -75,7 +76,7 @@ namespace WELVONOR.Fragments
             // Service length in hours comes from the package. Each complaint longer than one
             // character adds half an hour. For example, a package of 2 with two complaints gives
             // 3.
-            double stime = Convert.ToDouble(spackage);
+            stime = Convert.ToDouble(spackage);
 
             if (complaint1.Length > 1)
                 stime = (stime + 0.5);
@@ -85,11 +86,6 @@ namespace WELVONOR.Fragments
 
             if (complaint3.Length > 1)
                 stime = (stime + 0.5);
-
-            // The slot request runs on a pool thread so the network call does not block OnCreate.
-            // The list is filled later through RunOnUiThread, which can happen before or after
-            // OnCreateView has built the views.
-            ThreadPool.QueueUserWorkItem(o => SlowMethod(sdate, stime.ToString(), outlet));
         }
         public static ServiceBook3 NewInstance()
         {
@@ -122,6 +118,9 @@ namespace WELVONOR.Fragments
             bck = view.FindViewById<Button>(Resource.Id.btnBack);
             bck.Click += Bck_Click;
 
+            // The slot request starts once the views exist and runs on a pool thread so the
+            // network call does not block. The list is filled later through RunOnUiThread.
+            ThreadPool.QueueUserWorkItem(o => SlowMethod(sdate, stime.ToString(), outlet));
 
             return view;
         }
@@ -133,7 +132,7 @@ namespace WELVONOR.Fragments
             // has been detached by the time the request finishes.
             Activity.RunOnUiThread(() =>
             {
-                if (itemSlot == null)
+                if (itemSlot == null || itemSlot.Count == 0)
                 {
                     progress.Visibility = ViewStates.Gone;
                     AlertDialog.Builder alert = new AlertDialog.Builder(Activity,Resource.Style.MyAlertDialogTheme2);
@@ -335,7 +334,7 @@ namespace WELVONOR.Fragments
 
                     // A failed status leaves result empty, and deserializing an empty string
                     // returns null. Any exception also leaves itemSlot unchanged. SlowMethod
-                    // treats null as "no slot".
+                    // treats null or an empty list as "no slot".
                     itemSlot = JsonConvert.DeserializeObject<List<ServiceSlot>>(result);
 
                 }
