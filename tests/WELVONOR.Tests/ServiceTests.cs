@@ -41,6 +41,7 @@ namespace WELVONOR.Tests
             var phone = Home("serviceItem");
             Assert.Contains("[toast] Model is mandatory", phone.Do("tap oldNext"));
             Assert.Contains("fragment ServiceOld3 in service_frame_layout", Step1(phone, 1));
+            Assert.Contains("fragment ServiceOld3 in service_frame_layout", phone.Do("menu modelItem", "back", "screen")); // the step is kept
             Assert.Contains("fragment ServiceOld1 in service_frame_layout", phone.Do("back", "screen"));
             Step1(phone, 1);
             var day = First(DayOfWeek.Tuesday);
@@ -153,6 +154,25 @@ namespace WELVONOR.Tests
             Assert.Contains("[toast] City is mandatory", phone.Do("pick OutletStateSpinner 1", "tap oldNext"));
             Assert.Contains("[toast] Outlet is mandatory", phone.Do("pick OutletCitySpinner 1", "tap oldNext"));
             Assert.Contains("fragment ServiceOld3 in service_frame_layout", phone.Do("pick OutletNameSpinner 1", "tap oldNext", "screen"));
+        }
+
+        [Fact]
+        public void ServiceTypeKeepsThePackageShownWhenNamesRepeat()
+        {
+            var repeated = new JObject { ["PkgCode"] = "P011", ["PkgName"] = "Periodic Maintenance", ["Hours"] = 2 };
+            var store = Phone.Backend.Store;
+            lock (store.Lock) store.Rows("ServicePackage").Add(repeated);
+            try
+            {
+                var phone = Home("serviceItem");
+                phone.Do("pick SpinnerOModel 7", "pick OutletStateSpinner 1", "pick OutletCitySpinner 1",
+                    "pick OutletNameSpinner 1", "pick ServiceTypeSpinner 3", "tap oldNext");
+                Assert.Contains("catSvcPkg TextView \"Brake Service\"", Step2(phone, First(DayOfWeek.Tuesday)));
+            }
+            finally
+            {
+                lock (store.Lock) store.Rows("ServicePackage").Remove(repeated);
+            }
         }
 
         [Fact]
