@@ -1,7 +1,4 @@
-using System;
 using System.Globalization;
-using System.Net;
-using System.Net.Http;
 using Xunit;
 
 namespace WELVONOR.Tests
@@ -71,10 +68,7 @@ namespace WELVONOR.Tests
             Assert.Contains("fragment MapsFragment in frame_layout", phone.Do("back", "screen"));
 
             // with no network the details still open, without the award badge
-            var proxy = HttpClient.DefaultProxy;
-            HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:9");
-            try { details = phone.Do("marker 1", "screen"); }
-            finally { HttpClient.DefaultProxy = proxy; }
+            details = phone.Do("offline", "marker 1", "online", "screen");
             Assert.DoesNotContain("[crash]", details);
             Assert.Contains("txtOutletName TextView \"Petaling Jaya Showroom\"", details);
         }
