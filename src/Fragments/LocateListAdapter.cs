@@ -21,7 +21,7 @@ namespace WELVONOR.Fragments
         private List<CarLocation> list;
 
         private ImageButton btnDelete;
-        private PartDB db;
+        private CarLocationDB db;
 
         public LocateListAdapter(Activity _context, List<CarLocation> _list, LocateFragment fragment)
         {
@@ -51,9 +51,9 @@ namespace WELVONOR.Fragments
         /// </summary>
         public override View GetView(int position, View convertView, ViewGroup parent)
         {
-            // The PartDB instance stored here is the one the delete handler later uses, so the
+            // The CarLocationDB instance stored here is the one the delete handler later uses, so the
             // handler runs against the most recently assigned instance.
-            db = new PartDB();
+            db = new CarLocationDB();
 
             View view = context.LayoutInflater.Inflate(Resource.Layout.simple_locate_item, parent, false);
 

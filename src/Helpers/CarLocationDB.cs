@@ -7,7 +7,7 @@ namespace WELVONOR.Helpers
     /// <summary>
     /// Access to the saved parking spots in welvonor.db.
     /// </summary>
-    public class PartDB
+    public class CarLocationDB
     {
         readonly string dbPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "welvonor.db");
 
