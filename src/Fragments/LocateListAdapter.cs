@@ -103,7 +103,7 @@ namespace WELVONOR.Fragments
                                 Id = int.Parse(item.Id.ToString())
                             };
 
-                            db.deleteLocationList(carloc);
+                            db.DeleteLocation(carloc);
                             // position is captured when the row is built; after
                             // NotifyDataSetChanged every row is rebuilt, so later deletes use the
                             // updated positions.

@@ -12,7 +12,7 @@ namespace WELVONOR.Helpers
         readonly string dbPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "welvonor.db");
 
         /// <summary>Deletes the spot with the item's Id; returns the number of rows removed.</summary>
-        public int deleteLocationList(CarLocation item)
+        public int DeleteLocation(CarLocation item)
         {
             using (var db = new SQLiteConnection(dbPath))
             {
