@@ -24,7 +24,7 @@ namespace WELVONOR.Fragments
         View view;
         private ImageButton x50site;
         private ImageButton x50broch;
-        private ImageButton x70vg;
+        private ImageButton x50quickguide;
         private ImageButton x50TD;
         private ImageButton x50download;
 
@@ -75,9 +75,9 @@ namespace WELVONOR.Fragments
             x50download = (ImageButton)view.FindViewById(Resource.Id.ibtnDownload);
             x50download.Click += download_Click;
 
-            // The field name says x70, but the button opens the X50 quick guide PDF.
-            x70vg = (ImageButton)view.FindViewById(Resource.Id.btnX70VG);
-            x70vg.Click += x70VG_Click;
+            // The layout id says X70, but the button opens the X50 quick guide PDF.
+            x50quickguide = (ImageButton)view.FindViewById(Resource.Id.btnX70VG);
+            x50quickguide.Click += x50QuickGuide_Click;
 
 
             return view;
@@ -85,7 +85,7 @@ namespace WELVONOR.Fragments
 
         }
 
-        private void x70VG_Click(object sender, EventArgs e)
+        private void x50QuickGuide_Click(object sender, EventArgs e)
         {
 
             // Like every link here, ACTION_VIEW hands the URL to an outside app and throws
