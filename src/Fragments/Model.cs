@@ -259,10 +259,10 @@ namespace WELVONOR.Fragments
 
             // A new holder is built on every call, finding the child views again instead of
             // caching them on the row.
-            var view = new ModelAdapterViewHolder(convertView);
-            view.Img.SetImageResource(models[position].Image);
+            var holder = new ModelAdapterViewHolder(convertView);
+            holder.Img.SetImageResource(models[position].Image);
             // Name holds the lettering drawable id, not text.
-            view.WordImg.SetImageResource(models[position].Name);
+            holder.WordImg.SetImageResource(models[position].Name);
             return convertView;
         }
 
