@@ -85,10 +85,10 @@ namespace WELVONOR.Fragments
 
 
             var alertview = LayoutInflater.Inflate(Resource.Layout.layoutpgcustomdialog, null);
-            var button = (TextView)alertview.FindViewById(Resource.Id.txtdialog_thisdoesnot);
+            var textview = (TextView)alertview.FindViewById(Resource.Id.txtdialog_thisdoesnot);
             // The steps text lives in stepconfirmiriz. It is loaded into the dialog layout's
             // shared text view.
-            button.SetText(Resource.String.stepconfirmiriz);
+            textview.SetText(Resource.String.stepconfirmiriz);
 
             var alertDialog = new AndroidX.AppCompat.App.AlertDialog.Builder(Activity, Resource.Style.PgDialog);
             alertDialog.SetView(alertview);
