@@ -62,8 +62,8 @@ namespace WELVONOR.Fragments
             // The all-models list replaces this screen inside frame_layout. It is put on the
             // back stack so Back returns here.
             var transaction = this.FragmentManager.BeginTransaction();
-            var newmember = new Pgallmodels_radioEManual();
-            transaction.Replace(Resource.Id.frame_layout, newmember);
+            var newFragment = new Pgallmodels_radioEManual();
+            transaction.Replace(Resource.Id.frame_layout, newFragment);
             transaction.AddToBackStack(null);
             transaction.Commit();
         }

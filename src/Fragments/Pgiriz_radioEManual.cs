@@ -61,8 +61,8 @@ namespace WELVONOR.Fragments
         {
             // Standard goes to the year list with no dialog.
             var transaction = this.FragmentManager.BeginTransaction();
-            var newmember = new Pgiriz_radioEManualStandard();
-            transaction.Replace(Resource.Id.frame_layout, newmember);
+            var newFragment = new Pgiriz_radioEManualStandard();
+            transaction.Replace(Resource.Id.frame_layout, newFragment);
             transaction.AddToBackStack(null);
             transaction.Commit();
 
@@ -78,8 +78,8 @@ namespace WELVONOR.Fragments
             // The transaction is committed before the dialog is built. The Activity-bound dialog
             // still shows over the new fragment.
             var transaction = this.FragmentManager.BeginTransaction();
-            var newmember = new Pgiriz_radioEManualExecutive();
-            transaction.Replace(Resource.Id.frame_layout, newmember);
+            var newFragment = new Pgiriz_radioEManualExecutive();
+            transaction.Replace(Resource.Id.frame_layout, newFragment);
             transaction.AddToBackStack(null);
             transaction.Commit();
 
@@ -104,8 +104,8 @@ namespace WELVONOR.Fragments
         {
             // Premium shows no dialog, unlike Executive.
             var transaction = this.FragmentManager.BeginTransaction();
-            var newmember = new Pgiriz_radioEManualPremium();
-            transaction.Replace(Resource.Id.frame_layout, newmember);
+            var newFragment = new Pgiriz_radioEManualPremium();
+            transaction.Replace(Resource.Id.frame_layout, newFragment);
             transaction.AddToBackStack(null);
             transaction.Commit();
         }
