@@ -62,8 +62,8 @@ namespace WELVONOR.Fragments
             // Replacing after Show leaves the tips dialog on top of the new guide.
             var transaction = this.FragmentManager.BeginTransaction();
             // Executive opens VGPersonaIrizMC, a guide shared by name with Persona.
-            var newpgpersonaiirizmc = new VGPersonaIrizMC();
-            transaction.Replace(Resource.Id.frame_layout, newpgpersonaiirizmc);
+            var newFragment = new VGPersonaIrizMC();
+            transaction.Replace(Resource.Id.frame_layout, newFragment);
             transaction.AddToBackStack(null);
             transaction.Commit();
 
@@ -84,8 +84,8 @@ namespace WELVONOR.Fragments
 
             var transaction = this.FragmentManager.BeginTransaction();
             // Premium opens VGPersonaIrizMCPremium.
-            var newpgpersonairizmcpremium = new VGPersonaIrizMCPremium();
-            transaction.Replace(Resource.Id.frame_layout, newpgpersonairizmcpremium);
+            var newFragment = new VGPersonaIrizMCPremium();
+            transaction.Replace(Resource.Id.frame_layout, newFragment);
             transaction.AddToBackStack(null);
             transaction.Commit();
 
