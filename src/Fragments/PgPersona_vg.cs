@@ -12,7 +12,7 @@ namespace WELVONOR.Fragments
     /// </summary>
     public class PgPersona_vg : Fragment
     {
-        ImageButton indicator, download, quickstartquide;
+        ImageButton indicator, download, quickstartguide;
         public override void OnCreate(Android.OS.Bundle savedInstanceState)
         {
             base.OnCreate(savedInstanceState);
@@ -29,8 +29,8 @@ namespace WELVONOR.Fragments
             indicator.Click += indicator_Click;
             download = view.FindViewById<ImageButton>(Resource.Id.ibtnDownload);
             download.Click += download_Click;
-            quickstartquide = view.FindViewById<ImageButton>(Resource.Id.quickstartguide);
-            quickstartquide.Click += quickstartguide_Click;
+            quickstartguide = view.FindViewById<ImageButton>(Resource.Id.quickstartguide);
+            quickstartguide.Click += quickstartguide_Click;
 
 
 
