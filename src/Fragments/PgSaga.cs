@@ -53,9 +53,9 @@ namespace WELVONOR.Fragments
             string url5 = "https://mediastorage.example/gallery/saga/5.jpg?v=" + DateTime.Now.ToString("yyMMddHHmmss");
             var imageSrcArr = new[] { url1, url2, url3, url4, url5 };
 
-            var filpperLayout = view.FindViewById<TechnoLifeStyle.ImageSlider.FlipperLayout>(Resource.Id.imageBindingList);
+            var flipperLayout = view.FindViewById<TechnoLifeStyle.ImageSlider.FlipperLayout>(Resource.Id.imageBindingList);
             // Each slide stays six seconds before the slider advances.
-            filpperLayout.ScrollTimeInSec = 6;
+            flipperLayout.ScrollTimeInSec = 6;
             var arrlen = imageSrcArr.Length;
 
             // One slide per URL, added in array order, so the slider shows photos 1 to 5 in
@@ -65,7 +65,7 @@ namespace WELVONOR.Fragments
                 var flipperView = new TechnoLifeStyle.ImageSlider.FlipperView(Context);
                 flipperView.SetImageUrl(imageSrcArr[i])
                     .SetImageScaleType(ImageView.ScaleType.FitXy);
-                filpperLayout.AddFlipperView(flipperView);
+                flipperLayout.AddFlipperView(flipperView);
             }
 
             sagasite = view.FindViewById<ImageButton>(Resource.Id.imgsaga1);

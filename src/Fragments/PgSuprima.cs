@@ -53,9 +53,9 @@ namespace WELVONOR.Fragments
             string url5 = "https://mediastorage.example/gallery/suprima/5.jpg";
             var imageSrcArr = new[] { url1, url2, url3, url4, url5 };
 
-            var filpperLayout = view.FindViewById<TechnoLifeStyle.ImageSlider.FlipperLayout>(Resource.Id.imageBindingListSuprima);
+            var flipperLayout = view.FindViewById<TechnoLifeStyle.ImageSlider.FlipperLayout>(Resource.Id.imageBindingListSuprima);
             // Each slide stays six seconds before the slider advances.
-            filpperLayout.ScrollTimeInSec = 6;
+            flipperLayout.ScrollTimeInSec = 6;
             var arrlen = imageSrcArr.Length;
             // One slide per URL, in array order.
             for (int i = 0; i < arrlen; ++i)
@@ -63,7 +63,7 @@ namespace WELVONOR.Fragments
                 var flipperView = new TechnoLifeStyle.ImageSlider.FlipperView(Context);
                 flipperView.SetImageUrl(imageSrcArr[i])
                     .SetImageScaleType(ImageView.ScaleType.FitXy);
-                filpperLayout.AddFlipperView(flipperView);
+                flipperLayout.AddFlipperView(flipperView);
             }
 
             suprimasite = view.FindViewById<ImageButton>(Resource.Id.imgsup1);

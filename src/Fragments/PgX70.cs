@@ -51,9 +51,9 @@ namespace WELVONOR.Fragments
             string url5 = "https://mediastorage.example/gallery/x70/5.jpg?v=" + DateTime.Now.ToString("yyMMddHHmmss");
             var imageSrcArr = new[] { url1, url2, url3, url4, url5 };
 
-            var filpperLayout = view.FindViewById<TechnoLifeStyle.ImageSlider.FlipperLayout>(Resource.Id.imageBindingListX70);
+            var flipperLayout = view.FindViewById<TechnoLifeStyle.ImageSlider.FlipperLayout>(Resource.Id.imageBindingListX70);
             // Each slide stays six seconds before the slider advances.
-            filpperLayout.ScrollTimeInSec = 6;
+            flipperLayout.ScrollTimeInSec = 6;
             var arrlen = imageSrcArr.Length;
             // Slides are added in array order, so photo 1 shows first.
             for (int i = 0; i < arrlen; ++i)
@@ -61,7 +61,7 @@ namespace WELVONOR.Fragments
                 var flipperView = new TechnoLifeStyle.ImageSlider.FlipperView(Context);
                 flipperView.SetImageUrl(imageSrcArr[i])
                     .SetImageScaleType(ImageView.ScaleType.FitXy);
-                filpperLayout.AddFlipperView(flipperView);
+                flipperLayout.AddFlipperView(flipperView);
             }
 
             x70site = view.FindViewById<ImageButton>(Resource.Id.imgx701);
