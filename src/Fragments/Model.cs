@@ -34,8 +34,7 @@ namespace WELVONOR.Fragments
 
         public static Model NewInstance()
         {
-            var frag1 = new Model { Arguments = new Bundle() };
-            return frag1;
+            return new Model { Arguments = new Bundle() };
         }
 
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)

@@ -24,8 +24,7 @@ namespace WELVONOR.Fragments
 
         public static ModelTab NewInstance()
         {
-            ModelTab fragment = new ModelTab { Arguments = new Bundle() };
-            return fragment;
+            return new ModelTab { Arguments = new Bundle() };
         }
 
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container,
