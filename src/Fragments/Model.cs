@@ -24,7 +24,7 @@ namespace WELVONOR.Fragments
 
         string title;
 
-        ImageButton btnFind,btnFilter2,btnList;
+        ImageButton btnFind,btnFilter,btnList;
 
         public override void OnCreate(Bundle savedInstanceState)
         {
@@ -56,13 +56,13 @@ namespace WELVONOR.Fragments
 
             btnList = ((HomeActivity)Activity).FindViewById<ImageButton>(Resource.Id.btnList);
             btnFind = ((HomeActivity)Activity).FindViewById<ImageButton>(Resource.Id.btnFind);
-            btnFilter2 = ((HomeActivity)Activity).FindViewById<ImageButton>(Resource.Id.btnFilter);
+            btnFilter = ((HomeActivity)Activity).FindViewById<ImageButton>(Resource.Id.btnFilter);
 
             // Hides the activity's list, find and filter buttons, which belong to other screens
             // and would otherwise show over this one.
             btnList.Visibility = ViewStates.Gone;
             btnFind.Visibility = ViewStates.Gone;
-            btnFilter2.Visibility = ViewStates.Gone;
+            btnFilter.Visibility = ViewStates.Gone;
 
 
             lv = view.FindViewById<ListView>(Resource.Id.lvModel);
