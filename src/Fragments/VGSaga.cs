@@ -371,13 +371,13 @@ namespace WELVONOR.Fragments
             View layout = LayoutInflater.Inflate(Resource.Layout.dialog_layout_1, null);
             // An explicit cast of a null result yields null. A view of another type throws
             // InvalidCastException here instead of at first use.
-            ImageView imgDrable = (ImageView)layout.FindViewById(Resource.Id.imageDialog);
+            ImageView image1 = (ImageView)layout.FindViewById(Resource.Id.imageDialog);
             // imageDialog2 is looked up in the same dialog_layout_1 as imageDialog, so that layout
             // must declare it as an ImageView for the cast to succeed.
-            ImageView img = (ImageView)layout.FindViewById(Resource.Id.imageDialog2);
+            ImageView image2 = (ImageView)layout.FindViewById(Resource.Id.imageDialog2);
             // Only the first image receives a drawable. The second keeps whatever the layout gives
             // it.
-            imgDrable.SetImageResource(Resource.Drawable.cvt);
+            image1.SetImageResource(Resource.Drawable.cvt);
             layout.FindViewById<TextView>(Resource.Id.textDialog).SetText(Resource.String.cvt_warning);
             AlertDialog.Builder alertDialog = new AlertDialog.Builder(Activity, Resource.Style.dialogwarningtheme);
 
