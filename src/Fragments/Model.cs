@@ -24,7 +24,7 @@ namespace WELVONOR.Fragments
 
         string title;
 
-        ImageButton btnFind,btnFilter2,btnList;
+        ImageButton btnFind,btnFilter,btnList;
 
         public override void OnCreate(Bundle savedInstanceState)
         {
@@ -34,8 +34,7 @@ namespace WELVONOR.Fragments
 
         public static Model NewInstance()
         {
-            var frag1 = new Model { Arguments = new Bundle() };
-            return frag1;
+            return new Model { Arguments = new Bundle() };
         }
 
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
@@ -57,13 +56,13 @@ namespace WELVONOR.Fragments
 
             btnList = ((HomeActivity)Activity).FindViewById<ImageButton>(Resource.Id.btnList);
             btnFind = ((HomeActivity)Activity).FindViewById<ImageButton>(Resource.Id.btnFind);
-            btnFilter2 = ((HomeActivity)Activity).FindViewById<ImageButton>(Resource.Id.btnFilter);
+            btnFilter = ((HomeActivity)Activity).FindViewById<ImageButton>(Resource.Id.btnFilter);
 
             // Hides the activity's list, find and filter buttons, which belong to other screens
             // and would otherwise show over this one.
             btnList.Visibility = ViewStates.Gone;
             btnFind.Visibility = ViewStates.Gone;
-            btnFilter2.Visibility = ViewStates.Gone;
+            btnFilter.Visibility = ViewStates.Gone;
 
 
             lv = view.FindViewById<ListView>(Resource.Id.lvModel);
@@ -259,10 +258,10 @@ namespace WELVONOR.Fragments
 
             // A new holder is built on every call, finding the child views again instead of
             // caching them on the row.
-            var view = new ModelAdapterViewHolder(convertView);
-            view.Img.SetImageResource(models[position].Image);
+            var holder = new ModelAdapterViewHolder(convertView);
+            holder.Img.SetImageResource(models[position].Image);
             // Name holds the lettering drawable id, not text.
-            view.WordImg.SetImageResource(models[position].Name);
+            holder.WordImg.SetImageResource(models[position].Name);
             return convertView;
         }
 

@@ -7,12 +7,12 @@ namespace WELVONOR.Helpers
     /// <summary>
     /// Access to the saved parking spots in welvonor.db.
     /// </summary>
-    public class PartDB
+    public class CarLocationDB
     {
         readonly string dbPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "welvonor.db");
 
         /// <summary>Deletes the spot with the item's Id; returns the number of rows removed.</summary>
-        public int deleteLocationList(CarLocation item)
+        public int DeleteLocation(CarLocation item)
         {
             using (var db = new SQLiteConnection(dbPath))
             {
