@@ -65,7 +65,7 @@ namespace WELVONOR.Fragments
             string result;
             try
             {
-                result = ApiHelper.SaveAdress(Text(Resource.Id.txtAddressName), Text(Resource.Id.txtAddress1), Text(Resource.Id.txtAddress2),
+                result = ApiHelper.SaveAddress(Text(Resource.Id.txtAddressName), Text(Resource.Id.txtAddress1), Text(Resource.Id.txtAddress2),
                     Text(Resource.Id.txtAddressCity), Text(Resource.Id.txtAddressPostcode), states[statePosition].id,
                     countries[countryPosition].id, Text(Resource.Id.txtAddressPhone), Settings.UserEmail);
             }

@@ -34,7 +34,7 @@ namespace WELVONOR.Helpers
         /// so callers must catch. A non-success status returns an empty string rather than
         /// throwing.
         /// </summary>
-        public static string SaveAdress(string Name, string Address1, string Address2, string City,
+        public static string SaveAddress(string Name, string Address1, string Address2, string City,
                 string Postcode, int stateASelected, int countryASelected, string Phoneno, string Email)
         {
             string returnValue = string.Empty;
