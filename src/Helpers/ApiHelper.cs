@@ -600,10 +600,10 @@ namespace WELVONOR.Helpers
         }
 
         /// <summary>
-        /// The parameter name says product but it is sent as the id of OrderProduct/Get, which
+        /// The order id is sent as the id of OrderProduct/Get, which
         /// lists the products of one order.
         /// </summary>
-        public static List<ProductDetail> GetAllProductByOrderId(int ProductId)
+        public static List<ProductDetail> GetAllProductByOrderId(int OrderId)
         {
             List<ProductDetail> MyOrderList = new List<ProductDetail>();
             try
@@ -612,7 +612,7 @@ namespace WELVONOR.Helpers
                 {
                     client.DefaultRequestHeaders.Accept.Add(new System.Net.Http.Headers.MediaTypeWithQualityHeaderValue("application/json"));
                     client.DefaultRequestHeaders.Add("User-Agent", "MyShop Official");
-                    var request = ApiUrl + "OrderProduct/Get?id=" + ProductId;
+                    var request = ApiUrl + "OrderProduct/Get?id=" + OrderId;
                     var response = client.GetAsync(request).Result;
 
                     if (response.IsSuccessStatusCode)
