@@ -696,9 +696,9 @@ namespace WELVONOR.Helpers
         }
 
         /// <summary>
-        /// Sends the same Order/Get request as GetOrderDetail; ProductId is used as the order id.
+        /// Sends the same Order/Get request as GetOrderDetail.
         /// </summary>
-        public static MyOrderDetail GetOrderDetailsByOrderId(int ProductId)
+        public static MyOrderDetail GetOrderDetailsByOrderId(int OrderId)
         {
             List<MyOrderDetail> MyorderDetailList = new List<MyOrderDetail>();
             MyOrderDetail MyorderDetail = new MyOrderDetail();
@@ -708,7 +708,7 @@ namespace WELVONOR.Helpers
                 {
                     client.DefaultRequestHeaders.Accept.Add(new System.Net.Http.Headers.MediaTypeWithQualityHeaderValue("application/json"));
                     client.DefaultRequestHeaders.Add("User-Agent", "MyShop Official");
-                    var request = ApiUrl + "Order/Get?id=" + ProductId;
+                    var request = ApiUrl + "Order/Get?id=" + OrderId;
 
                     var response = client.GetAsync(request).Result;
 
