@@ -605,7 +605,7 @@ namespace WELVONOR.Helpers
         /// </summary>
         public static List<ProductDetail> GetAllProductByOrderId(int OrderId)
         {
-            List<ProductDetail> MyOrderList = new List<ProductDetail>();
+            List<ProductDetail> OrderProductList = new List<ProductDetail>();
             try
             {
                 using (var client = new HttpClient())
@@ -619,14 +619,14 @@ namespace WELVONOR.Helpers
                     {
                         var data = Newtonsoft.Json.Linq.JObject.Parse(response.Content.ReadAsStringAsync().Result);
 
-                        MyOrderList = JsonConvert.DeserializeObject<List<ProductDetail>>(data["Table"].ToString());
+                        OrderProductList = JsonConvert.DeserializeObject<List<ProductDetail>>(data["Table"].ToString());
                     }
                 }
             }
             catch (Exception ex)
             {
             }
-            return MyOrderList;
+            return OrderProductList;
         }
 
         /// <summary>
