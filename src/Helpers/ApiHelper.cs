@@ -667,8 +667,8 @@ namespace WELVONOR.Helpers
         /// </summary>
         public static PaymentInformation GetOrderPaymentDetail(int OrderId)
         {
-            List<PaymentInformation> MyorderDetailList = new List<PaymentInformation>();
-            PaymentInformation MyorderDetail = new PaymentInformation();
+            List<PaymentInformation> PaymentList = new List<PaymentInformation>();
+            PaymentInformation Payment = new PaymentInformation();
             try
             {
                 using (var client = new HttpClient())
@@ -683,8 +683,8 @@ namespace WELVONOR.Helpers
                     {
                         var data = Newtonsoft.Json.Linq.JObject.Parse(response.Content.ReadAsStringAsync().Result);
 
-                        MyorderDetailList = JsonConvert.DeserializeObject<List<PaymentInformation>>(data["Table"].ToString());
-                        MyorderDetail = MyorderDetailList[0];
+                        PaymentList = JsonConvert.DeserializeObject<List<PaymentInformation>>(data["Table"].ToString());
+                        Payment = PaymentList[0];
                     }
                 }
             }
@@ -692,7 +692,7 @@ namespace WELVONOR.Helpers
             {
 
             }
-            return MyorderDetail;
+            return Payment;
         }
 
         /// <summary>
