@@ -733,8 +733,8 @@ namespace WELVONOR.Helpers
         /// </summary>
         public static FeedbackDetails GetProductDetailsForFeedback(int OrderId, int ProductId)
         {
-            List<FeedbackDetails> MyorderDetailList = new List<FeedbackDetails>();
-            FeedbackDetails MyorderDetail = new FeedbackDetails();
+            List<FeedbackDetails> FeedbackList = new List<FeedbackDetails>();
+            FeedbackDetails Feedback = new FeedbackDetails();
             try
             {
                 using (var client = new HttpClient())
@@ -747,8 +747,8 @@ namespace WELVONOR.Helpers
                     if (response.IsSuccessStatusCode)
                     {
                         var data = Newtonsoft.Json.Linq.JObject.Parse(response.Content.ReadAsStringAsync().Result);
-                        MyorderDetailList = JsonConvert.DeserializeObject<List<FeedbackDetails>>(data["Table"].ToString());
-                        MyorderDetail = MyorderDetailList[0];
+                        FeedbackList = JsonConvert.DeserializeObject<List<FeedbackDetails>>(data["Table"].ToString());
+                        Feedback = FeedbackList[0];
                     }
                 }
             }
@@ -756,7 +756,7 @@ namespace WELVONOR.Helpers
             {
 
             }
-            return MyorderDetail;
+            return Feedback;
         }
 
         public static List<ComplaintType> GetAllComplaintType()
