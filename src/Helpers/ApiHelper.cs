@@ -992,7 +992,7 @@ namespace WELVONOR.Helpers
         /// </summary>
         public static NotificationDetails ApplyCouponCode(int couponCode)
         {
-            NotificationDetails notificationList = new NotificationDetails();
+            NotificationDetails coupon = new NotificationDetails();
             try
             {
                 using (var client = new HttpClient())
@@ -1005,15 +1005,15 @@ namespace WELVONOR.Helpers
                     {
                         var data = Newtonsoft.Json.Linq.JObject.Parse(response.Content.ReadAsStringAsync().Result);
 
-                        var botificationDetailsList = JsonConvert.DeserializeObject<List<NotificationDetails>>(data["Table"].ToString());
-                        notificationList = botificationDetailsList[0];
+                        var couponList = JsonConvert.DeserializeObject<List<NotificationDetails>>(data["Table"].ToString());
+                        coupon = couponList[0];
                     }
                 }
             }
             catch (Exception ex)
             {
             }
-            return notificationList;
+            return coupon;
         }
     }
 }
