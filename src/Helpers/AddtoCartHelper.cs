@@ -322,23 +322,22 @@ namespace WELVONOR.Helpers
             if (tableInfo.Any())
             {
                 db.Table<AddtoCartItem>();
-                // Despite its name, this list holds the signed-in user's own rows.
-                var allguestproducts = db.Table<AddtoCartItem>().Where(x => x.UserName == UserName).ToList();
-                List<AddtoCartItem> existingproducts = new List<AddtoCartItem>();
+                var userProducts = db.Table<AddtoCartItem>().Where(x => x.UserName == UserName).ToList();
+                List<AddtoCartItem> guestProducts = new List<AddtoCartItem>();
                 // When still a guest this stays empty, so nothing is moved.
                 if (UserName != "Guest")
                 {
-                    existingproducts = db.Table<AddtoCartItem>().Where(x => x.UserName == "Guest").ToList();
+                    guestProducts = db.Table<AddtoCartItem>().Where(x => x.UserName == "Guest").ToList();
                 }
                 // If the user has no rows of their own, the else branch moves every guest row to
                 // the user.
-                if(allguestproducts.Count > 0 && existingproducts.Count > 0)
+                if(userProducts.Count > 0 && guestProducts.Count > 0)
                 {
-                    foreach(var guest in existingproducts)
+                    foreach(var guest in guestProducts)
                     {
                         // Merging matches on product only, ignoring colour, so two colours of one
                         // product fold into one row.
-                        var existProduct = allguestproducts.Where(x => x.ProductId == guest.ProductId).FirstOrDefault();
+                        var existProduct = userProducts.Where(x => x.ProductId == guest.ProductId).FirstOrDefault();
                         if(existProduct != null && existProduct.ProductId > 0)
                         {
                             // The quantity is summed and the total repriced from it.
@@ -356,7 +355,7 @@ namespace WELVONOR.Helpers
                 }
                 else
                 {
-                    foreach (var guest in existingproducts)
+                    foreach (var guest in guestProducts)
                     {
                         guest.UserName = UserName;
                         db.Update(guest);
