@@ -225,7 +225,7 @@ namespace WELVONOR.Helpers
                 save.ProductColor = select.Color;
                 save.ProductQuantity = 1;
                 // New rows start at quantity 1, so the total equals the unit price.
-                save.ProductTotalPrice = (decimal)(select.Price * 1);
+                save.ProductTotalPrice = select.Price * 1;
                 save.CreatedDate = DateTime.Now;
                 save.UserName = UserName;
 
@@ -292,7 +292,7 @@ namespace WELVONOR.Helpers
                 result.ProductQuantity = quantity;
                 // Total uses the listing's current price, not the price saved in the row, so a
                 // price change reprices the whole line.
-                result.ProductTotalPrice = (decimal)(select.Price * quantity);
+                result.ProductTotalPrice = select.Price * quantity;
                 result.UpdatedDate = DateTime.Now;
                 Update(result, context);   
             }
