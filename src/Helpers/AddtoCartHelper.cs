@@ -36,7 +36,6 @@ namespace WELVONOR.Helpers
                 try
                 {
                     var tableInfo = db.GetTableInfo("AddtoCartItem");
-                    var tableName = string.Empty;
 
                     if (!tableInfo.Any())
                     {
@@ -136,7 +135,6 @@ namespace WELVONOR.Helpers
                 try
                 {
                     var tableInfo = db.GetTableInfo("AddtoCartItem");
-                    var tableName = string.Empty;
 
                     if (!tableInfo.Any())
                     {
