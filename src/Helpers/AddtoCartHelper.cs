@@ -370,7 +370,7 @@ namespace WELVONOR.Helpers
         {
             UserName = GetUserName();
             SQLite.SQLiteConnection db = new SQLite.SQLiteConnection(dbPath);
-            var tableInfo = db.Table<AddtoCartItem>();
+            var cartTable = db.Table<AddtoCartItem>();
             var userproducts = db.Table<AddtoCartItem>().Where(x => x.UserName == UserName || x.UserName == "Guest").ToList();
             if (userproducts.Count > 0)
             {
@@ -384,7 +384,7 @@ namespace WELVONOR.Helpers
             }
             else
             {
-                userproducts = tableInfo.Where(x => x.UserName == "Guest").ToList();
+                userproducts = cartTable.Where(x => x.UserName == "Guest").ToList();
                 foreach (var product in userproducts)
                 {
                     if (product != null)
