@@ -65,32 +65,32 @@ namespace WELVONOR.Fragments
             // The layout is inflated without a parent, so its root layout params are not applied
             // from the container.
             View view = inflater.Inflate(Resource.Layout.ProductCheckout, null);
-            var sentImgeView = view.FindViewById<ImageView>(Resource.Id.editshippingaddressimg);
-            var sentImgeView3 = view.FindViewById<ImageView>(Resource.Id.editshippingaddress);
-            var sentImgeView2 = view.FindViewById<ImageView>(Resource.Id.addshippingaddresslayout);
-            var sentImgeView4 = view.FindViewById<ImageView>(Resource.Id.addshippingaddresslayoutimg);
+            var editShippingAddressImage = view.FindViewById<ImageView>(Resource.Id.editshippingaddressimg);
+            var editShippingAddress = view.FindViewById<ImageView>(Resource.Id.editshippingaddress);
+            var addShippingAddress = view.FindViewById<ImageView>(Resource.Id.addshippingaddresslayout);
+            var addShippingAddressImage = view.FindViewById<ImageView>(Resource.Id.addshippingaddresslayoutimg);
             this.billingASpinner = view.FindViewById<Spinner>(Resource.Id.billingAddressSpinner);
             this.shippingASpinner = view.FindViewById<Spinner>(Resource.Id.shippingAddressSpinner);
 
             var ok = view.FindViewById<TextView>(Resource.Id.textView2);
             ok.Click += MerchandisePolicy_Click;
 
-            sentImgeView.Click += delegate
+            editShippingAddressImage.Click += delegate
             {
                 AddressDialog addressDialog = AddressDialog.NewInstance();
                 addressDialog.DialogClosed += AddressDialog_DialogClosed;
                 addressDialog.Show(FragmentManager, "dialog");
             };
-            sentImgeView3.Click += delegate
+            editShippingAddress.Click += delegate
             {
                 AddressDialog addressDialog = AddressDialog.NewInstance();
                 addressDialog.DialogClosed += AddressDialog_DialogClosed;
                 addressDialog.Show(FragmentManager, "dialog");
             };
-            sentImgeView2.Click += delegate
+            addShippingAddress.Click += delegate
             {
             };
-            sentImgeView4.Click += delegate
+            addShippingAddressImage.Click += delegate
             {
             };
             // The cart must be loaded before the adapter and subtotal loop below, which read
