@@ -72,8 +72,8 @@ namespace WELVONOR.Fragments
             this.billingASpinner = view.FindViewById<Spinner>(Resource.Id.billingAddressSpinner);
             this.shippingASpinner = view.FindViewById<Spinner>(Resource.Id.shippingAddressSpinner);
 
-            var ok = view.FindViewById<TextView>(Resource.Id.textView2);
-            ok.Click += MerchandisePolicy_Click;
+            var merchandisePolicy = view.FindViewById<TextView>(Resource.Id.textView2);
+            merchandisePolicy.Click += MerchandisePolicy_Click;
 
             editShippingAddressImage.Click += delegate
             {
