@@ -156,10 +156,10 @@ namespace WELVONOR.Fragments
             paySpinner.Add(0, "Payment Method");
             paySpinner.Add(1, "Master/Visa Card");
             paySpinner.Add(2, "American Express");
-            var ssSpinner = view.FindViewById<Spinner>(Resource.Id.paymentTypeSpinner);
+            var paymentTypeSpinner = view.FindViewById<Spinner>(Resource.Id.paymentTypeSpinner);
             var ifromAdapter = new ArrayAdapter<string>((Android.Content.Context)Activity,
                 Android.Resource.Layout.SimpleListItem1, paySpinner);
-            ssSpinner.Adapter = ifromAdapter;
+            paymentTypeSpinner.Adapter = ifromAdapter;
 
             Button btnBack = view.FindViewById<Button>(Resource.Id.btnBack);
             btnBack.Click += delegate
@@ -239,7 +239,7 @@ namespace WELVONOR.Fragments
 
                              // The payment method is checked before the order is saved, so a
                              // missing payment choice leaves no saved order behind.
-                             paymentType = ssSpinner.SelectedItem.ToString();
+                             paymentType = paymentTypeSpinner.SelectedItem.ToString();
                              if (paymentType == "Payment Method")
                              {
                                  if (Settings.LocaleLanguage == "en") Toast.MakeText(Activity, "Please select payment method", ToastLength.Short).Show();
