@@ -152,13 +152,13 @@ namespace WELVONOR.Fragments
 
             // Index 0 is a prompt, not a method. The order button rejects it by comparing the
             // text, so the prompt wording must stay in step with that check.
-            var paySpinner = new Android.Runtime.JavaList<string>();
-            paySpinner.Add(0, "Payment Method");
-            paySpinner.Add(1, "Master/Visa Card");
-            paySpinner.Add(2, "American Express");
+            var paymentTypes = new Android.Runtime.JavaList<string>();
+            paymentTypes.Add(0, "Payment Method");
+            paymentTypes.Add(1, "Master/Visa Card");
+            paymentTypes.Add(2, "American Express");
             var paymentTypeSpinner = view.FindViewById<Spinner>(Resource.Id.paymentTypeSpinner);
             var ifromAdapter = new ArrayAdapter<string>((Android.Content.Context)Activity,
-                Android.Resource.Layout.SimpleListItem1, paySpinner);
+                Android.Resource.Layout.SimpleListItem1, paymentTypes);
             paymentTypeSpinner.Adapter = ifromAdapter;
 
             Button btnBack = view.FindViewById<Button>(Resource.Id.btnBack);
