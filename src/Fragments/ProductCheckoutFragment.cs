@@ -157,9 +157,9 @@ namespace WELVONOR.Fragments
             paymentTypes.Add(1, "Master/Visa Card");
             paymentTypes.Add(2, "American Express");
             var paymentTypeSpinner = view.FindViewById<Spinner>(Resource.Id.paymentTypeSpinner);
-            var ifromAdapter = new ArrayAdapter<string>((Android.Content.Context)Activity,
+            var paymentTypeAdapter = new ArrayAdapter<string>((Android.Content.Context)Activity,
                 Android.Resource.Layout.SimpleListItem1, paymentTypes);
-            paymentTypeSpinner.Adapter = ifromAdapter;
+            paymentTypeSpinner.Adapter = paymentTypeAdapter;
 
             Button btnBack = view.FindViewById<Button>(Resource.Id.btnBack);
             btnBack.Click += delegate
