@@ -157,7 +157,7 @@ namespace WELVONOR.Fragments
             paymentTypes.Add(1, "Master/Visa Card");
             paymentTypes.Add(2, "American Express");
             var paymentTypeSpinner = view.FindViewById<Spinner>(Resource.Id.paymentTypeSpinner);
-            var paymentTypeAdapter = new ArrayAdapter<string>((Android.Content.Context)Activity,
+            var paymentTypeAdapter = new ArrayAdapter<string>(Activity,
                 Android.Resource.Layout.SimpleListItem1, paymentTypes);
             paymentTypeSpinner.Adapter = paymentTypeAdapter;
 
@@ -403,14 +403,14 @@ namespace WELVONOR.Fragments
 
                 var billingaddressString = new ArrayAdapter(Activity, Android.Resource.Layout.SimpleSpinnerDropDownItem, values);
 
-                billingASpinner.Adapter = (ISpinnerAdapter)billingaddressString;
+                billingASpinner.Adapter = billingaddressString;
                 // Each reload adds the handler again, so after several reloads one selection runs
                 // it several times.
                 billingASpinner.ItemSelected += billingASpinner_ItemSelected;
                 billingASpinner.Invalidate();
                 billingASpinner.RefreshDrawableState();
 
-                shippingASpinner.Adapter = (ISpinnerAdapter)billingaddressString;
+                shippingASpinner.Adapter = billingaddressString;
                 shippingASpinner.ItemSelected += shippingASpinner_ItemSelected;
                 shippingASpinner.Invalidate();
                 shippingASpinner.RefreshDrawableState();
