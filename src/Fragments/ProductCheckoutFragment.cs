@@ -401,16 +401,16 @@ namespace WELVONOR.Fragments
                 addressCustomerList = addr.OrderBy(x => x.id).ToList();
                 var values = addressCustomerList.Select(s => s.name).ToList();
 
-                var billingaddressString = new ArrayAdapter(Activity, Android.Resource.Layout.SimpleSpinnerDropDownItem, values);
+                var addressAdapter = new ArrayAdapter(Activity, Android.Resource.Layout.SimpleSpinnerDropDownItem, values);
 
-                billingASpinner.Adapter = billingaddressString;
+                billingASpinner.Adapter = addressAdapter;
                 // Each reload adds the handler again, so after several reloads one selection runs
                 // it several times.
                 billingASpinner.ItemSelected += billingASpinner_ItemSelected;
                 billingASpinner.Invalidate();
                 billingASpinner.RefreshDrawableState();
 
-                shippingASpinner.Adapter = billingaddressString;
+                shippingASpinner.Adapter = addressAdapter;
                 shippingASpinner.ItemSelected += shippingASpinner_ItemSelected;
                 shippingASpinner.Invalidate();
                 shippingASpinner.RefreshDrawableState();
