@@ -98,7 +98,7 @@ namespace WELVONOR.Fragments
             GetProductList();
             // Addresses load on a pool thread. The spinners are filled later on the UI thread, so
             // selections (and the shipping cost) arrive after this method returns.
-            System.Threading.ThreadPool.QueueUserWorkItem(o => SlowMethod());
+            System.Threading.ThreadPool.QueueUserWorkItem(o => LoadAddresses());
             RecyclerView recyclerView = view.FindViewById<RecyclerView>(Resource.Id.your_placeholder);
             RecyclerView.LayoutManager mLayoutManager;
             mLayoutManager = new LinearLayoutManager(Activity);
@@ -331,7 +331,7 @@ namespace WELVONOR.Fragments
         /// </summary>
         void AddressDialog_DialogClosed(object sender, EventArgs e)
         {
-            System.Threading.ThreadPool.QueueUserWorkItem(o => SlowMethod());
+            System.Threading.ThreadPool.QueueUserWorkItem(o => LoadAddresses());
         }
         /// <summary>
         /// Runs on the UI thread from the spinner callback and awaits the HTTP call, so the thread
@@ -387,7 +387,7 @@ namespace WELVONOR.Fragments
         /// The async keyword is not needed, since nothing is awaited; all work runs synchronously
         /// on the pool thread.
         /// </summary>
-        private async Task SlowMethod()
+        private async Task LoadAddresses()
         {
             addressCustomerList = ApiHelper.GetAddressCustomerList();
             // Adapters may only be touched on the UI thread. Activity is null if the fragment
@@ -449,7 +449,7 @@ namespace WELVONOR.Fragments
         /// </summary>
         public void OnFinishEditDialog(string item)
         {
-            System.Threading.ThreadPool.QueueUserWorkItem(o => SlowMethod());
+            System.Threading.ThreadPool.QueueUserWorkItem(o => LoadAddresses());
         }
         /// <summary>
         /// Copies the stored cart into a JavaList so the RecyclerView adapter can use it. An empty
