@@ -49,7 +49,7 @@ namespace WELVONOR.Fragments
         /// They are static and survive between instances.
         /// </summary>
         public static string ProductIds = "";
-        public static string ProductQty2 = "";
+        public static string ProductQty = "";
         private string billingaddressId = string.Empty;
         private string shippingaddressId = string.Empty;
         public static ProductCheckoutFragment NewInstance()
@@ -114,8 +114,8 @@ namespace WELVONOR.Fragments
                 subtotal += item.ProductTotalPrice;
                 // This appends to the static strings without clearing them first, so a second
                 // visit repeats the ids; getShippingValue rebuilds them before use.
-                if (String.IsNullOrEmpty(ProductIds)) { ProductIds = item.ProductId.ToString(); ProductQty2 = item.ProductQuantity.ToString(); }
-                else { ProductIds += "," + item.ProductId.ToString(); ProductQty2 += "," + item.ProductQuantity.ToString(); }
+                if (String.IsNullOrEmpty(ProductIds)) { ProductIds = item.ProductId.ToString(); ProductQty = item.ProductQuantity.ToString(); }
+                else { ProductIds += "," + item.ProductId.ToString(); ProductQty += "," + item.ProductQuantity.ToString(); }
 
             }
             // The currency comes from the first cart item; an empty cart keeps the previous static
@@ -341,12 +341,12 @@ namespace WELVONOR.Fragments
         {
             // The strings are cleared first so ids from an earlier build are not repeated in the
             // query.
-            ProductIds = ""; ProductQty2 = "";
+            ProductIds = ""; ProductQty = "";
             foreach (var item in addtoCartItemsList)
             {
 
-                if (String.IsNullOrEmpty(ProductIds)) { ProductIds = item.ProductId.ToString(); ProductQty2 = item.ProductQuantity.ToString(); }
-                else { ProductIds += "," + item.ProductId.ToString(); ProductQty2 += "," + item.ProductQuantity.ToString(); }
+                if (String.IsNullOrEmpty(ProductIds)) { ProductIds = item.ProductId.ToString(); ProductQty = item.ProductQuantity.ToString(); }
+                else { ProductIds += "," + item.ProductId.ToString(); ProductQty += "," + item.ProductQuantity.ToString(); }
 
             }
             // Reset first, so a failed request leaves zero, which the order button then rejects.
@@ -358,7 +358,7 @@ namespace WELVONOR.Fragments
                     httpclient.DefaultRequestHeaders.Accept.Add(new System.Net.Http.Headers.MediaTypeWithQualityHeaderValue("application/json"));
                     httpclient.DefaultRequestHeaders.Add("User-Agent", "MyNorthwind Official");
 
-                    string uri1 = ApiHelper.ApiUrl + "ShippingCost/get?productIds=" + ProductIds + "&productQty=" + ProductQty2 + "&shippingAddress=" + shippingaddressId;
+                    string uri1 = ApiHelper.ApiUrl + "ShippingCost/get?productIds=" + ProductIds + "&productQty=" + ProductQty + "&shippingAddress=" + shippingaddressId;
                     var responseApi = await httpclient.GetAsync(uri1);
                     if (responseApi.IsSuccessStatusCode)
                     {
