@@ -267,7 +267,7 @@ namespace WELVONOR.Fragments
                                  // after the order is placed.
                                  for (int i = FragmentManager.BackStackEntryCount; i > 0; i--)
                                  {
-                                     FragmentManager.PopBackStack(0, 1);
+                                     FragmentManager.PopBackStack(0, FragmentManager.PopBackStackInclusive);
                                  }
 
                                  PaymentActivity f = new PaymentActivity();

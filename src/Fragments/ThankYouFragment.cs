@@ -54,7 +54,7 @@ namespace WELVONOR.Fragments
                 // return to checkout.
                 for (int i = FragmentManager.BackStackEntryCount; i > 0; i--)
                 {
-                    FragmentManager.PopBackStack(0, 1);
+                    FragmentManager.PopBackStack(0, FragmentManager.PopBackStackInclusive);
                 }
                 var transaction = Activity.SupportFragmentManager.BeginTransaction();
                 transaction.Replace(Resource.Id.homelayout, fragment);
@@ -68,7 +68,7 @@ namespace WELVONOR.Fragments
                 // Clears the back stack in the same way before showing the category list.
                 for (int i = FragmentManager.BackStackEntryCount; i > 0; i--)
                 {
-                    FragmentManager.PopBackStack(0, 1);
+                    FragmentManager.PopBackStack(0, FragmentManager.PopBackStackInclusive);
                 }
                 var transaction = Activity.SupportFragmentManager.BeginTransaction();
                 transaction.Replace(Resource.Id.homelayout, fragment);
