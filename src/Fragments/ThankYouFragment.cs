@@ -31,13 +31,13 @@ namespace WELVONOR.Fragments
             
             var view = inflater.Inflate(Resource.Layout.ItsAConfirmOrder, null);
 
-            var OrederId = this.Arguments.GetString("MyOrderId");
+            var orderId = this.Arguments.GetString("MyOrderId");
             var AmountTotal = this.Arguments.GetString("MyOrderAmount");
             var status = this.Arguments.GetString("MyOrderStatus");
 
             // Convert.ToDecimal throws on text that is not a number, so the amount argument must
             // parse; a null amount converts to 0, and "1234.5" shows as "1,234.50".
-            view.FindViewById<TextView>(Resource.Id.txtmessage).Text = "Your order no " + OrederId + " with amount of RM " + string.Format("{0:N2}", Convert.ToDecimal(AmountTotal)) + " was " + status;
+            view.FindViewById<TextView>(Resource.Id.txtmessage).Text = "Your order no " + orderId + " with amount of RM " + string.Format("{0:N2}", Convert.ToDecimal(AmountTotal)) + " was " + status;
 
             var viewbutton = view.FindViewById<Button>(Resource.Id.btntrackorder);
             var viewbutton2 = view.FindViewById<Button>(Resource.Id.btnshopping);
@@ -47,7 +47,7 @@ namespace WELVONOR.Fragments
                 Bundle args = new Bundle();
                 // Convert.ToInt32 throws if the order id is not an integer string, so only numeric
                 // ids can reach the detail screen.
-                args.PutInt("MyOrderId", System.Convert.ToInt32(OrederId));
+                args.PutInt("MyOrderId", System.Convert.ToInt32(orderId));
                 fragment.Arguments = args;
                 // Each pass pops the first back-stack entry and everything above it, so the stack
                 // is emptied before the new screen replaces the current one, and Back cannot
