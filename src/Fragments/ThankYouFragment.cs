@@ -39,10 +39,10 @@ namespace WELVONOR.Fragments
             // parse; a null amount converts to 0, and "1234.5" shows as "1,234.50".
             view.FindViewById<TextView>(Resource.Id.txtmessage).Text = "Your order no " + orderId + " with amount of RM " + string.Format("{0:N2}", Convert.ToDecimal(AmountTotal)) + " was " + status;
 
-            var viewbutton = view.FindViewById<Button>(Resource.Id.btntrackorder);
+            var trackOrderButton = view.FindViewById<Button>(Resource.Id.btntrackorder);
             var viewbutton2 = view.FindViewById<Button>(Resource.Id.btnshopping);
 
-            viewbutton.Click += (sender, e) => {
+            trackOrderButton.Click += (sender, e) => {
                 var fragment = new MyOrderDetailFragment();
                 Bundle args = new Bundle();
                 // Convert.ToInt32 throws if the order id is not an integer string, so only numeric
