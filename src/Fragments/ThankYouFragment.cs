@@ -40,7 +40,7 @@ namespace WELVONOR.Fragments
             view.FindViewById<TextView>(Resource.Id.txtmessage).Text = "Your order no " + orderId + " with amount of RM " + string.Format("{0:N2}", Convert.ToDecimal(AmountTotal)) + " was " + status;
 
             var trackOrderButton = view.FindViewById<Button>(Resource.Id.btntrackorder);
-            var viewbutton2 = view.FindViewById<Button>(Resource.Id.btnshopping);
+            var shoppingButton = view.FindViewById<Button>(Resource.Id.btnshopping);
 
             trackOrderButton.Click += (sender, e) => {
                 var fragment = new MyOrderDetailFragment();
@@ -62,7 +62,7 @@ namespace WELVONOR.Fragments
                 
             };
 
-            viewbutton2.Click += (sender, e) => {
+            shoppingButton.Click += (sender, e) => {
                 var fragment = new CategoryFragment();
                
                 // Clears the back stack in the same way before showing the category list.
