@@ -45,7 +45,7 @@ namespace WELVONOR.Fragments
             var id = Arguments.GetInt("MyOrderId");
             var productId = Arguments.GetInt("MyProductId");
             var model = ApiHelper.GetProductDetailsForFeedback(id, productId);
-            var sentImgeView = view.FindViewById<ImageView>(Resource.Id.sentImgeView);
+            var productImage = view.FindViewById<ImageView>(Resource.Id.sentImgeView);
             
             TextView productName = view.FindViewById<TextView>(Resource.Id.productName);
             TextView ordrerId = view.FindViewById<TextView>(Resource.Id.orderId);
@@ -54,7 +54,7 @@ namespace WELVONOR.Fragments
                 // The image bytes are decoded on the UI thread; a null image leaves the view's
                 // default.
                 Bitmap bitmap = BitmapFactory.DecodeByteArray(model.ProductImage, 0, model.ProductImage.Length);
-                sentImgeView.SetImageBitmap(bitmap);
+                productImage.SetImageBitmap(bitmap);
             }
             productName.Text = model.ProductName;
             ordrerId.Text = model.OrderId.ToString();
