@@ -48,7 +48,7 @@ namespace WELVONOR.Fragments
             var productImage = view.FindViewById<ImageView>(Resource.Id.sentImgeView);
             
             TextView productName = view.FindViewById<TextView>(Resource.Id.productName);
-            TextView ordrerId = view.FindViewById<TextView>(Resource.Id.orderId);
+            TextView orderId = view.FindViewById<TextView>(Resource.Id.orderId);
             if (model.ProductImage != null)
             {
                 // The image bytes are decoded on the UI thread; a null image leaves the view's
@@ -57,7 +57,7 @@ namespace WELVONOR.Fragments
                 productImage.SetImageBitmap(bitmap);
             }
             productName.Text = model.ProductName;
-            ordrerId.Text = model.OrderId.ToString();
+            orderId.Text = model.OrderId.ToString();
 
             Button btnsubmit = view.FindViewById<Button>(Resource.Id.btnsubmit);
             btnsubmit.Click += delegate
