@@ -97,16 +97,16 @@ namespace WELVONOR.Fragments
                     }
                     else
                     {
-                        string exception = "";
+                        string warning = "";
                         if (string.IsNullOrEmpty(subject.Trim()))
                         {
-                            exception = "Please Enter Subject Name"; txtsubject.RequestFocus();
+                            warning = "Please Enter Subject Name"; txtsubject.RequestFocus();
                         }
                         else
                         {
-                            exception = "Please Enter Message"; txtmessage.RequestFocus();
+                            warning = "Please Enter Message"; txtmessage.RequestFocus();
                         }
-                        Toast.MakeText(Activity, exception, ToastLength.Short).Show();
+                        Toast.MakeText(Activity, warning, ToastLength.Short).Show();
                         btnsubmit.Enabled = true;
                         
                     }
