@@ -86,19 +86,19 @@ namespace WELVONOR.Fragments
             tabLayout = (TabLayout)view.FindViewById(Resource.Id.indicator);
             if (productListing.PictureId != null)
             {
-                string mimetype = ".jpg";
+                string extension = ".jpg";
                 // Checked in order, so a MIME type containing both "png" and "jpeg" ends up with
                 // ".jpeg". Any other type keeps ".jpg".
                 if (productListing.MimeType.Contains("png"))
                 {
-                    mimetype = ".png";
+                    extension = ".png";
                 }
                 if (productListing.MimeType.Contains("jpeg"))
                 {
-                    mimetype = ".jpeg";
+                    extension = ".jpeg";
                 }
                 // The picture id is zero-padded to seven digits, e.g. 42 becomes "0000042_0.jpg".
-                var img = "https://shop.northwind.example/eshopdev/images/" + productListing.PictureId.ToString().PadLeft(7, '0') + "_0" + mimetype;
+                var img = "https://shop.northwind.example/eshopdev/images/" + productListing.PictureId.ToString().PadLeft(7, '0') + "_0" + extension;
 
                 // Tries three more times, 200 ms apart, before showing the local no_image.png.
                 ImageService.Instance.LoadUrl(img).Retry(3, (200)).ErrorPlaceholder("no_image.png", ImageSource.Filepath).Into(productimage);
