@@ -101,7 +101,7 @@ namespace WELVONOR.Fragments
                 var img = "https://shop.northwind.example/eshopdev/images/" + productListing.PictureId.ToString().PadLeft(7, '0') + "_0" + extension;
 
                 // Tries three more times, 200 ms apart, before showing the local no_image.png.
-                ImageService.Instance.LoadUrl(img).Retry(3, (200)).ErrorPlaceholder("no_image.png", ImageSource.Filepath).Into(productimage);
+                ImageService.Instance.LoadUrl(img).Retry(3, 200).ErrorPlaceholder("no_image.png", ImageSource.Filepath).Into(productimage);
             }
 
             view.FindViewById<TextView>(Resource.Id.productname).Text = productListing.Name;
