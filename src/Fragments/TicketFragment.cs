@@ -96,9 +96,9 @@ namespace WELVONOR.Fragments
                 }
                 else
                 {
-                    EditText otherstz = relativeLayout.FindViewById<EditText>(Resource.Id.OthersMessage);
+                    EditText othersMessage = relativeLayout.FindViewById<EditText>(Resource.Id.OthersMessage);
                     //edittext empty
-                    otherstz.Text = "";
+                    othersMessage.Text = "";
                     //hide edittext
                     relativeLayout.Visibility = Android.Views.ViewStates.Gone;
                 }
@@ -220,9 +220,9 @@ namespace WELVONOR.Fragments
                 }
                 else
                 {
-                    EditText otherstz = layout.FindViewById<EditText>(Resource.Id.OthersMessage);
+                    EditText othersMessage = layout.FindViewById<EditText>(Resource.Id.OthersMessage);
                     //edittext empty
-                    otherstz.Text = "";
+                    othersMessage.Text = "";
                     //hide edittext
                     layout.Visibility = Android.Views.ViewStates.Gone;
                 }
@@ -242,11 +242,11 @@ namespace WELVONOR.Fragments
                 RadioButton selectedradioButton = view.FindViewById<RadioButton>(selectedId);
 
                 relativeLayout = view.FindViewById<RelativeLayout>(Resource.Id.rlytFooterTicket);
-                EditText otherstz = relativeLayout.FindViewById<EditText>(Resource.Id.OthersMessage);
+                EditText othersMessage = relativeLayout.FindViewById<EditText>(Resource.Id.OthersMessage);
                 // Text typed in the box takes the place of the selected reason.
-                if (!string.IsNullOrEmpty(otherstz.Text.Trim()))
+                if (!string.IsNullOrEmpty(othersMessage.Text.Trim()))
                 {
-                    Message = otherstz.Text.Trim();
+                    Message = othersMessage.Text.Trim();
                 }
                 // With no reason chosen and no text typed, Message is null and the user is asked
                 // to choose one.
@@ -273,7 +273,7 @@ namespace WELVONOR.Fragments
                         else
                             Toast.MakeText(Activity, "Tiket anda telah berjaya dihantar", ToastLength.Long).Show();
 
-                        otherstz.Text = string.Empty;
+                        othersMessage.Text = string.Empty;
                         ticketsubmit.Enabled = true;
                         // After a successful save the screen closes and returns to the previous
                         // one.
@@ -287,7 +287,7 @@ namespace WELVONOR.Fragments
                         else
                             Toast.MakeText(Activity, "Tiket anda telah tidak berjaya dihantar", ToastLength.Long).Show();
 
-                        otherstz.Text = string.Empty;
+                        othersMessage.Text = string.Empty;
                         ticketsubmit.Enabled = true;
                     }
                 }
