@@ -169,7 +169,7 @@ namespace WELVONOR.Fragments
 
             var ProductImage = view.FindViewById<FFImageLoading.Views.ImageViewAsync>(Resource.Id.ticket_prod_image);
             var ProductName = view.FindViewById<TextView>(Resource.Id.ticket_prod_name);
-            var prodQty = view.FindViewById<TextView>(Resource.Id.ticket_order_id);
+            var orderIdView = view.FindViewById<TextView>(Resource.Id.ticket_order_id);
 
             if (prodDetails.ImageId != null)
             {
@@ -196,7 +196,7 @@ namespace WELVONOR.Fragments
             }
             
             ProductName.Text = prodDetails.ProductName;
-            prodQty.Text = prodDetails.OrderId.ToString();
+            orderIdView.Text = prodDetails.OrderId.ToString();
 
             RadioGroup radioGroup = view.FindViewById<RadioGroup>(Resource.Id.ticketRadioGroup);
             AddRadioButton(radioGroup);
