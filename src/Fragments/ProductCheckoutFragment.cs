@@ -358,8 +358,8 @@ namespace WELVONOR.Fragments
                     httpclient.DefaultRequestHeaders.Accept.Add(new System.Net.Http.Headers.MediaTypeWithQualityHeaderValue("application/json"));
                     httpclient.DefaultRequestHeaders.Add("User-Agent", "MyNorthwind Official");
 
-                    string uri1 = ApiHelper.ApiUrl + "ShippingCost/get?productIds=" + ProductIds + "&productQty=" + ProductQty + "&shippingAddress=" + shippingaddressId;
-                    var responseApi = await httpclient.GetAsync(uri1);
+                    string uri = ApiHelper.ApiUrl + "ShippingCost/get?productIds=" + ProductIds + "&productQty=" + ProductQty + "&shippingAddress=" + shippingaddressId;
+                    var responseApi = await httpclient.GetAsync(uri);
                     if (responseApi.IsSuccessStatusCode)
                     {
                         // The body is a JSON number or string; quotes are stripped before parsing.
