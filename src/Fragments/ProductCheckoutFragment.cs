@@ -48,8 +48,8 @@ namespace WELVONOR.Fragments
         /// Comma-joined product ids and quantities in cart order, sent as the shipping-cost query.
         /// They are static and survive between instances.
         /// </summary>
-        public static string ProductIds2 = "";
-        public static string ProductQty2 = "";
+        public static string ProductIds = "";
+        public static string ProductQty = "";
         private string billingaddressId = string.Empty;
         private string shippingaddressId = string.Empty;
         public static ProductCheckoutFragment NewInstance()
@@ -65,32 +65,32 @@ namespace WELVONOR.Fragments
             // The layout is inflated without a parent, so its root layout params are not applied
             // from the container.
             View view = inflater.Inflate(Resource.Layout.ProductCheckout, null);
-            var sentImgeView = view.FindViewById<ImageView>(Resource.Id.editshippingaddressimg);
-            var sentImgeView3 = view.FindViewById<ImageView>(Resource.Id.editshippingaddress);
-            var sentImgeView2 = view.FindViewById<ImageView>(Resource.Id.addshippingaddresslayout);
-            var sentImgeView4 = view.FindViewById<ImageView>(Resource.Id.addshippingaddresslayoutimg);
+            var editShippingAddressImage = view.FindViewById<ImageView>(Resource.Id.editshippingaddressimg);
+            var editShippingAddress = view.FindViewById<ImageView>(Resource.Id.editshippingaddress);
+            var addShippingAddress = view.FindViewById<ImageView>(Resource.Id.addshippingaddresslayout);
+            var addShippingAddressImage = view.FindViewById<ImageView>(Resource.Id.addshippingaddresslayoutimg);
             this.billingASpinner = view.FindViewById<Spinner>(Resource.Id.billingAddressSpinner);
             this.shippingASpinner = view.FindViewById<Spinner>(Resource.Id.shippingAddressSpinner);
 
-            var ok = view.FindViewById<TextView>(Resource.Id.textView2);
-            ok.Click += MerchandisePolicy_Click;
+            var merchandisePolicy = view.FindViewById<TextView>(Resource.Id.textView2);
+            merchandisePolicy.Click += MerchandisePolicy_Click;
 
-            sentImgeView.Click += delegate
+            editShippingAddressImage.Click += delegate
             {
                 AddressDialog addressDialog = AddressDialog.NewInstance();
                 addressDialog.DialogClosed += AddressDialog_DialogClosed;
                 addressDialog.Show(FragmentManager, "dialog");
             };
-            sentImgeView3.Click += delegate
+            editShippingAddress.Click += delegate
             {
                 AddressDialog addressDialog = AddressDialog.NewInstance();
                 addressDialog.DialogClosed += AddressDialog_DialogClosed;
                 addressDialog.Show(FragmentManager, "dialog");
             };
-            sentImgeView2.Click += delegate
+            addShippingAddress.Click += delegate
             {
             };
-            sentImgeView4.Click += delegate
+            addShippingAddressImage.Click += delegate
             {
             };
             // The cart must be loaded before the adapter and subtotal loop below, which read
@@ -98,7 +98,7 @@ namespace WELVONOR.Fragments
             GetProductList();
             // Addresses load on a pool thread. The spinners are filled later on the UI thread, so
             // selections (and the shipping cost) arrive after this method returns.
-            System.Threading.ThreadPool.QueueUserWorkItem(o => SlowMethod());
+            System.Threading.ThreadPool.QueueUserWorkItem(o => LoadAddresses());
             RecyclerView recyclerView = view.FindViewById<RecyclerView>(Resource.Id.your_placeholder);
             RecyclerView.LayoutManager mLayoutManager;
             mLayoutManager = new LinearLayoutManager(Activity);
@@ -114,8 +114,8 @@ namespace WELVONOR.Fragments
                 subtotal += item.ProductTotalPrice;
                 // This appends to the static strings without clearing them first, so a second
                 // visit repeats the ids; getShippingValue rebuilds them before use.
-                if (String.IsNullOrEmpty(ProductIds2)) { ProductIds2 = item.ProductId.ToString(); ProductQty2 = item.ProductQuantity.ToString(); }
-                else { ProductIds2 += "," + item.ProductId.ToString(); ProductQty2 += "," + item.ProductQuantity.ToString(); }
+                if (String.IsNullOrEmpty(ProductIds)) { ProductIds = item.ProductId.ToString(); ProductQty = item.ProductQuantity.ToString(); }
+                else { ProductIds += "," + item.ProductId.ToString(); ProductQty += "," + item.ProductQuantity.ToString(); }
 
             }
             // The currency comes from the first cart item; an empty cart keeps the previous static
@@ -152,14 +152,14 @@ namespace WELVONOR.Fragments
 
             // Index 0 is a prompt, not a method. The order button rejects it by comparing the
             // text, so the prompt wording must stay in step with that check.
-            var paySpinner = new Android.Runtime.JavaList<string>();
-            paySpinner.Add(0, "Payment Method");
-            paySpinner.Add(1, "Master/Visa Card");
-            paySpinner.Add(2, "American Express");
-            var ssSpinner = view.FindViewById<Spinner>(Resource.Id.paymentTypeSpinner);
-            var ifromAdapter = new ArrayAdapter<string>((Android.Content.Context)Activity,
-                Android.Resource.Layout.SimpleListItem1, paySpinner);
-            ssSpinner.Adapter = ifromAdapter;
+            var paymentTypes = new Android.Runtime.JavaList<string>();
+            paymentTypes.Add(0, "Payment Method");
+            paymentTypes.Add(1, "Master/Visa Card");
+            paymentTypes.Add(2, "American Express");
+            var paymentTypeSpinner = view.FindViewById<Spinner>(Resource.Id.paymentTypeSpinner);
+            var paymentTypeAdapter = new ArrayAdapter<string>(Activity,
+                Android.Resource.Layout.SimpleListItem1, paymentTypes);
+            paymentTypeSpinner.Adapter = paymentTypeAdapter;
 
             Button btnBack = view.FindViewById<Button>(Resource.Id.btnBack);
             btnBack.Click += delegate
@@ -239,7 +239,7 @@ namespace WELVONOR.Fragments
 
                              // The payment method is checked before the order is saved, so a
                              // missing payment choice leaves no saved order behind.
-                             paymentType = ssSpinner.SelectedItem.ToString();
+                             paymentType = paymentTypeSpinner.SelectedItem.ToString();
                              if (paymentType == "Payment Method")
                              {
                                  if (Settings.LocaleLanguage == "en") Toast.MakeText(Activity, "Please select payment method", ToastLength.Short).Show();
@@ -267,7 +267,7 @@ namespace WELVONOR.Fragments
                                  // after the order is placed.
                                  for (int i = FragmentManager.BackStackEntryCount; i > 0; i--)
                                  {
-                                     FragmentManager.PopBackStack(0, 1);
+                                     FragmentManager.PopBackStack(0, FragmentManager.PopBackStackInclusive);
                                  }
 
                                  PaymentActivity f = new PaymentActivity();
@@ -331,7 +331,7 @@ namespace WELVONOR.Fragments
         /// </summary>
         void AddressDialog_DialogClosed(object sender, EventArgs e)
         {
-            System.Threading.ThreadPool.QueueUserWorkItem(o => SlowMethod());
+            System.Threading.ThreadPool.QueueUserWorkItem(o => LoadAddresses());
         }
         /// <summary>
         /// Runs on the UI thread from the spinner callback and awaits the HTTP call, so the thread
@@ -341,12 +341,12 @@ namespace WELVONOR.Fragments
         {
             // The strings are cleared first so ids from an earlier build are not repeated in the
             // query.
-            ProductIds2 = ""; ProductQty2 = "";
+            ProductIds = ""; ProductQty = "";
             foreach (var item in addtoCartItemsList)
             {
 
-                if (String.IsNullOrEmpty(ProductIds2)) { ProductIds2 = item.ProductId.ToString(); ProductQty2 = item.ProductQuantity.ToString(); }
-                else { ProductIds2 += "," + item.ProductId.ToString(); ProductQty2 += "," + item.ProductQuantity.ToString(); }
+                if (String.IsNullOrEmpty(ProductIds)) { ProductIds = item.ProductId.ToString(); ProductQty = item.ProductQuantity.ToString(); }
+                else { ProductIds += "," + item.ProductId.ToString(); ProductQty += "," + item.ProductQuantity.ToString(); }
 
             }
             // Reset first, so a failed request leaves zero, which the order button then rejects.
@@ -358,8 +358,8 @@ namespace WELVONOR.Fragments
                     httpclient.DefaultRequestHeaders.Accept.Add(new System.Net.Http.Headers.MediaTypeWithQualityHeaderValue("application/json"));
                     httpclient.DefaultRequestHeaders.Add("User-Agent", "MyNorthwind Official");
 
-                    string uri1 = ApiHelper.ApiUrl + "ShippingCost/get?productIds=" + ProductIds2 + "&productQty=" + ProductQty2 + "&shippingAddress=" + shippingaddressId;
-                    var responseApi = await httpclient.GetAsync(uri1);
+                    string uri = ApiHelper.ApiUrl + "ShippingCost/get?productIds=" + ProductIds + "&productQty=" + ProductQty + "&shippingAddress=" + shippingaddressId;
+                    var responseApi = await httpclient.GetAsync(uri);
                     if (responseApi.IsSuccessStatusCode)
                     {
                         // The body is a JSON number or string; quotes are stripped before parsing.
@@ -387,7 +387,7 @@ namespace WELVONOR.Fragments
         /// The async keyword is not needed, since nothing is awaited; all work runs synchronously
         /// on the pool thread.
         /// </summary>
-        private async Task SlowMethod()
+        private async Task LoadAddresses()
         {
             addressCustomerList = ApiHelper.GetAddressCustomerList();
             // Adapters may only be touched on the UI thread. Activity is null if the fragment
@@ -401,16 +401,16 @@ namespace WELVONOR.Fragments
                 addressCustomerList = addr.OrderBy(x => x.id).ToList();
                 var values = addressCustomerList.Select(s => s.name).ToList();
 
-                var billingaddressString = new ArrayAdapter(Activity, Android.Resource.Layout.SimpleSpinnerDropDownItem, values);
+                var addressAdapter = new ArrayAdapter(Activity, Android.Resource.Layout.SimpleSpinnerDropDownItem, values);
 
-                billingASpinner.Adapter = (ISpinnerAdapter)billingaddressString;
+                billingASpinner.Adapter = addressAdapter;
                 // Each reload adds the handler again, so after several reloads one selection runs
                 // it several times.
                 billingASpinner.ItemSelected += billingASpinner_ItemSelected;
                 billingASpinner.Invalidate();
                 billingASpinner.RefreshDrawableState();
 
-                shippingASpinner.Adapter = (ISpinnerAdapter)billingaddressString;
+                shippingASpinner.Adapter = addressAdapter;
                 shippingASpinner.ItemSelected += shippingASpinner_ItemSelected;
                 shippingASpinner.Invalidate();
                 shippingASpinner.RefreshDrawableState();
@@ -449,7 +449,7 @@ namespace WELVONOR.Fragments
         /// </summary>
         public void OnFinishEditDialog(string item)
         {
-            System.Threading.ThreadPool.QueueUserWorkItem(o => SlowMethod());
+            System.Threading.ThreadPool.QueueUserWorkItem(o => LoadAddresses());
         }
         /// <summary>
         /// Copies the stored cart into a JavaList so the RecyclerView adapter can use it. An empty

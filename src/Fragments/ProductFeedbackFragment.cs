@@ -45,19 +45,19 @@ namespace WELVONOR.Fragments
             var id = Arguments.GetInt("MyOrderId");
             var productId = Arguments.GetInt("MyProductId");
             var model = ApiHelper.GetProductDetailsForFeedback(id, productId);
-            var sentImgeView = view.FindViewById<ImageView>(Resource.Id.sentImgeView);
+            var productImage = view.FindViewById<ImageView>(Resource.Id.sentImgeView);
             
             TextView productName = view.FindViewById<TextView>(Resource.Id.productName);
-            TextView ordrerId = view.FindViewById<TextView>(Resource.Id.orderId);
+            TextView orderId = view.FindViewById<TextView>(Resource.Id.orderId);
             if (model.ProductImage != null)
             {
                 // The image bytes are decoded on the UI thread; a null image leaves the view's
                 // default.
                 Bitmap bitmap = BitmapFactory.DecodeByteArray(model.ProductImage, 0, model.ProductImage.Length);
-                sentImgeView.SetImageBitmap(bitmap);
+                productImage.SetImageBitmap(bitmap);
             }
             productName.Text = model.ProductName;
-            ordrerId.Text = model.OrderId.ToString();
+            orderId.Text = model.OrderId.ToString();
 
             Button btnsubmit = view.FindViewById<Button>(Resource.Id.btnsubmit);
             btnsubmit.Click += delegate
@@ -97,16 +97,16 @@ namespace WELVONOR.Fragments
                     }
                     else
                     {
-                        string exception = "";
+                        string warning = "";
                         if (string.IsNullOrEmpty(subject.Trim()))
                         {
-                            exception = "Please Enter Subject Name"; txtsubject.RequestFocus();
+                            warning = "Please Enter Subject Name"; txtsubject.RequestFocus();
                         }
                         else
                         {
-                            exception = "Please Enter Message"; txtmessage.RequestFocus();
+                            warning = "Please Enter Message"; txtmessage.RequestFocus();
                         }
-                        Toast.MakeText(Activity, exception, ToastLength.Short).Show();
+                        Toast.MakeText(Activity, warning, ToastLength.Short).Show();
                         btnsubmit.Enabled = true;
                         
                     }

@@ -36,7 +36,6 @@ namespace WELVONOR.Helpers
                 try
                 {
                     var tableInfo = db.GetTableInfo("AddtoCartItem");
-                    var tableName = string.Empty;
 
                     if (!tableInfo.Any())
                     {
@@ -136,7 +135,6 @@ namespace WELVONOR.Helpers
                 try
                 {
                     var tableInfo = db.GetTableInfo("AddtoCartItem");
-                    var tableName = string.Empty;
 
                     if (!tableInfo.Any())
                     {
@@ -225,7 +223,7 @@ namespace WELVONOR.Helpers
                 save.ProductColor = select.Color;
                 save.ProductQuantity = 1;
                 // New rows start at quantity 1, so the total equals the unit price.
-                save.ProductTotalPrice = (decimal)(select.Price * 1);
+                save.ProductTotalPrice = select.Price * 1;
                 save.CreatedDate = DateTime.Now;
                 save.UserName = UserName;
 
@@ -292,7 +290,7 @@ namespace WELVONOR.Helpers
                 result.ProductQuantity = quantity;
                 // Total uses the listing's current price, not the price saved in the row, so a
                 // price change reprices the whole line.
-                result.ProductTotalPrice = (decimal)(select.Price * quantity);
+                result.ProductTotalPrice = select.Price * quantity;
                 result.UpdatedDate = DateTime.Now;
                 Update(result, context);   
             }
@@ -322,23 +320,22 @@ namespace WELVONOR.Helpers
             if (tableInfo.Any())
             {
                 db.Table<AddtoCartItem>();
-                // Despite its name, this list holds the signed-in user's own rows.
-                var allguestproducts = db.Table<AddtoCartItem>().Where(x => x.UserName == UserName).ToList();
-                List<AddtoCartItem> existingproducts = new List<AddtoCartItem>();
+                var userProducts = db.Table<AddtoCartItem>().Where(x => x.UserName == UserName).ToList();
+                List<AddtoCartItem> guestProducts = new List<AddtoCartItem>();
                 // When still a guest this stays empty, so nothing is moved.
                 if (UserName != "Guest")
                 {
-                    existingproducts = db.Table<AddtoCartItem>().Where(x => x.UserName == "Guest").ToList();
+                    guestProducts = db.Table<AddtoCartItem>().Where(x => x.UserName == "Guest").ToList();
                 }
                 // If the user has no rows of their own, the else branch moves every guest row to
                 // the user.
-                if(allguestproducts.Count > 0 && existingproducts.Count > 0)
+                if(userProducts.Count > 0 && guestProducts.Count > 0)
                 {
-                    foreach(var guest in existingproducts)
+                    foreach(var guest in guestProducts)
                     {
                         // Merging matches on product only, ignoring colour, so two colours of one
                         // product fold into one row.
-                        var existProduct = allguestproducts.Where(x => x.ProductId == guest.ProductId).FirstOrDefault();
+                        var existProduct = userProducts.Where(x => x.ProductId == guest.ProductId).FirstOrDefault();
                         if(existProduct != null && existProduct.ProductId > 0)
                         {
                             // The quantity is summed and the total repriced from it.
@@ -356,7 +353,7 @@ namespace WELVONOR.Helpers
                 }
                 else
                 {
-                    foreach (var guest in existingproducts)
+                    foreach (var guest in guestProducts)
                     {
                         guest.UserName = UserName;
                         db.Update(guest);
@@ -373,7 +370,7 @@ namespace WELVONOR.Helpers
         {
             UserName = GetUserName();
             SQLite.SQLiteConnection db = new SQLite.SQLiteConnection(dbPath);
-            var tableInfo = db.Table<AddtoCartItem>();
+            var cartTable = db.Table<AddtoCartItem>();
             var userproducts = db.Table<AddtoCartItem>().Where(x => x.UserName == UserName || x.UserName == "Guest").ToList();
             if (userproducts.Count > 0)
             {
@@ -387,7 +384,7 @@ namespace WELVONOR.Helpers
             }
             else
             {
-                userproducts = tableInfo.Where(x => x.UserName == "Guest").ToList();
+                userproducts = cartTable.Where(x => x.UserName == "Guest").ToList();
                 foreach (var product in userproducts)
                 {
                     if (product != null)

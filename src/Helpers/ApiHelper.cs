@@ -34,7 +34,7 @@ namespace WELVONOR.Helpers
         /// so callers must catch. A non-success status returns an empty string rather than
         /// throwing.
         /// </summary>
-        public static string SaveAdress(string Name, string Address1, string Address2, string City,
+        public static string SaveAddress(string Name, string Address1, string Address2, string City,
                 string Postcode, int stateASelected, int countryASelected, string Phoneno, string Email)
         {
             string returnValue = string.Empty;
@@ -600,33 +600,33 @@ namespace WELVONOR.Helpers
         }
 
         /// <summary>
-        /// The parameter name says product but it is sent as the id of OrderProduct/Get, which
+        /// The order id is sent as the id of OrderProduct/Get, which
         /// lists the products of one order.
         /// </summary>
-        public static List<ProductDetail> GetAllProductByOrderId(int ProductId)
+        public static List<ProductDetail> GetAllProductByOrderId(int OrderId)
         {
-            List<ProductDetail> MyOrderList = new List<ProductDetail>();
+            List<ProductDetail> OrderProductList = new List<ProductDetail>();
             try
             {
                 using (var client = new HttpClient())
                 {
                     client.DefaultRequestHeaders.Accept.Add(new System.Net.Http.Headers.MediaTypeWithQualityHeaderValue("application/json"));
                     client.DefaultRequestHeaders.Add("User-Agent", "MyShop Official");
-                    var request = ApiUrl + "OrderProduct/Get?id=" + ProductId;
+                    var request = ApiUrl + "OrderProduct/Get?id=" + OrderId;
                     var response = client.GetAsync(request).Result;
 
                     if (response.IsSuccessStatusCode)
                     {
                         var data = Newtonsoft.Json.Linq.JObject.Parse(response.Content.ReadAsStringAsync().Result);
 
-                        MyOrderList = JsonConvert.DeserializeObject<List<ProductDetail>>(data["Table"].ToString());
+                        OrderProductList = JsonConvert.DeserializeObject<List<ProductDetail>>(data["Table"].ToString());
                     }
                 }
             }
             catch (Exception ex)
             {
             }
-            return MyOrderList;
+            return OrderProductList;
         }
 
         /// <summary>
@@ -667,8 +667,8 @@ namespace WELVONOR.Helpers
         /// </summary>
         public static PaymentInformation GetOrderPaymentDetail(int OrderId)
         {
-            List<PaymentInformation> MyorderDetailList = new List<PaymentInformation>();
-            PaymentInformation MyorderDetail = new PaymentInformation();
+            List<PaymentInformation> PaymentList = new List<PaymentInformation>();
+            PaymentInformation Payment = new PaymentInformation();
             try
             {
                 using (var client = new HttpClient())
@@ -683,8 +683,8 @@ namespace WELVONOR.Helpers
                     {
                         var data = Newtonsoft.Json.Linq.JObject.Parse(response.Content.ReadAsStringAsync().Result);
 
-                        MyorderDetailList = JsonConvert.DeserializeObject<List<PaymentInformation>>(data["Table"].ToString());
-                        MyorderDetail = MyorderDetailList[0];
+                        PaymentList = JsonConvert.DeserializeObject<List<PaymentInformation>>(data["Table"].ToString());
+                        Payment = PaymentList[0];
                     }
                 }
             }
@@ -692,13 +692,13 @@ namespace WELVONOR.Helpers
             {
 
             }
-            return MyorderDetail;
+            return Payment;
         }
 
         /// <summary>
-        /// Sends the same Order/Get request as GetOrderDetail; ProductId is used as the order id.
+        /// Sends the same Order/Get request as GetOrderDetail.
         /// </summary>
-        public static MyOrderDetail GetOrderDetailsByOrderId(int ProductId)
+        public static MyOrderDetail GetOrderDetailsByOrderId(int OrderId)
         {
             List<MyOrderDetail> MyorderDetailList = new List<MyOrderDetail>();
             MyOrderDetail MyorderDetail = new MyOrderDetail();
@@ -708,7 +708,7 @@ namespace WELVONOR.Helpers
                 {
                     client.DefaultRequestHeaders.Accept.Add(new System.Net.Http.Headers.MediaTypeWithQualityHeaderValue("application/json"));
                     client.DefaultRequestHeaders.Add("User-Agent", "MyShop Official");
-                    var request = ApiUrl + "Order/Get?id=" + ProductId;
+                    var request = ApiUrl + "Order/Get?id=" + OrderId;
 
                     var response = client.GetAsync(request).Result;
 
@@ -733,8 +733,8 @@ namespace WELVONOR.Helpers
         /// </summary>
         public static FeedbackDetails GetProductDetailsForFeedback(int OrderId, int ProductId)
         {
-            List<FeedbackDetails> MyorderDetailList = new List<FeedbackDetails>();
-            FeedbackDetails MyorderDetail = new FeedbackDetails();
+            List<FeedbackDetails> FeedbackList = new List<FeedbackDetails>();
+            FeedbackDetails Feedback = new FeedbackDetails();
             try
             {
                 using (var client = new HttpClient())
@@ -747,8 +747,8 @@ namespace WELVONOR.Helpers
                     if (response.IsSuccessStatusCode)
                     {
                         var data = Newtonsoft.Json.Linq.JObject.Parse(response.Content.ReadAsStringAsync().Result);
-                        MyorderDetailList = JsonConvert.DeserializeObject<List<FeedbackDetails>>(data["Table"].ToString());
-                        MyorderDetail = MyorderDetailList[0];
+                        FeedbackList = JsonConvert.DeserializeObject<List<FeedbackDetails>>(data["Table"].ToString());
+                        Feedback = FeedbackList[0];
                     }
                 }
             }
@@ -756,7 +756,7 @@ namespace WELVONOR.Helpers
             {
 
             }
-            return MyorderDetail;
+            return Feedback;
         }
 
         public static List<ComplaintType> GetAllComplaintType()
@@ -992,7 +992,7 @@ namespace WELVONOR.Helpers
         /// </summary>
         public static NotificationDetails ApplyCouponCode(int couponCode)
         {
-            NotificationDetails notificationList = new NotificationDetails();
+            NotificationDetails coupon = new NotificationDetails();
             try
             {
                 using (var client = new HttpClient())
@@ -1005,15 +1005,15 @@ namespace WELVONOR.Helpers
                     {
                         var data = Newtonsoft.Json.Linq.JObject.Parse(response.Content.ReadAsStringAsync().Result);
 
-                        var botificationDetailsList = JsonConvert.DeserializeObject<List<NotificationDetails>>(data["Table"].ToString());
-                        notificationList = botificationDetailsList[0];
+                        var couponList = JsonConvert.DeserializeObject<List<NotificationDetails>>(data["Table"].ToString());
+                        coupon = couponList[0];
                     }
                 }
             }
             catch (Exception ex)
             {
             }
-            return notificationList;
+            return coupon;
         }
     }
 }
