@@ -10,7 +10,7 @@ namespace WELVONOR.Fragments
     /// Road tax and insurance screens: each button swaps the shared fragment_container and pushes
     /// the change onto the back stack.
     /// </summary>
-    public class Fragment11 : Fragment
+    public class RoadTaxInsurance : Fragment
     {
 
         private Button rdtax;
@@ -19,9 +19,9 @@ namespace WELVONOR.Fragments
             base.OnCreate(savedInstanceState);
         }
 
-        public static Fragment11 NewInstance()
+        public static RoadTaxInsurance NewInstance()
         {
-            var fragment1 = new Fragment11 { Arguments = new Bundle() };
+            var fragment1 = new RoadTaxInsurance { Arguments = new Bundle() };
             return fragment1;
         }
 

@@ -45,7 +45,7 @@ namespace WELVONOR.Fragments
 			{
 				// Index 0 is "Car Info" and index 1 is "Road Tax/ Insurance".
 				fgls.Add(MyCar.NewInstance());
-				fgls.Add(Fragment11.NewInstance());
+				fgls.Add(RoadTaxInsurance.NewInstance());
 			}
 			public override Fragment GetItem(int position)
 			{
