@@ -41,7 +41,7 @@ namespace WELVONOR.Fragments
             // AddToBackStack(null) lets the Back key return to this screen instead of leaving the
             // container.
             var trans = FragmentManager.BeginTransaction();
-            Fragment12 fr1 = new Fragment12();
+            RoadTaxDetail fr1 = new RoadTaxDetail();
             trans.Replace(Resource.Id.fragment_container, fr1);
             trans.AddToBackStack(null);
             trans.Commit();
@@ -51,16 +51,16 @@ namespace WELVONOR.Fragments
     /// <summary>
     /// Road tax detail screen; it only inflates its layout.
     /// </summary>
-    public class Fragment12 : Fragment
+    public class RoadTaxDetail : Fragment
     {
         public override void OnCreate(Bundle savedInstanceState)
         {
             base.OnCreate(savedInstanceState);
         }
 
-        public static Fragment12 NewInstance()
+        public static RoadTaxDetail NewInstance()
         {
-            var fragment1 = new Fragment12 { Arguments = new Bundle() };
+            var fragment1 = new RoadTaxDetail { Arguments = new Bundle() };
             return fragment1;
         }
 
