@@ -75,7 +75,7 @@ namespace WELVONOR.Fragments
     /// <summary>
     /// Insurance screen; the update button opens the insurance detail screen.
     /// </summary>
-    public class Fragment13 : Fragment
+    public class Insurance : Fragment
     {
         private Button updte;
         public override void OnCreate(Bundle savedInstanceState)
@@ -83,9 +83,9 @@ namespace WELVONOR.Fragments
             base.OnCreate(savedInstanceState);
         }
 
-        public static Fragment13 NewInstance()
+        public static Insurance NewInstance()
         {
-            var fragment1 = new Fragment13 { Arguments = new Bundle() };
+            var fragment1 = new Insurance { Arguments = new Bundle() };
             return fragment1;
         }
 
