@@ -100,7 +100,7 @@ namespace WELVONOR.Fragments
         private void Updte_Click(object sender, EventArgs e)
         {
             var trans = FragmentManager.BeginTransaction();
-            Fragment14 fr1 = new Fragment14();
+            InsuranceDetail fr1 = new InsuranceDetail();
             trans.Replace(Resource.Id.fragment_container, fr1);
             trans.AddToBackStack(null);
             trans.Commit();
@@ -110,16 +110,16 @@ namespace WELVONOR.Fragments
     /// <summary>
     /// Insurance detail screen; it only inflates its layout.
     /// </summary>
-    public class Fragment14 : Fragment
+    public class InsuranceDetail : Fragment
     {
         public override void OnCreate(Bundle savedInstanceState)
         {
             base.OnCreate(savedInstanceState);
         }
 
-        public static Fragment14 NewInstance()
+        public static InsuranceDetail NewInstance()
         {
-            var fragment1 = new Fragment14 { Arguments = new Bundle() };
+            var fragment1 = new InsuranceDetail { Arguments = new Bundle() };
             return fragment1;
         }
 
