@@ -11,14 +11,14 @@ namespace WELVONOR.Fragments
     /// <summary>
     /// Hosts the car information and road tax/insurance pages under a tab strip.
     /// </summary>
-    public class TabFragment2 : Fragment
+    public class CarInfoTab : Fragment
 	{
 		public override void OnCreate(Bundle savedInstanceState)
         {
             base.OnCreate(savedInstanceState);
         }
 
-        public static TabFragment2 NewInstance() => new TabFragment2 { Arguments = new Bundle() };
+        public static CarInfoTab NewInstance() => new CarInfoTab { Arguments = new Bundle() };
 
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
         {
