@@ -564,7 +564,7 @@ namespace WELVONOR
                     fragment = Favourite_list.NewInstance();
                     break;
                 case 12:
-                    fragment = Prayer1.NewInstance();
+                    fragment = PrayerTimes.NewInstance();
                     if (networkAccess == NetworkAccess.Internet)
                         LogClient.SendLog("Lifestyle");
                     break;

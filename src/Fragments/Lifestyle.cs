@@ -59,7 +59,7 @@ namespace WELVONOR.Fragments
         {
             // Added to the back stack so back returns to this menu.
             FragmentTransaction transaction = FragmentManager.BeginTransaction();
-            Prayer1 fragmentOne = new Prayer1();
+            PrayerTimes fragmentOne = new PrayerTimes();
             transaction.Replace(Resource.Id.container, fragmentOne);
             transaction.AddToBackStack(null);
             transaction.Commit();

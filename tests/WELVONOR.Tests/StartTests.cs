@@ -99,7 +99,7 @@ namespace WELVONOR.Tests
             {
                 ("promoItem", "PromoTab"), ("callItem", "Help"), ("serviceItem", "ServiceTab"), ("contactItem", "MapsFragment"),
                 ("modelItem", "ModelTab"), ("loanItem", "LoanCalculator"), ("feedItem", "ServiceExpStart"), ("myCarItem", "TabFragment5"),
-                ("partcatalogueItem", "Part_list"), ("favoriteItem", "Favourite_list"), ("packageItem", "Prayer1"),
+                ("partcatalogueItem", "Part_list"), ("favoriteItem", "Favourite_list"), ("packageItem", "PrayerTimes"),
                 ("safetyvideoItem", "SafetyVideoFragment"), ("aboutItem", "TabFragment3"), ("homeItem", "HomeMain"),
             };
             foreach (var (item, screen) in items)

@@ -23,7 +23,7 @@ namespace WELVONOR.Fragments
     /// Prayer-times screen: a state spinner filters the zone spinner, and choosing a zone shows
     /// that zone's times from the local database.
     /// </summary>
-    public class Prayer1 : Fragment
+    public class PrayerTimes : Fragment
     {
         List<string> prayerZon;
         List<string> prayerNegeri;
@@ -44,9 +44,9 @@ namespace WELVONOR.Fragments
             base.OnCreate(savedInstanceState);
         }
 
-        public static Prayer1 NewInstance()
+        public static PrayerTimes NewInstance()
         {
-            var frag1 = new Prayer1 { Arguments = new Bundle() };
+            var frag1 = new PrayerTimes { Arguments = new Bundle() };
 
             return frag1;
         }
