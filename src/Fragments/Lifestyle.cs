@@ -59,8 +59,8 @@ namespace WELVONOR.Fragments
         {
             // Added to the back stack so back returns to this menu.
             FragmentTransaction transaction = FragmentManager.BeginTransaction();
-            PrayerTimes fragmentOne = new PrayerTimes();
-            transaction.Replace(Resource.Id.container, fragmentOne);
+            PrayerTimes prayerTimes = new PrayerTimes();
+            transaction.Replace(Resource.Id.container, prayerTimes);
             transaction.AddToBackStack(null);
             transaction.Commit();
         }
