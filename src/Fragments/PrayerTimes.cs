@@ -29,7 +29,7 @@ namespace WELVONOR.Fragments
         List<string> prayerNegeri;
 
         List<string> prayerStat;
-        string zone = string.Empty;
+        string selectedState = string.Empty;
         string zon = string.Empty;
 
         TextView textImsak, textSubuh, textSyuruk, textZuhur, textAsar, textMagrib, textIsya;
@@ -110,21 +110,21 @@ namespace WELVONOR.Fragments
 
             Spinner spinnerNeg = view.FindViewById<Spinner>(Resource.Id.solatnegeri);
             spinnerNeg.Adapter = adapterNeg;
-            // Position 0 is the prompt; then zone keeps its previous value and the zone list is
+            // Position 0 is the prompt; then selectedState keeps its previous value and the zone list is
             // rebuilt for that state, empty if none was chosen yet.
             spinnerNeg.ItemSelected += (sender, e) =>
             {
 
                 if (e.Position > 0)
                 {
-                    zone = prayerNegeri[(e.Position) - 1].ToString();
+                    selectedState = prayerNegeri[(e.Position) - 1].ToString();
 
                     // Saving the state lets the next visit restore it through the SetSelection
                     // below.
-                    Settings.SolatArea = zone;
+                    Settings.SolatArea = selectedState;
                 }
 
-                prayerZon = prayerZone.Where(x => x.Negeri == zone).Select(s => s.Zon).Distinct().ToList();
+                prayerZon = prayerZone.Where(x => x.Negeri == selectedState).Select(s => s.Zon).Distinct().ToList();
                 selprayerZon = new List<string>();
                 if (Settings.LocaleLanguage == "en")
                 {
