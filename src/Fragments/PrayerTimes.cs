@@ -164,7 +164,7 @@ namespace WELVONOR.Fragments
         void spinnerZone_ItemSelected(object sender, AdapterView.ItemSelectedEventArgs e)
         {
             SQLiteConnection _Db = new SQLiteConnection(dbPath, true);
-            var zx = _Db.Table<ZonSolat>().ToList();
+            var zones = _Db.Table<ZonSolat>().ToList();
             var jx = _Db.Table<WaktuSolat>().ToList();
             _Db.Close();
 
@@ -173,7 +173,7 @@ namespace WELVONOR.Fragments
             {
                 // First throws if the name has no row, but the names come from the same table, so
                 // a match exists.
-                selectedZone = zx.Where(o => o.Zon == prayerZon[(e.Position) - 1]).Select(o => o.KodZon).First();
+                selectedZone = zones.Where(o => o.Zon == prayerZon[(e.Position) - 1]).Select(o => o.KodZon).First();
                 Settings.SolatZone = prayerZon[(e.Position) - 1].ToString();
             }
 
