@@ -165,7 +165,7 @@ namespace WELVONOR.Fragments
         {
             SQLiteConnection _Db = new SQLiteConnection(dbPath, true);
             var zones = _Db.Table<ZonSolat>().ToList();
-            var jx = _Db.Table<WaktuSolat>().ToList();
+            var times = _Db.Table<WaktuSolat>().ToList();
             _Db.Close();
 
             // At the prompt the previous selectedZone is kept, so its times stay shown.
@@ -177,7 +177,7 @@ namespace WELVONOR.Fragments
                 Settings.SolatZone = prayerZon[(e.Position) - 1].ToString();
             }
 
-            WaktuSolat x = jx.Where(o => o.Zone == selectedZone).FirstOrDefault();
+            WaktuSolat x = times.Where(o => o.Zone == selectedZone).FirstOrDefault();
 
             if (x != null)
             {
