@@ -13,19 +13,19 @@ namespace WELVONOR.Fragments
     /// </summary>
     public class VideoRecycleAdapter : RecyclerView.Adapter
     {
-        public List<YouTubeItem> mPromoList;
+        public List<YouTubeItem> mVideoList;
         public event EventHandler<int> ItemClick;
 
-        public VideoRecycleAdapter(List<YouTubeItem> promoList)
+        public VideoRecycleAdapter(List<YouTubeItem> videoList)
         {
-            mPromoList = promoList;
+            mVideoList = videoList;
 
         }
 
         /// <summary>
         /// Throws if the list passed in was null.
         /// </summary>
-        public override int ItemCount => mPromoList.Count;
+        public override int ItemCount => mVideoList.Count;
 
         /// <summary>
         /// The position is used as the id, so ids are not stable when items are inserted or
@@ -43,8 +43,8 @@ namespace WELVONOR.Fragments
             // makes holder2 null.
             var holder2 = holder as VideoViewHolder;
             // ToString throws when ChannelTitle or Title is null.
-            holder2.channelTitle.Text = mPromoList[position].ChannelTitle.ToString();
-            holder2.titleVideo.Text = mPromoList[position].Title.ToString();
+            holder2.channelTitle.Text = mVideoList[position].ChannelTitle.ToString();
+            holder2.titleVideo.Text = mVideoList[position].Title.ToString();
 
         }
 
