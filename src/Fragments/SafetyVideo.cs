@@ -28,7 +28,7 @@ namespace WELVONOR.Fragments
     public class SafetyVideoFragment : Fragment, IYouTubePlayerOnInitializedListener
     {
         View view;
-        ListView intentsList;
+        ListView videoList;
         List<YouTube> Items;
         ProgressBar progress;
         VideoAdapter adapters;
@@ -61,11 +61,11 @@ namespace WELVONOR.Fragments
         {
             view = inflater.Inflate(Resource.Layout.safety_video, container, false);
 
-            intentsList = view.FindViewById<ListView>(Resource.Id.VideoList);
+            videoList = view.FindViewById<ListView>(Resource.Id.VideoList);
 
             Items = new List<YouTube>();
 
-            intentsList.ItemClick += OnListItemClick;
+            videoList.ItemClick += OnListItemClick;
 
 
             if (Net.Helpers.Settings.SafetyVideoString != string.Empty)
@@ -86,7 +86,7 @@ namespace WELVONOR.Fragments
                     Items.Add(itm);
 
                     adapters = new VideoAdapter(Activity, Items, this);
-                    intentsList.Adapter = adapters;
+                    videoList.Adapter = adapters;
                 }
             }
             else {
@@ -121,7 +121,7 @@ namespace WELVONOR.Fragments
             Activity?.RunOnUiThread(() =>
             {
                 adapters = new VideoAdapter(Activity, Items, this);
-                intentsList.Adapter = adapters;
+                videoList.Adapter = adapters;
             });
         }
 
