@@ -145,10 +145,10 @@ namespace WELVONOR.Fragments
                 client.DefaultRequestHeaders.Add("ZUMO-API-VERSION", "2.0.0");
 
                 HttpResponseMessage response = await client.SendAsync(request);
-                string promoVid = await response.Content.ReadAsStringAsync();
+                string json = await response.Content.ReadAsStringAsync();
                 if (response.IsSuccessStatusCode)
-                    WELVONOR.Net.Helpers.Settings.SafetyVideoString = promoVid;
-                Items = JsonConvert.DeserializeObject<List<YouTube>>(promoVid);
+                    WELVONOR.Net.Helpers.Settings.SafetyVideoString = json;
+                Items = JsonConvert.DeserializeObject<List<YouTube>>(json);
             }
             catch (Exception ex)
             { }
