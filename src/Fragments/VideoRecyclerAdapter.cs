@@ -40,11 +40,11 @@ namespace WELVONOR.Fragments
         {
 
             // Assumes every holder was created by OnCreateViewHolder below; any other holder type
-            // makes holder2 null.
-            var holder2 = holder as VideoViewHolder;
+            // makes vh null.
+            var vh = holder as VideoViewHolder;
             // ToString throws when ChannelTitle or Title is null.
-            holder2.channelTitle.Text = mVideoList[position].ChannelTitle.ToString();
-            holder2.titleVideo.Text = mVideoList[position].Title.ToString();
+            vh.channelTitle.Text = mVideoList[position].ChannelTitle.ToString();
+            vh.titleVideo.Text = mVideoList[position].Title.ToString();
 
         }
 
