@@ -54,8 +54,7 @@ namespace WELVONOR.Fragments
             var view = LayoutInflater.From(parent.Context).Inflate(Resource.Layout.cluster_video, parent, false);
             // The click callback is handed to the holder, and ItemClick receives the position as
             // its argument.
-            var SlideAdap = new VideoViewHolder(view, OnClick);
-            return SlideAdap;
+            return new VideoViewHolder(view, OnClick);
         }
 
         void OnClick(int obj)
