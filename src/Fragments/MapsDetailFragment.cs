@@ -27,7 +27,7 @@ namespace WELVONOR.Fragments
     /// </summary>
     public class MapsDetailFragment : AndroidX.Fragment.App.Fragment, IOnMapReadyCallback
     {
-        MapView mapFragment;
+        MapView mapView;
         GoogleMap map;
         ListView awardlist;
 
@@ -60,10 +60,10 @@ namespace WELVONOR.Fragments
             outletData = tmp;
 
             View view = inflater.Inflate(Resource.Layout.maps_detail_fragment, container, false);
-            mapFragment = view.FindViewById<MapView>(Resource.Id.mapFrag);
+            mapView = view.FindViewById<MapView>(Resource.Id.mapFrag);
             // A MapView has to receive each lifecycle call; the overrides below forward resume,
             // pause, destroy, low memory and save state for the same reason.
-            mapFragment.OnCreate(savedInstanceState);
+            mapView.OnCreate(savedInstanceState);
 
             TextView txtOutletName = view.FindViewById<TextView>(Resource.Id.txtOutletName);
             TextView txtAddress1 = view.FindViewById<TextView>(Resource.Id.txtAddress1);
@@ -214,7 +214,7 @@ namespace WELVONOR.Fragments
         public override void OnViewCreated(View view, Bundle savedInstanceState)
         {
             base.OnViewCreated(view, savedInstanceState);
-            mapFragment.GetMapAsync(this);
+            mapView.GetMapAsync(this);
         }
 
         public override void OnDestroyView()
@@ -267,27 +267,27 @@ namespace WELVONOR.Fragments
         public override void OnResume()
         {
             base.OnResume();
-            mapFragment.OnResume();
+            mapView.OnResume();
         }
         public override void OnPause()
         {
             base.OnPause();
-            mapFragment.OnPause();
+            mapView.OnPause();
         }
         public override void OnDestroy()
         {
             base.OnDestroy();
-            mapFragment.OnDestroy();
+            mapView.OnDestroy();
         }
         public override void OnLowMemory()
         {
             base.OnLowMemory();
-            mapFragment.OnLowMemory();
+            mapView.OnLowMemory();
         }
         public override void OnSaveInstanceState(Bundle outState)
         {
             base.OnSaveInstanceState(outState);
-            mapFragment.OnSaveInstanceState(outState);
+            mapView.OnSaveInstanceState(outState);
         }
 
         private List<AwardList> GetAward(string outlet)
