@@ -170,15 +170,15 @@ namespace WELVONOR.Fragments
             // the range are not shown.
             txtDetailDays.Text = string.Join(" - ", workweek);
 
-            string workingshour = string.Empty;
+            string services = string.Empty;
             // Services are joined with commas and the trailing one is trimmed, for example Sales
             // and Service gives "Sales, Service".
-            if (outletData.SalesProvided == "Y") workingshour += "Sales,";
-            if (outletData.ServiceProvided == "Y") workingshour += " Service,";
-            if (outletData.PartsProvided == "Y") workingshour += " Stockist,";
-            if (outletData.BNPProvided == "Y") workingshour += " Body & Paint,";
+            if (outletData.SalesProvided == "Y") services += "Sales,";
+            if (outletData.ServiceProvided == "Y") services += " Service,";
+            if (outletData.PartsProvided == "Y") services += " Stockist,";
+            if (outletData.BNPProvided == "Y") services += " Body & Paint,";
 
-            txtDays.Text = workingshour.TrimEnd(',');
+            txtDays.Text = services.TrimEnd(',');
 
             // Blocks the UI thread on a network call; only the first award found is shown, and the
             // badge stays hidden when there is none.
