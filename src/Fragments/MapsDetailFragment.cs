@@ -294,18 +294,18 @@ namespace WELVONOR.Fragments
         {
             // Each call creates a new HttpClient and waits on .Result; a failure status or a
             // network error returns an empty list.
-            var client2 = new HttpClient();
+            var client = new HttpClient();
             // The outlet code is appended without URL escaping, so it has to be safe to use
             // directly in a query string.
-            client2.BaseAddress = new Uri("https://awards-backend.example/tables/AwardList?OutletCode=" + outlet);
-            var request2 = new HttpRequestMessage(HttpMethod.Get, client2.BaseAddress);
-            client2.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
-            client2.DefaultRequestHeaders.Add("ZUMO-API-VERSION", "2.0.0");
+            client.BaseAddress = new Uri("https://awards-backend.example/tables/AwardList?OutletCode=" + outlet);
+            var request = new HttpRequestMessage(HttpMethod.Get, client.BaseAddress);
+            client.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
+            client.DefaultRequestHeaders.Add("ZUMO-API-VERSION", "2.0.0");
 
-            HttpResponseMessage response2 = null;
+            HttpResponseMessage response = null;
             try
             {
-                response2 = client2.SendAsync(request2).Result;
+                response = client.SendAsync(request).Result;
             }
             catch (Exception)
             {
@@ -314,9 +314,9 @@ namespace WELVONOR.Fragments
 
             List<AwardList> collect = new List<AwardList>();
 
-            if (response2.IsSuccessStatusCode)
+            if (response.IsSuccessStatusCode)
             {
-                collect = JsonConvert.DeserializeObject<List<AwardList>>(response2.Content.ReadAsStringAsync().Result);
+                collect = JsonConvert.DeserializeObject<List<AwardList>>(response.Content.ReadAsStringAsync().Result);
             }
 
             return collect;
