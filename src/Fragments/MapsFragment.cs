@@ -271,7 +271,7 @@ namespace WELVONOR.Fragments
 
             var db = new SQLiteConnection(dbPath);
 
-            // The marker snippet carries the OutletCode set in UpdateOutlet, and this lookup
+            // The marker snippet carries the OutletCode set in AddOutletMarker, and this lookup
             // depends on it. If no row matches, theOutlet is null, and the string "null" is what
             // gets passed on.
             var theOutlet = (from i in db.Table<Outlet>() where i.OutletCode == marker.Snippet select i).FirstOrDefault();
@@ -348,7 +348,7 @@ namespace WELVONOR.Fragments
                 // on an empty or malformed coordinate. A single bad row aborts drawing the remaining
                 // pins.
                 LatLng markerLatlng = new LatLng(Double.Parse(outlet.Latitude, CultureInfo.InvariantCulture), Double.Parse(outlet.Longitude, CultureInfo.InvariantCulture));
-                UpdateOutlet(outlet.OutletName.ToString(), markerLatlng, outlet.OutletCode);
+                AddOutletMarker(outlet.OutletName.ToString(), markerLatlng, outlet.OutletCode);
             }
 
 
@@ -360,7 +360,7 @@ namespace WELVONOR.Fragments
         /// Adds one pin whose title is the outlet name and whose snippet is the outlet code. It
         /// does nothing until the map is ready.
         /// </summary>
-        private void UpdateOutlet(string outletName, LatLng latlng, string outletCode)
+        private void AddOutletMarker(string outletName, LatLng latlng, string outletCode)
         {
             if (latlng == null || googleMap == null)
             {
