@@ -367,7 +367,7 @@ namespace WELVONOR.Fragments
                 return;
             }
 
-            ((Activity)Activity)?.RunOnUiThread
+            Activity?.RunOnUiThread
             (
                 () =>
                 {
