@@ -46,7 +46,7 @@ namespace WELVONOR.Fragments
         /// <summary>
         /// Converts a percentage into a fraction.
         /// </summary>
-        decimal dec = (decimal)0.01;
+        decimal onePercent = (decimal)0.01;
         /// <summary>
         /// The share of the price proposed as the down payment.
         /// </summary>
@@ -376,7 +376,7 @@ namespace WELVONOR.Fragments
                 {
                     var p = decimal.Subtract(carp, downp);
                     // The interest field holds a percentage, so 4 becomes 0.04 here.
-                    var r = decimal.Multiply(intr, dec);
+                    var r = decimal.Multiply(intr, onePercent);
                     // The loan period field is in years; t converts it to months.
                     var t = decimal.Multiply(loanp, loanmonth);
 
