@@ -50,7 +50,7 @@ namespace WELVONOR.Fragments
         /// <summary>
         /// The share of the price proposed as the down payment.
         /// </summary>
-        decimal dec2 = (decimal)0.1;
+        decimal downPaymentShare = (decimal)0.1;
         decimal carp, downp;
         decimal loanmonth = 12M;
         decimal loanp = 9M;
@@ -360,7 +360,7 @@ namespace WELVONOR.Fragments
                 decimal downPay = (Convert.ToDecimal(price));
                 // Suggests a 10% down payment, which raises downPaymentModel_TextChanged and
                 // recalculates again. Example: price 100,000 gives 10,000.00.
-                downPaymentModel.Text = (downPay * dec2).ToString("#,###,##0.#0");
+                downPaymentModel.Text = (downPay * downPaymentShare).ToString("#,###,##0.#0");
 
             }
         }
