@@ -52,7 +52,7 @@ namespace WELVONOR.Fragments
         /// </summary>
         decimal downPaymentShare = (decimal)0.1;
         decimal carp, downp;
-        decimal loanmonth = 12M;
+        decimal monthsPerYear = 12M;
         decimal loanp = 9M;
 
         List<string> carModel;
@@ -378,7 +378,7 @@ namespace WELVONOR.Fragments
                     // The interest field holds a percentage, so 4 becomes 0.04 here.
                     var r = decimal.Multiply(intr, onePercent);
                     // The loan period field is in years; t converts it to months.
-                    var t = decimal.Multiply(loanp, loanmonth);
+                    var t = decimal.Multiply(loanp, monthsPerYear);
 
                     // Flat-rate interest on the financed amount, not amortised: temp = p * r * t /
                     // 12, where r is the yearly rate as a fraction and t is months. Example: price
