@@ -384,7 +384,7 @@ namespace WELVONOR.Fragments
                     // 12, where r is the yearly rate as a fraction and t is months. Example: price
                     // 100,000, down 10,000, 4%, 9 years gives p 90,000, r 0.04, t 108, temp
                     // 32,400.
-                    var temp = decimal.Divide(decimal.Multiply(decimal.Multiply(p, r), t), 12);
+                    var temp = decimal.Divide(decimal.Multiply(decimal.Multiply(p, r), t), monthsPerYear);
                     // Instalment spreads principal plus total interest evenly over every month:
                     // (90,000 + 32,400) / 108 = 1,133.33. A loan period of 0 leaves the last result.
                     if (t == 0) return;
