@@ -46,11 +46,11 @@ namespace WELVONOR.Fragments
         /// <summary>
         /// Converts a percentage into a fraction.
         /// </summary>
-        decimal onePercent = (decimal)0.01;
+        decimal onePercent = 0.01M;
         /// <summary>
         /// The share of the price proposed as the down payment.
         /// </summary>
-        decimal downPaymentShare = (decimal)0.1;
+        decimal downPaymentShare = 0.1M;
         decimal carp, downp;
         decimal monthsPerYear = 12M;
         decimal loanp = 9M;
