@@ -357,10 +357,9 @@ namespace WELVONOR.Fragments
                 // recalculates the instalment.
                 carPriceModel.Text = carPrice.ToString("#,###,##0.#0");
 
-                decimal downPay = (Convert.ToDecimal(price));
                 // Suggests a 10% down payment, which raises downPaymentModel_TextChanged and
                 // recalculates again. Example: price 100,000 gives 10,000.00.
-                downPaymentModel.Text = (downPay * downPaymentShare).ToString("#,###,##0.#0");
+                downPaymentModel.Text = (carPrice * downPaymentShare).ToString("#,###,##0.#0");
 
             }
         }
