@@ -389,8 +389,7 @@ namespace WELVONOR.Fragments
                     if (t == 0) return;
                     var mi = decimal.Divide(decimal.Add(p, temp), t);
 
-                    decimal mi1 = Convert.ToDecimal(mi);
-                    monthlyInstallment.Text = mi1.ToString("#,###,##0.#0");
+                    monthlyInstallment.Text = mi.ToString("#,###,##0.#0");
 
                 }
             }
