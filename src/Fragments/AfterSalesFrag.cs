@@ -35,8 +35,7 @@ namespace WELVONOR.Fragments
 
         public static AfterSalesFrag NewInstance()
         {
-            var fragment1 = new AfterSalesFrag { Arguments = new Bundle() };
-            return fragment1;
+            return new AfterSalesFrag { Arguments = new Bundle() };
         }
 
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)

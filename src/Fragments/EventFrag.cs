@@ -34,8 +34,7 @@ namespace WELVONOR.Fragments
 
         public static EventFrag NewInstance()
         {
-            var fragment1 = new EventFrag { Arguments = new Bundle() };
-            return fragment1;
+            return new EventFrag { Arguments = new Bundle() };
         }
 
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)

@@ -26,8 +26,7 @@ namespace WELVONOR.Fragments
         Button buttonweather, buttonprayer;
         public static Lifestyle NewInstance()
         {
-            var frag1 = new Lifestyle { Arguments = new Bundle() };
-            return frag1;
+            return new Lifestyle { Arguments = new Bundle() };
         }
         public override void OnCreate(Bundle savedInstanceState)
         {

@@ -62,8 +62,7 @@ namespace WELVONOR.Fragments
 
         public static LoanCalculator NewInstance()
         {
-            var fragment = new LoanCalculator { Arguments = new Bundle() };
-            return fragment;
+            return new LoanCalculator { Arguments = new Bundle() };
         }
 
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)

@@ -32,8 +32,7 @@ namespace WELVONOR.Fragments
 
         public static MapsFragment NewInstance()
         {
-            var mapsFragment = new MapsFragment { Arguments = new Bundle() };
-            return mapsFragment;
+            return new MapsFragment { Arguments = new Bundle() };
         }
 
         public override void OnCreate(Bundle savedInstanceState)

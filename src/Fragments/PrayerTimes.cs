@@ -46,9 +46,7 @@ namespace WELVONOR.Fragments
 
         public static PrayerTimes NewInstance()
         {
-            var frag1 = new PrayerTimes { Arguments = new Bundle() };
-
-            return frag1;
+            return new PrayerTimes { Arguments = new Bundle() };
         }
 
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)

@@ -21,8 +21,7 @@ namespace WELVONOR.Fragments
 
         public static RoadTaxInsurance NewInstance()
         {
-            var fragment1 = new RoadTaxInsurance { Arguments = new Bundle() };
-            return fragment1;
+            return new RoadTaxInsurance { Arguments = new Bundle() };
         }
 
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
@@ -60,8 +59,7 @@ namespace WELVONOR.Fragments
 
         public static RoadTaxDetail NewInstance()
         {
-            var fragment1 = new RoadTaxDetail { Arguments = new Bundle() };
-            return fragment1;
+            return new RoadTaxDetail { Arguments = new Bundle() };
         }
 
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
@@ -85,8 +83,7 @@ namespace WELVONOR.Fragments
 
         public static Insurance NewInstance()
         {
-            var fragment1 = new Insurance { Arguments = new Bundle() };
-            return fragment1;
+            return new Insurance { Arguments = new Bundle() };
         }
 
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
@@ -119,8 +116,7 @@ namespace WELVONOR.Fragments
 
         public static InsuranceDetail NewInstance()
         {
-            var fragment1 = new InsuranceDetail { Arguments = new Bundle() };
-            return fragment1;
+            return new InsuranceDetail { Arguments = new Bundle() };
         }
 
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
