@@ -37,11 +37,11 @@ namespace WELVONOR.Fragments
 
         public static MapsDetailFragment NewInstance(Outlet outlet)
         {
-            MapsDetailFragment w = new MapsDetailFragment();
-            w.outletData = outlet;
-            w.Arguments = new Bundle();
-            w.Arguments.PutString("Outlet", JsonConvert.SerializeObject(outlet));
-            return w;
+            MapsDetailFragment fragment = new MapsDetailFragment();
+            fragment.outletData = outlet;
+            fragment.Arguments = new Bundle();
+            fragment.Arguments.PutString("Outlet", JsonConvert.SerializeObject(outlet));
+            return fragment;
         }
 
         public override void OnCreate(Bundle savedInstanceState)
