@@ -26,8 +26,7 @@ namespace WELVONOR.Fragments
         Button buttonweather, buttonprayer;
         public static Lifestyle NewInstance()
         {
-            var frag1 = new Lifestyle { Arguments = new Bundle() };
-            return frag1;
+            return new Lifestyle { Arguments = new Bundle() };
         }
         public override void OnCreate(Bundle savedInstanceState)
         {
@@ -59,8 +58,8 @@ namespace WELVONOR.Fragments
         {
             // Added to the back stack so back returns to this menu.
             FragmentTransaction transaction = FragmentManager.BeginTransaction();
-            Prayer1 fragmentOne = new Prayer1();
-            transaction.Replace(Resource.Id.container, fragmentOne);
+            PrayerTimes prayerTimes = new PrayerTimes();
+            transaction.Replace(Resource.Id.container, prayerTimes);
             transaction.AddToBackStack(null);
             transaction.Commit();
         }

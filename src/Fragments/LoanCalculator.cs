@@ -46,13 +46,13 @@ namespace WELVONOR.Fragments
         /// <summary>
         /// Converts a percentage into a fraction.
         /// </summary>
-        decimal dec = (decimal)0.01;
+        decimal onePercent = 0.01M;
         /// <summary>
         /// The share of the price proposed as the down payment.
         /// </summary>
-        decimal dec2 = (decimal)0.1;
+        decimal downPaymentShare = 0.1M;
         decimal carp, downp;
-        decimal loanmonth = 12M;
+        decimal monthsPerYear = 12M;
         decimal loanp = 9M;
 
         List<string> carModel;
@@ -62,8 +62,7 @@ namespace WELVONOR.Fragments
 
         public static LoanCalculator NewInstance()
         {
-            var fragment = new LoanCalculator { Arguments = new Bundle() };
-            return fragment;
+            return new LoanCalculator { Arguments = new Bundle() };
         }
 
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
@@ -357,10 +356,9 @@ namespace WELVONOR.Fragments
                 // recalculates the instalment.
                 carPriceModel.Text = carPrice.ToString("#,###,##0.#0");
 
-                decimal downPay = (Convert.ToDecimal(price));
                 // Suggests a 10% down payment, which raises downPaymentModel_TextChanged and
                 // recalculates again. Example: price 100,000 gives 10,000.00.
-                downPaymentModel.Text = (downPay * dec2).ToString("#,###,##0.#0");
+                downPaymentModel.Text = (carPrice * downPaymentShare).ToString("#,###,##0.#0");
 
             }
         }
@@ -376,22 +374,21 @@ namespace WELVONOR.Fragments
                 {
                     var p = decimal.Subtract(carp, downp);
                     // The interest field holds a percentage, so 4 becomes 0.04 here.
-                    var r = decimal.Multiply(intr, dec);
+                    var r = decimal.Multiply(intr, onePercent);
                     // The loan period field is in years; t converts it to months.
-                    var t = decimal.Multiply(loanp, loanmonth);
+                    var t = decimal.Multiply(loanp, monthsPerYear);
 
                     // Flat-rate interest on the financed amount, not amortised: temp = p * r * t /
                     // 12, where r is the yearly rate as a fraction and t is months. Example: price
                     // 100,000, down 10,000, 4%, 9 years gives p 90,000, r 0.04, t 108, temp
                     // 32,400.
-                    var temp = decimal.Divide(decimal.Multiply(decimal.Multiply(p, r), t), 12);
+                    var temp = decimal.Divide(decimal.Multiply(decimal.Multiply(p, r), t), monthsPerYear);
                     // Instalment spreads principal plus total interest evenly over every month:
                     // (90,000 + 32,400) / 108 = 1,133.33. A loan period of 0 leaves the last result.
                     if (t == 0) return;
                     var mi = decimal.Divide(decimal.Add(p, temp), t);
 
-                    decimal mi1 = Convert.ToDecimal(mi);
-                    monthlyInstallment.Text = mi1.ToString("#,###,##0.#0");
+                    monthlyInstallment.Text = mi.ToString("#,###,##0.#0");
 
                 }
             }

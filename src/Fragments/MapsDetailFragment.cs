@@ -27,7 +27,7 @@ namespace WELVONOR.Fragments
     /// </summary>
     public class MapsDetailFragment : AndroidX.Fragment.App.Fragment, IOnMapReadyCallback
     {
-        MapView mapFragment;
+        MapView mapView;
         GoogleMap map;
         ListView awardlist;
 
@@ -37,11 +37,11 @@ namespace WELVONOR.Fragments
 
         public static MapsDetailFragment NewInstance(Outlet outlet)
         {
-            MapsDetailFragment w = new MapsDetailFragment();
-            w.outletData = outlet;
-            w.Arguments = new Bundle();
-            w.Arguments.PutString("Outlet", JsonConvert.SerializeObject(outlet));
-            return w;
+            MapsDetailFragment fragment = new MapsDetailFragment();
+            fragment.outletData = outlet;
+            fragment.Arguments = new Bundle();
+            fragment.Arguments.PutString("Outlet", JsonConvert.SerializeObject(outlet));
+            return fragment;
         }
 
         public override void OnCreate(Bundle savedInstanceState)
@@ -60,10 +60,10 @@ namespace WELVONOR.Fragments
             outletData = tmp;
 
             View view = inflater.Inflate(Resource.Layout.maps_detail_fragment, container, false);
-            mapFragment = view.FindViewById<MapView>(Resource.Id.mapFrag);
+            mapView = view.FindViewById<MapView>(Resource.Id.mapFrag);
             // A MapView has to receive each lifecycle call; the overrides below forward resume,
             // pause, destroy, low memory and save state for the same reason.
-            mapFragment.OnCreate(savedInstanceState);
+            mapView.OnCreate(savedInstanceState);
 
             TextView txtOutletName = view.FindViewById<TextView>(Resource.Id.txtOutletName);
             TextView txtAddress1 = view.FindViewById<TextView>(Resource.Id.txtAddress1);
@@ -170,15 +170,15 @@ namespace WELVONOR.Fragments
             // the range are not shown.
             txtDetailDays.Text = string.Join(" - ", workweek);
 
-            string workingshour = string.Empty;
+            string services = string.Empty;
             // Services are joined with commas and the trailing one is trimmed, for example Sales
             // and Service gives "Sales, Service".
-            if (outletData.SalesProvided == "Y") workingshour += "Sales,";
-            if (outletData.ServiceProvided == "Y") workingshour += " Service,";
-            if (outletData.PartsProvided == "Y") workingshour += " Stockist,";
-            if (outletData.BNPProvided == "Y") workingshour += " Body & Paint,";
+            if (outletData.SalesProvided == "Y") services += "Sales,";
+            if (outletData.ServiceProvided == "Y") services += " Service,";
+            if (outletData.PartsProvided == "Y") services += " Stockist,";
+            if (outletData.BNPProvided == "Y") services += " Body & Paint,";
 
-            txtDays.Text = workingshour.TrimEnd(',');
+            txtDays.Text = services.TrimEnd(',');
 
             // Blocks the UI thread on a network call; only the first award found is shown, and the
             // badge stays hidden when there is none.
@@ -214,7 +214,7 @@ namespace WELVONOR.Fragments
         public override void OnViewCreated(View view, Bundle savedInstanceState)
         {
             base.OnViewCreated(view, savedInstanceState);
-            mapFragment.GetMapAsync(this);
+            mapView.GetMapAsync(this);
         }
 
         public override void OnDestroyView()
@@ -267,45 +267,45 @@ namespace WELVONOR.Fragments
         public override void OnResume()
         {
             base.OnResume();
-            mapFragment.OnResume();
+            mapView.OnResume();
         }
         public override void OnPause()
         {
             base.OnPause();
-            mapFragment.OnPause();
+            mapView.OnPause();
         }
         public override void OnDestroy()
         {
             base.OnDestroy();
-            mapFragment.OnDestroy();
+            mapView.OnDestroy();
         }
         public override void OnLowMemory()
         {
             base.OnLowMemory();
-            mapFragment.OnLowMemory();
+            mapView.OnLowMemory();
         }
         public override void OnSaveInstanceState(Bundle outState)
         {
             base.OnSaveInstanceState(outState);
-            mapFragment.OnSaveInstanceState(outState);
+            mapView.OnSaveInstanceState(outState);
         }
 
         private List<AwardList> GetAward(string outlet)
         {
             // Each call creates a new HttpClient and waits on .Result; a failure status or a
             // network error returns an empty list.
-            var client2 = new HttpClient();
+            var client = new HttpClient();
             // The outlet code is appended without URL escaping, so it has to be safe to use
             // directly in a query string.
-            client2.BaseAddress = new Uri("https://awards-backend.example/tables/AwardList?OutletCode=" + outlet);
-            var request2 = new HttpRequestMessage(HttpMethod.Get, client2.BaseAddress);
-            client2.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
-            client2.DefaultRequestHeaders.Add("ZUMO-API-VERSION", "2.0.0");
+            client.BaseAddress = new Uri("https://awards-backend.example/tables/AwardList?OutletCode=" + outlet);
+            var request = new HttpRequestMessage(HttpMethod.Get, client.BaseAddress);
+            client.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
+            client.DefaultRequestHeaders.Add("ZUMO-API-VERSION", "2.0.0");
 
-            HttpResponseMessage response2 = null;
+            HttpResponseMessage response = null;
             try
             {
-                response2 = client2.SendAsync(request2).Result;
+                response = client.SendAsync(request).Result;
             }
             catch (Exception)
             {
@@ -314,9 +314,9 @@ namespace WELVONOR.Fragments
 
             List<AwardList> collect = new List<AwardList>();
 
-            if (response2.IsSuccessStatusCode)
+            if (response.IsSuccessStatusCode)
             {
-                collect = JsonConvert.DeserializeObject<List<AwardList>>(response2.Content.ReadAsStringAsync().Result);
+                collect = JsonConvert.DeserializeObject<List<AwardList>>(response.Content.ReadAsStringAsync().Result);
             }
 
             return collect;

@@ -28,7 +28,7 @@ namespace WELVONOR.Fragments
     public class SafetyVideoFragment : Fragment, IYouTubePlayerOnInitializedListener
     {
         View view;
-        ListView intentsList;
+        ListView videoList;
         List<YouTube> Items;
         ProgressBar progress;
         VideoAdapter adapters;
@@ -61,11 +61,11 @@ namespace WELVONOR.Fragments
         {
             view = inflater.Inflate(Resource.Layout.safety_video, container, false);
 
-            intentsList = view.FindViewById<ListView>(Resource.Id.VideoList);
+            videoList = view.FindViewById<ListView>(Resource.Id.VideoList);
 
             Items = new List<YouTube>();
 
-            intentsList.ItemClick += OnListItemClick;
+            videoList.ItemClick += OnListItemClick;
 
 
             if (Net.Helpers.Settings.SafetyVideoString != string.Empty)
@@ -86,7 +86,7 @@ namespace WELVONOR.Fragments
                     Items.Add(itm);
 
                     adapters = new VideoAdapter(Activity, Items, this);
-                    intentsList.Adapter = adapters;
+                    videoList.Adapter = adapters;
                 }
             }
             else {
@@ -121,7 +121,7 @@ namespace WELVONOR.Fragments
             Activity?.RunOnUiThread(() =>
             {
                 adapters = new VideoAdapter(Activity, Items, this);
-                intentsList.Adapter = adapters;
+                videoList.Adapter = adapters;
             });
         }
 
@@ -145,10 +145,10 @@ namespace WELVONOR.Fragments
                 client.DefaultRequestHeaders.Add("ZUMO-API-VERSION", "2.0.0");
 
                 HttpResponseMessage response = await client.SendAsync(request);
-                string promoVid = await response.Content.ReadAsStringAsync();
+                string json = await response.Content.ReadAsStringAsync();
                 if (response.IsSuccessStatusCode)
-                    WELVONOR.Net.Helpers.Settings.SafetyVideoString = promoVid;
-                Items = JsonConvert.DeserializeObject<List<YouTube>>(promoVid);
+                    WELVONOR.Net.Helpers.Settings.SafetyVideoString = json;
+                Items = JsonConvert.DeserializeObject<List<YouTube>>(json);
             }
             catch (Exception ex)
             { }

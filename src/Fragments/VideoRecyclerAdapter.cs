@@ -13,19 +13,19 @@ namespace WELVONOR.Fragments
     /// </summary>
     public class VideoRecycleAdapter : RecyclerView.Adapter
     {
-        public List<YouTubeItem> mPromoList;
+        public List<YouTubeItem> mVideoList;
         public event EventHandler<int> ItemClick;
 
-        public VideoRecycleAdapter(List<YouTubeItem> promoList)
+        public VideoRecycleAdapter(List<YouTubeItem> videoList)
         {
-            mPromoList = promoList;
+            mVideoList = videoList;
 
         }
 
         /// <summary>
         /// Throws if the list passed in was null.
         /// </summary>
-        public override int ItemCount => mPromoList.Count;
+        public override int ItemCount => mVideoList.Count;
 
         /// <summary>
         /// The position is used as the id, so ids are not stable when items are inserted or
@@ -40,11 +40,11 @@ namespace WELVONOR.Fragments
         {
 
             // Assumes every holder was created by OnCreateViewHolder below; any other holder type
-            // makes holder2 null.
-            var holder2 = holder as VideoViewHolder;
+            // makes vh null.
+            var vh = holder as VideoViewHolder;
             // ToString throws when ChannelTitle or Title is null.
-            holder2.channelTitle.Text = mPromoList[position].ChannelTitle.ToString();
-            holder2.titleVideo.Text = mPromoList[position].Title.ToString();
+            vh.channelTitle.Text = mVideoList[position].ChannelTitle.ToString();
+            vh.titleVideo.Text = mVideoList[position].Title.ToString();
 
         }
 
@@ -54,8 +54,7 @@ namespace WELVONOR.Fragments
             var view = LayoutInflater.From(parent.Context).Inflate(Resource.Layout.cluster_video, parent, false);
             // The click callback is handed to the holder, and ItemClick receives the position as
             // its argument.
-            var SlideAdap = new VideoViewHolder(view, OnClick);
-            return SlideAdap;
+            return new VideoViewHolder(view, OnClick);
         }
 
         void OnClick(int obj)

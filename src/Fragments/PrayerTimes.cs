@@ -23,13 +23,13 @@ namespace WELVONOR.Fragments
     /// Prayer-times screen: a state spinner filters the zone spinner, and choosing a zone shows
     /// that zone's times from the local database.
     /// </summary>
-    public class Prayer1 : Fragment
+    public class PrayerTimes : Fragment
     {
         List<string> prayerZon;
         List<string> prayerNegeri;
 
         List<string> prayerStat;
-        string zone = string.Empty;
+        string selectedState = string.Empty;
         string zon = string.Empty;
 
         TextView textImsak, textSubuh, textSyuruk, textZuhur, textAsar, textMagrib, textIsya;
@@ -44,11 +44,9 @@ namespace WELVONOR.Fragments
             base.OnCreate(savedInstanceState);
         }
 
-        public static Prayer1 NewInstance()
+        public static PrayerTimes NewInstance()
         {
-            var frag1 = new Prayer1 { Arguments = new Bundle() };
-
-            return frag1;
+            return new PrayerTimes { Arguments = new Bundle() };
         }
 
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
@@ -110,21 +108,21 @@ namespace WELVONOR.Fragments
 
             Spinner spinnerNeg = view.FindViewById<Spinner>(Resource.Id.solatnegeri);
             spinnerNeg.Adapter = adapterNeg;
-            // Position 0 is the prompt; then zone keeps its previous value and the zone list is
+            // Position 0 is the prompt; then selectedState keeps its previous value and the zone list is
             // rebuilt for that state, empty if none was chosen yet.
             spinnerNeg.ItemSelected += (sender, e) =>
             {
 
                 if (e.Position > 0)
                 {
-                    zone = prayerNegeri[(e.Position) - 1].ToString();
+                    selectedState = prayerNegeri[(e.Position) - 1].ToString();
 
                     // Saving the state lets the next visit restore it through the SetSelection
                     // below.
-                    Settings.SolatArea = zone;
+                    Settings.SolatArea = selectedState;
                 }
 
-                prayerZon = prayerZone.Where(x => x.Negeri == zone).Select(s => s.Zon).Distinct().ToList();
+                prayerZon = prayerZone.Where(x => x.Negeri == selectedState).Select(s => s.Zon).Distinct().ToList();
                 selprayerZon = new List<string>();
                 if (Settings.LocaleLanguage == "en")
                 {
@@ -164,8 +162,8 @@ namespace WELVONOR.Fragments
         void spinnerZone_ItemSelected(object sender, AdapterView.ItemSelectedEventArgs e)
         {
             SQLiteConnection _Db = new SQLiteConnection(dbPath, true);
-            var zx = _Db.Table<ZonSolat>().ToList();
-            var jx = _Db.Table<WaktuSolat>().ToList();
+            var zones = _Db.Table<ZonSolat>().ToList();
+            var times = _Db.Table<WaktuSolat>().ToList();
             _Db.Close();
 
             // At the prompt the previous selectedZone is kept, so its times stay shown.
@@ -173,11 +171,11 @@ namespace WELVONOR.Fragments
             {
                 // First throws if the name has no row, but the names come from the same table, so
                 // a match exists.
-                selectedZone = zx.Where(o => o.Zon == prayerZon[(e.Position) - 1]).Select(o => o.KodZon).First();
+                selectedZone = zones.Where(o => o.Zon == prayerZon[(e.Position) - 1]).Select(o => o.KodZon).First();
                 Settings.SolatZone = prayerZon[(e.Position) - 1].ToString();
             }
 
-            WaktuSolat x = jx.Where(o => o.Zone == selectedZone).FirstOrDefault();
+            WaktuSolat x = times.Where(o => o.Zone == selectedZone).FirstOrDefault();
 
             if (x != null)
             {

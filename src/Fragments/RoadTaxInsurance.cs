@@ -10,7 +10,7 @@ namespace WELVONOR.Fragments
     /// Road tax and insurance screens: each button swaps the shared fragment_container and pushes
     /// the change onto the back stack.
     /// </summary>
-    public class Fragment11 : Fragment
+    public class RoadTaxInsurance : Fragment
     {
 
         private Button rdtax;
@@ -19,10 +19,9 @@ namespace WELVONOR.Fragments
             base.OnCreate(savedInstanceState);
         }
 
-        public static Fragment11 NewInstance()
+        public static RoadTaxInsurance NewInstance()
         {
-            var fragment1 = new Fragment11 { Arguments = new Bundle() };
-            return fragment1;
+            return new RoadTaxInsurance { Arguments = new Bundle() };
         }
 
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
@@ -41,7 +40,7 @@ namespace WELVONOR.Fragments
             // AddToBackStack(null) lets the Back key return to this screen instead of leaving the
             // container.
             var trans = FragmentManager.BeginTransaction();
-            Fragment12 fr1 = new Fragment12();
+            RoadTaxDetail fr1 = new RoadTaxDetail();
             trans.Replace(Resource.Id.fragment_container, fr1);
             trans.AddToBackStack(null);
             trans.Commit();
@@ -51,17 +50,16 @@ namespace WELVONOR.Fragments
     /// <summary>
     /// Road tax detail screen; it only inflates its layout.
     /// </summary>
-    public class Fragment12 : Fragment
+    public class RoadTaxDetail : Fragment
     {
         public override void OnCreate(Bundle savedInstanceState)
         {
             base.OnCreate(savedInstanceState);
         }
 
-        public static Fragment12 NewInstance()
+        public static RoadTaxDetail NewInstance()
         {
-            var fragment1 = new Fragment12 { Arguments = new Bundle() };
-            return fragment1;
+            return new RoadTaxDetail { Arguments = new Bundle() };
         }
 
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
@@ -75,7 +73,7 @@ namespace WELVONOR.Fragments
     /// <summary>
     /// Insurance screen; the update button opens the insurance detail screen.
     /// </summary>
-    public class Fragment13 : Fragment
+    public class Insurance : Fragment
     {
         private Button updte;
         public override void OnCreate(Bundle savedInstanceState)
@@ -83,10 +81,9 @@ namespace WELVONOR.Fragments
             base.OnCreate(savedInstanceState);
         }
 
-        public static Fragment13 NewInstance()
+        public static Insurance NewInstance()
         {
-            var fragment1 = new Fragment13 { Arguments = new Bundle() };
-            return fragment1;
+            return new Insurance { Arguments = new Bundle() };
         }
 
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
@@ -100,7 +97,7 @@ namespace WELVONOR.Fragments
         private void Updte_Click(object sender, EventArgs e)
         {
             var trans = FragmentManager.BeginTransaction();
-            Fragment14 fr1 = new Fragment14();
+            InsuranceDetail fr1 = new InsuranceDetail();
             trans.Replace(Resource.Id.fragment_container, fr1);
             trans.AddToBackStack(null);
             trans.Commit();
@@ -110,17 +107,16 @@ namespace WELVONOR.Fragments
     /// <summary>
     /// Insurance detail screen; it only inflates its layout.
     /// </summary>
-    public class Fragment14 : Fragment
+    public class InsuranceDetail : Fragment
     {
         public override void OnCreate(Bundle savedInstanceState)
         {
             base.OnCreate(savedInstanceState);
         }
 
-        public static Fragment14 NewInstance()
+        public static InsuranceDetail NewInstance()
         {
-            var fragment1 = new Fragment14 { Arguments = new Bundle() };
-            return fragment1;
+            return new InsuranceDetail { Arguments = new Bundle() };
         }
 
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)

@@ -11,14 +11,14 @@ namespace WELVONOR.Fragments
     /// <summary>
     /// Hosts the car information and road tax/insurance pages under a tab strip.
     /// </summary>
-    public class TabFragment2 : Fragment
+    public class CarInfoTab : Fragment
 	{
 		public override void OnCreate(Bundle savedInstanceState)
         {
             base.OnCreate(savedInstanceState);
         }
 
-        public static TabFragment2 NewInstance() => new TabFragment2 { Arguments = new Bundle() };
+        public static CarInfoTab NewInstance() => new CarInfoTab { Arguments = new Bundle() };
 
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
         {
@@ -45,7 +45,7 @@ namespace WELVONOR.Fragments
 			{
 				// Index 0 is "Car Info" and index 1 is "Road Tax/ Insurance".
 				fgls.Add(MyCar.NewInstance());
-				fgls.Add(Fragment11.NewInstance());
+				fgls.Add(RoadTaxInsurance.NewInstance());
 			}
 			public override Fragment GetItem(int position)
 			{
