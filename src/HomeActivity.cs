@@ -548,7 +548,7 @@ namespace WELVONOR
                         LogClient.SendLog("Feedback");
                     break;
                 case 9:
-                    fragment = TabFragment5.NewInstance();
+                    fragment = MyCarTab.NewInstance();
                     var bs6 = new Bundle();
                     bs6.PutInt("tabId", 0);
                     fragment.Arguments = bs6;

@@ -236,7 +236,7 @@ namespace WELVONOR.Fragments
                         LogClient.SendLog("Feedback");
                     break;
                 case 8:
-                    fragment = TabFragment5.NewInstance();
+                    fragment = MyCarTab.NewInstance();
                     Bundle bundle = new Bundle();
                     bundle.PutInt("tabId", 0);
                     fragment.Arguments = bundle;

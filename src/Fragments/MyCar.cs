@@ -16,7 +16,7 @@ using System.Threading.Tasks;
     {
         /// <summary>
         /// Lists the signed-in user's registered cars in a spinner and shows the details of the car
-        /// picked; adding a car resyncs the list and then opens TabFragment5.
+        /// picked; adding a car resyncs the list and then opens MyCarTab.
         /// </summary>
         public class MyCar : Fragment
     {
@@ -154,11 +154,11 @@ using System.Threading.Tasks;
 
             // This transaction is built off the UI thread and can run before the posted spinner
             // refresh above.
-            var tabFragment = new TabFragment5();
+            var tabFragment = new MyCarTab();
             var args = new Bundle();
             args.PutInt("tabId", 0);
             tabFragment.Arguments = args;
-            // The parent fragment's manager is used, so TabFragment5 replaces the container that
+            // The parent fragment's manager is used, so MyCarTab replaces the container that
             // hosts this fragment's parent.
             var trans = ParentFragment.FragmentManager.BeginTransaction();
             trans.Replace(Resource.Id.frame_layout, tabFragment);

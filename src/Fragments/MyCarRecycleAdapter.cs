@@ -266,7 +266,7 @@ namespace WELVONOR.Fragments
                         // The whole back stack is discarded before the tab screen is replaced.
                         _activity.ParentFragment.FragmentManager.PopBackStack(null, 1);
 
-                        TabFragment5 fragment = new TabFragment5();
+                        MyCarTab fragment = new MyCarTab();
                         Bundle bundle = new Bundle();
                         // Tab index 0 is passed so the rebuilt screen opens on its first tab.
                         bundle.PutInt("tabId", 0);

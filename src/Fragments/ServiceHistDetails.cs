@@ -41,7 +41,7 @@ namespace WELVONOR.Fragments
             base.OnCreate(savedInstanceState);
 
             // Requires a "roNumber" argument. If no synced row matches, the screen redirects to
-            // TabFragment5 tab 1 instead.
+            // MyCarTab tab 1 instead.
             roNo = Arguments.GetString("roNumber");
         }
 
@@ -221,7 +221,7 @@ namespace WELVONOR.Fragments
             }
             else
             {
-                TabFragment5 fh = new TabFragment5();
+                MyCarTab fh = new MyCarTab();
                 Bundle bundle = new Bundle();
                 bundle.PutInt("tabId", 1);
                 fh.Arguments = bundle;

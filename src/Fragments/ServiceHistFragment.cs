@@ -136,9 +136,9 @@ namespace WELVONOR.Fragments
 			// data.
 			aTask.Wait();
 
-			var pagerAdapter = new TabFragment5();
+			var pagerAdapter = new MyCarTab();
 			var bundle = new Bundle();
-			// Tab index 1 is "Service History" in TabFragment5, so the owner returns to this list.
+			// Tab index 1 is "Service History" in MyCarTab, so the owner returns to this list.
 			bundle.PutInt("tabId", 1);
 			pagerAdapter.Arguments = bundle;
 			var trans = ParentFragment.FragmentManager.BeginTransaction();

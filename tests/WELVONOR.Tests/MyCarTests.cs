@@ -35,7 +35,7 @@ namespace WELVONOR.Tests
         {
             var phone = MyCar();
             var shown = phone.Do("screen");
-            Assert.Contains("fragment TabFragment5 in frame_layout", shown);
+            Assert.Contains("fragment MyCarTab in frame_layout", shown);
             Assert.Contains("[2] text1 CheckedTextView \"VBN3030\"", shown);
             shown = phone.Do("pick Model 1", "screen");
             foreach (var line in new[] { "txtViewRegNo TextView \"JQK5678\"", "txtViewOwner TextView \"Zulkifli\"", "txtViewModel TextView \"MOTORCO X50 1.5T FLAGSHIP\"",
@@ -70,7 +70,7 @@ namespace WELVONOR.Tests
             Assert.Contains("txtViewRegNo TextView \"WXY1234\"", shown);
             shown = phone.Do("tap CarList 0 itemDelMyCar", "dialog REMOVE", "screen");
             Assert.Contains("[toast] Success", shown);
-            Assert.Contains("fragment TabFragment5 in frame_layout", shown);
+            Assert.Contains("fragment MyCarTab in frame_layout", shown);
             Assert.DoesNotContain("\"WXY1234\"", shown);
             Assert.All(Phone.Backend.Store.Rows("MyCarList").Where(c => Store.Is(c, "Email", "zul@example.com") && Store.Is(c, "RegNo", "WXY1234")),
                 c => Assert.True(Store.Deleted(c)));

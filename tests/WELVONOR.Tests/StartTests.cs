@@ -98,7 +98,7 @@ namespace WELVONOR.Tests
             var items = new[]
             {
                 ("promoItem", "PromoTab"), ("callItem", "Help"), ("serviceItem", "ServiceTab"), ("contactItem", "MapsFragment"),
-                ("modelItem", "ModelTab"), ("loanItem", "LoanCalculator"), ("feedItem", "ServiceExpStart"), ("myCarItem", "TabFragment5"),
+                ("modelItem", "ModelTab"), ("loanItem", "LoanCalculator"), ("feedItem", "ServiceExpStart"), ("myCarItem", "MyCarTab"),
                 ("partcatalogueItem", "Part_list"), ("favoriteItem", "Favourite_list"), ("packageItem", "Prayer1"),
                 ("safetyvideoItem", "SafetyVideoFragment"), ("aboutItem", "TabFragment3"), ("homeItem", "HomeMain"),
             };

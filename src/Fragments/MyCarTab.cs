@@ -12,7 +12,7 @@ namespace WELVONOR.Fragments
     /// Hosts vehicle details and service history, opening on the tab chosen by the "tabId"
     /// argument.
     /// </summary>
-    public class TabFragment5 : Fragment
+    public class MyCarTab : Fragment
 	{
 		private int tabId;
 		public override void OnCreate(Bundle savedInstanceState)
@@ -22,7 +22,7 @@ namespace WELVONOR.Fragments
 			tabId = Arguments.GetInt("tabId");
 		}
 
-        public static TabFragment5 NewInstance() => new TabFragment5 { Arguments = new Bundle() };
+        public static MyCarTab NewInstance() => new MyCarTab { Arguments = new Bundle() };
 
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
         {
