@@ -115,10 +115,10 @@ using System.Threading.Tasks;
         {
             // The dialog-closed handler runs on the UI thread; the sync is queued on the thread
             // pool so its blocking wait does not freeze the screen.
-            ThreadPool.QueueUserWorkItem(o => SlowMethod());
+            ThreadPool.QueueUserWorkItem(o => SyncAndReopenCarTab());
         }
 
-        private async Task SlowMethod()
+        private async Task SyncAndReopenCarTab()
         {
             // Wait blocks this pool thread until the car sync finishes, so the table read below
             // sees the synced rows.
