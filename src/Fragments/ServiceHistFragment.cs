@@ -126,10 +126,10 @@ namespace WELVONOR.Fragments
 		void AddServiceDialog_DialogClosed(object sender, EventArgs e)
 		{
 			// Runs on a pool thread so the sync wait does not block the UI thread.
-			System.Threading.ThreadPool.QueueUserWorkItem(o => SlowMethod());
+			System.Threading.ThreadPool.QueueUserWorkItem(o => SyncAndReopenHistoryTab());
 		}
 
-		private async Task SlowMethod()
+		private async Task SyncAndReopenHistoryTab()
         {
 			var aTask = Task.Run(async () => { await Net.Services.SoldaTixDataManager.DefaultManager.MyCarSyncAsync(); });
 			// Blocks this pool thread until the sync finishes, so the reload below reads fresh
