@@ -30,8 +30,8 @@ using System.Threading.Tasks;
         private MyCarRecycleAdapter adapters;
         private RecyclerView mRecycleView;
         private RecyclerView.LayoutManager mLayoutManager;
-        ArrayAdapter modelAdapter;
-        Spinner Model;
+        ArrayAdapter regNoAdapter;
+        Spinner regNoSpinner;
         private string dbPath = System.IO.Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal), "welvonor.db");
 
         public override void OnCreate(Bundle savedInstanceState)
@@ -53,7 +53,7 @@ using System.Threading.Tasks;
             {
                 base.OnCreateView(inflater, container, savedInstanceState);
                 View view = inflater.Inflate(0x7f0c00a1, null);
-                Model = view.FindViewById < Spinner >(Resource.Id.Model);
+                regNoSpinner = view.FindViewById < Spinner >(Resource.Id.Model);
                 var Adddevice = view.FindViewById<ImageView>(Resource.Id.Add_device);
                 mRecycleView = view.FindViewById<RecyclerView>(Resource.Id.CarList);
                 mLayoutManager = new LinearLayoutManager(Activity);
@@ -80,11 +80,11 @@ using System.Threading.Tasks;
             }
             selregno.AddRange(mycarlist);
 
-            modelAdapter = new ArrayAdapter(Activity, Android.Resource.Layout.SimpleSpinnerDropDownItem, selregno);
+            regNoAdapter = new ArrayAdapter(Activity, Android.Resource.Layout.SimpleSpinnerDropDownItem, selregno);
 
-                Model.Adapter = modelAdapter;
+                regNoSpinner.Adapter = regNoAdapter;
 
-                Model.ItemSelected += delegate (object sender, AdapterView.ItemSelectedEventArgs e)
+                regNoSpinner.ItemSelected += delegate (object sender, AdapterView.ItemSelectedEventArgs e)
                 {
                     // Position 0 is the prompt, so choosing it leaves the current list unchanged.
                     if (e.Position > 0)
@@ -148,8 +148,8 @@ using System.Threading.Tasks;
                 }
                 selregno.AddRange(mycarlist);
 
-                modelAdapter = new ArrayAdapter(Activity, Android.Resource.Layout.SimpleSpinnerDropDownItem, selregno);
-                Model.Adapter = modelAdapter;
+                regNoAdapter = new ArrayAdapter(Activity, Android.Resource.Layout.SimpleSpinnerDropDownItem, selregno);
+                regNoSpinner.Adapter = regNoAdapter;
             });
 
             // This transaction is built off the UI thread and can run before the posted spinner
