@@ -24,7 +24,7 @@ namespace WELVONOR.Fragments
     {
 		public static ServiceHistFragment NewInstance() => new ServiceHistFragment { Arguments = new Bundle() };
 		private ListView listService;
-		private Spinner Model;
+		private Spinner regNoSpinner;
         private ProgressBar progress;
 
         List<MyServiceList> serviceList;
@@ -42,7 +42,7 @@ namespace WELVONOR.Fragments
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
 		{
 			var view = inflater.Inflate(Resource.Layout.fragment_service_list, container, false);
-			Model = view.FindViewById<Spinner>(Resource.Id.pnlModel);
+			regNoSpinner = view.FindViewById<Spinner>(Resource.Id.pnlModel);
 			listService = view.FindViewById<ListView>(Resource.Id.listService);
             var imgAddJob = view.FindViewById<ImageView>(Resource.Id.imgAddJob);
 
@@ -72,9 +72,9 @@ namespace WELVONOR.Fragments
 			}
 			myList.AddRange(mycarlist);
 			var adapter = new ArrayAdapter(Activity, Android.Resource.Layout.SimpleSpinnerDropDownItem, myList);
-			Model.Adapter = adapter;
+			regNoSpinner.Adapter = adapter;
 
-			Model.ItemSelected += (sender, e) =>
+			regNoSpinner.ItemSelected += (sender, e) =>
 			{
 				// Choosing the prompt row leaves the current list unchanged.
 				if (e.Position > 0)
