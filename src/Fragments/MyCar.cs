@@ -54,7 +54,7 @@ using System.Threading.Tasks;
                 base.OnCreateView(inflater, container, savedInstanceState);
                 View view = inflater.Inflate(0x7f0c00a1, null);
                 regNoSpinner = view.FindViewById < Spinner >(Resource.Id.Model);
-                var Adddevice = view.FindViewById<ImageView>(Resource.Id.Add_device);
+                var addCarButton = view.FindViewById<ImageView>(Resource.Id.Add_device);
                 mRecycleView = view.FindViewById<RecyclerView>(Resource.Id.CarList);
                 mLayoutManager = new LinearLayoutManager(Activity);
                 mRecycleView.SetLayoutManager(mLayoutManager);
@@ -103,7 +103,7 @@ using System.Threading.Tasks;
 
 
 
-        Adddevice.Click += delegate {
+        addCarButton.Click += delegate {
                     AddCarDialog ds = AddCarDialog.NewInstance();
                     ds.DialogClosed += AddCarDialog_DialogClosed;
                     ds.Show(this.FragmentManager, "dialog");
