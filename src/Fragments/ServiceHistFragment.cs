@@ -136,13 +136,13 @@ namespace WELVONOR.Fragments
 			// data.
 			aTask.Wait();
 
-			var pagerAdapter = new MyCarTab();
+			var tabFragment = new MyCarTab();
 			var bundle = new Bundle();
 			// Tab index 1 is "Service History" in MyCarTab, so the owner returns to this list.
 			bundle.PutInt("tabId", 1);
-			pagerAdapter.Arguments = bundle;
+			tabFragment.Arguments = bundle;
 			var trans = ParentFragment.FragmentManager.BeginTransaction();
-			trans.Replace(Resource.Id.frame_layout, pagerAdapter);
+			trans.Replace(Resource.Id.frame_layout, tabFragment);
 			trans.AddToBackStack(null);
 			trans.Commit();
 		}
