@@ -151,11 +151,11 @@ namespace WELVONOR.Fragments
 		{
 			// The index matches serviceList because the adapter keeps the same descending
 			// RORefDate order.
-			var selectedCar = serviceList.ElementAt(e.Position);
+			var selectedOrder = serviceList.ElementAt(e.Position);
 
 			var detailsFragment = new ServiceHistDetails();
 			var bundle = new Bundle();
-			bundle.PutString("roNumber", selectedCar.RONumber);
+			bundle.PutString("roNumber", selectedOrder.RONumber);
 			detailsFragment.Arguments = bundle;
 			var trans = Activity.SupportFragmentManager.BeginTransaction();
             trans.Replace(Resource.Id.frame_layout, detailsFragment);
