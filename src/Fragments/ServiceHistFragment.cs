@@ -173,18 +173,18 @@ namespace WELVONOR.Fragments
 	{
 		private Android.App.Activity activity;
 
-		private List<MyServiceList> lstPart;
+		private List<MyServiceList> orders;
 
-		public HistListViewAdapter(Android.App.Activity activity, List<MyServiceList> lstPart2)
+		public HistListViewAdapter(Android.App.Activity activity, List<MyServiceList> serviceList)
 		{
 			this.activity = activity;
 			// Sorts a copy, so the caller's list is left unchanged.
-			this.lstPart = lstPart2.OrderByDescending(x => x.RORefDate).ToList();
+			this.orders = serviceList.OrderByDescending(x => x.RORefDate).ToList();
 		}
 
-		public override MyServiceList this[int position] {  get { return lstPart[position]; } }
+		public override MyServiceList this[int position] {  get { return orders[position]; } }
 
-		public override int Count { get { return lstPart.Count; } }
+		public override int Count { get { return orders.Count; } }
 
 		public override long GetItemId(int position)
 		{
@@ -205,9 +205,9 @@ namespace WELVONOR.Fragments
 				var tvAddress = view.FindViewById<TextView>(Resource.Id.tvAddress);
 				var tvTask = view.FindViewById<TextView>(Resource.Id.tvTask);
 
-				tvUpdate.Text = lstPart[position].RODate;
-				tvAddress.Text = lstPart[position].OutletName;
-				tvTask.Text = lstPart[position].RONumber;				
+				tvUpdate.Text = orders[position].RODate;
+				tvAddress.Text = orders[position].OutletName;
+				tvTask.Text = orders[position].RONumber;				
 			}
 			else
 			{
@@ -215,9 +215,9 @@ namespace WELVONOR.Fragments
 				var tvAddress = view.FindViewById<TextView>(Resource.Id.tvAddress);
 				var tvTask = view.FindViewById<TextView>(Resource.Id.tvTask);
 
-				tvUpdate.Text = lstPart[position].RODate;
-				tvAddress.Text = lstPart[position].OutletName;
-				tvTask.Text = lstPart[position].RONumber;
+				tvUpdate.Text = orders[position].RODate;
+				tvAddress.Text = orders[position].OutletName;
+				tvTask.Text = orders[position].RONumber;
 			}
 				
 			return view;
