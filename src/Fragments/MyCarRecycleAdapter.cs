@@ -81,13 +81,13 @@ namespace WELVONOR.Fragments
     {
         public List<MyCarList> mMyCarList;
         private string dbPath = Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyDocuments), "welvonor.db");
-        Fragment _activity;
+        Fragment _fragment;
         string iccid = string.Empty;
 
-        public MyCarRecycleAdapter(Fragment activity, List<MyCarList> promoList)
+        public MyCarRecycleAdapter(Fragment fragment, List<MyCarList> promoList)
         {
             mMyCarList = promoList;
-            _activity = activity;
+            _fragment = fragment;
         }
 
         public override int ItemCount
@@ -173,7 +173,7 @@ namespace WELVONOR.Fragments
             {
                 var uri = Android.Net.Uri.Parse("tel:18005550100 ");
                 var intent = new Intent(Intent.ActionDial, uri);
-                _activity.StartActivity(intent);
+                _fragment.StartActivity(intent);
             };
 
             if (mMyCarList[position].CarBrand == "PROTON" && mMyCarList[position].Chassis == null)
@@ -223,7 +223,7 @@ namespace WELVONOR.Fragments
 
             EventHandler delClick = (s, e) =>
             {
-                AlertDialog.Builder alertDialog = new AlertDialog.Builder(_activity.Context);
+                AlertDialog.Builder alertDialog = new AlertDialog.Builder(_fragment.Context);
                 alertDialog.SetTitle("Remove from save location");
                 alertDialog.SetMessage("Are you sure you want to remove item?");
                 alertDialog.SetPositiveButton("REMOVE", async (senderAlert, args) => {
@@ -232,7 +232,7 @@ namespace WELVONOR.Fragments
                     try
                     {
 
-                        progress = new ProgressDialog(_activity.Context);
+                        progress = new ProgressDialog(_fragment.Context);
                         progress.Indeterminate = true;
                         progress.SetProgressStyle(ProgressDialogStyle.Spinner);
                         progress.SetMessage("Loading... Please wait...");
@@ -261,10 +261,10 @@ namespace WELVONOR.Fragments
 
                         progress.Hide();
 
-                        Toast.MakeText(_activity.Context, statuscode, ToastLength.Long).Show();
+                        Toast.MakeText(_fragment.Context, statuscode, ToastLength.Long).Show();
 
                         // The whole back stack is discarded before the tab screen is replaced.
-                        _activity.ParentFragment.FragmentManager.PopBackStack(null, 1);
+                        _fragment.ParentFragment.FragmentManager.PopBackStack(null, 1);
 
                         MyCarTab fragment = new MyCarTab();
                         Bundle bundle = new Bundle();
@@ -272,7 +272,7 @@ namespace WELVONOR.Fragments
                         bundle.PutInt("tabId", 0);
                         fragment.Arguments = bundle;
 
-                        FragmentTransaction fragmentTx = _activity.ParentFragment.FragmentManager.BeginTransaction();
+                        FragmentTransaction fragmentTx = _fragment.ParentFragment.FragmentManager.BeginTransaction();
                         fragmentTx.Replace(Resource.Id.frame_layout, fragment);
                         fragmentTx.Commit();
 
@@ -281,7 +281,7 @@ namespace WELVONOR.Fragments
                     {
                         Console.WriteLine(ex.Message);
                         progress?.Hide();
-                        Toast.MakeText(_activity.Context, ex.Message, ToastLength.Long).Show();
+                        Toast.MakeText(_fragment.Context, ex.Message, ToastLength.Long).Show();
                     }
 
 
@@ -308,7 +308,7 @@ namespace WELVONOR.Fragments
                 bundle.PutString("iccid", carIccid);
                 fragobj.Arguments = bundle;
 
-                FragmentTransaction fragmentTx = _activity.ParentFragment.FragmentManager.BeginTransaction();
+                FragmentTransaction fragmentTx = _fragment.ParentFragment.FragmentManager.BeginTransaction();
                 fragmentTx.Replace(Resource.Id.frame_layout, fragobj);
                 fragmentTx.AddToBackStack(null);
                 fragmentTx.Commit();
@@ -329,7 +329,7 @@ namespace WELVONOR.Fragments
                 bundle.PutParcelableArray("servicevoucher", serviceVoucher.ToArray());
                 fragobj.Arguments = bundle;
 
-                FragmentTransaction fragmentTx = _activity.ParentFragment.FragmentManager.BeginTransaction();
+                FragmentTransaction fragmentTx = _fragment.ParentFragment.FragmentManager.BeginTransaction();
                 fragmentTx.Replace(Resource.Id.frame_layout, fragobj);
                 fragmentTx.AddToBackStack(null);
                 fragmentTx.Commit();
@@ -345,7 +345,7 @@ namespace WELVONOR.Fragments
                 bundle.PutString("chassis", mMyCarList[position].Chassis.ToString());
                 fragobj.Arguments = bundle;
 
-                FragmentTransaction fragmentTx = _activity.ParentFragment.FragmentManager.BeginTransaction();
+                FragmentTransaction fragmentTx = _fragment.ParentFragment.FragmentManager.BeginTransaction();
                 fragmentTx.Replace(Resource.Id.frame_layout, fragobj);
                 fragmentTx.AddToBackStack(null);
                 fragmentTx.Commit();
@@ -359,7 +359,7 @@ namespace WELVONOR.Fragments
                 // that screen.
                 if(WELVONOR.Net.Helpers.Settings.LocaleLanguage == "en")
                 {
-                    AlertDialog.Builder alertDialog = new AlertDialog.Builder(_activity.Context);
+                    AlertDialog.Builder alertDialog = new AlertDialog.Builder(_fragment.Context);
                     alertDialog.SetTitle("Disclaimer");
                     alertDialog.SetMessage("Redeemable at Veltra authorized service outlet for amount stipulated and limited only to the service intervals as indicated.");
 
@@ -373,7 +373,7 @@ namespace WELVONOR.Fragments
                 }
                 else
                 {
-                    AlertDialog.Builder alertDialog = new AlertDialog.Builder(_activity.Context);
+                    AlertDialog.Builder alertDialog = new AlertDialog.Builder(_fragment.Context);
                     alertDialog.SetTitle("Pemberitahuan");
                     alertDialog.SetMessage("Boleh ditebus di pusat servis VELTRA yang diiktiraf mengikut jumlah ditetapkan dan terhad kepada servis berkala seperti yang dinyatakan sahaja.");
 
@@ -393,7 +393,7 @@ namespace WELVONOR.Fragments
                 bundle.PutString("chassis", mMyCarList[position].Chassis.ToString());
                 fragobj.Arguments = bundle;
 
-                FragmentTransaction fragmentTx = _activity.ParentFragment.FragmentManager.BeginTransaction();
+                FragmentTransaction fragmentTx = _fragment.ParentFragment.FragmentManager.BeginTransaction();
                 fragmentTx.Replace(Resource.Id.frame_layout, fragobj);
                 fragmentTx.AddToBackStack(null);
                 fragmentTx.Commit();
