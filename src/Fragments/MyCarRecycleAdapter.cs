@@ -84,9 +84,9 @@ namespace WELVONOR.Fragments
         Fragment _fragment;
         string iccid = string.Empty;
 
-        public MyCarRecycleAdapter(Fragment fragment, List<MyCarList> promoList)
+        public MyCarRecycleAdapter(Fragment fragment, List<MyCarList> carList)
         {
-            mMyCarList = promoList;
+            mMyCarList = carList;
             _fragment = fragment;
         }
 
