@@ -134,8 +134,8 @@ namespace WELVONOR.Fragments
                     vh.viewHistoryBtn.Visibility = ViewStates.Visible;
                 }
 
-                var serviceRecallCount = GetServiceRecall(mMyCarList[position].Chassis);
-                if(serviceRecallCount.Count > 0)
+                serviceRecall = GetServiceRecall(mMyCarList[position].Chassis);
+                if(serviceRecall.Count > 0)
                 {
                     vh.serviceRecallBtn.Visibility = ViewStates.Visible;
                 }
