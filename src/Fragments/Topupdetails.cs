@@ -107,23 +107,23 @@ namespace WELVONOR.Fragments
             chassis = Arguments.GetString("chassis");
             iccid = Arguments.GetString("iccid");
 
-            ImageView bikeimg = view.FindViewById<ImageView>(Resource.Id.topupbikeimg);
+            ImageView carImage = view.FindViewById<ImageView>(Resource.Id.topupbikeimg);
             // Picks the vehicle image by chassis code substring, checked in this order; a chassis
             // matching none keeps the layout's default image.
             if (chassis.Contains("BT3"))
-                bikeimg.SetImageResource(Resource.Drawable.x70pro_170x100);
+                carImage.SetImageResource(Resource.Drawable.x70pro_170x100);
             else if (chassis.Contains("BH6L"))
-                bikeimg.SetImageResource(Resource.Drawable.X70r_170x100);
+                carImage.SetImageResource(Resource.Drawable.X70r_170x100);
             else if (chassis.Contains("BH6S"))
-                bikeimg.SetImageResource(Resource.Drawable.X50_170x100);
+                carImage.SetImageResource(Resource.Drawable.X50_170x100);
             else if (chassis.Contains("L6T"))
-                bikeimg.SetImageResource(Resource.Drawable.S70_170x100);
+                carImage.SetImageResource(Resource.Drawable.S70_170x100);
             else if (chassis.Contains("PL17"))
-                bikeimg.SetImageResource(Resource.Drawable.S70_170x100);
+                carImage.SetImageResource(Resource.Drawable.S70_170x100);
             else if (chassis.Contains("FZ6"))
-                bikeimg.SetImageResource(Resource.Drawable.FR5_170x100);
+                carImage.SetImageResource(Resource.Drawable.FR5_170x100);
             else if (chassis.Contains("PL1DG"))
-                bikeimg.SetImageResource(Resource.Drawable.S50_170x100);
+                carImage.SetImageResource(Resource.Drawable.S50_170x100);
 
             TopupModel = view.FindViewById<TextView>(Resource.Id.topupmodel);
             TopupModel.Text = Arguments.GetString("model");
