@@ -168,10 +168,10 @@ namespace WELVONOR.Fragments
                 alertDialog.SetTitle("Oppss..Something is wrong");
                 // Clicking OK only disposes the builder; the neutral button closes the dialog
                 // itself.
-                alertDialog.SetNeutralButton("OK", (EventHandler<DialogClickEventArgs>)((sender, e) =>
+                alertDialog.SetNeutralButton("OK", (sender, e) =>
                    alertDialog.Dispose()
 
-                ));
+                );
                 alertDialog.Create().Show();
             }
             
