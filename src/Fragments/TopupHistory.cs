@@ -146,8 +146,8 @@ namespace WELVONOR.Fragments
                 default: { _paystat = "Not Received"; break; };
             }
 
-            TextView datenum = view.FindViewById<TextView>(Resource.Id.dateNum);
-            datenum.Text = item.OrderNo.ToString();
+            TextView orderNo = view.FindViewById<TextView>(Resource.Id.dateNum);
+            orderNo.Text = item.OrderNo.ToString();
             TextView servicestatus = view.FindViewById<TextView>(Resource.Id.topupStatus);
             servicestatus.Text = _stat;
             TextView paystatus = view.FindViewById<TextView>(Resource.Id.paymentStatus);
