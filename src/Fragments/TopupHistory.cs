@@ -148,8 +148,8 @@ namespace WELVONOR.Fragments
 
             TextView orderNo = view.FindViewById<TextView>(Resource.Id.dateNum);
             orderNo.Text = item.OrderNo.ToString();
-            TextView servicestatus = view.FindViewById<TextView>(Resource.Id.topupStatus);
-            servicestatus.Text = _stat;
+            TextView topupStatus = view.FindViewById<TextView>(Resource.Id.topupStatus);
+            topupStatus.Text = _stat;
             TextView paystatus = view.FindViewById<TextView>(Resource.Id.paymentStatus);
             paystatus.Text = _paystat;
             TextView desc = view.FindViewById<TextView>(Resource.Id.orderDesc);
