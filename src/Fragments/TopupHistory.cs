@@ -156,8 +156,8 @@ namespace WELVONOR.Fragments
             desc.Text = item.Description.ToString();
             TextView amt = view.FindViewById<TextView>(Resource.Id.orderAmt);
             amt.Text = item.Amount.ToString();
-            TextView t = view.FindViewById<TextView>(Resource.Id.orderDate);
-            t.Text = item.OrderDate.ToString();
+            TextView orderDate = view.FindViewById<TextView>(Resource.Id.orderDate);
+            orderDate.Text = item.OrderDate.ToString();
 
             return view;
         }
