@@ -23,6 +23,7 @@ using Newtonsoft.Json;
 using AlertDialog = AndroidX.AppCompat.App.AlertDialog;
 using Fragment = AndroidX.Fragment.App.Fragment;
 using FragmentTransaction = AndroidX.Fragment.App.FragmentTransaction;
+using FragmentManager = AndroidX.Fragment.App.FragmentManager;
 
 namespace WELVONOR.Fragments
 {
@@ -264,7 +265,7 @@ namespace WELVONOR.Fragments
                         Toast.MakeText(_fragment.Context, statuscode, ToastLength.Long).Show();
 
                         // The whole back stack is discarded before the tab screen is replaced.
-                        _fragment.ParentFragment.FragmentManager.PopBackStack(null, 1);
+                        _fragment.ParentFragment.FragmentManager.PopBackStack(null, FragmentManager.PopBackStackInclusive);
 
                         MyCarTab fragment = new MyCarTab();
                         Bundle bundle = new Bundle();

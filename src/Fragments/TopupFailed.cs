@@ -85,7 +85,7 @@ namespace WELVONOR.Fragments
                 prompt.Arguments = bundle;
 
                 // The whole back stack is popped before replacing the container.
-                FragmentManager.PopBackStack(null, 1);
+                FragmentManager.PopBackStack(null, FragmentManager.PopBackStackInclusive);
 
                 // Not added to the back stack, so Back from the next screen does not come back to
                 // this result screen.
@@ -104,7 +104,7 @@ namespace WELVONOR.Fragments
                 bundle.PutString("regno", regNo);
                 prompt.Arguments = bundle;
 
-                FragmentManager.PopBackStack(null, 1);
+                FragmentManager.PopBackStack(null, FragmentManager.PopBackStackInclusive);
 
                 FragmentTransaction transaction = Activity.SupportFragmentManager.BeginTransaction();
                 transaction.Replace(Resource.Id.frame_layout, prompt);

@@ -98,7 +98,7 @@ namespace WELVONOR.Fragments
 
                 // The back stack is emptied after the transaction is built but before it is
                 // committed, so the replace happens on an empty stack.
-                FragmentManager.PopBackStack(null, 1);
+                FragmentManager.PopBackStack(null, FragmentManager.PopBackStackInclusive);
                 transaction.Commit();
             };
 
@@ -129,7 +129,7 @@ namespace WELVONOR.Fragments
                         // order.
                         if (!string.IsNullOrEmpty(OrderNo) && OrderNo != "0" && OrderNo.Length > 0)
                         {
-                            FragmentManager.PopBackStack(null, 1);
+                            FragmentManager.PopBackStack(null, FragmentManager.PopBackStackInclusive);
 
                             var fragment = new PaymentActivity();
 

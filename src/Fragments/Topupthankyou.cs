@@ -79,7 +79,7 @@ namespace WELVONOR.Fragments
 
                 // Empties the back stack so the next screen becomes the root
                 // and Back does not return to payment screens.
-                FragmentManager.PopBackStack(null, 1);
+                FragmentManager.PopBackStack(null, FragmentManager.PopBackStackInclusive);
 
                 FragmentTransaction transaction = Activity.SupportFragmentManager.BeginTransaction();
                 transaction.Replace(Resource.Id.frame_layout, prompt);
@@ -94,7 +94,7 @@ namespace WELVONOR.Fragments
                 bundle.PutString("regno", regNo);
                 prompt.Arguments = bundle;
 
-                FragmentManager.PopBackStack(null, 1);
+                FragmentManager.PopBackStack(null, FragmentManager.PopBackStackInclusive);
 
                 FragmentTransaction transaction = Activity.SupportFragmentManager.BeginTransaction();
                 transaction.Replace(Resource.Id.frame_layout, prompt);
