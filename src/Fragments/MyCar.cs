@@ -68,7 +68,7 @@ using System.Threading.Tasks;
 
             // Only rows not marked Deleted are offered, and Distinct keeps one entry per
             // registration number even when several rows share it.
-            mycarlist = mycardata.Where(x => x.Email.ToUpper().ToString() == strEmail && x.Deleted == false).Select(s => s.CarRegNo).Distinct().ToList();
+            mycarlist = mycardata.Where(x => x.Email.ToUpper() == strEmail && x.Deleted == false).Select(s => s.CarRegNo).Distinct().ToList();
             selregno = new List<string>();
             if (Settings.LocaleLanguage == "en")
             {
@@ -95,7 +95,7 @@ using System.Threading.Tasks;
                         mycardata = db.Table<WELVONOR.Net.Models.MyCarList>().ToList();
 
 
-                        var filtermycardata = mycardata.Where(x => x.Email.ToUpper().ToString() == strEmail && x.CarRegNo == regNo && x.Deleted == false).ToList();
+                        var filtermycardata = mycardata.Where(x => x.Email.ToUpper() == strEmail && x.CarRegNo == regNo && x.Deleted == false).ToList();
                         adapters = new MyCarRecycleAdapter(this, filtermycardata);
                         mRecycleView.SetAdapter(adapters);
                     }
@@ -136,7 +136,7 @@ using System.Threading.Tasks;
 
                 // Same filter and prompt layout as in OnCreateView, so position p - 1 indexing
                 // still holds after the refresh.
-                mycarlist = mycardata.Where(x => x.Email.ToUpper().ToString() == strEmail && x.Deleted == false).Select(s => s.CarRegNo).Distinct().ToList();
+                mycarlist = mycardata.Where(x => x.Email.ToUpper() == strEmail && x.Deleted == false).Select(s => s.CarRegNo).Distinct().ToList();
                 selregno = new List<string>();
                 if (Settings.LocaleLanguage == "en")
                 {

@@ -154,17 +154,17 @@ namespace WELVONOR.Fragments
 
             if (mMyCarList[position].CustomerName != null)
             {
-                vh.ownerText.Text = mMyCarList[position].CustomerName.ToString();
+                vh.ownerText.Text = mMyCarList[position].CustomerName;
             }
 
             if (mMyCarList[position].CarBrand != null && mMyCarList[position].CarModel != null)
             {
-                vh.modelText.Text = mMyCarList[position].CarBrand.ToString() + " " + mMyCarList[position].CarModel.ToString();
+                vh.modelText.Text = mMyCarList[position].CarBrand + " " + mMyCarList[position].CarModel;
             }
 
             if (mMyCarList[position].Chassis != null)
             {
-                vh.chasisNoText.Text = mMyCarList[position].Chassis.ToString();
+                vh.chasisNoText.Text = mMyCarList[position].Chassis;
             }
 
             // The disclaimer appears only for this brand when no chassis number is stored, meaning
@@ -216,7 +216,7 @@ namespace WELVONOR.Fragments
 
             if (mMyCarList[position].LastSvcBranch != null)
             {
-                vh.serviceBranchText.Text = mMyCarList[position].LastSvcBranch.ToString();
+                vh.serviceBranchText.Text = mMyCarList[position].LastSvcBranch;
             }
 
             // Mileage is shown as given, with no unit or formatting.

@@ -83,7 +83,7 @@ namespace WELVONOR.Fragments
                 layout.FindViewById<TextView>(Resource.Id.resTInvoice).Text = string.Format("{0:N2}", Convert.ToDecimal(serviceHeader.TotalInvoice.ToString()));
                 if (serviceHeader.SAName != null)
                 {
-                    layout.FindViewById<TextView>(Resource.Id.resAdviser).Text = serviceHeader.SAName.ToString();
+                    layout.FindViewById<TextView>(Resource.Id.resAdviser).Text = serviceHeader.SAName;
                 }
 
                 //Clear a table
@@ -178,7 +178,7 @@ namespace WELVONOR.Fragments
                         }
                         catch (System.Exception ex)
                         {
-                            Console.WriteLine(ex.Message.ToString());
+                            Console.WriteLine(ex.Message);
                             progress2?.Hide();
                             Toast.MakeText(Activity, ex.Message, ToastLength.Long).Show();
                         }

@@ -51,12 +51,12 @@ namespace WELVONOR.Fragments
 			var tempMyCar = con.Table<MyCarList>().ToList();
 			// Matching is case-insensitive: both the stored email and the settings email are
 			// upper-cased before comparing.
-			var email = Settings.UserEmail.ToUpper().ToString();
+			var email = Settings.UserEmail.ToUpper();
 
 			// Distinct keeps one spinner entry per registration number even if the same car
 			// appears in several rows.
 			mycarlist = tempMyCar
-							.Where(x => x.Email.ToUpper().ToString() == email && x.Deleted == false)
+							.Where(x => x.Email.ToUpper() == email && x.Deleted == false)
 							.Select(s => s.CarRegNo)
 							.Distinct()
 							.ToList();
@@ -81,7 +81,7 @@ namespace WELVONOR.Fragments
 				{
 					string regNo = mycarlist[e.Position - 1].ToString();
 					var lstserv = tempService
-									.Where(x => x.Email.ToUpper().ToString() == email && x.RegNo == regNo && x.Deleted == false)
+									.Where(x => x.Email.ToUpper() == email && x.RegNo == regNo && x.Deleted == false)
 									.OrderByDescending(x => x.RORefDate)
 									.ToList();
 					// Rows sharing an order number collapse to the first one, which is the latest

@@ -46,7 +46,7 @@ namespace WELVONOR.Fragments
 
             // UserEmail is upper-cased so the comparison below ignores case; stored emails are
             // upper-cased the same way.
-            var email = Settings.UserEmail.ToUpper().ToString();
+            var email = Settings.UserEmail.ToUpper();
             var orderNo = Arguments.GetString("MyOrderId");
             var orderStatus = Arguments.GetString("MyOrderStatus");
 

@@ -39,7 +39,7 @@ namespace WELVONOR.Fragments
         {
             var db = new SQLiteConnection(dbPath);
 
-            var email = Settings.UserEmail.ToUpper().ToString();
+            var email = Settings.UserEmail.ToUpper();
             var orderNo = Arguments.GetString("MyOrderId");
             var orderStatus = Arguments.GetString("MyOrderStatus");
 
