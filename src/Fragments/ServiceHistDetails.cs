@@ -80,7 +80,7 @@ namespace WELVONOR.Fragments
                 layout.FindViewById<TextView>(Resource.Id.resWorkshop).Text = serviceHeader.OutletName;
                 layout.FindViewById<TextView>(Resource.Id.resCarplate).Text = serviceHeader.RegNo;
                 layout.FindViewById<TextView>(Resource.Id.resMileage).Text = serviceHeader.Mileage.ToString();
-                layout.FindViewById<TextView>(Resource.Id.resTInvoice).Text = string.Format("{0:N2}", Convert.ToDecimal(serviceHeader.TotalInvoice.ToString()));
+                layout.FindViewById<TextView>(Resource.Id.resTInvoice).Text = string.Format("{0:N2}", serviceHeader.TotalInvoice);
                 if (serviceHeader.SAName != null)
                 {
                     layout.FindViewById<TextView>(Resource.Id.resAdviser).Text = serviceHeader.SAName;

@@ -144,13 +144,13 @@ namespace WELVONOR.Fragments
                 // Balance is divided by 1048576 (2^20), giving GB if the backend reports KB; for
                 // example, 2097152 becomes 2.00GB.
                 decimal bal = Convert.ToDecimal(creditbalance.balance) / 1048576;
-                if (bal >= 1) { TopupBalance.Text = String.Format("{0:N2}",Convert.ToDecimal(bal.ToString())) + "GB"; }
+                if (bal >= 1) { TopupBalance.Text = String.Format("{0:N2}",bal) + "GB"; }
                 else
                 {                    
                     // Under 1 GB, the same quotient is scaled by 1000 and truncated; for example,
                     // 524288 gives 0.5 * 1000 = 500MB.
                     bal = Convert.ToDecimal(creditbalance.balance) /1048576 * 1000;
-                    TopupBalance.Text = Math.Truncate(Convert.ToDecimal(bal.ToString())).ToString() + "MB"; 
+                    TopupBalance.Text = Math.Truncate(bal).ToString() + "MB"; 
                 }
             }
             else
