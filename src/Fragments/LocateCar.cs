@@ -198,9 +198,7 @@ namespace WELVONOR.Fragments
                 if (position == null)
                     return;
 
-                var savedPosition = position;
-
-                var addresses = await locator.GetAddressesForPositionAsync(savedPosition, "YOUR_MAPS_API_KEY");
+                var addresses = await locator.GetAddressesForPositionAsync(position, "YOUR_MAPS_API_KEY");
                 // Each early return leaves all stored settings unchanged, so a failed address
                 // lookup also discards the new coordinates.
                 if (addresses == null)
@@ -212,14 +210,14 @@ namespace WELVONOR.Fragments
 
                 // Coordinates are stored as strings using the current culture, so the decimal
                 // separator depends on the locale set in OnCreate.
-                if (Net.Helpers.Settings.UserLatitude != savedPosition.Latitude.ToString())
+                if (Net.Helpers.Settings.UserLatitude != position.Latitude.ToString())
                 {
-                    Net.Helpers.Settings.UserLatitude = savedPosition.Latitude.ToString();
+                    Net.Helpers.Settings.UserLatitude = position.Latitude.ToString();
                 }
 
-                if (Net.Helpers.Settings.UserLongitude != savedPosition.Longitude.ToString())
+                if (Net.Helpers.Settings.UserLongitude != position.Longitude.ToString())
                 {
-                    Net.Helpers.Settings.UserLongitude = savedPosition.Longitude.ToString();
+                    Net.Helpers.Settings.UserLongitude = position.Longitude.ToString();
                 }
 
                 if (Net.Helpers.Settings.UserSubLocality != address.SubLocality)
