@@ -100,7 +100,7 @@ namespace WELVONOR.Fragments
                             // fields are left at their defaults.
                             CarLocation carloc = new CarLocation
                             {
-                                Id = int.Parse(item.Id.ToString())
+                                Id = item.Id
                             };
 
                             db.deleteLocationList(carloc);
