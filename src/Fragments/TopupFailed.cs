@@ -52,8 +52,8 @@ namespace WELVONOR.Fragments
 
             View view = inflater.Inflate(Resource.Layout.DonePaymentFailed, container, false);        
 
-            TextView orderid = view.FindViewById<TextView>(Resource.Id.critpayandsub);
-            orderid.Text = " Your payment for Internet Data Add-ons was " + orderStatus;
+            TextView paymentResult = view.FindViewById<TextView>(Resource.Id.critpayandsub);
+            paymentResult.Text = " Your payment for Internet Data Add-ons was " + orderStatus;
 
             // The order-history sync must finish before the local table is read, or a just-placed
             // order may not be found; Wait blocks the UI thread.

@@ -45,8 +45,8 @@ namespace WELVONOR.Fragments
 
             View view = inflater.Inflate(Resource.Layout.DoneThankyouTopup, container, false);
 
-            TextView orderid = view.FindViewById<TextView>(Resource.Id.critpayandsub);
-            orderid.Text = " Your payment for Internet Data Add-ons was " + orderStatus;
+            TextView paymentResult = view.FindViewById<TextView>(Resource.Id.critpayandsub);
+            paymentResult.Text = " Your payment for Internet Data Add-ons was " + orderStatus;
 
             // Sync first so the order just paid is present locally; this blocks the UI thread
             // until it finishes.
