@@ -65,13 +65,13 @@ namespace WELVONOR.Fragments
 
             if (orderHist == null) return view;
             var listMyCar = db.Table<MyCarList>().ToList();
-            MyCarList mycarlist = listMyCar.Where(x => x.Email.ToUpper() == email && x.RegNo == orderHist.RegNo.ToString() && x.Deleted == false).FirstOrDefault();
-            if (mycarlist == null) return view;
+            MyCarList car = listMyCar.Where(x => x.Email.ToUpper() == email && x.RegNo == orderHist.RegNo.ToString() && x.Deleted == false).FirstOrDefault();
+            if (car == null) return view;
 
                 string iccid = orderHist.IccId.ToString();
                 string regNo = orderHist.RegNo.ToString();
-                string chassis = mycarlist.Chassis.ToString();
-                 model = mycarlist.Model.ToString();
+                string chassis = car.Chassis.ToString();
+                 model = car.Model.ToString();
 
             ViewInternet = view.FindViewById<Button>(Resource.Id.viewInternet);
             ViewInternet.Click += delegate {
