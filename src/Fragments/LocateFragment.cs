@@ -33,10 +33,10 @@ namespace WELVONOR.Fragments
 
         public static LocateFragment NewInstance()
         {       
-            LocateFragment w = new LocateFragment();
-            w.Arguments = new Bundle();
+            LocateFragment fragment = new LocateFragment();
+            fragment.Arguments = new Bundle();
 
-            return w;
+            return fragment;
         }
 
         public override void OnCreate(Bundle savedInstanceState)
