@@ -87,14 +87,14 @@ namespace WELVONOR.Fragments
                 }
 
                 //Clear a table
-                var count2 = serviceInfo.ChildCount;
+                var childCount = serviceInfo.ChildCount;
 
-                if (count2 > 0)
+                if (childCount > 0)
                 {
                     // Children are removed from the last index down, so removals do not shift the
                     // positions still to be visited. Starting at ChildCount passes one
                     // out-of-range index, for which GetChildAt yields null.
-                    for (int i = count2; i >= 0; i--)
+                    for (int i = childCount; i >= 0; i--)
                     {
                         serviceInfo.RemoveView(serviceInfo.GetChildAt(i));
 
