@@ -16,7 +16,7 @@ using System.Threading.Tasks;
     {
         /// <summary>
         /// Lists the signed-in user's registered cars in a spinner and shows the details of the car
-        /// picked; adding a car resyncs the list and then opens TabFragment5.
+        /// picked; adding a car resyncs the list and then opens MyCarTab.
         /// </summary>
         public class MyCar : Fragment
     {
@@ -30,8 +30,8 @@ using System.Threading.Tasks;
         private MyCarRecycleAdapter adapters;
         private RecyclerView mRecycleView;
         private RecyclerView.LayoutManager mLayoutManager;
-        ArrayAdapter modelAdapter;
-        Spinner Model;
+        ArrayAdapter regNoAdapter;
+        Spinner regNoSpinner;
         private string dbPath = System.IO.Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal), "welvonor.db");
 
         public override void OnCreate(Bundle savedInstanceState)
@@ -53,8 +53,8 @@ using System.Threading.Tasks;
             {
                 base.OnCreateView(inflater, container, savedInstanceState);
                 View view = inflater.Inflate(0x7f0c00a1, null);
-                Model = view.FindViewById < Spinner >(Resource.Id.Model);
-                var Adddevice = view.FindViewById<ImageView>(Resource.Id.Add_device);
+                regNoSpinner = view.FindViewById < Spinner >(Resource.Id.Model);
+                var addCarButton = view.FindViewById<ImageView>(Resource.Id.Add_device);
                 mRecycleView = view.FindViewById<RecyclerView>(Resource.Id.CarList);
                 mLayoutManager = new LinearLayoutManager(Activity);
                 mRecycleView.SetLayoutManager(mLayoutManager);
@@ -68,7 +68,7 @@ using System.Threading.Tasks;
 
             // Only rows not marked Deleted are offered, and Distinct keeps one entry per
             // registration number even when several rows share it.
-            mycarlist = mycardata.Where(x => x.Email.ToUpper().ToString() == strEmail && x.Deleted == false).Select(s => s.CarRegNo).Distinct().ToList();
+            mycarlist = mycardata.Where(x => x.Email.ToUpper() == strEmail && x.Deleted == false).Select(s => s.CarRegNo).Distinct().ToList();
             selregno = new List<string>();
             if (Settings.LocaleLanguage == "en")
             {
@@ -80,11 +80,11 @@ using System.Threading.Tasks;
             }
             selregno.AddRange(mycarlist);
 
-            modelAdapter = new ArrayAdapter(Activity, Android.Resource.Layout.SimpleSpinnerDropDownItem, selregno);
+            regNoAdapter = new ArrayAdapter(Activity, Android.Resource.Layout.SimpleSpinnerDropDownItem, selregno);
 
-                Model.Adapter = modelAdapter;
+                regNoSpinner.Adapter = regNoAdapter;
 
-                Model.ItemSelected += delegate (object sender, AdapterView.ItemSelectedEventArgs e)
+                regNoSpinner.ItemSelected += delegate (object sender, AdapterView.ItemSelectedEventArgs e)
                 {
                     // Position 0 is the prompt, so choosing it leaves the current list unchanged.
                     if (e.Position > 0)
@@ -95,7 +95,7 @@ using System.Threading.Tasks;
                         mycardata = db.Table<WELVONOR.Net.Models.MyCarList>().ToList();
 
 
-                        var filtermycardata = mycardata.Where(x => x.Email.ToUpper().ToString() == strEmail && x.CarRegNo == regNo && x.Deleted == false).ToList();
+                        var filtermycardata = mycardata.Where(x => x.Email.ToUpper() == strEmail && x.CarRegNo == regNo && x.Deleted == false).ToList();
                         adapters = new MyCarRecycleAdapter(this, filtermycardata);
                         mRecycleView.SetAdapter(adapters);
                     }
@@ -103,7 +103,7 @@ using System.Threading.Tasks;
 
 
 
-        Adddevice.Click += delegate {
+        addCarButton.Click += delegate {
                     AddCarDialog ds = AddCarDialog.NewInstance();
                     ds.DialogClosed += AddCarDialog_DialogClosed;
                     ds.Show(this.FragmentManager, "dialog");
@@ -115,10 +115,10 @@ using System.Threading.Tasks;
         {
             // The dialog-closed handler runs on the UI thread; the sync is queued on the thread
             // pool so its blocking wait does not freeze the screen.
-            ThreadPool.QueueUserWorkItem(o => SlowMethod());
+            ThreadPool.QueueUserWorkItem(o => SyncAndReopenCarTab());
         }
 
-        private async Task SlowMethod()
+        private async Task SyncAndReopenCarTab()
         {
             // Wait blocks this pool thread until the car sync finishes, so the table read below
             // sees the synced rows.
@@ -136,7 +136,7 @@ using System.Threading.Tasks;
 
                 // Same filter and prompt layout as in OnCreateView, so position p - 1 indexing
                 // still holds after the refresh.
-                mycarlist = mycardata.Where(x => x.Email.ToUpper().ToString() == strEmail && x.Deleted == false).Select(s => s.CarRegNo).Distinct().ToList();
+                mycarlist = mycardata.Where(x => x.Email.ToUpper() == strEmail && x.Deleted == false).Select(s => s.CarRegNo).Distinct().ToList();
                 selregno = new List<string>();
                 if (Settings.LocaleLanguage == "en")
                 {
@@ -148,17 +148,17 @@ using System.Threading.Tasks;
                 }
                 selregno.AddRange(mycarlist);
 
-                modelAdapter = new ArrayAdapter(Activity, Android.Resource.Layout.SimpleSpinnerDropDownItem, selregno);
-                Model.Adapter = modelAdapter;
+                regNoAdapter = new ArrayAdapter(Activity, Android.Resource.Layout.SimpleSpinnerDropDownItem, selregno);
+                regNoSpinner.Adapter = regNoAdapter;
             });
 
             // This transaction is built off the UI thread and can run before the posted spinner
             // refresh above.
-            var tabFragment = new TabFragment5();
+            var tabFragment = new MyCarTab();
             var args = new Bundle();
             args.PutInt("tabId", 0);
             tabFragment.Arguments = args;
-            // The parent fragment's manager is used, so TabFragment5 replaces the container that
+            // The parent fragment's manager is used, so MyCarTab replaces the container that
             // hosts this fragment's parent.
             var trans = ParentFragment.FragmentManager.BeginTransaction();
             trans.Replace(Resource.Id.frame_layout, tabFragment);

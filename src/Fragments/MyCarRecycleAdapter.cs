@@ -23,6 +23,7 @@ using Newtonsoft.Json;
 using AlertDialog = AndroidX.AppCompat.App.AlertDialog;
 using Fragment = AndroidX.Fragment.App.Fragment;
 using FragmentTransaction = AndroidX.Fragment.App.FragmentTransaction;
+using FragmentManager = AndroidX.Fragment.App.FragmentManager;
 
 namespace WELVONOR.Fragments
 {
@@ -81,13 +82,13 @@ namespace WELVONOR.Fragments
     {
         public List<MyCarList> mMyCarList;
         private string dbPath = Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyDocuments), "welvonor.db");
-        Fragment _activity;
+        Fragment _fragment;
         string iccid = string.Empty;
 
-        public MyCarRecycleAdapter(Fragment activity, List<MyCarList> promoList)
+        public MyCarRecycleAdapter(Fragment fragment, List<MyCarList> carList)
         {
-            mMyCarList = promoList;
-            _activity = activity;
+            mMyCarList = carList;
+            _fragment = fragment;
         }
 
         public override int ItemCount
@@ -134,8 +135,8 @@ namespace WELVONOR.Fragments
                     vh.viewHistoryBtn.Visibility = ViewStates.Visible;
                 }
 
-                var serviceRecallCount = GetServiceRecall(mMyCarList[position].Chassis);
-                if(serviceRecallCount.Count > 0)
+                serviceRecall = GetServiceRecall(mMyCarList[position].Chassis);
+                if(serviceRecall.Count > 0)
                 {
                     vh.serviceRecallBtn.Visibility = ViewStates.Visible;
                 }
@@ -153,17 +154,17 @@ namespace WELVONOR.Fragments
 
             if (mMyCarList[position].CustomerName != null)
             {
-                vh.ownerText.Text = mMyCarList[position].CustomerName.ToString();
+                vh.ownerText.Text = mMyCarList[position].CustomerName;
             }
 
             if (mMyCarList[position].CarBrand != null && mMyCarList[position].CarModel != null)
             {
-                vh.modelText.Text = mMyCarList[position].CarBrand.ToString() + " " + mMyCarList[position].CarModel.ToString();
+                vh.modelText.Text = mMyCarList[position].CarBrand + " " + mMyCarList[position].CarModel;
             }
 
             if (mMyCarList[position].Chassis != null)
             {
-                vh.chasisNoText.Text = mMyCarList[position].Chassis.ToString();
+                vh.chasisNoText.Text = mMyCarList[position].Chassis;
             }
 
             // The disclaimer appears only for this brand when no chassis number is stored, meaning
@@ -173,7 +174,7 @@ namespace WELVONOR.Fragments
             {
                 var uri = Android.Net.Uri.Parse("tel:18005550100 ");
                 var intent = new Intent(Intent.ActionDial, uri);
-                _activity.StartActivity(intent);
+                _fragment.StartActivity(intent);
             };
 
             if (mMyCarList[position].CarBrand == "PROTON" && mMyCarList[position].Chassis == null)
@@ -215,7 +216,7 @@ namespace WELVONOR.Fragments
 
             if (mMyCarList[position].LastSvcBranch != null)
             {
-                vh.serviceBranchText.Text = mMyCarList[position].LastSvcBranch.ToString();
+                vh.serviceBranchText.Text = mMyCarList[position].LastSvcBranch;
             }
 
             // Mileage is shown as given, with no unit or formatting.
@@ -223,7 +224,7 @@ namespace WELVONOR.Fragments
 
             EventHandler delClick = (s, e) =>
             {
-                AlertDialog.Builder alertDialog = new AlertDialog.Builder(_activity.Context);
+                AlertDialog.Builder alertDialog = new AlertDialog.Builder(_fragment.Context);
                 alertDialog.SetTitle("Remove from save location");
                 alertDialog.SetMessage("Are you sure you want to remove item?");
                 alertDialog.SetPositiveButton("REMOVE", async (senderAlert, args) => {
@@ -232,7 +233,7 @@ namespace WELVONOR.Fragments
                     try
                     {
 
-                        progress = new ProgressDialog(_activity.Context);
+                        progress = new ProgressDialog(_fragment.Context);
                         progress.Indeterminate = true;
                         progress.SetProgressStyle(ProgressDialogStyle.Spinner);
                         progress.SetMessage("Loading... Please wait...");
@@ -261,18 +262,18 @@ namespace WELVONOR.Fragments
 
                         progress.Hide();
 
-                        Toast.MakeText(_activity.Context, statuscode, ToastLength.Long).Show();
+                        Toast.MakeText(_fragment.Context, statuscode, ToastLength.Long).Show();
 
                         // The whole back stack is discarded before the tab screen is replaced.
-                        _activity.ParentFragment.FragmentManager.PopBackStack(null, 1);
+                        _fragment.ParentFragment.FragmentManager.PopBackStack(null, FragmentManager.PopBackStackInclusive);
 
-                        TabFragment5 fragment = new TabFragment5();
+                        MyCarTab fragment = new MyCarTab();
                         Bundle bundle = new Bundle();
                         // Tab index 0 is passed so the rebuilt screen opens on its first tab.
                         bundle.PutInt("tabId", 0);
                         fragment.Arguments = bundle;
 
-                        FragmentTransaction fragmentTx = _activity.ParentFragment.FragmentManager.BeginTransaction();
+                        FragmentTransaction fragmentTx = _fragment.ParentFragment.FragmentManager.BeginTransaction();
                         fragmentTx.Replace(Resource.Id.frame_layout, fragment);
                         fragmentTx.Commit();
 
@@ -281,7 +282,7 @@ namespace WELVONOR.Fragments
                     {
                         Console.WriteLine(ex.Message);
                         progress?.Hide();
-                        Toast.MakeText(_activity.Context, ex.Message, ToastLength.Long).Show();
+                        Toast.MakeText(_fragment.Context, ex.Message, ToastLength.Long).Show();
                     }
 
 
@@ -308,7 +309,7 @@ namespace WELVONOR.Fragments
                 bundle.PutString("iccid", carIccid);
                 fragobj.Arguments = bundle;
 
-                FragmentTransaction fragmentTx = _activity.ParentFragment.FragmentManager.BeginTransaction();
+                FragmentTransaction fragmentTx = _fragment.ParentFragment.FragmentManager.BeginTransaction();
                 fragmentTx.Replace(Resource.Id.frame_layout, fragobj);
                 fragmentTx.AddToBackStack(null);
                 fragmentTx.Commit();
@@ -329,7 +330,7 @@ namespace WELVONOR.Fragments
                 bundle.PutParcelableArray("servicevoucher", serviceVoucher.ToArray());
                 fragobj.Arguments = bundle;
 
-                FragmentTransaction fragmentTx = _activity.ParentFragment.FragmentManager.BeginTransaction();
+                FragmentTransaction fragmentTx = _fragment.ParentFragment.FragmentManager.BeginTransaction();
                 fragmentTx.Replace(Resource.Id.frame_layout, fragobj);
                 fragmentTx.AddToBackStack(null);
                 fragmentTx.Commit();
@@ -345,7 +346,7 @@ namespace WELVONOR.Fragments
                 bundle.PutString("chassis", mMyCarList[position].Chassis.ToString());
                 fragobj.Arguments = bundle;
 
-                FragmentTransaction fragmentTx = _activity.ParentFragment.FragmentManager.BeginTransaction();
+                FragmentTransaction fragmentTx = _fragment.ParentFragment.FragmentManager.BeginTransaction();
                 fragmentTx.Replace(Resource.Id.frame_layout, fragobj);
                 fragmentTx.AddToBackStack(null);
                 fragmentTx.Commit();
@@ -359,7 +360,7 @@ namespace WELVONOR.Fragments
                 // that screen.
                 if(WELVONOR.Net.Helpers.Settings.LocaleLanguage == "en")
                 {
-                    AlertDialog.Builder alertDialog = new AlertDialog.Builder(_activity.Context);
+                    AlertDialog.Builder alertDialog = new AlertDialog.Builder(_fragment.Context);
                     alertDialog.SetTitle("Disclaimer");
                     alertDialog.SetMessage("Redeemable at Veltra authorized service outlet for amount stipulated and limited only to the service intervals as indicated.");
 
@@ -373,7 +374,7 @@ namespace WELVONOR.Fragments
                 }
                 else
                 {
-                    AlertDialog.Builder alertDialog = new AlertDialog.Builder(_activity.Context);
+                    AlertDialog.Builder alertDialog = new AlertDialog.Builder(_fragment.Context);
                     alertDialog.SetTitle("Pemberitahuan");
                     alertDialog.SetMessage("Boleh ditebus di pusat servis VELTRA yang diiktiraf mengikut jumlah ditetapkan dan terhad kepada servis berkala seperti yang dinyatakan sahaja.");
 
@@ -393,7 +394,7 @@ namespace WELVONOR.Fragments
                 bundle.PutString("chassis", mMyCarList[position].Chassis.ToString());
                 fragobj.Arguments = bundle;
 
-                FragmentTransaction fragmentTx = _activity.ParentFragment.FragmentManager.BeginTransaction();
+                FragmentTransaction fragmentTx = _fragment.ParentFragment.FragmentManager.BeginTransaction();
                 fragmentTx.Replace(Resource.Id.frame_layout, fragobj);
                 fragmentTx.AddToBackStack(null);
                 fragmentTx.Commit();

@@ -41,7 +41,7 @@ namespace WELVONOR.Fragments
             base.OnCreate(savedInstanceState);
 
             // Requires a "roNumber" argument. If no synced row matches, the screen redirects to
-            // TabFragment5 tab 1 instead.
+            // MyCarTab tab 1 instead.
             roNo = Arguments.GetString("roNumber");
         }
 
@@ -80,21 +80,21 @@ namespace WELVONOR.Fragments
                 layout.FindViewById<TextView>(Resource.Id.resWorkshop).Text = serviceHeader.OutletName;
                 layout.FindViewById<TextView>(Resource.Id.resCarplate).Text = serviceHeader.RegNo;
                 layout.FindViewById<TextView>(Resource.Id.resMileage).Text = serviceHeader.Mileage.ToString();
-                layout.FindViewById<TextView>(Resource.Id.resTInvoice).Text = string.Format("{0:N2}", Convert.ToDecimal(serviceHeader.TotalInvoice.ToString()));
+                layout.FindViewById<TextView>(Resource.Id.resTInvoice).Text = string.Format("{0:N2}", serviceHeader.TotalInvoice);
                 if (serviceHeader.SAName != null)
                 {
-                    layout.FindViewById<TextView>(Resource.Id.resAdviser).Text = serviceHeader.SAName.ToString();
+                    layout.FindViewById<TextView>(Resource.Id.resAdviser).Text = serviceHeader.SAName;
                 }
 
                 //Clear a table
-                var count2 = serviceInfo.ChildCount;
+                var childCount = serviceInfo.ChildCount;
 
-                if (count2 > 0)
+                if (childCount > 0)
                 {
                     // Children are removed from the last index down, so removals do not shift the
                     // positions still to be visited. Starting at ChildCount passes one
                     // out-of-range index, for which GetChildAt yields null.
-                    for (int i = count2; i >= 0; i--)
+                    for (int i = childCount; i >= 0; i--)
                     {
                         serviceInfo.RemoveView(serviceInfo.GetChildAt(i));
 
@@ -178,7 +178,7 @@ namespace WELVONOR.Fragments
                         }
                         catch (System.Exception ex)
                         {
-                            Console.WriteLine(ex.Message.ToString());
+                            Console.WriteLine(ex.Message);
                             progress2?.Hide();
                             Toast.MakeText(Activity, ex.Message, ToastLength.Long).Show();
                         }
@@ -221,7 +221,7 @@ namespace WELVONOR.Fragments
             }
             else
             {
-                TabFragment5 fh = new TabFragment5();
+                MyCarTab fh = new MyCarTab();
                 Bundle bundle = new Bundle();
                 bundle.PutInt("tabId", 1);
                 fh.Arguments = bundle;

@@ -24,7 +24,7 @@ namespace WELVONOR.Fragments
     {
 		public static ServiceHistFragment NewInstance() => new ServiceHistFragment { Arguments = new Bundle() };
 		private ListView listService;
-		private Spinner Model;
+		private Spinner regNoSpinner;
         private ProgressBar progress;
 
         List<MyServiceList> serviceList;
@@ -42,7 +42,7 @@ namespace WELVONOR.Fragments
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
 		{
 			var view = inflater.Inflate(Resource.Layout.fragment_service_list, container, false);
-			Model = view.FindViewById<Spinner>(Resource.Id.pnlModel);
+			regNoSpinner = view.FindViewById<Spinner>(Resource.Id.pnlModel);
 			listService = view.FindViewById<ListView>(Resource.Id.listService);
             var imgAddJob = view.FindViewById<ImageView>(Resource.Id.imgAddJob);
 
@@ -51,12 +51,12 @@ namespace WELVONOR.Fragments
 			var tempMyCar = con.Table<MyCarList>().ToList();
 			// Matching is case-insensitive: both the stored email and the settings email are
 			// upper-cased before comparing.
-			var email = Settings.UserEmail.ToUpper().ToString();
+			var email = Settings.UserEmail.ToUpper();
 
 			// Distinct keeps one spinner entry per registration number even if the same car
 			// appears in several rows.
 			mycarlist = tempMyCar
-							.Where(x => x.Email.ToUpper().ToString() == email && x.Deleted == false)
+							.Where(x => x.Email.ToUpper() == email && x.Deleted == false)
 							.Select(s => s.CarRegNo)
 							.Distinct()
 							.ToList();
@@ -72,16 +72,16 @@ namespace WELVONOR.Fragments
 			}
 			myList.AddRange(mycarlist);
 			var adapter = new ArrayAdapter(Activity, Android.Resource.Layout.SimpleSpinnerDropDownItem, myList);
-			Model.Adapter = adapter;
+			regNoSpinner.Adapter = adapter;
 
-			Model.ItemSelected += (sender, e) =>
+			regNoSpinner.ItemSelected += (sender, e) =>
 			{
 				// Choosing the prompt row leaves the current list unchanged.
 				if (e.Position > 0)
 				{
 					string regNo = mycarlist[e.Position - 1].ToString();
 					var lstserv = tempService
-									.Where(x => x.Email.ToUpper().ToString() == email && x.RegNo == regNo && x.Deleted == false)
+									.Where(x => x.Email.ToUpper() == email && x.RegNo == regNo && x.Deleted == false)
 									.OrderByDescending(x => x.RORefDate)
 									.ToList();
 					// Rows sharing an order number collapse to the first one, which is the latest
@@ -126,23 +126,23 @@ namespace WELVONOR.Fragments
 		void AddServiceDialog_DialogClosed(object sender, EventArgs e)
 		{
 			// Runs on a pool thread so the sync wait does not block the UI thread.
-			System.Threading.ThreadPool.QueueUserWorkItem(o => SlowMethod());
+			System.Threading.ThreadPool.QueueUserWorkItem(o => SyncAndReopenHistoryTab());
 		}
 
-		private async Task SlowMethod()
+		private async Task SyncAndReopenHistoryTab()
         {
 			var aTask = Task.Run(async () => { await Net.Services.SoldaTixDataManager.DefaultManager.MyCarSyncAsync(); });
 			// Blocks this pool thread until the sync finishes, so the reload below reads fresh
 			// data.
 			aTask.Wait();
 
-			var pagerAdapter = new TabFragment5();
+			var tabFragment = new MyCarTab();
 			var bundle = new Bundle();
-			// Tab index 1 is "Service History" in TabFragment5, so the owner returns to this list.
+			// Tab index 1 is "Service History" in MyCarTab, so the owner returns to this list.
 			bundle.PutInt("tabId", 1);
-			pagerAdapter.Arguments = bundle;
+			tabFragment.Arguments = bundle;
 			var trans = ParentFragment.FragmentManager.BeginTransaction();
-			trans.Replace(Resource.Id.frame_layout, pagerAdapter);
+			trans.Replace(Resource.Id.frame_layout, tabFragment);
 			trans.AddToBackStack(null);
 			trans.Commit();
 		}
@@ -151,11 +151,11 @@ namespace WELVONOR.Fragments
 		{
 			// The index matches serviceList because the adapter keeps the same descending
 			// RORefDate order.
-			var selectedCar = serviceList.ElementAt(e.Position);
+			var selectedOrder = serviceList.ElementAt(e.Position);
 
 			var detailsFragment = new ServiceHistDetails();
 			var bundle = new Bundle();
-			bundle.PutString("roNumber", selectedCar.RONumber);
+			bundle.PutString("roNumber", selectedOrder.RONumber);
 			detailsFragment.Arguments = bundle;
 			var trans = Activity.SupportFragmentManager.BeginTransaction();
             trans.Replace(Resource.Id.frame_layout, detailsFragment);
@@ -173,18 +173,18 @@ namespace WELVONOR.Fragments
 	{
 		private Android.App.Activity activity;
 
-		private List<MyServiceList> lstPart;
+		private List<MyServiceList> orders;
 
-		public HistListViewAdapter(Android.App.Activity activity, List<MyServiceList> lstPart2)
+		public HistListViewAdapter(Android.App.Activity activity, List<MyServiceList> serviceList)
 		{
 			this.activity = activity;
 			// Sorts a copy, so the caller's list is left unchanged.
-			this.lstPart = lstPart2.OrderByDescending(x => x.RORefDate).ToList();
+			this.orders = serviceList.OrderByDescending(x => x.RORefDate).ToList();
 		}
 
-		public override MyServiceList this[int position] {  get { return lstPart[position]; } }
+		public override MyServiceList this[int position] {  get { return orders[position]; } }
 
-		public override int Count { get { return lstPart.Count; } }
+		public override int Count { get { return orders.Count; } }
 
 		public override long GetItemId(int position)
 		{
@@ -205,9 +205,9 @@ namespace WELVONOR.Fragments
 				var tvAddress = view.FindViewById<TextView>(Resource.Id.tvAddress);
 				var tvTask = view.FindViewById<TextView>(Resource.Id.tvTask);
 
-				tvUpdate.Text = lstPart[position].RODate;
-				tvAddress.Text = lstPart[position].OutletName;
-				tvTask.Text = lstPart[position].RONumber;				
+				tvUpdate.Text = orders[position].RODate;
+				tvAddress.Text = orders[position].OutletName;
+				tvTask.Text = orders[position].RONumber;				
 			}
 			else
 			{
@@ -215,9 +215,9 @@ namespace WELVONOR.Fragments
 				var tvAddress = view.FindViewById<TextView>(Resource.Id.tvAddress);
 				var tvTask = view.FindViewById<TextView>(Resource.Id.tvTask);
 
-				tvUpdate.Text = lstPart[position].RODate;
-				tvAddress.Text = lstPart[position].OutletName;
-				tvTask.Text = lstPart[position].RONumber;
+				tvUpdate.Text = orders[position].RODate;
+				tvAddress.Text = orders[position].OutletName;
+				tvTask.Text = orders[position].RONumber;
 			}
 				
 			return view;

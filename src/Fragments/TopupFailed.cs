@@ -46,14 +46,14 @@ namespace WELVONOR.Fragments
 
             // UserEmail is upper-cased so the comparison below ignores case; stored emails are
             // upper-cased the same way.
-            var email = Settings.UserEmail.ToUpper().ToString();
+            var email = Settings.UserEmail.ToUpper();
             var orderNo = Arguments.GetString("MyOrderId");
             var orderStatus = Arguments.GetString("MyOrderStatus");
 
             View view = inflater.Inflate(Resource.Layout.DonePaymentFailed, container, false);        
 
-            TextView orderid = view.FindViewById<TextView>(Resource.Id.critpayandsub);
-            orderid.Text = " Your payment for Internet Data Add-ons was " + orderStatus;
+            TextView paymentResult = view.FindViewById<TextView>(Resource.Id.critpayandsub);
+            paymentResult.Text = " Your payment for Internet Data Add-ons was " + orderStatus;
 
             // The order-history sync must finish before the local table is read, or a just-placed
             // order may not be found; Wait blocks the UI thread.
@@ -65,13 +65,13 @@ namespace WELVONOR.Fragments
 
             if (orderHist == null) return view;
             var listMyCar = db.Table<MyCarList>().ToList();
-            MyCarList mycarlist = listMyCar.Where(x => x.Email.ToUpper() == email && x.RegNo == orderHist.RegNo.ToString() && x.Deleted == false).FirstOrDefault();
-            if (mycarlist == null) return view;
+            MyCarList car = listMyCar.Where(x => x.Email.ToUpper() == email && x.RegNo == orderHist.RegNo.ToString() && x.Deleted == false).FirstOrDefault();
+            if (car == null) return view;
 
                 string iccid = orderHist.IccId.ToString();
                 string regNo = orderHist.RegNo.ToString();
-                string chassis = mycarlist.Chassis.ToString();
-                 model = mycarlist.Model.ToString();
+                string chassis = car.Chassis.ToString();
+                 model = car.Model.ToString();
 
             ViewInternet = view.FindViewById<Button>(Resource.Id.viewInternet);
             ViewInternet.Click += delegate {
@@ -85,7 +85,7 @@ namespace WELVONOR.Fragments
                 prompt.Arguments = bundle;
 
                 // The whole back stack is popped before replacing the container.
-                FragmentManager.PopBackStack(null, 1);
+                FragmentManager.PopBackStack(null, FragmentManager.PopBackStackInclusive);
 
                 // Not added to the back stack, so Back from the next screen does not come back to
                 // this result screen.
@@ -104,7 +104,7 @@ namespace WELVONOR.Fragments
                 bundle.PutString("regno", regNo);
                 prompt.Arguments = bundle;
 
-                FragmentManager.PopBackStack(null, 1);
+                FragmentManager.PopBackStack(null, FragmentManager.PopBackStackInclusive);
 
                 FragmentTransaction transaction = Activity.SupportFragmentManager.BeginTransaction();
                 transaction.Replace(Resource.Id.frame_layout, prompt);

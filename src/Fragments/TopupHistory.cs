@@ -146,18 +146,18 @@ namespace WELVONOR.Fragments
                 default: { _paystat = "Not Received"; break; };
             }
 
-            TextView datenum = view.FindViewById<TextView>(Resource.Id.dateNum);
-            datenum.Text = item.OrderNo.ToString();
-            TextView servicestatus = view.FindViewById<TextView>(Resource.Id.topupStatus);
-            servicestatus.Text = _stat;
+            TextView orderNo = view.FindViewById<TextView>(Resource.Id.dateNum);
+            orderNo.Text = item.OrderNo.ToString();
+            TextView topupStatus = view.FindViewById<TextView>(Resource.Id.topupStatus);
+            topupStatus.Text = _stat;
             TextView paystatus = view.FindViewById<TextView>(Resource.Id.paymentStatus);
             paystatus.Text = _paystat;
             TextView desc = view.FindViewById<TextView>(Resource.Id.orderDesc);
             desc.Text = item.Description.ToString();
             TextView amt = view.FindViewById<TextView>(Resource.Id.orderAmt);
             amt.Text = item.Amount.ToString();
-            TextView t = view.FindViewById<TextView>(Resource.Id.orderDate);
-            t.Text = item.OrderDate.ToString();
+            TextView orderDate = view.FindViewById<TextView>(Resource.Id.orderDate);
+            orderDate.Text = item.OrderDate.ToString();
 
             return view;
         }

@@ -107,23 +107,23 @@ namespace WELVONOR.Fragments
             chassis = Arguments.GetString("chassis");
             iccid = Arguments.GetString("iccid");
 
-            ImageView bikeimg = view.FindViewById<ImageView>(Resource.Id.topupbikeimg);
+            ImageView carImage = view.FindViewById<ImageView>(Resource.Id.topupbikeimg);
             // Picks the vehicle image by chassis code substring, checked in this order; a chassis
             // matching none keeps the layout's default image.
             if (chassis.Contains("BT3"))
-                bikeimg.SetImageResource(Resource.Drawable.x70pro_170x100);
+                carImage.SetImageResource(Resource.Drawable.x70pro_170x100);
             else if (chassis.Contains("BH6L"))
-                bikeimg.SetImageResource(Resource.Drawable.X70r_170x100);
+                carImage.SetImageResource(Resource.Drawable.X70r_170x100);
             else if (chassis.Contains("BH6S"))
-                bikeimg.SetImageResource(Resource.Drawable.X50_170x100);
+                carImage.SetImageResource(Resource.Drawable.X50_170x100);
             else if (chassis.Contains("L6T"))
-                bikeimg.SetImageResource(Resource.Drawable.S70_170x100);
+                carImage.SetImageResource(Resource.Drawable.S70_170x100);
             else if (chassis.Contains("PL17"))
-                bikeimg.SetImageResource(Resource.Drawable.S70_170x100);
+                carImage.SetImageResource(Resource.Drawable.S70_170x100);
             else if (chassis.Contains("FZ6"))
-                bikeimg.SetImageResource(Resource.Drawable.FR5_170x100);
+                carImage.SetImageResource(Resource.Drawable.FR5_170x100);
             else if (chassis.Contains("PL1DG"))
-                bikeimg.SetImageResource(Resource.Drawable.S50_170x100);
+                carImage.SetImageResource(Resource.Drawable.S50_170x100);
 
             TopupModel = view.FindViewById<TextView>(Resource.Id.topupmodel);
             TopupModel.Text = Arguments.GetString("model");
@@ -144,13 +144,13 @@ namespace WELVONOR.Fragments
                 // Balance is divided by 1048576 (2^20), giving GB if the backend reports KB; for
                 // example, 2097152 becomes 2.00GB.
                 decimal bal = Convert.ToDecimal(creditbalance.balance) / 1048576;
-                if (bal >= 1) { TopupBalance.Text = String.Format("{0:N2}",Convert.ToDecimal(bal.ToString())) + "GB"; }
+                if (bal >= 1) { TopupBalance.Text = String.Format("{0:N2}",bal) + "GB"; }
                 else
                 {                    
                     // Under 1 GB, the same quotient is scaled by 1000 and truncated; for example,
                     // 524288 gives 0.5 * 1000 = 500MB.
                     bal = Convert.ToDecimal(creditbalance.balance) /1048576 * 1000;
-                    TopupBalance.Text = Math.Truncate(Convert.ToDecimal(bal.ToString())).ToString() + "MB"; 
+                    TopupBalance.Text = Math.Truncate(bal).ToString() + "MB"; 
                 }
             }
             else
@@ -168,10 +168,10 @@ namespace WELVONOR.Fragments
                 alertDialog.SetTitle("Oppss..Something is wrong");
                 // Clicking OK only disposes the builder; the neutral button closes the dialog
                 // itself.
-                alertDialog.SetNeutralButton("OK", (EventHandler<DialogClickEventArgs>)((sender, e) =>
+                alertDialog.SetNeutralButton("OK", (sender, e) =>
                    alertDialog.Dispose()
 
-                ));
+                );
                 alertDialog.Create().Show();
             }
             

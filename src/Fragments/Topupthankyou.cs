@@ -39,14 +39,14 @@ namespace WELVONOR.Fragments
         {
             var db = new SQLiteConnection(dbPath);
 
-            var email = Settings.UserEmail.ToUpper().ToString();
+            var email = Settings.UserEmail.ToUpper();
             var orderNo = Arguments.GetString("MyOrderId");
             var orderStatus = Arguments.GetString("MyOrderStatus");
 
             View view = inflater.Inflate(Resource.Layout.DoneThankyouTopup, container, false);
 
-            TextView orderid = view.FindViewById<TextView>(Resource.Id.critpayandsub);
-            orderid.Text = " Your payment for Internet Data Add-ons was " + orderStatus;
+            TextView paymentResult = view.FindViewById<TextView>(Resource.Id.critpayandsub);
+            paymentResult.Text = " Your payment for Internet Data Add-ons was " + orderStatus;
 
             // Sync first so the order just paid is present locally; this blocks the UI thread
             // until it finishes.
@@ -58,13 +58,13 @@ namespace WELVONOR.Fragments
 
             if (orderHist == null) return view;
             var listMyCar = db.Table<MyCarList>().ToList();
-            MyCarList mycarlist = listMyCar.Where(x => x.Email.ToUpper() == email && x.RegNo == orderHist.RegNo.ToString() && x.Deleted == false).FirstOrDefault();
-            if (mycarlist == null) return view;
+            MyCarList car = listMyCar.Where(x => x.Email.ToUpper() == email && x.RegNo == orderHist.RegNo.ToString() && x.Deleted == false).FirstOrDefault();
+            if (car == null) return view;
 
             string iccid = orderHist.IccId.ToString();
             string regNo = orderHist.RegNo.ToString();
-            string chassis = mycarlist.Chassis.ToString();
-            model = mycarlist.Model.ToString();
+            string chassis = car.Chassis.ToString();
+            model = car.Model.ToString();
 
             ViewInternet = view.FindViewById<Button>(Resource.Id.viewInternet);
             ViewInternet.Click += delegate {
@@ -79,7 +79,7 @@ namespace WELVONOR.Fragments
 
                 // Empties the back stack so the next screen becomes the root
                 // and Back does not return to payment screens.
-                FragmentManager.PopBackStack(null, 1);
+                FragmentManager.PopBackStack(null, FragmentManager.PopBackStackInclusive);
 
                 FragmentTransaction transaction = Activity.SupportFragmentManager.BeginTransaction();
                 transaction.Replace(Resource.Id.frame_layout, prompt);
@@ -94,7 +94,7 @@ namespace WELVONOR.Fragments
                 bundle.PutString("regno", regNo);
                 prompt.Arguments = bundle;
 
-                FragmentManager.PopBackStack(null, 1);
+                FragmentManager.PopBackStack(null, FragmentManager.PopBackStackInclusive);
 
                 FragmentTransaction transaction = Activity.SupportFragmentManager.BeginTransaction();
                 transaction.Replace(Resource.Id.frame_layout, prompt);
