@@ -227,7 +227,7 @@ namespace WELVONOR.Fragments
 
                 // Pops every back stack entry so the back button cannot return to the submitted
                 // form or the help screen.
-                FragmentManager.PopBackStack(null, 1);
+                FragmentManager.PopBackStack(null, FragmentManager.PopBackStackInclusive);
 
                 AndroidX.Fragment.App.FragmentTransaction transaction = FragmentManager.BeginTransaction();
                 HomeMain fragmentOne = new HomeMain();

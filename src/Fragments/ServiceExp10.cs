@@ -159,7 +159,7 @@ namespace WELVONOR.Fragments
 
                     // The whole back stack is popped before HomeMain replaces the content. That way
                     // Back cannot return into the feedback flow.
-                    FragmentManager.PopBackStack(null, 1);
+                    FragmentManager.PopBackStack(null, FragmentManager.PopBackStackInclusive);
 
                     FragmentTransaction transaction = FragmentManager.BeginTransaction();
                     HomeMain frag = new HomeMain();

@@ -437,7 +437,7 @@ namespace WELVONOR.Fragments
         /// </summary>
         public void OnBackPressed()
         {
-            Activity.SupportFragmentManager.PopBackStack(null, 1);
+            Activity.SupportFragmentManager.PopBackStack(null, FragmentManager.PopBackStackInclusive);
 
             FragmentTransaction trans = Activity.SupportFragmentManager.BeginTransaction();
             var frag1 = new HomeMain();
