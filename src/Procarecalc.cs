@@ -50,7 +50,7 @@ namespace WELVONOR
 			var view = inflater.Inflate(Resource.Layout.proCare_view_calc, container, false);
 			var next = view.FindViewById<Button>(Resource.Id.btnProceed);
 
-			var viewPager = ((Activity)Activity).FindViewById<AndroidX.ViewPager.Widget.ViewPager>(Resource.Id.viewpager);
+			var viewPager = Activity.FindViewById<AndroidX.ViewPager.Widget.ViewPager>(Resource.Id.viewpager);
 
 			procareInfo = view.FindViewById<TableLayout>(Resource.Id.procareInfo);
 
@@ -138,13 +138,13 @@ namespace WELVONOR
 			var intervalAdapter = new ArrayAdapter(Activity, Android.Resource.Layout.SimpleSpinnerItem, selIntervals);
 
 			var spinnerModel = view.FindViewById<Spinner>(Resource.Id.spinnerModel);
-            spinnerModel.Adapter = (ISpinnerAdapter)modelAdapter;
+            spinnerModel.Adapter = modelAdapter;
 
 			var spinnerVariant = view.FindViewById<Spinner>(Resource.Id.spinnerVariant);
-            spinnerVariant.Adapter = (ISpinnerAdapter)variantAdapter;
+            spinnerVariant.Adapter = variantAdapter;
 
 			var spinnerInterval = view.FindViewById<Spinner>(Resource.Id.spinnerInterval);
-            spinnerInterval.Adapter = (ISpinnerAdapter)intervalAdapter;
+            spinnerInterval.Adapter = intervalAdapter;
 
 			// Android raises ItemSelected for position 0 when an adapter is set, so all three
 			// handlers also run once on their prompt rows.
@@ -201,9 +201,9 @@ namespace WELVONOR
 
 				intervalAdapter = new ArrayAdapter(Activity, Android.Resource.Layout.SimpleSpinnerItem, selIntervals);
 
-				spinnerVariant.Adapter = (ISpinnerAdapter)variantAdapter;
+				spinnerVariant.Adapter = variantAdapter;
 
-				spinnerInterval.Adapter = (ISpinnerAdapter)intervalAdapter;
+				spinnerInterval.Adapter = intervalAdapter;
             };
 
 			spinnerVariant.ItemSelected += delegate (object sender, AdapterView.ItemSelectedEventArgs e)
@@ -235,7 +235,7 @@ namespace WELVONOR
 
 				intervalAdapter = new ArrayAdapter(Activity, Android.Resource.Layout.SimpleSpinnerItem, selIntervals);
 
-				spinnerInterval.Adapter = (ISpinnerAdapter)intervalAdapter;
+				spinnerInterval.Adapter = intervalAdapter;
             };
 
 			return view;

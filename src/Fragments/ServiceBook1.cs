@@ -111,7 +111,7 @@ servicePackage = packages.Select(s => s.PkgName).Distinct().ToList();
  
 var PackageAdapter = new ArrayAdapter(this.Activity, global::Android.Resource.Layout.SimpleSpinnerItem, servicePackage);
 
-Spinner spinnerState = (Spinner)view.FindViewById<Spinner>(Resource.Id.stateSpinner);
+Spinner spinnerState = view.FindViewById<Spinner>(Resource.Id.stateSpinner);
 spinnerState.Adapter = stateAdapter;
 
 Spinner spinnerCity = view.FindViewById<Spinner>(Resource.Id.citySpinner);
