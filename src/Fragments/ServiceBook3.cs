@@ -236,12 +236,7 @@ namespace WELVONOR.Fragments
             next3.PutSerializable("Appointment", svcForm);
             s.Arguments = next3;
 
-            var txt2 = carnoTxt.Text;
-            var txt3 = nameTxt.Text;
-            var txt4 = emailTxt.Text;
-            var txt7 = phoneTxt.Text;
-
-            if (string.IsNullOrEmpty(txt2))
+            if (string.IsNullOrEmpty(carnoTxt.Text))
             {
                 // Any locale other than "en" gets the Malay message.
                 if (WELVONOR.Net.Helpers.Settings.LocaleLanguage == "en")
@@ -251,7 +246,7 @@ namespace WELVONOR.Fragments
                 nxt2.Enabled = true;
                 return;
             }
-            else if (string.IsNullOrEmpty(txt3))
+            else if (string.IsNullOrEmpty(nameTxt.Text))
             {
                 if (WELVONOR.Net.Helpers.Settings.LocaleLanguage == "en")
                     Toast.MakeText(Activity, "Please enter full name", ToastLength.Short).Show();
@@ -260,7 +255,7 @@ namespace WELVONOR.Fragments
                 nxt2.Enabled = true;
                 return;
             }
-            else if (string.IsNullOrEmpty(txt4))
+            else if (string.IsNullOrEmpty(emailTxt.Text))
             {
                 if (WELVONOR.Net.Helpers.Settings.LocaleLanguage == "en")
                     Toast.MakeText(Activity, "Please enter email", ToastLength.Short).Show();
@@ -269,7 +264,7 @@ namespace WELVONOR.Fragments
                 nxt2.Enabled = true;
                 return;
             }
-            else if (string.IsNullOrEmpty(txt7))
+            else if (string.IsNullOrEmpty(phoneTxt.Text))
             {
                 if (WELVONOR.Net.Helpers.Settings.LocaleLanguage == "en")
                     Toast.MakeText(Activity, "Please enter phone number", ToastLength.Short).Show();

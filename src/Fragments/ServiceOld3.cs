@@ -374,15 +374,8 @@ namespace WELVONOR.Fragments
 
             frag4.Arguments = args;
 
-            var carnoTxtity = carnoTxt.Text;
-            var mileageTxtity = mileageTxt.Text;
-
-            var nameTxtity = nameTxt.Text;
-            var emailTxtity = emailTxt.Text;
-            var phoneTxtity = phoneTxt.Text;
-
             // Checks run in on-screen order, and only the first empty field is reported.
-            if (string.IsNullOrEmpty(carnoTxtity))
+            if (string.IsNullOrEmpty(carnoTxt.Text))
             {
                 if (Settings.LocaleLanguage == "en")
                 {
@@ -396,7 +389,7 @@ namespace WELVONOR.Fragments
                 return;
             }
 
-            if (string.IsNullOrEmpty(mileageTxtity))
+            if (string.IsNullOrEmpty(mileageTxt.Text))
             {
                 if (Settings.LocaleLanguage == "en")
                 {
@@ -410,7 +403,7 @@ namespace WELVONOR.Fragments
                 return;
             }
 
-            if (string.IsNullOrEmpty(nameTxtity))
+            if (string.IsNullOrEmpty(nameTxt.Text))
             {
                 if (Settings.LocaleLanguage == "en")
                 {
@@ -424,7 +417,7 @@ namespace WELVONOR.Fragments
                 return;
             }
 
-            if (string.IsNullOrEmpty(emailTxtity))
+            if (string.IsNullOrEmpty(emailTxt.Text))
             {
                 if (Settings.LocaleLanguage == "en")
                 {
@@ -438,7 +431,7 @@ namespace WELVONOR.Fragments
                 return;
             }
 
-            if (string.IsNullOrEmpty(phoneTxtity))
+            if (string.IsNullOrEmpty(phoneTxt.Text))
             {
                 if (Settings.LocaleLanguage == "en")
                 {
