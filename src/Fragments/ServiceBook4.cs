@@ -42,7 +42,6 @@ namespace WELVONOR.Fragments
             base.OnCreate(savedInstanceState);
             // Create your fragment here
             svcForm = this.Arguments.GetSerializable("Appointment") as ServiceAppointment;
-            string sd = Arguments.GetString("ServiceDate");
         }
         /// <summary>
         /// Returns a ServiceBook3 rather than this type, with an empty bundle, so the "Appointment"

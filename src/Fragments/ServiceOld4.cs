@@ -36,7 +36,6 @@ namespace WELVONOR.Fragments
             // supplies an empty Bundle, so a caller has to add it before the fragment is created
             // or svcForm becomes null and OnCreateView throws.
             svcForm = (ServiceBooking)Arguments.GetSerializable("Appointment");
-            string sd = Arguments.GetString("ServiceDate");
         }
 
         public static ServiceOld4 NewInstance()
@@ -131,11 +130,9 @@ namespace WELVONOR.Fragments
             }
             else
             {
-                var current2 = Connectivity.NetworkAccess;
-
                 // Only full internet access lets the post go ahead; a captive portal or local-only
                 // network counts as offline.
-                if (current2 != NetworkAccess.Internet)
+                if (Connectivity.NetworkAccess != NetworkAccess.Internet)
                 {
                     if (Settings.LocaleLanguage == "en")
                     {
