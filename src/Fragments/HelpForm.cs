@@ -53,15 +53,15 @@ namespace WELVONOR.Fragments
             // string.
             if (Settings.UserPhone.Length > 0)
             {
-                txtPhone.Text = Settings.UserPhone.ToString();
+                txtPhone.Text = Settings.UserPhone;
             }
             if (Settings.UserEmail.Length > 0)
             {
-                txtEmail.Text = Settings.UserEmail.ToString();
+                txtEmail.Text = Settings.UserEmail;
             }
             if (Settings.UserName.Length > 0)
             {
-                txtName.Text = Settings.UserName.ToString();
+                txtName.Text = Settings.UserName;
             }
 
             checkbox = view.FindViewById<CheckBox>(Resource.Id.checkBoxTerms);
@@ -216,7 +216,7 @@ namespace WELVONOR.Fragments
                 string getresult;
                 try
                 {
-                    getresult = await PostGFAsync(txtName.Text.ToString(), txtPhone.Text.ToString(),txtEmail.Text.ToString(),txtRegNo.Text.ToString(),"",txtComment.Text.ToString());
+                    getresult = await PostGFAsync(txtName.Text, txtPhone.Text,txtEmail.Text,txtRegNo.Text,"",txtComment.Text);
                 }
                 catch (Exception)
                 {

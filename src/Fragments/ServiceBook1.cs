@@ -175,9 +175,9 @@ bundle.PutString("Outlet", outlet);
 bundle.PutString("ServiceDate", serviceDate);
 bundle.PutString("ServicePackage", sPackage);
 
-bundle.PutString("Complaint1", Complaint1Txt.Text.ToString());
-bundle.PutString("Complaint2", Complaint2Txt.Text.ToString());
-bundle.PutString("Complaint3", Complaint3Txt.Text.ToString());
+bundle.PutString("Complaint1", Complaint1Txt.Text);
+bundle.PutString("Complaint2", Complaint2Txt.Text);
+bundle.PutString("Complaint3", Complaint3Txt.Text);
 
 svcForm.Outletcode = outlet;
 svcForm.BookingDate = Convert.ToDateTime(serviceDate);
