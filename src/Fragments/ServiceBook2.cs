@@ -84,7 +84,7 @@ namespace WELVONOR.Fragments
         async Task SlowMethod(string selectedDate,
             string serviceLength, string selectedOutlet)
         {
-            await PostLoginAsync(selectedDate, serviceLength, selectedOutlet);
+            await GetSlotAsync(selectedDate, serviceLength, selectedOutlet);
 
             Activity.RunOnUiThread(() =>
             {
@@ -100,7 +100,7 @@ namespace WELVONOR.Fragments
 
 
 
-        async Task PostLoginAsync(string selectedDate,
+        async Task GetSlotAsync(string selectedDate,
            string serviceLength, string selectedOutlet)
         {
             try
