@@ -71,7 +71,7 @@ namespace WELVONOR.Fragments
             listSlot = view.FindViewById<ListView>(Resource.Id.SlotList);
             itemSlot = new List<ServiceSlot>();
 
-            ThreadPool.QueueUserWorkItem(o => SlowMethod(sdate, stime.ToString(), outlet));
+            ThreadPool.QueueUserWorkItem(o => LoadSlotsAsync(sdate, stime.ToString(), outlet));
 
 
             return view;
@@ -81,7 +81,7 @@ namespace WELVONOR.Fragments
 
 
 
-        async Task SlowMethod(string selectedDate,
+        async Task LoadSlotsAsync(string selectedDate,
             string serviceLength, string selectedOutlet)
         {
             await GetSlotAsync(selectedDate, serviceLength, selectedOutlet);

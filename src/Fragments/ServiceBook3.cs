@@ -120,12 +120,12 @@ namespace WELVONOR.Fragments
 
             // The slot request starts once the views exist and runs on a pool thread so the
             // network call does not block. The list is filled later through RunOnUiThread.
-            ThreadPool.QueueUserWorkItem(o => SlowMethod(sdate, stime.ToString(), outlet));
+            ThreadPool.QueueUserWorkItem(o => LoadSlotsAsync(sdate, stime.ToString(), outlet));
 
             return view;
         }
 
-        private async Task SlowMethod(string selectedDate, string serviceLength, string selectedOutlet)
+        private async Task LoadSlotsAsync(string selectedDate, string serviceLength, string selectedOutlet)
         {
             await GetSlotAsync(selectedDate, serviceLength, selectedOutlet);
             // The UI can only be touched on the main thread, and Activity is null if the fragment
@@ -328,7 +328,7 @@ namespace WELVONOR.Fragments
                     }
 
                     // A failed status leaves result empty, and deserializing an empty string
-                    // returns null. Any exception also leaves itemSlot unchanged. SlowMethod
+                    // returns null. Any exception also leaves itemSlot unchanged. LoadSlotsAsync
                     // treats null or an empty list as "no slot".
                     itemSlot = JsonConvert.DeserializeObject<List<ServiceSlot>>(result);
 
