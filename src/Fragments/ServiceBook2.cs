@@ -125,14 +125,14 @@ namespace WELVONOR.Fragments
 
                     HttpResponseMessage response = await client.SendAsync(request);
 
-                    string venuesjsonstring = "";
+                    string json = "";
 
                     if (response.IsSuccessStatusCode)
                     {
-                        venuesjsonstring = await response.Content.ReadAsStringAsync();
+                        json = await response.Content.ReadAsStringAsync();
                     }
 
-                    itemSlot = JsonConvert.DeserializeObject<List<ServiceSlot>>(venuesjsonstring);
+                    itemSlot = JsonConvert.DeserializeObject<List<ServiceSlot>>(json);
                 }
             }
             catch (Exception ex)
