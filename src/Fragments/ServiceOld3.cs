@@ -97,13 +97,13 @@ namespace WELVONOR.Fragments
                 // DatePicker limits are milliseconds since the Unix epoch. Bookings open 4 days
                 // from now and close 90 days from now, so a tap today allows roughly days +4 to
                 // +90.
-                var days1 = DateTime.UtcNow.AddDays(4) - epoch;
+                var days4 = DateTime.UtcNow.AddDays(4) - epoch;
                 var days90 = DateTime.UtcNow.AddDays(90) - epoch;
                 DatePickerDialog dialog = new DatePickerDialog(Activity, this, year, month, day)
                 {
                     DatePicker =
                     {
-                        MinDate = (long) days1.TotalMilliseconds,
+                        MinDate = (long) days4.TotalMilliseconds,
 
                         MaxDate = (long) days90.TotalMilliseconds
                     }
