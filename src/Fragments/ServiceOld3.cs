@@ -190,36 +190,36 @@ namespace WELVONOR.Fragments
 
             // Becomes the number of rows for this outlet code that are open on the chosen weekday.
             // Zero means the outlet is closed that day.
-            var salesCount = 1;
+            var openCount = 1;
             String _dayOfWeek = "";
             switch (selectdt.DayOfWeek)
             {
                 case DayOfWeek.Sunday:
-                    salesCount = outletInfo.Where(o => o.OpenSun == "Y").Count();
+                    openCount = outletInfo.Where(o => o.OpenSun == "Y").Count();
                     _dayOfWeek = "Sunday";
                     break;
                 case DayOfWeek.Monday:
-                    salesCount = outletInfo.Where(o => o.OpenMon == "Y").Count();
+                    openCount = outletInfo.Where(o => o.OpenMon == "Y").Count();
                     _dayOfWeek = "Monday";
                     break;
                 case DayOfWeek.Tuesday:
-                    salesCount = outletInfo.Where(o => o.OpenTue == "Y").Count();
+                    openCount = outletInfo.Where(o => o.OpenTue == "Y").Count();
                     _dayOfWeek = "Tuesday";
                     break;
                 case DayOfWeek.Wednesday:
-                    salesCount = outletInfo.Where(o => o.OpenWed == "Y").Count();
+                    openCount = outletInfo.Where(o => o.OpenWed == "Y").Count();
                     _dayOfWeek = "Wednesday";
                     break;
                 case DayOfWeek.Thursday:
-                    salesCount = outletInfo.Where(o => o.OpenThu == "Y").Count();
+                    openCount = outletInfo.Where(o => o.OpenThu == "Y").Count();
                     _dayOfWeek = "Thursday";
                     break;
                 case DayOfWeek.Friday:
-                    salesCount = outletInfo.Where(o => o.OpenFri == "Y").Count();
+                    openCount = outletInfo.Where(o => o.OpenFri == "Y").Count();
                     _dayOfWeek = "Friday";
                     break;
                 case DayOfWeek.Saturday:
-                    salesCount = outletInfo.Where(o => o.OpenSat == "Y").Count();
+                    openCount = outletInfo.Where(o => o.OpenSat == "Y").Count();
                     _dayOfWeek = "Saturday";
                     break;
             }
@@ -282,7 +282,7 @@ namespace WELVONOR.Fragments
             {
                 // Only here is the date rejected for the weekday. Returning leaves the date field
                 // and mCurrentDate unchanged, so an earlier valid date stays selected.
-                if (salesCount == 0)
+                if (openCount == 0)
                 {
                     var view1 = LayoutInflater.Inflate(Resource.Layout.custom_alert_dialog_error, null);
                     view1.FindViewById<ImageView>(Resource.Id.icon).SetImageResource(Resource.Drawable.sleep_icon);
