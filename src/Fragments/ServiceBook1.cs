@@ -23,7 +23,7 @@ string dbPath = System.IO.Path.Combine(System.Environment.GetFolderPath(System.E
 string state = string.Empty;
 string city = string.Empty;
 string outlet = string.Empty;
-private List<Outlet> tempOutletCode;
+private List<Outlet> filteredOutlets;
 private List<ServicePackage> packages;
 
 List < string> outletState;
@@ -89,7 +89,7 @@ var model = db.Table<Outlet>();
 
 var tempOutlet = model.Where(s => s.OutletType.Contains("Service") && s.State != null && s.City != null).OrderBy(x => x.State).ThenBy(x => x.City).ThenBy(x => x.OutletName).ToList();
 
-tempOutletCode = tempOutlet;
+filteredOutlets = tempOutlet;
 
 
 outletState = tempOutlet.Select(s => s.State).Distinct().ToList();
@@ -129,7 +129,7 @@ spinnerService.ItemSelected += spinnerService_ItemSelected;
 spinnerState.ItemSelected += (sender, e) =>
  {
 state = outletState[e.Position].ToString();
-tempOutletCode = tempOutlet.Where(x => x.State == state).ToList();
+filteredOutlets = tempOutlet.Where(x => x.State == state).ToList();
 outletCity = tempOutlet.Where(x=>x.State == state).Select(s => s.City).Distinct().ToList();
 
 cityAdapter = new ArrayAdapter(this.Activity, global::Android.Resource.Layout.SimpleSpinnerItem, outletCity);
@@ -145,7 +145,7 @@ spinnerCity.ItemSelected += (sender, e) =>
  {
  city = outletCity[e.Position].ToString();
 
-tempOutletCode = tempOutlet.Where(x => x.State == state && x.City == city).ToList();
+filteredOutlets = tempOutlet.Where(x => x.State == state && x.City == city).ToList();
 outletName = tempOutlet.Where(x => x.State == state && x.City == city).Select(s => s.OutletName).Distinct().ToList();
 outletAdapter = new ArrayAdapter(this.Activity, global::Android.Resource.Layout.SimpleSpinnerItem, outletName);
 spinnerOutlet.Adapter = outletAdapter;
@@ -156,7 +156,7 @@ return view;
 
 private void spinnerOutlet_ItemSelected(object sender, AdapterView.ItemSelectedEventArgs e)
  {
-outlet = tempOutletCode[e.Position].OutletCode.ToString();
+outlet = filteredOutlets[e.Position].OutletCode.ToString();
  }
 
 private void spinnerService_ItemSelected(object sender, AdapterView.ItemSelectedEventArgs e)

@@ -36,7 +36,7 @@ namespace WELVONOR.Fragments
         string city = string.Empty;
         string outlet = string.Empty;
         string sPackage = string.Empty;
-        List<WELVONOR.Net.Models.Outlet> tempOutletCode;
+        List<WELVONOR.Net.Models.Outlet> filteredOutlets;
         List<WELVONOR.Net.Models.ServicePackage> packages;
         List<string> outletState;
         List<string> outletCity;
@@ -98,7 +98,7 @@ namespace WELVONOR.Fragments
             // handler reassigns it. After that, the state and city handlers filter the reloaded
             // list.
             var tempOutlet = new List<WELVONOR.Net.Models.Outlet>();
-            this.tempOutletCode = tempOutlet;
+            this.filteredOutlets = tempOutlet;
             outletState = tempOutlet.Select(s => s.State).Distinct().ToList();
 
             var selState = new List<string>();
@@ -186,7 +186,7 @@ namespace WELVONOR.Fragments
 
                 // Narrowed by state only. The outlet handler reads OutletCode from this list by
                 // the spinner position.
-                this.tempOutletCode = tempOutlet.Where(x => x.State == state).ToList();
+                this.filteredOutlets = tempOutlet.Where(x => x.State == state).ToList();
 
                 this.outletCity = tempOutlet.Where(x => x.State == state).Select(s => s.City).Distinct().ToList();
                 selCity = new List<string>();
@@ -230,7 +230,7 @@ namespace WELVONOR.Fragments
 
                 // Narrowed further to state and city. It replaces the state-only list that the
                 // outlet lookup used before.
-                this.tempOutletCode = tempOutlet.Where(s => s.State == state && s.City == city).ToList();
+                this.filteredOutlets = tempOutlet.Where(s => s.State == state && s.City == city).ToList();
 
                 this.outletName = tempOutlet.Where(s => s.State == state && s.City == city).Select(s => s.OutletName).Distinct().ToList();
                 selOutlet = new List<string>();
@@ -320,14 +320,14 @@ namespace WELVONOR.Fragments
 
         /// <summary>
         /// Position 0 is the prompt and leaves the outlet unchanged. Any other position looks the
-        /// shown name up in tempOutletCode, the outlets of the chosen state and city.
+        /// shown name up in filteredOutlets, the outlets of the chosen state and city.
         /// </summary>
         private void spinnerOutlet_ItemSelected(object sender, AdapterView.ItemSelectedEventArgs e)
         {
             if (e.Position > 0)
             {
                 // The outlet is stored as its OutletCode, not the name shown in the spinner.
-                outlet = this.tempOutletCode.First(o => o.OutletName == outletName[e.Position - 1]).OutletCode.ToString();
+                outlet = this.filteredOutlets.First(o => o.OutletName == outletName[e.Position - 1]).OutletCode.ToString();
             }
         }
 
