@@ -85,9 +85,9 @@ datePicker.Show();
 };
 
 SQLiteConnection db = new SQLiteConnection(dbPath, true);
-var model = db.Table<Outlet>();
+var outlets = db.Table<Outlet>();
 
-var tempOutlet = model.Where(s => s.OutletType.Contains("Service") && s.State != null && s.City != null).OrderBy(x => x.State).ThenBy(x => x.City).ThenBy(x => x.OutletName).ToList();
+var tempOutlet = outlets.Where(s => s.OutletType.Contains("Service") && s.State != null && s.City != null).OrderBy(x => x.State).ThenBy(x => x.City).ThenBy(x => x.OutletName).ToList();
 
 filteredOutlets = tempOutlet;
 
