@@ -32,7 +32,7 @@ List < string> outletName;
 
 List <string> servicePackage;
  
-string sPackage = string.Empty;
+string packageHours = string.Empty;
 Button nxt;
 
 EditText ServiceDateTxt;
@@ -161,7 +161,7 @@ outlet = filteredOutlets[e.Position].OutletCode.ToString();
 
 private void spinnerService_ItemSelected(object sender, AdapterView.ItemSelectedEventArgs e)
  {
-sPackage = packages[e.Position].Hours.ToString();
+packageHours = packages[e.Position].Hours.ToString();
  }
 
 private void Nxt_Click(object sender, EventArgs e)
@@ -173,7 +173,7 @@ var bundle = new Bundle();
 
 bundle.PutString("Outlet", outlet);
 bundle.PutString("ServiceDate", serviceDate);
-bundle.PutString("ServicePackage", sPackage);
+bundle.PutString("ServicePackage", packageHours);
 
 bundle.PutString("Complaint1", Complaint1Txt.Text);
 bundle.PutString("Complaint2", Complaint2Txt.Text);
@@ -181,7 +181,7 @@ bundle.PutString("Complaint3", Complaint3Txt.Text);
 
 svcForm.Outletcode = outlet;
 svcForm.BookingDate = Convert.ToDateTime(serviceDate);
-svcForm.ServicePackageCode = sPackage;
+svcForm.ServicePackageCode = packageHours;
 bundle.PutSerializable("Appointment", svcForm);
 
 frag3.Arguments = bundle;

@@ -23,7 +23,7 @@ namespace WELVONOR.Fragments
         ProgressBar progress;
         List<Helpers.ServiceSlot> itemSlot;
         ServiceSlotListAdapter adapters;
-        string spackage, outlet, sdate, 
+        string packageHours, outlet, sdate, 
                complaint1, complaint2, complaint3;
 
         public static ServiceBook2 NewInstance()
@@ -43,14 +43,14 @@ namespace WELVONOR.Fragments
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
         {
             sdate = Arguments.GetString("ServiceDate");
-            spackage = Arguments.GetString("ServicePackage");
+            packageHours = Arguments.GetString("ServicePackage");
             outlet = Arguments.GetString("Outlet");
 
             complaint1 = Arguments.GetString("Complaint1");
             complaint2 = Arguments.GetString("Complaint2");
             complaint3 = Arguments.GetString("Complaint3");
 
-            double stime = Convert.ToDouble(spackage);
+            double stime = Convert.ToDouble(packageHours);
 
             if (complaint1.Length > 1)
             {
@@ -159,7 +159,7 @@ namespace WELVONOR.Fragments
             b.PutString("STo", item.to);
             b.PutString("Outlet", outlet);
             b.PutString("ServiceDate", sdate);
-            b.PutString("ServicePackage", spackage);
+            b.PutString("ServicePackage", packageHours);
 
             b.PutString("Complaint1", complaint1);
             b.PutString("Complaint2", complaint2);

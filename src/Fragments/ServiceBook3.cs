@@ -45,7 +45,7 @@ namespace WELVONOR.Fragments
         List<ServiceSlot> itemSlot;
         ServiceSlotListAdapter adapters;
         private ServiceAppointment svcForm = new ServiceAppointment();
-        string spackage;
+        string packageHours;
         string outlet;
         string sdate;
         string complaint1;
@@ -66,7 +66,7 @@ namespace WELVONOR.Fragments
         {
             base.OnCreate(savedInstanceState);
             sdate = Arguments.GetString("ServiceDate");
-            spackage = Arguments.GetString("ServicePackage");
+            packageHours = Arguments.GetString("ServicePackage");
             outlet = Arguments.GetString("Outlet");
             complaint1 = Arguments.GetString("Complaint1");
             complaint2 = Arguments.GetString("Complaint2");
@@ -76,7 +76,7 @@ namespace WELVONOR.Fragments
             // Service length in hours comes from the package. Each complaint longer than one
             // character adds half an hour. For example, a package of 2 with two complaints gives
             // 3.
-            stime = Convert.ToDouble(spackage);
+            stime = Convert.ToDouble(packageHours);
 
             if (complaint1.Length > 1)
                 stime = (stime + 0.5);
@@ -211,7 +211,7 @@ namespace WELVONOR.Fragments
             next3.PutString("STo", sTo);
             next3.PutString("Outlet", outlet);
             next3.PutString("ServiceDate", sdate);
-            next3.PutString("ServicePackage", spackage);
+            next3.PutString("ServicePackage", packageHours);
             next3.PutString("Complaint1", complaint1);
             next3.PutString("Complaint2", complaint2);
             next3.PutString("Complaint3", complaint3);
