@@ -180,19 +180,19 @@ namespace WELVONOR.Fragments
             // Because start times are de-duplicated, the spinner position does not map to
             // itemSlot. The first slot with the chosen start time is used, meaning the earliest
             // bay in sorted order.
-            ServiceSlot y = itemSlot.FirstOrDefault(x => x.from == selectedFrom) ?? itemSlot.ElementAt(e.Position);
+            ServiceSlot chosen = itemSlot.FirstOrDefault(x => x.from == selectedFrom) ?? itemSlot.ElementAt(e.Position);
             Bundle slot = new Bundle();
 
             // Times are expected as HH:mm:ss. If parsing fails, the value is DateTime.MinValue,
             // whose TimeOfDay is zero.
-            DateTime.TryParseExact(y.from, "HH:mm:ss", CultureInfo.InvariantCulture, DateTimeStyles.None, out var startDateTime);
+            DateTime.TryParseExact(chosen.from, "HH:mm:ss", CultureInfo.InvariantCulture, DateTimeStyles.None, out var startDateTime);
             TimeSpan timeStart = startDateTime.TimeOfDay;
 
-            DateTime.TryParseExact(y.to, "HH:mm:ss", CultureInfo.InvariantCulture, DateTimeStyles.None, out var endDateTime);
+            DateTime.TryParseExact(chosen.to, "HH:mm:ss", CultureInfo.InvariantCulture, DateTimeStyles.None, out var endDateTime);
             TimeSpan timeEnd = endDateTime.TimeOfDay;
 
-            svcForm.BayNumber = y.bayNumber;
-            svcForm.SAUserID = y.sa;
+            svcForm.BayNumber = chosen.bayNumber;
+            svcForm.SAUserID = chosen.sa;
             svcForm.BookingStartTime = timeStart;
             svcForm.BookingEndTime = timeEnd;
         }
