@@ -161,8 +161,8 @@ namespace WELVONOR.Fragments
                     // Slots are sorted by start time. Several bays can share a start time, so the
                     // spinner shows each time only once.
                     itemSlot = list.OrderBy(x => x.from).ToList();
-                    List<string> items1 = itemSlot.Select(s => s.from).Distinct().ToList();
-                    var adapters = new ArrayAdapter(Activity, Android.Resource.Layout.SimpleListItemSingleChoice, items1);
+                    List<string> startTimes = itemSlot.Select(s => s.from).Distinct().ToList();
+                    var adapters = new ArrayAdapter(Activity, Android.Resource.Layout.SimpleListItemSingleChoice, startTimes);
                     listSlot.Adapter = adapters;
                     // Spinner fires ItemSelected for the first item when the adapter is set, so a
                     // default slot is written into svcForm without user action.
