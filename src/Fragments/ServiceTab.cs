@@ -43,17 +43,17 @@ namespace WELVONOR.Fragments
 		{
 			public string[] titles = { "Service Appointment", "PROCARE Calculator" };
 
-			private List<Fragment> fgls = new List<Fragment>();
+			private List<Fragment> pages = new List<Fragment>();
 			public MyFragmentPagerAdapter(FragmentManager fm, Context _context) : base(fm)
 			{
 				// Pages are created once, when the adapter is built, and handed back on each
 				// GetItem call.
-				fgls.Add(ServiceFrameFragment.NewInstance());
-				fgls.Add(Procarecalc.NewInstance());
+				pages.Add(ServiceFrameFragment.NewInstance());
+				pages.Add(Procarecalc.NewInstance());
 			}
 			public override Fragment GetItem(int position)
 			{
-				return fgls[position];
+				return pages[position];
 			}
 
 			public override ICharSequence GetPageTitleFormatted(int position)
@@ -65,7 +65,7 @@ namespace WELVONOR.Fragments
 			{
 				get
 				{
-					// The page count comes from titles, so fgls must hold at least as many
+					// The page count comes from titles, so pages must hold at least as many
 					// entries.
 					return titles.Length;
 				}
