@@ -115,12 +115,12 @@ namespace WELVONOR
 			// example, "X / 40000 Y" sorts by 40000. Every Intervals value must have a '/'
 			// followed by a number, or Convert.ToInt32 or the [1] index throws while the view is
 			// being created.
-			var intList = tempProcare.Select(s => new { Intervals = s.Intervals }).Distinct().ToList()
+			var sortedIntervals = tempProcare.Select(s => new { Intervals = s.Intervals }).Distinct().ToList()
 				.OrderBy(s => Convert.ToInt32(s.Intervals.Split('/')[1].TrimStart().Split(' ')[0].TrimStart().TrimEnd()));
 
 			// The second Distinct removes nothing, because the anonymous type already compared
 			// Intervals values. It only turns the sorted projection back into strings.
-			procareIntervals = intList.Select(s => s.Intervals).Distinct().ToList<string>();
+			procareIntervals = sortedIntervals.Select(s => s.Intervals).Distinct().ToList<string>();
 
 			List<string> selIntervals = new List<string>();
 
@@ -181,10 +181,10 @@ namespace WELVONOR
 				// Each model gets its own interval list, so a model change replaces both child
 				// spinners. Setting the new adapters makes Android raise their ItemSelected events
 				// again at position 0.
-				var intList = tempProcare.Where(s => s.Model == model).Select(s => new { Intervals = s.Intervals }).Distinct().ToList()
+				var sortedIntervals = tempProcare.Where(s => s.Model == model).Select(s => new { Intervals = s.Intervals }).Distinct().ToList()
 				.OrderBy(s => Convert.ToInt32(s.Intervals.Split('/')[1].TrimStart().Split(' ')[0].TrimStart().TrimEnd()));
 
-				procareIntervals = intList.Select(s => s.Intervals).Distinct().ToList<string>();
+				procareIntervals = sortedIntervals.Select(s => s.Intervals).Distinct().ToList<string>();
 
 				selIntervals = new List<string>();
 
@@ -215,10 +215,10 @@ namespace WELVONOR
 					variant = procareVariant[e.Position-1].ToString();
                 }
 
-				var intList = tempProcare.Where(s => s.Model == model && s.Variant == variant).Select(s => new { Intervals = s.Intervals }).Distinct().ToList()
+				var sortedIntervals = tempProcare.Where(s => s.Model == model && s.Variant == variant).Select(s => new { Intervals = s.Intervals }).Distinct().ToList()
 					.OrderBy(s => Convert.ToInt32(s.Intervals.Split('/')[1].TrimStart().Split(' ')[0].TrimStart().TrimEnd()));
 
-				procareIntervals = intList.Select(s => s.Intervals).Distinct().ToList<string>();
+				procareIntervals = sortedIntervals.Select(s => s.Intervals).Distinct().ToList<string>();
 
 				selIntervals = new List<string>();
 
