@@ -57,7 +57,7 @@ namespace WELVONOR.Helpers
         public decimal RODuration { get; set; }
         public string OwnerEmail { get; set; }
         /// <summary>
-        /// Kept under its original name. Its meaning is not established here.
+        /// Its meaning is not established here; the app neither sets nor reads it.
         /// </summary>
         public string N7 { get; set; }
         public string LostIndicator { get; set; }
