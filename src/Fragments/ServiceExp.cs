@@ -99,7 +99,7 @@ namespace WELVONOR.Fragments
                     else
                     {
                         //Check RO NO
-                        if (await GetRONumber(roNo.Text) == "No")
+                        if (await CheckRONumber(roNo.Text) == "No")
                         {
                             Toast.MakeText(Activity, "Sorry! RO Number has been used.", ToastLength.Short).Show();
                         }
@@ -128,7 +128,7 @@ namespace WELVONOR.Fragments
         /// Posts {"SId": rono} and returns the response's "errors" field as text. The request is
         /// awaited, so the UI thread is not blocked while it runs.
         /// </summary>
-        protected async Task<string> GetRONumber(string rono)
+        protected async Task<string> CheckRONumber(string rono)
         {
             try
             {
