@@ -290,9 +290,8 @@ namespace WELVONOR
                 textView1.LayoutParameters = new TableRow.LayoutParams(ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.MatchParent, 0.75f);
 
                 var textView2 = new TextView(Activity);
-                // Goes through a string so that any numeric TotalCost type becomes a decimal. N2
-                // uses the current culture, so 1234.5 shows as "1,234.50" under en-US.
-                textView2.Text = String.Format("{0:N2}", Convert.ToDecimal(procareList[i].TotalCost.ToString()));
+                // N2 uses the current culture, so 1234.5 shows as "1,234.50" under en-US.
+                textView2.Text = String.Format("{0:N2}", procareList[i].TotalCost);
                 textView2.Gravity = GravityFlags.Right;
                 textView2.LayoutParameters = new TableRow.LayoutParams(ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.MatchParent, 0.25f);
 
