@@ -50,7 +50,7 @@ namespace WELVONOR
 			var view = inflater.Inflate(Resource.Layout.proCare_view_calc, container, false);
 			var next = view.FindViewById<Button>(Resource.Id.btnProceed);
 
-			var viewPager = ((Activity)Activity).FindViewById<AndroidX.ViewPager.Widget.ViewPager>(Resource.Id.viewpager);
+			var viewPager = Activity.FindViewById<AndroidX.ViewPager.Widget.ViewPager>(Resource.Id.viewpager);
 
 			procareInfo = view.FindViewById<TableLayout>(Resource.Id.procareInfo);
 
@@ -115,12 +115,12 @@ namespace WELVONOR
 			// example, "X / 40000 Y" sorts by 40000. Every Intervals value must have a '/'
 			// followed by a number, or Convert.ToInt32 or the [1] index throws while the view is
 			// being created.
-			var intList = tempProcare.Select(s => new { Intervals = s.Intervals }).Distinct().ToList()
+			var sortedIntervals = tempProcare.Select(s => new { Intervals = s.Intervals }).Distinct().ToList()
 				.OrderBy(s => Convert.ToInt32(s.Intervals.Split('/')[1].TrimStart().Split(' ')[0].TrimStart().TrimEnd()));
 
 			// The second Distinct removes nothing, because the anonymous type already compared
 			// Intervals values. It only turns the sorted projection back into strings.
-			procareIntervals = intList.Select(s => s.Intervals).Distinct().ToList<string>();
+			procareIntervals = sortedIntervals.Select(s => s.Intervals).Distinct().ToList<string>();
 
 			List<string> selIntervals = new List<string>();
 
@@ -138,13 +138,13 @@ namespace WELVONOR
 			var intervalAdapter = new ArrayAdapter(Activity, Android.Resource.Layout.SimpleSpinnerItem, selIntervals);
 
 			var spinnerModel = view.FindViewById<Spinner>(Resource.Id.spinnerModel);
-            spinnerModel.Adapter = (ISpinnerAdapter)modelAdapter;
+            spinnerModel.Adapter = modelAdapter;
 
 			var spinnerVariant = view.FindViewById<Spinner>(Resource.Id.spinnerVariant);
-            spinnerVariant.Adapter = (ISpinnerAdapter)variantAdapter;
+            spinnerVariant.Adapter = variantAdapter;
 
 			var spinnerInterval = view.FindViewById<Spinner>(Resource.Id.spinnerInterval);
-            spinnerInterval.Adapter = (ISpinnerAdapter)intervalAdapter;
+            spinnerInterval.Adapter = intervalAdapter;
 
 			// Android raises ItemSelected for position 0 when an adapter is set, so all three
 			// handlers also run once on their prompt rows.
@@ -181,10 +181,10 @@ namespace WELVONOR
 				// Each model gets its own interval list, so a model change replaces both child
 				// spinners. Setting the new adapters makes Android raise their ItemSelected events
 				// again at position 0.
-				var intList = tempProcare.Where(s => s.Model == model).Select(s => new { Intervals = s.Intervals }).Distinct().ToList()
+				var sortedIntervals = tempProcare.Where(s => s.Model == model).Select(s => new { Intervals = s.Intervals }).Distinct().ToList()
 				.OrderBy(s => Convert.ToInt32(s.Intervals.Split('/')[1].TrimStart().Split(' ')[0].TrimStart().TrimEnd()));
 
-				procareIntervals = intList.Select(s => s.Intervals).Distinct().ToList<string>();
+				procareIntervals = sortedIntervals.Select(s => s.Intervals).Distinct().ToList<string>();
 
 				selIntervals = new List<string>();
 
@@ -201,9 +201,9 @@ namespace WELVONOR
 
 				intervalAdapter = new ArrayAdapter(Activity, Android.Resource.Layout.SimpleSpinnerItem, selIntervals);
 
-				spinnerVariant.Adapter = (ISpinnerAdapter)variantAdapter;
+				spinnerVariant.Adapter = variantAdapter;
 
-				spinnerInterval.Adapter = (ISpinnerAdapter)intervalAdapter;
+				spinnerInterval.Adapter = intervalAdapter;
             };
 
 			spinnerVariant.ItemSelected += delegate (object sender, AdapterView.ItemSelectedEventArgs e)
@@ -215,10 +215,10 @@ namespace WELVONOR
 					variant = procareVariant[e.Position-1].ToString();
                 }
 
-				var intList = tempProcare.Where(s => s.Model == model && s.Variant == variant).Select(s => new { Intervals = s.Intervals }).Distinct().ToList()
+				var sortedIntervals = tempProcare.Where(s => s.Model == model && s.Variant == variant).Select(s => new { Intervals = s.Intervals }).Distinct().ToList()
 					.OrderBy(s => Convert.ToInt32(s.Intervals.Split('/')[1].TrimStart().Split(' ')[0].TrimStart().TrimEnd()));
 
-				procareIntervals = intList.Select(s => s.Intervals).Distinct().ToList<string>();
+				procareIntervals = sortedIntervals.Select(s => s.Intervals).Distinct().ToList<string>();
 
 				selIntervals = new List<string>();
 
@@ -235,7 +235,7 @@ namespace WELVONOR
 
 				intervalAdapter = new ArrayAdapter(Activity, Android.Resource.Layout.SimpleSpinnerItem, selIntervals);
 
-				spinnerInterval.Adapter = (ISpinnerAdapter)intervalAdapter;
+				spinnerInterval.Adapter = intervalAdapter;
             };
 
 			return view;
@@ -290,9 +290,8 @@ namespace WELVONOR
                 textView1.LayoutParameters = new TableRow.LayoutParams(ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.MatchParent, 0.75f);
 
                 var textView2 = new TextView(Activity);
-                // Goes through a string so that any numeric TotalCost type becomes a decimal. N2
-                // uses the current culture, so 1234.5 shows as "1,234.50" under en-US.
-                textView2.Text = String.Format("{0:N2}", Convert.ToDecimal(procareList[i].TotalCost.ToString()));
+                // N2 uses the current culture, so 1234.5 shows as "1,234.50" under en-US.
+                textView2.Text = String.Format("{0:N2}", procareList[i].TotalCost);
                 textView2.Gravity = GravityFlags.Right;
                 textView2.LayoutParameters = new TableRow.LayoutParams(ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.MatchParent, 0.25f);
 

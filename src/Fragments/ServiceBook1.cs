@@ -23,7 +23,7 @@ string dbPath = System.IO.Path.Combine(System.Environment.GetFolderPath(System.E
 string state = string.Empty;
 string city = string.Empty;
 string outlet = string.Empty;
-private List<Outlet> tempOutletCode;
+private List<Outlet> filteredOutlets;
 private List<ServicePackage> packages;
 
 List < string> outletState;
@@ -32,7 +32,7 @@ List < string> outletName;
 
 List <string> servicePackage;
  
-string sPackage = string.Empty;
+string packageHours = string.Empty;
 Button nxt;
 
 EditText ServiceDateTxt;
@@ -85,11 +85,11 @@ datePicker.Show();
 };
 
 SQLiteConnection db = new SQLiteConnection(dbPath, true);
-var model = db.Table<Outlet>();
+var outlets = db.Table<Outlet>();
 
-var tempOutlet = model.Where(s => s.OutletType.Contains("Service") && s.State != null && s.City != null).OrderBy(x => x.State).ThenBy(x => x.City).ThenBy(x => x.OutletName).ToList();
+var tempOutlet = outlets.Where(s => s.OutletType.Contains("Service") && s.State != null && s.City != null).OrderBy(x => x.State).ThenBy(x => x.City).ThenBy(x => x.OutletName).ToList();
 
-tempOutletCode = tempOutlet;
+filteredOutlets = tempOutlet;
 
 
 outletState = tempOutlet.Select(s => s.State).Distinct().ToList();
@@ -111,7 +111,7 @@ servicePackage = packages.Select(s => s.PkgName).Distinct().ToList();
  
 var PackageAdapter = new ArrayAdapter(this.Activity, global::Android.Resource.Layout.SimpleSpinnerItem, servicePackage);
 
-Spinner spinnerState = (Spinner)view.FindViewById<Spinner>(Resource.Id.stateSpinner);
+Spinner spinnerState = view.FindViewById<Spinner>(Resource.Id.stateSpinner);
 spinnerState.Adapter = stateAdapter;
 
 Spinner spinnerCity = view.FindViewById<Spinner>(Resource.Id.citySpinner);
@@ -129,7 +129,7 @@ spinnerService.ItemSelected += spinnerService_ItemSelected;
 spinnerState.ItemSelected += (sender, e) =>
  {
 state = outletState[e.Position].ToString();
-tempOutletCode = tempOutlet.Where(x => x.State == state).ToList();
+filteredOutlets = tempOutlet.Where(x => x.State == state).ToList();
 outletCity = tempOutlet.Where(x=>x.State == state).Select(s => s.City).Distinct().ToList();
 
 cityAdapter = new ArrayAdapter(this.Activity, global::Android.Resource.Layout.SimpleSpinnerItem, outletCity);
@@ -145,7 +145,7 @@ spinnerCity.ItemSelected += (sender, e) =>
  {
  city = outletCity[e.Position].ToString();
 
-tempOutletCode = tempOutlet.Where(x => x.State == state && x.City == city).ToList();
+filteredOutlets = tempOutlet.Where(x => x.State == state && x.City == city).ToList();
 outletName = tempOutlet.Where(x => x.State == state && x.City == city).Select(s => s.OutletName).Distinct().ToList();
 outletAdapter = new ArrayAdapter(this.Activity, global::Android.Resource.Layout.SimpleSpinnerItem, outletName);
 spinnerOutlet.Adapter = outletAdapter;
@@ -156,12 +156,12 @@ return view;
 
 private void spinnerOutlet_ItemSelected(object sender, AdapterView.ItemSelectedEventArgs e)
  {
-outlet = tempOutletCode[e.Position].OutletCode.ToString();
+outlet = filteredOutlets[e.Position].OutletCode.ToString();
  }
 
 private void spinnerService_ItemSelected(object sender, AdapterView.ItemSelectedEventArgs e)
  {
-sPackage = packages[e.Position].Hours.ToString();
+packageHours = packages[e.Position].Hours.ToString();
  }
 
 private void Nxt_Click(object sender, EventArgs e)
@@ -173,15 +173,15 @@ var bundle = new Bundle();
 
 bundle.PutString("Outlet", outlet);
 bundle.PutString("ServiceDate", serviceDate);
-bundle.PutString("ServicePackage", sPackage);
+bundle.PutString("ServicePackage", packageHours);
 
-bundle.PutString("Complaint1", Complaint1Txt.Text.ToString());
-bundle.PutString("Complaint2", Complaint2Txt.Text.ToString());
-bundle.PutString("Complaint3", Complaint3Txt.Text.ToString());
+bundle.PutString("Complaint1", Complaint1Txt.Text);
+bundle.PutString("Complaint2", Complaint2Txt.Text);
+bundle.PutString("Complaint3", Complaint3Txt.Text);
 
 svcForm.Outletcode = outlet;
 svcForm.BookingDate = Convert.ToDateTime(serviceDate);
-svcForm.ServicePackageCode = sPackage;
+svcForm.ServicePackageCode = packageHours;
 bundle.PutSerializable("Appointment", svcForm);
 
 frag3.Arguments = bundle;

@@ -23,7 +23,7 @@ namespace WELVONOR.Fragments
         ProgressBar progress;
         List<Helpers.ServiceSlot> itemSlot;
         ServiceSlotListAdapter adapters;
-        string spackage, outlet, sdate, 
+        string packageHours, outlet, sdate, 
                complaint1, complaint2, complaint3;
 
         public static ServiceBook2 NewInstance()
@@ -43,14 +43,14 @@ namespace WELVONOR.Fragments
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
         {
             sdate = Arguments.GetString("ServiceDate");
-            spackage = Arguments.GetString("ServicePackage");
+            packageHours = Arguments.GetString("ServicePackage");
             outlet = Arguments.GetString("Outlet");
 
             complaint1 = Arguments.GetString("Complaint1");
             complaint2 = Arguments.GetString("Complaint2");
             complaint3 = Arguments.GetString("Complaint3");
 
-            double stime = Convert.ToDouble(spackage);
+            double stime = Convert.ToDouble(packageHours);
 
             if (complaint1.Length > 1)
             {
@@ -71,7 +71,7 @@ namespace WELVONOR.Fragments
             listSlot = view.FindViewById<ListView>(Resource.Id.SlotList);
             itemSlot = new List<ServiceSlot>();
 
-            ThreadPool.QueueUserWorkItem(o => SlowMethod(sdate, stime.ToString(), outlet));
+            ThreadPool.QueueUserWorkItem(o => LoadSlotsAsync(sdate, stime.ToString(), outlet));
 
 
             return view;
@@ -81,10 +81,10 @@ namespace WELVONOR.Fragments
 
 
 
-        async Task SlowMethod(string selectedDate,
+        async Task LoadSlotsAsync(string selectedDate,
             string serviceLength, string selectedOutlet)
         {
-            await PostLoginAsync(selectedDate, serviceLength, selectedOutlet);
+            await GetSlotAsync(selectedDate, serviceLength, selectedOutlet);
 
             Activity.RunOnUiThread(() =>
             {
@@ -100,7 +100,7 @@ namespace WELVONOR.Fragments
 
 
 
-        async Task PostLoginAsync(string selectedDate,
+        async Task GetSlotAsync(string selectedDate,
            string serviceLength, string selectedOutlet)
         {
             try
@@ -125,14 +125,14 @@ namespace WELVONOR.Fragments
 
                     HttpResponseMessage response = await client.SendAsync(request);
 
-                    string venuesjsonstring = "";
+                    string json = "";
 
                     if (response.IsSuccessStatusCode)
                     {
-                        venuesjsonstring = await response.Content.ReadAsStringAsync();
+                        json = await response.Content.ReadAsStringAsync();
                     }
 
-                    itemSlot = JsonConvert.DeserializeObject<List<ServiceSlot>>(venuesjsonstring);
+                    itemSlot = JsonConvert.DeserializeObject<List<ServiceSlot>>(json);
                 }
             }
             catch (Exception ex)
@@ -159,7 +159,7 @@ namespace WELVONOR.Fragments
             b.PutString("STo", item.to);
             b.PutString("Outlet", outlet);
             b.PutString("ServiceDate", sdate);
-            b.PutString("ServicePackage", spackage);
+            b.PutString("ServicePackage", packageHours);
 
             b.PutString("Complaint1", complaint1);
             b.PutString("Complaint2", complaint2);

@@ -45,7 +45,7 @@ namespace WELVONOR.Fragments
         List<ServiceSlot> itemSlot;
         ServiceSlotListAdapter adapters;
         private ServiceAppointment svcForm = new ServiceAppointment();
-        string spackage;
+        string packageHours;
         string outlet;
         string sdate;
         string complaint1;
@@ -66,7 +66,7 @@ namespace WELVONOR.Fragments
         {
             base.OnCreate(savedInstanceState);
             sdate = Arguments.GetString("ServiceDate");
-            spackage = Arguments.GetString("ServicePackage");
+            packageHours = Arguments.GetString("ServicePackage");
             outlet = Arguments.GetString("Outlet");
             complaint1 = Arguments.GetString("Complaint1");
             complaint2 = Arguments.GetString("Complaint2");
@@ -76,7 +76,7 @@ namespace WELVONOR.Fragments
             // Service length in hours comes from the package. Each complaint longer than one
             // character adds half an hour. For example, a package of 2 with two complaints gives
             // 3.
-            stime = Convert.ToDouble(spackage);
+            stime = Convert.ToDouble(packageHours);
 
             if (complaint1.Length > 1)
                 stime = (stime + 0.5);
@@ -120,12 +120,12 @@ namespace WELVONOR.Fragments
 
             // The slot request starts once the views exist and runs on a pool thread so the
             // network call does not block. The list is filled later through RunOnUiThread.
-            ThreadPool.QueueUserWorkItem(o => SlowMethod(sdate, stime.ToString(), outlet));
+            ThreadPool.QueueUserWorkItem(o => LoadSlotsAsync(sdate, stime.ToString(), outlet));
 
             return view;
         }
 
-        private async Task SlowMethod(string selectedDate, string serviceLength, string selectedOutlet)
+        private async Task LoadSlotsAsync(string selectedDate, string serviceLength, string selectedOutlet)
         {
             await GetSlotAsync(selectedDate, serviceLength, selectedOutlet);
             // The UI can only be touched on the main thread, and Activity is null if the fragment
@@ -161,8 +161,8 @@ namespace WELVONOR.Fragments
                     // Slots are sorted by start time. Several bays can share a start time, so the
                     // spinner shows each time only once.
                     itemSlot = list.OrderBy(x => x.from).ToList();
-                    List<string> items1 = itemSlot.Select(s => s.from).Distinct().ToList();
-                    var adapters = new ArrayAdapter(Activity, Android.Resource.Layout.SimpleListItemSingleChoice, items1);
+                    List<string> startTimes = itemSlot.Select(s => s.from).Distinct().ToList();
+                    var adapters = new ArrayAdapter(Activity, Android.Resource.Layout.SimpleListItemSingleChoice, startTimes);
                     listSlot.Adapter = adapters;
                     // Spinner fires ItemSelected for the first item when the adapter is set, so a
                     // default slot is written into svcForm without user action.
@@ -180,19 +180,19 @@ namespace WELVONOR.Fragments
             // Because start times are de-duplicated, the spinner position does not map to
             // itemSlot. The first slot with the chosen start time is used, meaning the earliest
             // bay in sorted order.
-            ServiceSlot y = itemSlot.FirstOrDefault(x => x.from == selectedFrom) ?? itemSlot.ElementAt(e.Position);
+            ServiceSlot chosen = itemSlot.FirstOrDefault(x => x.from == selectedFrom) ?? itemSlot.ElementAt(e.Position);
             Bundle slot = new Bundle();
 
             // Times are expected as HH:mm:ss. If parsing fails, the value is DateTime.MinValue,
             // whose TimeOfDay is zero.
-            DateTime.TryParseExact(y.from, "HH:mm:ss", CultureInfo.InvariantCulture, DateTimeStyles.None, out var startDateTime);
+            DateTime.TryParseExact(chosen.from, "HH:mm:ss", CultureInfo.InvariantCulture, DateTimeStyles.None, out var startDateTime);
             TimeSpan timeStart = startDateTime.TimeOfDay;
 
-            DateTime.TryParseExact(y.to, "HH:mm:ss", CultureInfo.InvariantCulture, DateTimeStyles.None, out var endDateTime);
+            DateTime.TryParseExact(chosen.to, "HH:mm:ss", CultureInfo.InvariantCulture, DateTimeStyles.None, out var endDateTime);
             TimeSpan timeEnd = endDateTime.TimeOfDay;
 
-            svcForm.BayNumber = y.bayNumber;
-            svcForm.SAUserID = y.sa;
+            svcForm.BayNumber = chosen.bayNumber;
+            svcForm.SAUserID = chosen.sa;
             svcForm.BookingStartTime = timeStart;
             svcForm.BookingEndTime = timeEnd;
         }
@@ -211,7 +211,7 @@ namespace WELVONOR.Fragments
             next3.PutString("STo", sTo);
             next3.PutString("Outlet", outlet);
             next3.PutString("ServiceDate", sdate);
-            next3.PutString("ServicePackage", spackage);
+            next3.PutString("ServicePackage", packageHours);
             next3.PutString("Complaint1", complaint1);
             next3.PutString("Complaint2", complaint2);
             next3.PutString("Complaint3", complaint3);
@@ -236,12 +236,7 @@ namespace WELVONOR.Fragments
             next3.PutSerializable("Appointment", svcForm);
             s.Arguments = next3;
 
-            var txt2 = carnoTxt.Text;
-            var txt3 = nameTxt.Text;
-            var txt4 = emailTxt.Text;
-            var txt7 = phoneTxt.Text;
-
-            if (string.IsNullOrEmpty(txt2))
+            if (string.IsNullOrEmpty(carnoTxt.Text))
             {
                 // Any locale other than "en" gets the Malay message.
                 if (WELVONOR.Net.Helpers.Settings.LocaleLanguage == "en")
@@ -251,7 +246,7 @@ namespace WELVONOR.Fragments
                 nxt2.Enabled = true;
                 return;
             }
-            else if (string.IsNullOrEmpty(txt3))
+            else if (string.IsNullOrEmpty(nameTxt.Text))
             {
                 if (WELVONOR.Net.Helpers.Settings.LocaleLanguage == "en")
                     Toast.MakeText(Activity, "Please enter full name", ToastLength.Short).Show();
@@ -260,7 +255,7 @@ namespace WELVONOR.Fragments
                 nxt2.Enabled = true;
                 return;
             }
-            else if (string.IsNullOrEmpty(txt4))
+            else if (string.IsNullOrEmpty(emailTxt.Text))
             {
                 if (WELVONOR.Net.Helpers.Settings.LocaleLanguage == "en")
                     Toast.MakeText(Activity, "Please enter email", ToastLength.Short).Show();
@@ -269,7 +264,7 @@ namespace WELVONOR.Fragments
                 nxt2.Enabled = true;
                 return;
             }
-            else if (string.IsNullOrEmpty(txt7))
+            else if (string.IsNullOrEmpty(phoneTxt.Text))
             {
                 if (WELVONOR.Net.Helpers.Settings.LocaleLanguage == "en")
                     Toast.MakeText(Activity, "Please enter phone number", ToastLength.Short).Show();
@@ -333,7 +328,7 @@ namespace WELVONOR.Fragments
                     }
 
                     // A failed status leaves result empty, and deserializing an empty string
-                    // returns null. Any exception also leaves itemSlot unchanged. SlowMethod
+                    // returns null. Any exception also leaves itemSlot unchanged. LoadSlotsAsync
                     // treats null or an empty list as "no slot".
                     itemSlot = JsonConvert.DeserializeObject<List<ServiceSlot>>(result);
 

@@ -97,13 +97,13 @@ namespace WELVONOR.Fragments
                 // DatePicker limits are milliseconds since the Unix epoch. Bookings open 4 days
                 // from now and close 90 days from now, so a tap today allows roughly days +4 to
                 // +90.
-                var days1 = DateTime.UtcNow.AddDays(4) - epoch;
+                var days4 = DateTime.UtcNow.AddDays(4) - epoch;
                 var days90 = DateTime.UtcNow.AddDays(90) - epoch;
                 DatePickerDialog dialog = new DatePickerDialog(Activity, this, year, month, day)
                 {
                     DatePicker =
                     {
-                        MinDate = (long) days1.TotalMilliseconds,
+                        MinDate = (long) days4.TotalMilliseconds,
 
                         MaxDate = (long) days90.TotalMilliseconds
                     }
@@ -190,36 +190,36 @@ namespace WELVONOR.Fragments
 
             // Becomes the number of rows for this outlet code that are open on the chosen weekday.
             // Zero means the outlet is closed that day.
-            var salesCount = 1;
+            var openCount = 1;
             String _dayOfWeek = "";
             switch (selectdt.DayOfWeek)
             {
                 case DayOfWeek.Sunday:
-                    salesCount = outletInfo.Where(o => o.OpenSun == "Y").Count();
+                    openCount = outletInfo.Where(o => o.OpenSun == "Y").Count();
                     _dayOfWeek = "Sunday";
                     break;
                 case DayOfWeek.Monday:
-                    salesCount = outletInfo.Where(o => o.OpenMon == "Y").Count();
+                    openCount = outletInfo.Where(o => o.OpenMon == "Y").Count();
                     _dayOfWeek = "Monday";
                     break;
                 case DayOfWeek.Tuesday:
-                    salesCount = outletInfo.Where(o => o.OpenTue == "Y").Count();
+                    openCount = outletInfo.Where(o => o.OpenTue == "Y").Count();
                     _dayOfWeek = "Tuesday";
                     break;
                 case DayOfWeek.Wednesday:
-                    salesCount = outletInfo.Where(o => o.OpenWed == "Y").Count();
+                    openCount = outletInfo.Where(o => o.OpenWed == "Y").Count();
                     _dayOfWeek = "Wednesday";
                     break;
                 case DayOfWeek.Thursday:
-                    salesCount = outletInfo.Where(o => o.OpenThu == "Y").Count();
+                    openCount = outletInfo.Where(o => o.OpenThu == "Y").Count();
                     _dayOfWeek = "Thursday";
                     break;
                 case DayOfWeek.Friday:
-                    salesCount = outletInfo.Where(o => o.OpenFri == "Y").Count();
+                    openCount = outletInfo.Where(o => o.OpenFri == "Y").Count();
                     _dayOfWeek = "Friday";
                     break;
                 case DayOfWeek.Saturday:
-                    salesCount = outletInfo.Where(o => o.OpenSat == "Y").Count();
+                    openCount = outletInfo.Where(o => o.OpenSat == "Y").Count();
                     _dayOfWeek = "Saturday";
                     break;
             }
@@ -282,7 +282,7 @@ namespace WELVONOR.Fragments
             {
                 // Only here is the date rejected for the weekday. Returning leaves the date field
                 // and mCurrentDate unchanged, so an earlier valid date stays selected.
-                if (salesCount == 0)
+                if (openCount == 0)
                 {
                     var view1 = LayoutInflater.Inflate(Resource.Layout.custom_alert_dialog_error, null);
                     view1.FindViewById<ImageView>(Resource.Id.icon).SetImageResource(Resource.Drawable.sleep_icon);
@@ -374,15 +374,8 @@ namespace WELVONOR.Fragments
 
             frag4.Arguments = args;
 
-            var carnoTxtity = carnoTxt.Text;
-            var mileageTxtity = mileageTxt.Text;
-
-            var nameTxtity = nameTxt.Text;
-            var emailTxtity = emailTxt.Text;
-            var phoneTxtity = phoneTxt.Text;
-
             // Checks run in on-screen order, and only the first empty field is reported.
-            if (string.IsNullOrEmpty(carnoTxtity))
+            if (string.IsNullOrEmpty(carnoTxt.Text))
             {
                 if (Settings.LocaleLanguage == "en")
                 {
@@ -396,7 +389,7 @@ namespace WELVONOR.Fragments
                 return;
             }
 
-            if (string.IsNullOrEmpty(mileageTxtity))
+            if (string.IsNullOrEmpty(mileageTxt.Text))
             {
                 if (Settings.LocaleLanguage == "en")
                 {
@@ -410,7 +403,7 @@ namespace WELVONOR.Fragments
                 return;
             }
 
-            if (string.IsNullOrEmpty(nameTxtity))
+            if (string.IsNullOrEmpty(nameTxt.Text))
             {
                 if (Settings.LocaleLanguage == "en")
                 {
@@ -424,7 +417,7 @@ namespace WELVONOR.Fragments
                 return;
             }
 
-            if (string.IsNullOrEmpty(emailTxtity))
+            if (string.IsNullOrEmpty(emailTxt.Text))
             {
                 if (Settings.LocaleLanguage == "en")
                 {
@@ -438,7 +431,7 @@ namespace WELVONOR.Fragments
                 return;
             }
 
-            if (string.IsNullOrEmpty(phoneTxtity))
+            if (string.IsNullOrEmpty(phoneTxt.Text))
             {
                 if (Settings.LocaleLanguage == "en")
                 {
