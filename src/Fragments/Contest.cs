@@ -174,7 +174,7 @@ namespace WELVONOR.Fragments
         public void OnBackPressed()
         {
             // One inclusive pop with no name clears every back-stack entry.
-            FragmentManager.PopBackStack(null, 1);
+            FragmentManager.PopBackStack(null, FragmentManager.PopBackStackInclusive);
 
             FragmentTransaction transaction = FragmentManager.BeginTransaction();
             HomeMain fragmentHome = new HomeMain();

@@ -70,7 +70,7 @@ namespace WELVONOR.Fragments
             progress.Hide();
             Toast.MakeText(Activity, status, ToastLength.Long).Show();
 
-            FragmentManager.PopBackStack(null, 1);
+            FragmentManager.PopBackStack(null, FragmentManager.PopBackStackInclusive);
             FragmentTransaction transaction = FragmentManager.BeginTransaction();
             transaction.Replace(Resource.Id.frame_layout, new HomeMain());
             transaction.Commit();

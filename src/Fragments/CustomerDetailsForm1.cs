@@ -454,7 +454,7 @@ namespace WELVONOR.Fragments
         /// </summary>
         public void OnBackPressed()
         {
-            FragmentManager.PopBackStack(null, 1);
+            FragmentManager.PopBackStack(null, FragmentManager.PopBackStackInclusive);
             var transaction = FragmentManager.BeginTransaction();
             var mainPage = new HomeMain();
 

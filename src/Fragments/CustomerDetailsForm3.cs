@@ -264,7 +264,7 @@ namespace WELVONOR.Fragments
             Toast.MakeText(Activity, status, ToastLength.Long).Show();
             // Pops every back-stack entry so Back from HomeMain does not return into the booking
             // steps.
-            FragmentManager.PopBackStack(null, 1);
+            FragmentManager.PopBackStack(null, FragmentManager.PopBackStackInclusive);
 
             FragmentTransaction fragmentTransaction = FragmentManager.BeginTransaction();
             HomeMain fragmentB = new HomeMain();

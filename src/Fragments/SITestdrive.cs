@@ -453,7 +453,7 @@ namespace WELVONOR.Fragments
         public void OnBackPressed()
         {
             // Clear all fragment backstack
-            FragmentManager.PopBackStack(null, 1);
+            FragmentManager.PopBackStack(null, FragmentManager.PopBackStackInclusive);
 
             var fragmentTransaction = FragmentManager.BeginTransaction();
 

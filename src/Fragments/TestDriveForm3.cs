@@ -71,7 +71,7 @@ namespace WELVONOR.Fragments
             progress.Hide();
             Toast.MakeText(Activity, status, ToastLength.Long).Show();
 
-            FragmentManager.PopBackStack(null, 1);
+            FragmentManager.PopBackStack(null, AndroidX.Fragment.App.FragmentManager.PopBackStackInclusive);
             var transaction = FragmentManager.BeginTransaction();
             transaction.Replace(Resource.Id.frame_layout, new HomeMain());
             transaction.Commit();
