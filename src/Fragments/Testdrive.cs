@@ -11,7 +11,6 @@ using AndroidX.Fragment.App;
 using WELVONOR.Net.Models;
 using WELVONOR.Net.Services;
 using SQLite;
-using IList = System.Collections.IList;
 
 namespace WELVONOR.Fragments
 {
@@ -107,7 +106,7 @@ namespace WELVONOR.Fragments
 
             sel.AddRange(this.models);
 
-            var modelAdapter = new ArrayAdapter(this.Activity, Android.Resource.Layout.SimpleSpinnerDropDownItem, sel as IList);
+            var modelAdapter = new ArrayAdapter(this.Activity, Android.Resource.Layout.SimpleSpinnerDropDownItem, sel);
 
             // This first state list and the city list below are taken from every joined row, not
             // one model, so they cover all models until a model is picked.
@@ -123,7 +122,7 @@ namespace WELVONOR.Fragments
             }
             selstateTD.AddRange(stateTD);
 
-            var stateAdapter = new ArrayAdapter(this.Activity, Android.Resource.Layout.SimpleSpinnerDropDownItem, selstateTD as IList);
+            var stateAdapter = new ArrayAdapter(this.Activity, Android.Resource.Layout.SimpleSpinnerDropDownItem, selstateTD);
 
             cityTD = outletList.Select(s => s.City).Distinct().ToList();
             var selcityTD = new List<string>();
@@ -137,7 +136,7 @@ namespace WELVONOR.Fragments
             }
             selcityTD.AddRange(cityTD);
 
-            var cityAdapter = new ArrayAdapter(this.Activity, Android.Resource.Layout.SimpleSpinnerDropDownItem, selcityTD as IList);
+            var cityAdapter = new ArrayAdapter(this.Activity, Android.Resource.Layout.SimpleSpinnerDropDownItem, selcityTD);
 
             outletCodeTD = new List<string>();
             outletTD = new List<string>();
@@ -162,7 +161,7 @@ namespace WELVONOR.Fragments
             }
             seloutletTD.AddRange(outletTD);
 
-            var outletAdapter = new ArrayAdapter(this.Activity, Android.Resource.Layout.SimpleSpinnerDropDownItem, seloutletTD as IList);
+            var outletAdapter = new ArrayAdapter(this.Activity, Android.Resource.Layout.SimpleSpinnerDropDownItem, seloutletTD);
 
 
             /// TD MODEL SPINNER
@@ -209,7 +208,7 @@ namespace WELVONOR.Fragments
                 }
                 selstateTD.AddRange(stateTD);
 
-                stateAdapter = new ArrayAdapter(this.Activity, Android.Resource.Layout.SimpleSpinnerDropDownItem, selstateTD as IList);
+                stateAdapter = new ArrayAdapter(this.Activity, Android.Resource.Layout.SimpleSpinnerDropDownItem, selstateTD);
 
 
                 //CITY
@@ -226,7 +225,7 @@ namespace WELVONOR.Fragments
                 }
                 selcityTD.AddRange(cityTD);
 
-                cityAdapter = new ArrayAdapter(this.Activity, Android.Resource.Layout.SimpleSpinnerDropDownItem, selcityTD as IList);
+                cityAdapter = new ArrayAdapter(this.Activity, Android.Resource.Layout.SimpleSpinnerDropDownItem, selcityTD);
 
                 //OUTLET
                 var joined = outletList.Where(x => x.Model == model).ToList();
@@ -248,7 +247,7 @@ namespace WELVONOR.Fragments
                 }
                 seloutletTD.AddRange(outletTD);
 
-                outletAdapter = new ArrayAdapter(this.Activity, Android.Resource.Layout.SimpleSpinnerDropDownItem, seloutletTD as IList);
+                outletAdapter = new ArrayAdapter(this.Activity, Android.Resource.Layout.SimpleSpinnerDropDownItem, seloutletTD);
 
                 // SET ADAPTER
                 spinnerState.Adapter = stateAdapter;
@@ -281,7 +280,7 @@ namespace WELVONOR.Fragments
                 }
                 selcityTD.AddRange(cityTD);
 
-                cityAdapter = new ArrayAdapter(this.Activity, Android.Resource.Layout.SimpleSpinnerDropDownItem, selcityTD as IList);
+                cityAdapter = new ArrayAdapter(this.Activity, Android.Resource.Layout.SimpleSpinnerDropDownItem, selcityTD);
 
                 //OUTLET
                 var joined = outletList.Where(x => x.Model == model && x.State == state).ToList();
@@ -303,7 +302,7 @@ namespace WELVONOR.Fragments
                 }
                 seloutletTD.AddRange(outletTD);
 
-                outletAdapter = new ArrayAdapter(this.Activity, Android.Resource.Layout.SimpleSpinnerDropDownItem, seloutletTD as IList);
+                outletAdapter = new ArrayAdapter(this.Activity, Android.Resource.Layout.SimpleSpinnerDropDownItem, seloutletTD);
 
                 //// SET ADAPTER                
                 spinnerCity.Adapter = cityAdapter;
@@ -339,7 +338,7 @@ namespace WELVONOR.Fragments
                 }
                 seloutletTD.AddRange(outletTD);
 
-                outletAdapter = new ArrayAdapter(this.Activity, Android.Resource.Layout.SimpleSpinnerDropDownItem, seloutletTD as IList);
+                outletAdapter = new ArrayAdapter(this.Activity, Android.Resource.Layout.SimpleSpinnerDropDownItem, seloutletTD);
 
                 //// SET ADAPTER                
                 spinnerOutlet.Adapter = outletAdapter;
