@@ -309,7 +309,6 @@ namespace WELVONOR.Fragments
             // clearing it.
             spinner.ItemSelected += (sender, e) =>
             {
-                Spinner modelSpinner = (Spinner)sender;
                 if (e.Position > 0)
                 {
                     model = CDModel[e.Position - 1].ToString(); //Selected Model
