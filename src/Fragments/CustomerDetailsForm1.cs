@@ -59,12 +59,12 @@ namespace WELVONOR.Fragments
         /// Lists sales advisors with their name and a round profile picture. Item ids are the row
         /// positions.
         /// </summary>
-        public class MyAdapter : BaseAdapter<OutletSalesAdvisor>
+        public class SalesAdvisorAdapter : BaseAdapter<OutletSalesAdvisor>
         {
             Android.App.Activity _activity;
             List<OutletSalesAdvisor> _saList;
 
-            public MyAdapter(Android.App.Activity activity, List<OutletSalesAdvisor> saList)
+            public SalesAdvisorAdapter(Android.App.Activity activity, List<OutletSalesAdvisor> saList)
             {
                 _activity = activity;
                 _saList = saList;
