@@ -158,18 +158,18 @@ namespace WELVONOR.Fragments
             // Each list below gets a prompt row at index 0 before its values, so spinner position
             // N corresponds to element N - 1 of the matching field list.
             outletState = tempOutlet.Select(s => { return s.State; }).Distinct().ToList();
-            List<string> lists = new List<string>();
+            List<string> selState = new List<string>();
             if(Settings.LocaleLanguage == "en")
             {
-                lists.Add("Select State");
+                selState.Add("Select State");
             }
             else
             {
-                lists.Add("Pilih Negeri");
+                selState.Add("Pilih Negeri");
             }
             
-            lists.AddRange(outletState);
-            ArrayAdapter stateAdapter = new ArrayAdapter(Activity, Android.Resource.Layout.SimpleSpinnerDropDownItem, lists);
+            selState.AddRange(outletState);
+            ArrayAdapter stateAdapter = new ArrayAdapter(Activity, Android.Resource.Layout.SimpleSpinnerDropDownItem, selState);
 
             outletCity = tempOutlet.Select(s => { return s.City; }).Distinct().ToList();
             List<string> selCity = new List<string>();
