@@ -287,19 +287,19 @@ namespace WELVONOR.Fragments
             // Model names are distinct and already sorted by the query above; the status check
             // runs in memory after all products are loaded.
             CDModel = carmodel.Where(x => x.Status.ToUpper() == "ACTIVE").Select(s => { return s.Model; }).Distinct().ToList();
-            List<string> lists1 = new List<string>();
+            List<string> selModel = new List<string>();
 
             if (Settings.LocaleLanguage == "en")
             {
-                lists1.Add("Select Car Model");
+                selModel.Add("Select Car Model");
             }
             else
             {
-                lists1.Add("Pilih Model Kereta");
+                selModel.Add("Pilih Model Kereta");
             }
 
-            lists1.AddRange(CDModel);
-            ArrayAdapter dataAdapter1 = new ArrayAdapter(Activity, Android.Resource.Layout.SimpleSpinnerDropDownItem, lists1);
+            selModel.AddRange(CDModel);
+            ArrayAdapter dataAdapter1 = new ArrayAdapter(Activity, Android.Resource.Layout.SimpleSpinnerDropDownItem, selModel);
 
             Spinner spinner = view.FindViewById<Spinner>(Resource.Id.spinner);
             spinner.Adapter = dataAdapter1;
