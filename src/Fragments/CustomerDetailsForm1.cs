@@ -299,10 +299,10 @@ namespace WELVONOR.Fragments
             }
 
             selModel.AddRange(CDModel);
-            ArrayAdapter dataAdapter1 = new ArrayAdapter(Activity, Android.Resource.Layout.SimpleSpinnerDropDownItem, selModel);
+            ArrayAdapter modelAdapter = new ArrayAdapter(Activity, Android.Resource.Layout.SimpleSpinnerDropDownItem, selModel);
 
             Spinner spinner = view.FindViewById<Spinner>(Resource.Id.spinner);
-            spinner.Adapter = dataAdapter1;
+            spinner.Adapter = modelAdapter;
             spinner.Invalidate();
             spinner.RefreshDrawableState();
             // The prompt row at position 0 leaves the last chosen model in place rather than
