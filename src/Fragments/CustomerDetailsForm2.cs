@@ -183,7 +183,7 @@ namespace WELVONOR.Fragments
             // The bundle is built before validation but the transaction is only committed once
             // every required field is filled; comments may be empty.
             FragmentTransaction ftCD2 = FragmentManager.BeginTransaction();
-            CustomerDetailsForm3 fragmentB = new CustomerDetailsForm3();
+            CustomerDetailsForm3 nextStep = new CustomerDetailsForm3();
             var bundleCD2 = new Bundle();
             bundleCD2.PutString("model", model);
             bundleCD2.PutString("state", state);
@@ -200,7 +200,7 @@ namespace WELVONOR.Fragments
             bundleCD2.PutString("email", CDemail.Text.ToString());
             bundleCD2.PutString("phone", CDhp.Text.ToString());
             bundleCD2.PutString("comments", comment.Text.ToString());
-            fragmentB.Arguments = bundleCD2;
+            nextStep.Arguments = bundleCD2;
 
             var dateTest = TestDate.Text;
             var testTime = TimeTxt.Text;
@@ -278,7 +278,7 @@ namespace WELVONOR.Fragments
                 return;
             }
 
-            ftCD2.Replace(Resource.Id.frame_layout, fragmentB);
+            ftCD2.Replace(Resource.Id.frame_layout, nextStep);
             ftCD2.AddToBackStack(null);
             ftCD2.Commit();
         }

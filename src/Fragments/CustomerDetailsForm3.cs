@@ -267,8 +267,8 @@ namespace WELVONOR.Fragments
             FragmentManager.PopBackStack(null, FragmentManager.PopBackStackInclusive);
 
             FragmentTransaction fragmentTransaction = FragmentManager.BeginTransaction();
-            HomeMain fragmentB = new HomeMain();
-            fragmentTransaction.Replace(Resource.Id.frame_layout, fragmentB);
+            HomeMain mainPage = new HomeMain();
+            fragmentTransaction.Replace(Resource.Id.frame_layout, mainPage);
             fragmentTransaction.Commit();
         }
 
@@ -330,8 +330,8 @@ namespace WELVONOR.Fragments
         public void OnBackPressed()
         {
             FragmentTransaction ftFTH = FragmentManager.BeginTransaction();
-            CustomerDetailsForm2 fragmentB = new CustomerDetailsForm2();
-            ftFTH.Replace(Resource.Id.frame_layout, fragmentB);
+            CustomerDetailsForm2 previousStep = new CustomerDetailsForm2();
+            ftFTH.Replace(Resource.Id.frame_layout, previousStep);
             ftFTH.AddToBackStack(null);
             ftFTH.Commit();
         }
