@@ -329,11 +329,11 @@ namespace WELVONOR.Fragments
 
         public void OnBackPressed()
         {
-            FragmentTransaction ftFTH = FragmentManager.BeginTransaction();
+            FragmentTransaction transaction = FragmentManager.BeginTransaction();
             CustomerDetailsForm2 previousStep = new CustomerDetailsForm2();
-            ftFTH.Replace(Resource.Id.frame_layout, previousStep);
-            ftFTH.AddToBackStack(null);
-            ftFTH.Commit();
+            transaction.Replace(Resource.Id.frame_layout, previousStep);
+            transaction.AddToBackStack(null);
+            transaction.Commit();
         }
     }
 
