@@ -78,11 +78,11 @@ namespace WELVONOR.Fragments
                 int year = mCurrentDate.Get(CalendarField.Year);
                 int month = mCurrentDate.Get(CalendarField.Month);
                 int day = mCurrentDate.Get(CalendarField.DayOfMonth);
-                DateTime baseDot = new DateTime(1970, 1, 1);
+                DateTime epochOrigin = new DateTime(1970, 1, 1);
                 // compareTime is yesterday's local time expressed as milliseconds since
                 // 1970-01-01, the form DatePicker.MaxDate expects, so only dates before today can
                 // be picked.
-                long compareTime = (long)(DateTime.Now.AddDays(-1) - baseDot).TotalMilliseconds;
+                long compareTime = (long)(DateTime.Now.AddDays(-1) - epochOrigin).TotalMilliseconds;
 
                 // Month from Calendar is zero-based (January is 0), and DatePickerDialog takes it
                 // in that form, so it is passed through unchanged.
