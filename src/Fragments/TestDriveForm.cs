@@ -270,7 +270,7 @@ namespace WELVONOR.Fragments
             // The transaction and bundle are built before validation but only committed when every
             // check passes.
             AndroidX.Fragment.App.FragmentTransaction transaction = FragmentManager.BeginTransaction();
-            TestDriveForm3 newFragment2 = new TestDriveForm3();
+            TestDriveForm3 nextStep = new TestDriveForm3();
             Bundle bundle = new Bundle();
             bundle.PutString("Name", TestName.Text.ToString());
             bundle.PutString("Email", TestEmail.Text.ToString());
@@ -281,7 +281,7 @@ namespace WELVONOR.Fragments
             bundle.PutString("City", city);
             bundle.PutString("Outlet", outlet);
 
-            newFragment2.Arguments = bundle;
+            nextStep.Arguments = bundle;
 
             string name = TestName.Text;
             string email = TestEmail.Text;
@@ -390,7 +390,7 @@ namespace WELVONOR.Fragments
                 else
                 {
                 // Adding to the back stack lets the back button return to this step.
-                transaction.Replace(Resource.Id.fragmentContainerBottomMenu, newFragment2);
+                transaction.Replace(Resource.Id.fragmentContainerBottomMenu, nextStep);
                 transaction.AddToBackStack(null);
                 transaction.Commit();
             }
