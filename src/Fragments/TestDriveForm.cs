@@ -288,9 +288,6 @@ namespace WELVONOR.Fragments
             string phone = TestPhone.Text;
             string date = TestDate.Text;
             string SaName = TestAdvisor.Text;
-            string SaState = state;
-            string SaCity = city;
-            string SaOutlet = outlet;
 
             // Checks run in form order and stop at the first empty field, so only one message
             // shows per tap.
@@ -354,7 +351,7 @@ namespace WELVONOR.Fragments
                 }
                 tstnxt1.Enabled = true;
             }
-            else if(SaState == string.Empty)
+            else if(state == string.Empty)
             {
                 if (Settings.LocaleLanguage == "en")
                 {
@@ -365,7 +362,7 @@ namespace WELVONOR.Fragments
                     Toast.MakeText(this.Activity, "Negeri ini wajib diisi", ToastLength.Short).Show();
                 }
             }
-            else if(SaCity == string.Empty)
+            else if(city == string.Empty)
             {
                 if (Settings.LocaleLanguage == "en")
                 {
@@ -376,7 +373,7 @@ namespace WELVONOR.Fragments
                     Toast.MakeText(this.Activity, "Bandar ini wajib diisi", ToastLength.Short).Show();
                 }
             }
-            else if(SaOutlet == string.Empty)
+            else if(outlet == string.Empty)
             {
                 if (Settings.LocaleLanguage == "en")
                 {
