@@ -248,12 +248,12 @@ namespace WELVONOR.Fragments
 
                 cityAdapter = new ArrayAdapter(this.Activity, Android.Resource.Layout.SimpleSpinnerItem, ddlCityListTD);
 
-                var spinnerOutletCode = outletList.Where(x => x.model == model).ToList();
+                var outletRows = outletList.Where(x => x.model == model).ToList();
 
                 outletCodeTD = new List<string>();
                 outletTD = new List<string>();
 
-                foreach (var item in spinnerOutletCode)
+                foreach (var item in outletRows)
                 {
                     outletCodeTD.Add(item.outletCode);
                     outletTD.Add(item.outletName);
@@ -308,12 +308,12 @@ namespace WELVONOR.Fragments
 
                 cityAdapter = new ArrayAdapter(this.Activity, Android.Resource.Layout.SimpleSpinnerItem, ddlCityListTD);
 
-                var spinnerOutletCode = outletList.Where(x => x.model == model && x.state == state).ToList();
+                var outletRows = outletList.Where(x => x.model == model && x.state == state).ToList();
 
                 outletCodeTD = new List<string>();
                 outletTD = new List<string>();
 
-                foreach (var item in spinnerOutletCode)
+                foreach (var item in outletRows)
                 {
                     outletCodeTD.Add(item.outletCode);
                     outletTD.Add(item.outletName);
@@ -348,12 +348,12 @@ namespace WELVONOR.Fragments
                 // Outlets are narrowed by model, state and city together, the last step of the
                 // cascade.
                 outlet = outletCode = string.Empty;
-                var spinnerOutletCode = outletList.Where(s => s.model == model && s.state == state && s.city == city).ToList();
+                var outletRows = outletList.Where(s => s.model == model && s.state == state && s.city == city).ToList();
 
                 outletCodeTD = new List<string>();
                 outletTD = new List<string>();
 
-                foreach (var item in spinnerOutletCode)
+                foreach (var item in outletRows)
                 {
                     outletCodeTD.Add(item.outletCode);
                     outletTD.Add(item.outletName);
