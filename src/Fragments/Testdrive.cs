@@ -37,8 +37,8 @@ namespace WELVONOR.Fragments
         public static Testdrive NewInstance()
         {
 
-            var profile = new Testdrive { Arguments = new Bundle() };
-            return profile;
+            var frag = new Testdrive { Arguments = new Bundle() };
+            return frag;
         }
 
 
