@@ -276,7 +276,7 @@ namespace WELVONOR.Fragments
         /// Sends the booking as a JSON object of string fields; returns "Success" only for HTTP 201
         /// Created, any other status gives the failure text.
         /// </summary>
-        private async Task<string> PostTFAsync(DateTime appointmentDate, string outlet, string salesadvisor, string model, string name,
+        private async Task<string> PostTFAsync(DateTime appointmentDate, string outletCode, string salesadvisor, string model, string name,
             string phone, string email, string comments)
         {
 
@@ -286,7 +286,7 @@ namespace WELVONOR.Fragments
                        dictionary = new Dictionary<string, string>();
             // Sent as local time with no offset, in ISO-like form, e.g. 2024-03-05T14:30:00.
             dictionary.Add("appointmentDate", appointmentDate.ToString("yyyy-MM-ddTHH:mm:ss"));
-            dictionary.Add("outlet", outlet);
+            dictionary.Add("outlet", outletCode);
             dictionary.Add("salesAdvisor", salesadvisor ?? "");
             dictionary.Add("model", model);
             dictionary.Add("name", name);
