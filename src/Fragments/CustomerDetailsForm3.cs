@@ -190,14 +190,14 @@ namespace WELVONOR.Fragments
         {
             View view = base.LayoutInflater.Inflate(Resource.Layout.Terms2, null);
             view.FindViewById<TextView>(Resource.Id.Terms2).SetText(Resource.String.ZALBELIA2CD3);
-            AndroidX.AppCompat.App.AlertDialog.Builder alertDialogCDForm2 = new AndroidX.AppCompat.App.AlertDialog.Builder(Activity, Resource.Style.Theme_AppCompat_Dialog_Alert);
-            alertDialogCDForm2.SetView(view);
-            alertDialogCDForm2.SetTitle("Term and Condition");
-            alertDialogCDForm2.SetNeutralButton("OK", (c, ev) =>
+            AndroidX.AppCompat.App.AlertDialog.Builder termsDialog = new AndroidX.AppCompat.App.AlertDialog.Builder(Activity, Resource.Style.Theme_AppCompat_Dialog_Alert);
+            termsDialog.SetView(view);
+            termsDialog.SetTitle("Term and Condition");
+            termsDialog.SetNeutralButton("OK", (c, ev) =>
             {
-                alertDialogCDForm2.Dispose();
+                termsDialog.Dispose();
             });
-            alertDialogCDForm2.Create().Show();
+            termsDialog.Create().Show();
         }
         /// <summary>
         /// Submits the request: terms must be accepted and internet available, then the POST runs
