@@ -59,12 +59,12 @@ namespace WELVONOR.Fragments
         /// Lists sales advisors with their name and a round profile picture. Item ids are the row
         /// positions.
         /// </summary>
-        public class MyAdapter : BaseAdapter<OutletSalesAdvisor>
+        public class SalesAdvisorAdapter : BaseAdapter<OutletSalesAdvisor>
         {
             Android.App.Activity _activity;
             List<OutletSalesAdvisor> _saList;
 
-            public MyAdapter(Android.App.Activity activity, List<OutletSalesAdvisor> saList)
+            public SalesAdvisorAdapter(Android.App.Activity activity, List<OutletSalesAdvisor> saList)
             {
                 _activity = activity;
                 _saList = saList;
@@ -158,18 +158,18 @@ namespace WELVONOR.Fragments
             // Each list below gets a prompt row at index 0 before its values, so spinner position
             // N corresponds to element N - 1 of the matching field list.
             outletState = tempOutlet.Select(s => { return s.State; }).Distinct().ToList();
-            List<string> lists = new List<string>();
+            List<string> selState = new List<string>();
             if(Settings.LocaleLanguage == "en")
             {
-                lists.Add("Select State");
+                selState.Add("Select State");
             }
             else
             {
-                lists.Add("Pilih Negeri");
+                selState.Add("Pilih Negeri");
             }
             
-            lists.AddRange(outletState);
-            ArrayAdapter stateAdapter = new ArrayAdapter(Activity, Android.Resource.Layout.SimpleSpinnerDropDownItem, lists);
+            selState.AddRange(outletState);
+            ArrayAdapter stateAdapter = new ArrayAdapter(Activity, Android.Resource.Layout.SimpleSpinnerDropDownItem, selState);
 
             outletCity = tempOutlet.Select(s => { return s.City; }).Distinct().ToList();
             List<string> selCity = new List<string>();
@@ -287,29 +287,28 @@ namespace WELVONOR.Fragments
             // Model names are distinct and already sorted by the query above; the status check
             // runs in memory after all products are loaded.
             CDModel = carmodel.Where(x => x.Status.ToUpper() == "ACTIVE").Select(s => { return s.Model; }).Distinct().ToList();
-            List<string> lists1 = new List<string>();
+            List<string> selModel = new List<string>();
 
             if (Settings.LocaleLanguage == "en")
             {
-                lists1.Add("Select Car Model");
+                selModel.Add("Select Car Model");
             }
             else
             {
-                lists1.Add("Pilih Model Kereta");
+                selModel.Add("Pilih Model Kereta");
             }
 
-            lists1.AddRange(CDModel);
-            ArrayAdapter dataAdapter1 = new ArrayAdapter(Activity, Android.Resource.Layout.SimpleSpinnerDropDownItem, lists1);
+            selModel.AddRange(CDModel);
+            ArrayAdapter modelAdapter = new ArrayAdapter(Activity, Android.Resource.Layout.SimpleSpinnerDropDownItem, selModel);
 
             Spinner spinner = view.FindViewById<Spinner>(Resource.Id.spinner);
-            spinner.Adapter = dataAdapter1;
+            spinner.Adapter = modelAdapter;
             spinner.Invalidate();
             spinner.RefreshDrawableState();
             // The prompt row at position 0 leaves the last chosen model in place rather than
             // clearing it.
             spinner.ItemSelected += (sender, e) =>
             {
-                Spinner modelSpinner = (Spinner)sender;
                 if (e.Position > 0)
                 {
                     model = CDModel[e.Position - 1].ToString(); //Selected Model
@@ -454,7 +453,7 @@ namespace WELVONOR.Fragments
         /// </summary>
         public void OnBackPressed()
         {
-            FragmentManager.PopBackStack(null, 1);
+            FragmentManager.PopBackStack(null, FragmentManager.PopBackStackInclusive);
             var transaction = FragmentManager.BeginTransaction();
             var mainPage = new HomeMain();
 

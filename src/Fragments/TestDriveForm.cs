@@ -78,11 +78,11 @@ namespace WELVONOR.Fragments
                 int year = mCurrentDate.Get(CalendarField.Year);
                 int month = mCurrentDate.Get(CalendarField.Month);
                 int day = mCurrentDate.Get(CalendarField.DayOfMonth);
-                DateTime baseDot = new DateTime(1970, 1, 1);
+                DateTime epochOrigin = new DateTime(1970, 1, 1);
                 // compareTime is yesterday's local time expressed as milliseconds since
                 // 1970-01-01, the form DatePicker.MaxDate expects, so only dates before today can
                 // be picked.
-                long compareTime = (long)(DateTime.Now.AddDays(-1) - baseDot).TotalMilliseconds;
+                long compareTime = (long)(DateTime.Now.AddDays(-1) - epochOrigin).TotalMilliseconds;
 
                 // Month from Calendar is zero-based (January is 0), and DatePickerDialog takes it
                 // in that form, so it is passed through unchanged.
@@ -270,7 +270,7 @@ namespace WELVONOR.Fragments
             // The transaction and bundle are built before validation but only committed when every
             // check passes.
             AndroidX.Fragment.App.FragmentTransaction transaction = FragmentManager.BeginTransaction();
-            TestDriveForm3 newFragment2 = new TestDriveForm3();
+            TestDriveForm3 nextStep = new TestDriveForm3();
             Bundle bundle = new Bundle();
             bundle.PutString("Name", TestName.Text.ToString());
             bundle.PutString("Email", TestEmail.Text.ToString());
@@ -281,16 +281,13 @@ namespace WELVONOR.Fragments
             bundle.PutString("City", city);
             bundle.PutString("Outlet", outlet);
 
-            newFragment2.Arguments = bundle;
+            nextStep.Arguments = bundle;
 
             string name = TestName.Text;
             string email = TestEmail.Text;
             string phone = TestPhone.Text;
             string date = TestDate.Text;
             string SaName = TestAdvisor.Text;
-            string SaState = state;
-            string SaCity = city;
-            string SaOutlet = outlet;
 
             // Checks run in form order and stop at the first empty field, so only one message
             // shows per tap.
@@ -354,7 +351,7 @@ namespace WELVONOR.Fragments
                 }
                 tstnxt1.Enabled = true;
             }
-            else if(SaState == string.Empty)
+            else if(state == string.Empty)
             {
                 if (Settings.LocaleLanguage == "en")
                 {
@@ -365,7 +362,7 @@ namespace WELVONOR.Fragments
                     Toast.MakeText(this.Activity, "Negeri ini wajib diisi", ToastLength.Short).Show();
                 }
             }
-            else if(SaCity == string.Empty)
+            else if(city == string.Empty)
             {
                 if (Settings.LocaleLanguage == "en")
                 {
@@ -376,7 +373,7 @@ namespace WELVONOR.Fragments
                     Toast.MakeText(this.Activity, "Bandar ini wajib diisi", ToastLength.Short).Show();
                 }
             }
-            else if(SaOutlet == string.Empty)
+            else if(outlet == string.Empty)
             {
                 if (Settings.LocaleLanguage == "en")
                 {
@@ -390,7 +387,7 @@ namespace WELVONOR.Fragments
                 else
                 {
                 // Adding to the back stack lets the back button return to this step.
-                transaction.Replace(Resource.Id.fragmentContainerBottomMenu, newFragment2);
+                transaction.Replace(Resource.Id.fragmentContainerBottomMenu, nextStep);
                 transaction.AddToBackStack(null);
                 transaction.Commit();
             }

@@ -190,14 +190,14 @@ namespace WELVONOR.Fragments
         {
             View view = base.LayoutInflater.Inflate(Resource.Layout.Terms2, null);
             view.FindViewById<TextView>(Resource.Id.Terms2).SetText(Resource.String.ZALBELIA2CD3);
-            AndroidX.AppCompat.App.AlertDialog.Builder alertDialogCDForm2 = new AndroidX.AppCompat.App.AlertDialog.Builder(Activity, Resource.Style.Theme_AppCompat_Dialog_Alert);
-            alertDialogCDForm2.SetView(view);
-            alertDialogCDForm2.SetTitle("Term and Condition");
-            alertDialogCDForm2.SetNeutralButton("OK", (c, ev) =>
+            AndroidX.AppCompat.App.AlertDialog.Builder termsDialog = new AndroidX.AppCompat.App.AlertDialog.Builder(Activity, Resource.Style.Theme_AppCompat_Dialog_Alert);
+            termsDialog.SetView(view);
+            termsDialog.SetTitle("Term and Condition");
+            termsDialog.SetNeutralButton("OK", (c, ev) =>
             {
-                alertDialogCDForm2.Dispose();
+                termsDialog.Dispose();
             });
-            alertDialogCDForm2.Create().Show();
+            termsDialog.Create().Show();
         }
         /// <summary>
         /// Submits the request: terms must be accepted and internet available, then the POST runs
@@ -264,11 +264,11 @@ namespace WELVONOR.Fragments
             Toast.MakeText(Activity, status, ToastLength.Long).Show();
             // Pops every back-stack entry so Back from HomeMain does not return into the booking
             // steps.
-            FragmentManager.PopBackStack(null, 1);
+            FragmentManager.PopBackStack(null, FragmentManager.PopBackStackInclusive);
 
             FragmentTransaction fragmentTransaction = FragmentManager.BeginTransaction();
-            HomeMain fragmentB = new HomeMain();
-            fragmentTransaction.Replace(Resource.Id.frame_layout, fragmentB);
+            HomeMain mainPage = new HomeMain();
+            fragmentTransaction.Replace(Resource.Id.frame_layout, mainPage);
             fragmentTransaction.Commit();
         }
 
@@ -276,7 +276,7 @@ namespace WELVONOR.Fragments
         /// Sends the booking as a JSON object of string fields; returns "Success" only for HTTP 201
         /// Created, any other status gives the failure text.
         /// </summary>
-        private async Task<string> PostTFAsync(DateTime date2, string outlet, string salesadvisor, string model, string name,
+        private async Task<string> PostTFAsync(DateTime appointmentDate, string outletCode, string salesadvisor, string model, string name,
             string phone, string email, string comments)
         {
 
@@ -285,8 +285,8 @@ namespace WELVONOR.Fragments
             Dictionary<string, string>
                        dictionary = new Dictionary<string, string>();
             // Sent as local time with no offset, in ISO-like form, e.g. 2024-03-05T14:30:00.
-            dictionary.Add("appointmentDate", date2.ToString("yyyy-MM-ddTHH:mm:ss"));
-            dictionary.Add("outlet", outlet);
+            dictionary.Add("appointmentDate", appointmentDate.ToString("yyyy-MM-ddTHH:mm:ss"));
+            dictionary.Add("outlet", outletCode);
             dictionary.Add("salesAdvisor", salesadvisor ?? "");
             dictionary.Add("model", model);
             dictionary.Add("name", name);
@@ -329,11 +329,11 @@ namespace WELVONOR.Fragments
 
         public void OnBackPressed()
         {
-            FragmentTransaction ftFTH = FragmentManager.BeginTransaction();
-            CustomerDetailsForm2 fragmentB = new CustomerDetailsForm2();
-            ftFTH.Replace(Resource.Id.frame_layout, fragmentB);
-            ftFTH.AddToBackStack(null);
-            ftFTH.Commit();
+            FragmentTransaction transaction = FragmentManager.BeginTransaction();
+            CustomerDetailsForm2 previousStep = new CustomerDetailsForm2();
+            transaction.Replace(Resource.Id.frame_layout, previousStep);
+            transaction.AddToBackStack(null);
+            transaction.Commit();
         }
     }
 
