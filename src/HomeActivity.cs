@@ -65,9 +65,9 @@ namespace WELVONOR
             SetContentView(Resource.Layout.Home);
 
             Settings.LocaleLanguage.Split('-');
-            var ssad = Resources;
-            var asdf = ssad.Configuration;
-            var asdfd = new Java.Util.Locale(Settings.LocaleLanguage);
+            var resources = Resources;
+            var configuration = resources.Configuration;
+            var locale = new Java.Util.Locale(Settings.LocaleLanguage);
 
             imgBack = FindViewById<ImageView>(Resource.Id.imgBack);
 
@@ -122,24 +122,24 @@ namespace WELVONOR
 
             if ((int)Build.VERSION.SdkInt >= 24)
             {
-                asdf.SetLocale(asdfd);
-                LocaleList local = new LocaleList(asdfd);
+                configuration.SetLocale(locale);
+                LocaleList local = new LocaleList(locale);
                 LocaleList.Default = local;
-                asdf.Locales = local;
+                configuration.Locales = local;
 
-                this.CreateConfigurationContext(asdf);
+                this.CreateConfigurationContext(configuration);
             }
             else if ((int)Build.VERSION.SdkInt >= 17)
             {
-                asdf.SetLocale(asdfd);
-                this.CreateConfigurationContext(asdf);
+                configuration.SetLocale(locale);
+                this.CreateConfigurationContext(configuration);
             }
             else
             {
-                asdf.Locale = asdfd;
-                ssad.UpdateConfiguration(asdf, ssad.DisplayMetrics);
+                configuration.Locale = locale;
+                resources.UpdateConfiguration(configuration, resources.DisplayMetrics);
             }
-            ssad.UpdateConfiguration(asdf, ssad.DisplayMetrics);
+            resources.UpdateConfiguration(configuration, resources.DisplayMetrics);
             HttpMessageHandler handler = new CustomHttpClient();
             ImageService.Instance.Initialize(new FFImageLoading.Config.Configuration { HttpClient = new HttpClient(handler) });
             r1 = new RelativeLayout(this);
