@@ -123,9 +123,9 @@ namespace WELVONOR
             if ((int)Build.VERSION.SdkInt >= 24)
             {
                 configuration.SetLocale(locale);
-                LocaleList local = new LocaleList(locale);
-                LocaleList.Default = local;
-                configuration.Locales = local;
+                LocaleList localeList = new LocaleList(locale);
+                LocaleList.Default = localeList;
+                configuration.Locales = localeList;
 
                 this.CreateConfigurationContext(configuration);
             }
