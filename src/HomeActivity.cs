@@ -220,17 +220,17 @@ namespace WELVONOR
             navigationView = FindViewById<NavigationView>(Resource.Id.navigationView);
             if (navigationView != null)
             {
-                var navView = navigationView.GetHeaderView(0);
+                var headerView = navigationView.GetHeaderView(0);
 
-                var userName = navView.FindViewById<TextView>(Resource.Id.TxtName);
-                var userEmail = navView.FindViewById<TextView>(Resource.Id.userEmail);
+                var userName = headerView.FindViewById<TextView>(Resource.Id.TxtName);
+                var userEmail = headerView.FindViewById<TextView>(Resource.Id.userEmail);
 
 
 
                 userName.Text = Settings.UserName;
                 userEmail.Text = Settings.UserEmail;
 
-                var userImage = navView.FindViewById<FFImageLoading.Views.ImageViewAsync>(Resource.Id.avasterUser);
+                var userImage = headerView.FindViewById<FFImageLoading.Views.ImageViewAsync>(Resource.Id.avasterUser);
                 if (Settings.UserAvatar.Length > 5)
                 {
                     var task = ImageService.Instance.LoadUrl("https://profiles.example/api/profileimage?blobName=" + Settings.UserAvatar)
@@ -273,7 +273,7 @@ namespace WELVONOR
                    }
                };
 
-                var editProfile = navView.FindViewById<ImageButton>(Resource.Id.ButtonEditProfile);
+                var editProfile = headerView.FindViewById<ImageButton>(Resource.Id.ButtonEditProfile);
                 editProfile.Click += delegate
                 {
                     ListItemClicked(888);
@@ -283,8 +283,8 @@ namespace WELVONOR
                 };
 
 
-                var cart = navView.FindViewById<FrameLayout>(Resource.Id.cart);
-                NotificationBadge mBadge = (NotificationBadge)navView.FindViewById(Resource.Id.badge);
+                var cart = headerView.FindViewById<FrameLayout>(Resource.Id.cart);
+                NotificationBadge mBadge = (NotificationBadge)headerView.FindViewById(Resource.Id.badge);
                 var notcount = 0;
 
 
