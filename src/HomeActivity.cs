@@ -292,9 +292,9 @@ namespace WELVONOR
                 {
                     using var conn = new SQLiteConnection(this.dbPath);
                     {
-                        var listx = conn.Table<New>().ToList();
+                        var news = conn.Table<New>().ToList();
 
-                        notcount = listx.Where(x => x.IsRead < 2 && x.Deleted == false).Count();
+                        notcount = news.Where(x => x.IsRead < 2 && x.Deleted == false).Count();
                     }
                 }
                 if (notcount > 0)
