@@ -285,7 +285,7 @@ namespace WELVONOR
 
                 var cart = headerView.FindViewById<FrameLayout>(Resource.Id.cart);
                 NotificationBadge mBadge = (NotificationBadge)headerView.FindViewById(Resource.Id.badge);
-                var notcount = 0;
+                var unreadCount = 0;
 
 
                 lock (dbLock)
@@ -294,12 +294,12 @@ namespace WELVONOR
                     {
                         var news = conn.Table<New>().ToList();
 
-                        notcount = news.Where(x => x.IsRead < 2 && x.Deleted == false).Count();
+                        unreadCount = news.Where(x => x.IsRead < 2 && x.Deleted == false).Count();
                     }
                 }
-                if (notcount > 0)
+                if (unreadCount > 0)
                 {
-                    mBadge.SetNumber(notcount);
+                    mBadge.SetNumber(unreadCount);
                 }
                 else
                 {
