@@ -174,8 +174,8 @@ namespace WELVONOR
                 {
                     SupportFragmentManager.PopBackStack(null, 1);
                     FragmentTransaction transaction = SupportFragmentManager.BeginTransaction();
-                    HomeMain offer = new HomeMain();
-                    transaction.Replace(Resource.Id.frame_layout, offer);
+                    HomeMain home = new HomeMain();
+                    transaction.Replace(Resource.Id.frame_layout, home);
                     transaction.AddToBackStack(null);
                     transaction.Commit();
                     SupportActionBar.SetHomeAsUpIndicator(Resource.Drawable.ic_menu17);
@@ -186,8 +186,8 @@ namespace WELVONOR
 
                         SupportFragmentManager.PopBackStack(null, 1);
                         FragmentTransaction transaction = SupportFragmentManager.BeginTransaction();
-                        CustomerDetailsForm1 offer = new CustomerDetailsForm1();
-                        transaction.Replace(Resource.Id.frame_layout, offer);
+                        CustomerDetailsForm1 form = new CustomerDetailsForm1();
+                        transaction.Replace(Resource.Id.frame_layout, form);
                         transaction.AddToBackStack(null);
                         transaction.Commit();
                         SupportActionBar.SetHomeAsUpIndicator(Resource.Drawable.ic_menu17);
@@ -198,9 +198,9 @@ namespace WELVONOR
 
                     SupportFragmentManager.PopBackStack(null, 1);
                     FragmentTransaction transaction = SupportFragmentManager.BeginTransaction();
-                    SITestdrive offer = new SITestdrive();
+                    SITestdrive testDrive = new SITestdrive();
 
-                    transaction.Replace(Resource.Id.frame_layout, offer);
+                    transaction.Replace(Resource.Id.frame_layout, testDrive);
                     transaction.AddToBackStack(null);
                     transaction.Commit();
                     SupportActionBar.SetHomeAsUpIndicator(Resource.Drawable.ic_menu17);
