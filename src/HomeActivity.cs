@@ -549,9 +549,9 @@ namespace WELVONOR
                     break;
                 case 9:
                     fragment = TabFragment5.NewInstance();
-                    var bs6 = new Bundle();
-                    bs6.PutInt("tabId", 0);
-                    fragment.Arguments = bs6;
+                    var args = new Bundle();
+                    args.PutInt("tabId", 0);
+                    fragment.Arguments = args;
                     if (networkAccess == NetworkAccess.Internet)
                         LogClient.SendLog("MyCar");
                     break;
