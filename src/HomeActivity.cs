@@ -39,7 +39,7 @@ namespace WELVONOR
     [Activity(Label = "", Icon = "@drawable/Icon", ConfigurationChanges = Android.Content.PM.ConfigChanges.Orientation | Android.Content.PM.ConfigChanges.Locale, ScreenOrientation = ScreenOrientation.Portrait)]
     public class HomeActivity : BaseActivity, IBackButtonListener
     {
-        RelativeLayout r1;
+        RelativeLayout orientationLayout;
         private RelativeLayout.LayoutParams _layoutParamsPortrait;
         private RelativeLayout.LayoutParams _layoutParamsLandscape;
         private DrawerLayout drawerLayout;
@@ -142,19 +142,19 @@ namespace WELVONOR
             resources.UpdateConfiguration(configuration, resources.DisplayMetrics);
             HttpMessageHandler handler = new CustomHttpClient();
             ImageService.Instance.Initialize(new FFImageLoading.Config.Configuration { HttpClient = new HttpClient(handler) });
-            r1 = new RelativeLayout(this);
+            orientationLayout = new RelativeLayout(this);
             var _layoutParams = new RelativeLayout.LayoutParams(ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.MatchParent);
-            r1.LayoutParameters = _layoutParams;
+            orientationLayout.LayoutParameters = _layoutParams;
             var orientation = this.WindowManager.DefaultDisplay.Rotation;
             if (orientation == SurfaceOrientation.Rotation0 || orientation == SurfaceOrientation.Rotation180)
             {
                 _layoutParamsPortrait = new RelativeLayout.LayoutParams(ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.WrapContent);
-                r1.LayoutParameters = _layoutParamsPortrait;
+                orientationLayout.LayoutParameters = _layoutParamsPortrait;
             }
             else if (orientation == SurfaceOrientation.Rotation90 || orientation == SurfaceOrientation.Rotation270)
             {
                 _layoutParamsLandscape = new RelativeLayout.LayoutParams(ViewGroup.LayoutParams.FillParent, ViewGroup.LayoutParams.WrapContent);
-                r1.LayoutParameters = _layoutParamsLandscape;
+                orientationLayout.LayoutParameters = _layoutParamsLandscape;
             }
 
 
