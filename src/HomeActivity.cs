@@ -627,7 +627,7 @@ namespace WELVONOR
         public override bool OnOptionsItemSelected(IMenuItem item)
         {
 
-            if (item.ItemId == 16908332)
+            if (item.ItemId == Android.Resource.Id.Home)
             {
                 if (this.SupportFragmentManager.BackStackEntryCount >= 1)
                 {
