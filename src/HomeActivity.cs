@@ -172,7 +172,7 @@ namespace WELVONOR
             {
                 offers_toolBar.FindViewById<ImageButton>(Resource.Id.imgBack_offers).Click += (sender, e) =>
                 {
-                    SupportFragmentManager.PopBackStack(null, 1);
+                    SupportFragmentManager.PopBackStack(null, FragmentManager.PopBackStackInclusive);
                     FragmentTransaction transaction = SupportFragmentManager.BeginTransaction();
                     HomeMain home = new HomeMain();
                     transaction.Replace(Resource.Id.frame_layout, home);
@@ -184,7 +184,7 @@ namespace WELVONOR
                     offers_toolBar.FindViewById<ImageButton>(Resource.Id.imgBack_cda).Click += (sender, e) =>
                     {
 
-                        SupportFragmentManager.PopBackStack(null, 1);
+                        SupportFragmentManager.PopBackStack(null, FragmentManager.PopBackStackInclusive);
                         FragmentTransaction transaction = SupportFragmentManager.BeginTransaction();
                         CustomerDetailsForm1 form = new CustomerDetailsForm1();
                         transaction.Replace(Resource.Id.frame_layout, form);
@@ -196,7 +196,7 @@ namespace WELVONOR
                 offers_toolBar.FindViewById<ImageButton>(Resource.Id.imgBack_si).Click += (sender, e) =>
                 {
 
-                    SupportFragmentManager.PopBackStack(null, 1);
+                    SupportFragmentManager.PopBackStack(null, FragmentManager.PopBackStackInclusive);
                     FragmentTransaction transaction = SupportFragmentManager.BeginTransaction();
                     SITestdrive testDrive = new SITestdrive();
 
@@ -463,7 +463,7 @@ namespace WELVONOR
                backListener != null)
             {
                 backListener.OnBackPressed();
-                SupportFragmentManager.PopBackStack(null, 1);
+                SupportFragmentManager.PopBackStack(null, FragmentManager.PopBackStackInclusive);
             }
             base.OnBackPressed();
 
