@@ -620,8 +620,6 @@ namespace WELVONOR
 
 
             }
-
-            int count = this.SupportFragmentManager.BackStackEntryCount;
         }
 
         public override bool OnOptionsItemSelected(IMenuItem item)
