@@ -68,8 +68,8 @@ namespace WELVONOR.Fragments
             var btnfeedback = view.FindViewById<ImageButton>(Resource.Id.btn_feedback);
             btnfeedback.Click += (object sender, EventArgs e) => ListItemClicked(7);
 
-            var btnaccessories = view.FindViewById<ImageButton>(Resource.Id.btn_mycar);
-            btnaccessories.Click += (object sender, EventArgs e) => {
+            var btnmycar = view.FindViewById<ImageButton>(Resource.Id.btn_mycar);
+            btnmycar.Click += (object sender, EventArgs e) => {
 
                 // A token of 20 characters or fewer is treated as not logged in. Both this case
                 // and an expired token send the user to login with a cleared task, which discards
