@@ -80,16 +80,16 @@ namespace WELVONOR.Fragments
                         ListItemClicked(8);
                     else
                     {
-                        Intent mainIntent = new Intent(this.Activity, typeof(LoginActivity));
-                        mainIntent.AddFlags(ActivityFlags.NewTask | ActivityFlags.ClearTask);
-                        StartActivity(mainIntent);
+                        Intent loginIntent = new Intent(this.Activity, typeof(LoginActivity));
+                        loginIntent.AddFlags(ActivityFlags.NewTask | ActivityFlags.ClearTask);
+                        StartActivity(loginIntent);
                     }
                 }
                 else
                 {
-                    Intent mainIntent = new Intent(this.Activity, typeof(LoginActivity));
-                    mainIntent.AddFlags(ActivityFlags.NewTask | ActivityFlags.ClearTask);
-                    StartActivity(mainIntent);
+                    Intent loginIntent = new Intent(this.Activity, typeof(LoginActivity));
+                    loginIntent.AddFlags(ActivityFlags.NewTask | ActivityFlags.ClearTask);
+                    StartActivity(loginIntent);
                 }
             };
 
