@@ -131,7 +131,7 @@ namespace WELVONOR.Fragments
                     Toast.MakeText(this.Activity, "Sila semak sambungan internet anda..", ToastLength.Long).Show();
             }
             else
-                try { lastversion = GetLastestVersion(); } catch (Exception) { }
+                try { lastversion = GetLatestVersion(); } catch (Exception) { }
 
             // Any difference from the stored version triggers the prompt, including a server
             // version lower than the installed one. A failed check leaves lastversion empty.
@@ -155,7 +155,7 @@ namespace WELVONOR.Fragments
             return view;
         }
 
-        private string GetLastestVersion()
+        private string GetLatestVersion()
         {
             var client = new System.Net.Http.HttpClient();
             client.BaseAddress = new System.Uri($"https://media-store.example/version/android.json");
