@@ -181,7 +181,7 @@ namespace WELVONOR.Fragments
         private void ListItemClicked(int position)
         {
             var connected = Connectivity.NetworkAccess;
-            var fragment = (AndroidX.Fragment.App.Fragment)null;
+            AndroidX.Fragment.App.Fragment fragment = null;
             String str = null;
             ((HomeActivity)this.Activity).FindViewById<NavigationView>(Resource.Id.navigationView).SetCheckedItem(position);
             ((HomeActivity)this.Activity).SupportActionBar.SetHomeAsUpIndicator(Resource.Drawable.ic_menu_white_24dp);
