@@ -182,7 +182,6 @@ namespace WELVONOR.Fragments
         {
             var connected = Connectivity.NetworkAccess;
             AndroidX.Fragment.App.Fragment fragment = null;
-            String str = null;
             ((HomeActivity)this.Activity).FindViewById<NavigationView>(Resource.Id.navigationView).SetCheckedItem(position);
             ((HomeActivity)this.Activity).SupportActionBar.SetHomeAsUpIndicator(Resource.Drawable.ic_menu_white_24dp);
             // Positions 1 to 9 match the button wiring in OnCreateView. 999 opens the profile and
@@ -256,7 +255,7 @@ namespace WELVONOR.Fragments
             var trans = FragmentManager.BeginTransaction();
             // An unlisted position leaves fragment null when it reaches Replace.
             trans.Replace(Resource.Id.frame_layout, fragment);
-            trans.AddToBackStack(str);
+            trans.AddToBackStack(null);
             trans.Commit();
         }
 
