@@ -264,16 +264,16 @@ namespace WELVONOR
             LoadingIntro();
 
             //Start Notification Daily
-            Intent RecievedIntent = new Intent(this, typeof(NewsReceiver));
+            Intent newsIntent = new Intent(this, typeof(NewsReceiver));
             // Request code 0 with UpdateCurrent reuses the same PendingIntent on every first
             // start, so the repeating alarm is replaced rather than duplicated.
-            PendingIntent recurringReminder = PendingIntent.GetBroadcast(this, 0, RecievedIntent, PendingIntentFlags.UpdateCurrent | PendingIntentFlags.Immutable);
+            PendingIntent recurringReminder = PendingIntent.GetBroadcast(this, 0, newsIntent, PendingIntentFlags.UpdateCurrent | PendingIntentFlags.Immutable);
 
             AlarmManager alarms = this.GetSystemService(Android.Content.Context.AlarmService).JavaCast<AlarmManager>();
             // This alarm repeats once a day, starting from the time returned by
             // BootReceiver.FirstReminder(). RtcWakeup wakes the device when the alarm is due.
             alarms.SetRepeating(AlarmType.RtcWakeup, BootReceiver.FirstReminder(), AlarmManager.IntervalDay, recurringReminder);
-            PendingIntent.GetBroadcast(this, 0, RecievedIntent, PendingIntentFlags.Immutable);
+            PendingIntent.GetBroadcast(this, 0, newsIntent, PendingIntentFlags.Immutable);
         }
 
         private void LoadingIntro()
