@@ -132,8 +132,8 @@ namespace WELVONOR
 
                     // The hub registration uses the same tag array that was just logged, so the
                     // logged tags and the registered tags always match.
-                    var tok1 = hub.Register(FCM_token, tags.ToArray());
-                    string regID = tok1.RegistrationId;
+                    var registration = hub.Register(FCM_token, tags.ToArray());
+                    string regID = registration.RegistrationId;
                 }
             });
 
