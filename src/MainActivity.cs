@@ -177,8 +177,8 @@ namespace WELVONOR
                 var tomorrow = today.AddDays(1);
                 // Only the date part of tomorrow is kept and the time is fixed at 06:00 local
                 // time, so a launch at 23:59 and one at 00:01 give due times a day apart.
-                var _date = new System.DateTime(tomorrow.Year, tomorrow.Month, tomorrow.Day, 6, 0, 0);
-                Settings.LastSync = _date.Ticks;
+                var nextSync = new System.DateTime(tomorrow.Year, tomorrow.Month, tomorrow.Day, 6, 0, 0);
+                Settings.LastSync = nextSync.Ticks;
                 FirstStart();
             }
             else
@@ -187,8 +187,8 @@ namespace WELVONOR
                 {
                     var today = System.DateTime.Now;
                     var tomorrow = today.AddDays(1);
-                    var _date = new System.DateTime(tomorrow.Year, tomorrow.Month, tomorrow.Day, 6, 0, 0);
-                    Settings.LastSync = _date.Ticks;
+                    var nextSync = new System.DateTime(tomorrow.Year, tomorrow.Month, tomorrow.Day, 6, 0, 0);
+                    Settings.LastSync = nextSync.Ticks;
                     FirstStart();
                 }
                 else
@@ -200,8 +200,8 @@ namespace WELVONOR
                     {
                         var today = System.DateTime.Now;
                         var tomorrow = today.AddDays(1);
-                        var _date = new System.DateTime(tomorrow.Year, tomorrow.Month, tomorrow.Day, 6, 0, 0);
-                        Settings.LastSync = _date.Ticks;
+                        var nextSync = new System.DateTime(tomorrow.Year, tomorrow.Month, tomorrow.Day, 6, 0, 0);
+                        Settings.LastSync = nextSync.Ticks;
                         startupStatus.Text = "Retrieving data...";
                         DailyStart(1);
                     }
