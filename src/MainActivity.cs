@@ -391,12 +391,12 @@ namespace WELVONOR
 
                     savedPosition = position;
 
-                    var posts = await locator.GetAddressesForPositionAsync(savedPosition, "YOUR_BING_MAPS_KEY");
-                    if (posts != null)
+                    var addresses = await locator.GetAddressesForPositionAsync(savedPosition, "YOUR_BING_MAPS_KEY");
+                    if (addresses != null)
                     {
                         // FirstOrDefault returns null when the address list is empty, and the
                         // lines below dereference p without checking for null.
-                        var p = posts.FirstOrDefault();
+                        var p = addresses.FirstOrDefault();
 
                         if (Settings.UserLatitude != savedPosition.Latitude.ToString())
                             Settings.UserLatitude = savedPosition.Latitude.ToString();
@@ -450,10 +450,10 @@ namespace WELVONOR
                 {
                     savedPosition = position;
 
-                    var posts = await locator.GetAddressesForPositionAsync(savedPosition, "YOUR_BING_MAPS_KEY");
-                    if (posts != null)
+                    var addresses = await locator.GetAddressesForPositionAsync(savedPosition, "YOUR_BING_MAPS_KEY");
+                    if (addresses != null)
                     {
-                        var p = posts.FirstOrDefault();
+                        var p = addresses.FirstOrDefault();
 
                         if (Settings.UserLatitude != savedPosition.Latitude.ToString())
                             Settings.UserLatitude = savedPosition.Latitude.ToString();
