@@ -572,11 +572,11 @@ namespace WELVONOR
             {
                 using (var conn = new SQLiteConnection(dbPath, true))
                 {
-                    var Promotions = conn.Table<Promotion>().ToList();
-                    var New = conn.Table<New>().ToList();
+                    var promotions = conn.Table<Promotion>().ToList();
+                    var news = conn.Table<New>().ToList();
                     // An empty table counts as last id 0, so the sync fetches every row.
-                    lastPromo = Promotions.Select(x => (int)x.ItemId).DefaultIfEmpty(0).Max();
-                    lastNew = New.Select(x => (int)x.ItemId).DefaultIfEmpty(0).Max();
+                    lastPromo = promotions.Select(x => (int)x.ItemId).DefaultIfEmpty(0).Max();
+                    lastNew = news.Select(x => (int)x.ItemId).DefaultIfEmpty(0).Max();
                 }
             }
 
