@@ -575,8 +575,8 @@ namespace WELVONOR
                     var promotions = conn.Table<Promotion>().ToList();
                     var news = conn.Table<New>().ToList();
                     // An empty table counts as last id 0, so the sync fetches every row.
-                    lastPromo = promotions.Select(x => (int)x.ItemId).DefaultIfEmpty(0).Max();
-                    lastNew = news.Select(x => (int)x.ItemId).DefaultIfEmpty(0).Max();
+                    lastPromo = promotions.Select(x => x.ItemId).DefaultIfEmpty(0).Max();
+                    lastNew = news.Select(x => x.ItemId).DefaultIfEmpty(0).Max();
                 }
             }
 

@@ -25,8 +25,8 @@ namespace WELVONOR
             int lastNew;
             using (var conn = new SQLiteConnection(dbPath, true))
             {
-                lastPromo = conn.Table<Promotion>().ToList().Select(x => (int)x.ItemId).DefaultIfEmpty(0).Max();
-                lastNew = conn.Table<New>().ToList().Select(x => (int)x.ItemId).DefaultIfEmpty(0).Max();
+                lastPromo = conn.Table<Promotion>().ToList().Select(x => x.ItemId).DefaultIfEmpty(0).Max();
+                lastNew = conn.Table<New>().ToList().Select(x => x.ItemId).DefaultIfEmpty(0).Max();
             }
 
             Task.Run(async () => { await SoldaTixDataManager.DefaultManager.NewsSyncAsync(lastPromo, lastNew); }).Wait();
