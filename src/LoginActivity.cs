@@ -77,10 +77,10 @@ namespace WELVONOR
             // Disabled for the whole request so a second tap cannot start a parallel login; every
             // branch that reaches the server re-enables it or finishes the activity.
             btnLogin.Enabled = false;
-            EditText te1 = FindViewById<EditText> (Resource.Id.EdtEmail);
-            EditText te2 = FindViewById<EditText>(Resource.Id.EdtPassword);
-            var email = te1.Text;
-            var password = te2.Text;
+            EditText emailField = FindViewById<EditText> (Resource.Id.EdtEmail);
+            EditText passwordField = FindViewById<EditText>(Resource.Id.EdtPassword);
+            var email = emailField.Text;
+            var password = passwordField.Text;
             JObject joResult;
             bool validation;
             // The login response carries "status" and "token"; on failure the same "token" field
