@@ -45,8 +45,8 @@ namespace WELVONOR
 
             btnLogin.Click += Login_Click;
             skip.Click += Skip_Click;
-            signup.Click += Sgn_Click;
-            forgot.Click += Fgt_Click;
+            signup.Click += SignUp_Click;
+            forgot.Click += Forgot_Click;
         }
 
         private async void Login_Click(object sender, EventArgs e)
@@ -208,13 +208,13 @@ namespace WELVONOR
             Finish();
         }
 
-        private void Sgn_Click(object sender, EventArgs e)
+        private void SignUp_Click(object sender, EventArgs e)
         {
             StartActivity(typeof(RegisterActivity));
 
         }
 
-        private void Fgt_Click(object sender, EventArgs e)
+        private void Forgot_Click(object sender, EventArgs e)
         {
             StartActivity(typeof(ForgotActivity));
         }
