@@ -39,7 +39,7 @@ namespace WELVONOR
             termsSignUp.Click += TermsSignUp_Click;
 
             var login = FindViewById<TextView>(Resource.Id.signIn);
-            login.Click += SgnIn_Click;
+            login.Click += SignIn_Click;
 
             checkbox = FindViewById<CheckBox>(Resource.Id.chkTnc);
             // This handler only shows a hint. Register_Click reads checkbox.Checked again before
@@ -76,7 +76,7 @@ namespace WELVONOR
             };
         }
 
-        private void SgnIn_Click(object sender, EventArgs e)
+        private void SignIn_Click(object sender, EventArgs e)
         {
             StartActivity(typeof(LoginActivity));
         }
