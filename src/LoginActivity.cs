@@ -114,9 +114,9 @@ namespace WELVONOR
                 // The profile is fetched only after the token is stored in Settings, because the
                 // request is built from Settings.UserToken. No reply leaves the stored profile
                 // untouched, as an empty one does.
-                string sdata;
-                try { sdata = await GetProfileAsync(Settings.UserToken); } catch (Exception) { sdata = string.Empty; }
-                UpdateProfileUI(sdata);
+                string profileJson;
+                try { profileJson = await GetProfileAsync(Settings.UserToken); } catch (Exception) { profileJson = string.Empty; }
+                UpdateProfileUI(profileJson);
 
                 // Awaits the car sync, so the progress dialog stays up and HomeActivity opens only
                 // after local car data is in place.
