@@ -80,8 +80,7 @@ namespace WELVONOR.Services
                             .SetSmallIcon(Resource.Drawable.ic_stat_ic_notification)
                             .SetChannelId("com.proton.welvonor.sales");
                 var style = new Notification.BigTextStyle();
-                var messageBody = content;
-                style.BigText(messageBody);
+                style.BigText(content);
                 // An empty summary keeps a second line from showing under the expanded text.
                 style.SetSummaryText("");
                 notificationBuilder.SetStyle(style);
@@ -137,8 +136,7 @@ namespace WELVONOR.Services
                             .SetSmallIcon(Resource.Drawable.ic_stat_ic_notification)
                             .SetChannelId("com.proton.welvonor.sales");
                 var style = new Notification.BigTextStyle();
-                var bodyText =  messageBody;
-                style.BigText(bodyText);
+                style.BigText(messageBody);
                 style.SetSummaryText("");
                 notificationBuilder.SetStyle(style);
 
@@ -189,8 +187,7 @@ namespace WELVONOR.Services
                             .SetSmallIcon(Resource.Drawable.ic_stat_ic_notification)
                             .SetChannelId("com.proton.welvonor.sales");
                 var style = new Notification.BigTextStyle();
-                var bodyText = messageBody;
-                style.BigText(bodyText);
+                style.BigText(messageBody);
                 style.SetSummaryText("");
                 notificationBuilder.SetStyle(style);
 
