@@ -15,7 +15,7 @@ namespace WELVONOR.Fragments
     /// </summary>
     public class NewsFrag : AndroidX.Fragment.App.Fragment
     {
-        private List<Promotion> tempPromotion;
+        private List<Promotion> promotions;
         private PromoRecycleAdapter adapters;
         private RecyclerView mRecycleView;
         private RecyclerView.LayoutManager mLayoutManager;
@@ -48,10 +48,10 @@ namespace WELVONOR.Fragments
 
              // No publication date or Deleted filter is applied here, unlike the event and
              // after-sales lists.
-             tempPromotion = sQLiteConnection.Table<Promotion>().Where(p => p.Type == 3).ToList();
+             promotions = sQLiteConnection.Table<Promotion>().Where(p => p.Type == 3).ToList();
 
 
-            adapters = new PromoRecycleAdapter(tempPromotion);
+            adapters = new PromoRecycleAdapter(promotions);
             mRecycleView.SetAdapter(adapters);
 
 
