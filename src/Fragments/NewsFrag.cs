@@ -16,7 +16,7 @@ namespace WELVONOR.Fragments
     public class NewsFrag : AndroidX.Fragment.App.Fragment
     {
         private List<Promotion> promotions;
-        private PromoRecycleAdapter adapters;
+        private PromoRecycleAdapter adapter;
         private RecyclerView mRecycleView;
         private RecyclerView.LayoutManager mLayoutManager;
         private string dbPath = System.IO.Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal), "welvonor.db");
@@ -51,8 +51,8 @@ namespace WELVONOR.Fragments
              promotions = sQLiteConnection.Table<Promotion>().Where(p => p.Type == 3).ToList();
 
 
-            adapters = new PromoRecycleAdapter(promotions);
-            mRecycleView.SetAdapter(adapters);
+            adapter = new PromoRecycleAdapter(promotions);
+            mRecycleView.SetAdapter(adapter);
 
 
             return view;
