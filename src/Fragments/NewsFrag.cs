@@ -30,8 +30,8 @@ namespace WELVONOR.Fragments
 
         public static NewsFrag NewInstance()
         {
-            var fragment1 = new NewsFrag { Arguments = new Bundle() };
-            return fragment1;
+            var fragment = new NewsFrag { Arguments = new Bundle() };
+            return fragment;
         }
 
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
