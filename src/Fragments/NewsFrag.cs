@@ -44,11 +44,11 @@ namespace WELVONOR.Fragments
             mRecycleView = view.FindViewById<RecyclerView>(Resource.Id.recyclerView);
             mLayoutManager = new LinearLayoutManager(Activity);
             mRecycleView.SetLayoutManager(mLayoutManager);
-            SQLiteConnection sQLiteConnection = new SQLiteConnection(dbPath);
+            SQLiteConnection conn = new SQLiteConnection(dbPath);
 
              // No publication date or Deleted filter is applied here, unlike the event and
              // after-sales lists.
-             promotions = sQLiteConnection.Table<Promotion>().Where(p => p.Type == 3).ToList();
+             promotions = conn.Table<Promotion>().Where(p => p.Type == 3).ToList();
 
 
             adapter = new PromoRecycleAdapter(promotions);
