@@ -29,8 +29,8 @@ namespace WELVONOR.Fragments
         public static About4 NewInstance()
         {
             // An empty Bundle is attached so Arguments is never null when read later.
-            var frag3 = new About4 { Arguments = new Bundle() };
-            return frag3;
+            var fragment = new About4 { Arguments = new Bundle() };
+            return fragment;
         }
 
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
