@@ -40,18 +40,18 @@ namespace WELVONOR.Fragments
 			/// </summary>
 			public string[] titles = { "FAQ", "Privacy Notice", "Terms & Conditions", "Info" };
 
-			private List<Fragment> fgls = new List<Fragment>();
+			private List<Fragment> fragments = new List<Fragment>();
 			public MyFragmentPagerAdapter(FragmentManager fm) : base(fm)
 			{
 				// Added in title order: About1 is FAQ and About4 is Info.
-				fgls.Add(About1.NewInstance());
-				fgls.Add(About2.NewInstance());
-				fgls.Add(About3.NewInstance());
-				fgls.Add(About4.NewInstance());
+				fragments.Add(About1.NewInstance());
+				fragments.Add(About2.NewInstance());
+				fragments.Add(About3.NewInstance());
+				fragments.Add(About4.NewInstance());
 			}
 			public override Fragment GetItem(int position)
 			{
-				return fgls[position];
+				return fragments[position];
 			}
 
 			public override ICharSequence GetPageTitleFormatted(int position)
@@ -64,7 +64,7 @@ namespace WELVONOR.Fragments
 				get
 				{
 					// The page count comes from titles, so all four fragments must be present in
-					// fgls.
+					// fragments.
 					return titles.Length;
 				}
 			}
