@@ -27,7 +27,7 @@ namespace WELVONOR.Fragments
             base.OnCreateView(inflater, container, savedInstanceState);
 
             // Must run before the adapter is created, which needs the filled array.
-            BUildNotifications();
+            BuildNotifications();
 
             View view = inflater.Inflate(Resource.Layout.fragment_notifications, container, false);
 
@@ -38,7 +38,7 @@ namespace WELVONOR.Fragments
             return view;
         }
 
-        private void BUildNotifications()
+        private void BuildNotifications()
         {
             _notifications = new string[]
             {
