@@ -224,8 +224,8 @@ namespace WELVONOR.Fragments
                     string url = "https://shop.example/APIShop_DEV/api//api/UserSetting/Get?email=" + Uri.EscapeDataString(email ?? "");
                     var response = await httpClient.GetAsync(url);
                     var responseJsonString = await response.Content.ReadAsStringAsync();
-                    NotificationResponse outlets = JsonConvert.DeserializeObject<NotificationResponse>(responseJsonString);
-                    return outlets;
+                    NotificationResponse settings = JsonConvert.DeserializeObject<NotificationResponse>(responseJsonString);
+                    return settings;
                 }
                 catch (Exception ex)
                 {
