@@ -146,12 +146,12 @@ namespace WELVONOR.Fragments
                     isAPIRunning = true;
                     // All three switches and Table[0] must exist; a missing one or an empty Table
                     // throws and is only logged.
-                    var m = await GetUserSettingAsync(SharedPreference.GetLogin().UserName);
-                    if (m != null)
+                    var settings = await GetUserSettingAsync(SharedPreference.GetLogin().UserName);
+                    if (settings != null)
                     {
-                        toggleOffer.Checked = m.Table[0].Offer;
-                        toggleShip.Checked = m.Table[0].Shipment;
-                        togglePush.Checked = m.Table[0].PushNotification;
+                        toggleOffer.Checked = settings.Table[0].Offer;
+                        toggleShip.Checked = settings.Table[0].Shipment;
+                        togglePush.Checked = settings.Table[0].PushNotification;
                     }
                 }
             }
