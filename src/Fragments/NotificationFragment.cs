@@ -177,8 +177,8 @@ namespace WELVONOR.Fragments
                 model.offer = toggleOffer.Checked;
                 model.shipment = toggleShip.Checked;
                 model.pushNote = togglePush.Checked;
-                var m = await PostUserSettingAsync(model);
-                if (!string.IsNullOrEmpty(m) && m.Equals("true"))
+                var reply = await PostUserSettingAsync(model);
+                if (!string.IsNullOrEmpty(reply) && reply.Equals("true"))
                 {
                     if (WELVONOR.Net.Helpers.Settings.LocaleLanguage == "en")
                         Toast.MakeText(Activity, "Settings Saved..", ToastLength.Short).Show();
