@@ -199,9 +199,9 @@ namespace WELVONOR.Fragments
             // Settings travel in the query string; the body is empty. Booleans format as "True" or
             // "False".
             string reqParam = "emailId=" + Uri.EscapeDataString(model.emailId ?? "") + "&shipment=" + model.shipment + "&offer=" + model.offer + "&pushNote=" + model.pushNote;
-            HttpContent queryString = new StringContent("");
-            queryString.Headers.ContentType = new MediaTypeHeaderValue("application/json");
-            HttpResponseMessage post = await httpClient.PostAsync(url+reqParam, queryString);
+            HttpContent body = new StringContent("");
+            body.Headers.ContentType = new MediaTypeHeaderValue("application/json");
+            HttpResponseMessage post = await httpClient.PostAsync(url+reqParam, body);
             if (post.IsSuccessStatusCode)
             {
                 return await post.Content.ReadAsStringAsync();
