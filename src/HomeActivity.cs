@@ -39,7 +39,7 @@ namespace WELVONOR
     [Activity(Label = "", Icon = "@drawable/Icon", ConfigurationChanges = Android.Content.PM.ConfigChanges.Orientation | Android.Content.PM.ConfigChanges.Locale, ScreenOrientation = ScreenOrientation.Portrait)]
     public class HomeActivity : BaseActivity, IBackButtonListener
     {
-        RelativeLayout r1;
+        RelativeLayout orientationLayout;
         private RelativeLayout.LayoutParams _layoutParamsPortrait;
         private RelativeLayout.LayoutParams _layoutParamsLandscape;
         private DrawerLayout drawerLayout;
@@ -65,9 +65,9 @@ namespace WELVONOR
             SetContentView(Resource.Layout.Home);
 
             Settings.LocaleLanguage.Split('-');
-            var ssad = Resources;
-            var asdf = ssad.Configuration;
-            var asdfd = new Java.Util.Locale(Settings.LocaleLanguage);
+            var resources = Resources;
+            var configuration = resources.Configuration;
+            var locale = new Java.Util.Locale(Settings.LocaleLanguage);
 
             imgBack = FindViewById<ImageView>(Resource.Id.imgBack);
 
@@ -122,39 +122,39 @@ namespace WELVONOR
 
             if ((int)Build.VERSION.SdkInt >= 24)
             {
-                asdf.SetLocale(asdfd);
-                LocaleList local = new LocaleList(asdfd);
-                LocaleList.Default = local;
-                asdf.Locales = local;
+                configuration.SetLocale(locale);
+                LocaleList localeList = new LocaleList(locale);
+                LocaleList.Default = localeList;
+                configuration.Locales = localeList;
 
-                this.CreateConfigurationContext(asdf);
+                this.CreateConfigurationContext(configuration);
             }
             else if ((int)Build.VERSION.SdkInt >= 17)
             {
-                asdf.SetLocale(asdfd);
-                this.CreateConfigurationContext(asdf);
+                configuration.SetLocale(locale);
+                this.CreateConfigurationContext(configuration);
             }
             else
             {
-                asdf.Locale = asdfd;
-                ssad.UpdateConfiguration(asdf, ssad.DisplayMetrics);
+                configuration.Locale = locale;
+                resources.UpdateConfiguration(configuration, resources.DisplayMetrics);
             }
-            ssad.UpdateConfiguration(asdf, ssad.DisplayMetrics);
+            resources.UpdateConfiguration(configuration, resources.DisplayMetrics);
             HttpMessageHandler handler = new CustomHttpClient();
             ImageService.Instance.Initialize(new FFImageLoading.Config.Configuration { HttpClient = new HttpClient(handler) });
-            r1 = new RelativeLayout(this);
+            orientationLayout = new RelativeLayout(this);
             var _layoutParams = new RelativeLayout.LayoutParams(ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.MatchParent);
-            r1.LayoutParameters = _layoutParams;
+            orientationLayout.LayoutParameters = _layoutParams;
             var orientation = this.WindowManager.DefaultDisplay.Rotation;
             if (orientation == SurfaceOrientation.Rotation0 || orientation == SurfaceOrientation.Rotation180)
             {
                 _layoutParamsPortrait = new RelativeLayout.LayoutParams(ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.WrapContent);
-                r1.LayoutParameters = _layoutParamsPortrait;
+                orientationLayout.LayoutParameters = _layoutParamsPortrait;
             }
             else if (orientation == SurfaceOrientation.Rotation90 || orientation == SurfaceOrientation.Rotation270)
             {
                 _layoutParamsLandscape = new RelativeLayout.LayoutParams(ViewGroup.LayoutParams.FillParent, ViewGroup.LayoutParams.WrapContent);
-                r1.LayoutParameters = _layoutParamsLandscape;
+                orientationLayout.LayoutParameters = _layoutParamsLandscape;
             }
 
 
@@ -172,10 +172,10 @@ namespace WELVONOR
             {
                 offers_toolBar.FindViewById<ImageButton>(Resource.Id.imgBack_offers).Click += (sender, e) =>
                 {
-                    SupportFragmentManager.PopBackStack(null, 1);
+                    SupportFragmentManager.PopBackStack(null, FragmentManager.PopBackStackInclusive);
                     FragmentTransaction transaction = SupportFragmentManager.BeginTransaction();
-                    HomeMain offer = new HomeMain();
-                    transaction.Replace(Resource.Id.frame_layout, offer);
+                    HomeMain home = new HomeMain();
+                    transaction.Replace(Resource.Id.frame_layout, home);
                     transaction.AddToBackStack(null);
                     transaction.Commit();
                     SupportActionBar.SetHomeAsUpIndicator(Resource.Drawable.ic_menu17);
@@ -184,10 +184,10 @@ namespace WELVONOR
                     offers_toolBar.FindViewById<ImageButton>(Resource.Id.imgBack_cda).Click += (sender, e) =>
                     {
 
-                        SupportFragmentManager.PopBackStack(null, 1);
+                        SupportFragmentManager.PopBackStack(null, FragmentManager.PopBackStackInclusive);
                         FragmentTransaction transaction = SupportFragmentManager.BeginTransaction();
-                        CustomerDetailsForm1 offer = new CustomerDetailsForm1();
-                        transaction.Replace(Resource.Id.frame_layout, offer);
+                        CustomerDetailsForm1 form = new CustomerDetailsForm1();
+                        transaction.Replace(Resource.Id.frame_layout, form);
                         transaction.AddToBackStack(null);
                         transaction.Commit();
                         SupportActionBar.SetHomeAsUpIndicator(Resource.Drawable.ic_menu17);
@@ -196,11 +196,11 @@ namespace WELVONOR
                 offers_toolBar.FindViewById<ImageButton>(Resource.Id.imgBack_si).Click += (sender, e) =>
                 {
 
-                    SupportFragmentManager.PopBackStack(null, 1);
+                    SupportFragmentManager.PopBackStack(null, FragmentManager.PopBackStackInclusive);
                     FragmentTransaction transaction = SupportFragmentManager.BeginTransaction();
-                    SITestdrive offer = new SITestdrive();
+                    SITestdrive testDrive = new SITestdrive();
 
-                    transaction.Replace(Resource.Id.frame_layout, offer);
+                    transaction.Replace(Resource.Id.frame_layout, testDrive);
                     transaction.AddToBackStack(null);
                     transaction.Commit();
                     SupportActionBar.SetHomeAsUpIndicator(Resource.Drawable.ic_menu17);
@@ -220,17 +220,17 @@ namespace WELVONOR
             navigationView = FindViewById<NavigationView>(Resource.Id.navigationView);
             if (navigationView != null)
             {
-                var navView = navigationView.GetHeaderView(0);
+                var headerView = navigationView.GetHeaderView(0);
 
-                var userName = navView.FindViewById<TextView>(Resource.Id.TxtName);
-                var userEmail = navView.FindViewById<TextView>(Resource.Id.userEmail);
+                var userName = headerView.FindViewById<TextView>(Resource.Id.TxtName);
+                var userEmail = headerView.FindViewById<TextView>(Resource.Id.userEmail);
 
 
 
                 userName.Text = Settings.UserName;
                 userEmail.Text = Settings.UserEmail;
 
-                var userImage = navView.FindViewById<FFImageLoading.Views.ImageViewAsync>(Resource.Id.avasterUser);
+                var userImage = headerView.FindViewById<FFImageLoading.Views.ImageViewAsync>(Resource.Id.avasterUser);
                 if (Settings.UserAvatar.Length > 5)
                 {
                     var task = ImageService.Instance.LoadUrl("https://profiles.example/api/profileimage?blobName=" + Settings.UserAvatar)
@@ -273,7 +273,7 @@ namespace WELVONOR
                    }
                };
 
-                var editProfile = navView.FindViewById<ImageButton>(Resource.Id.ButtonEditProfile);
+                var editProfile = headerView.FindViewById<ImageButton>(Resource.Id.ButtonEditProfile);
                 editProfile.Click += delegate
                 {
                     ListItemClicked(888);
@@ -283,23 +283,23 @@ namespace WELVONOR
                 };
 
 
-                var cart = navView.FindViewById<FrameLayout>(Resource.Id.cart);
-                NotificationBadge mBadge = (NotificationBadge)navView.FindViewById(Resource.Id.badge);
-                var notcount = 0;
+                var cart = headerView.FindViewById<FrameLayout>(Resource.Id.cart);
+                NotificationBadge mBadge = (NotificationBadge)headerView.FindViewById(Resource.Id.badge);
+                var unreadCount = 0;
 
 
                 lock (dbLock)
                 {
                     using var conn = new SQLiteConnection(this.dbPath);
                     {
-                        var listx = conn.Table<New>().ToList();
+                        var news = conn.Table<New>().ToList();
 
-                        notcount = listx.Where(x => x.IsRead < 2 && x.Deleted == false).Count();
+                        unreadCount = news.Where(x => x.IsRead < 2 && x.Deleted == false).Count();
                     }
                 }
-                if (notcount > 0)
+                if (unreadCount > 0)
                 {
-                    mBadge.SetNumber(notcount);
+                    mBadge.SetNumber(unreadCount);
                 }
                 else
                 {
@@ -463,7 +463,7 @@ namespace WELVONOR
                backListener != null)
             {
                 backListener.OnBackPressed();
-                SupportFragmentManager.PopBackStack(null, 1);
+                SupportFragmentManager.PopBackStack(null, FragmentManager.PopBackStackInclusive);
             }
             base.OnBackPressed();
 
@@ -549,9 +549,9 @@ namespace WELVONOR
                     break;
                 case 9:
                     fragment = MyCarTab.NewInstance();
-                    var bs6 = new Bundle();
-                    bs6.PutInt("tabId", 0);
-                    fragment.Arguments = bs6;
+                    var args = new Bundle();
+                    args.PutInt("tabId", 0);
+                    fragment.Arguments = args;
                     if (networkAccess == NetworkAccess.Internet)
                         LogClient.SendLog("MyCar");
                     break;
@@ -620,14 +620,12 @@ namespace WELVONOR
 
 
             }
-
-            int count = this.SupportFragmentManager.BackStackEntryCount;
         }
 
         public override bool OnOptionsItemSelected(IMenuItem item)
         {
 
-            if (item.ItemId == 16908332)
+            if (item.ItemId == Android.Resource.Id.Home)
             {
                 if (this.SupportFragmentManager.BackStackEntryCount >= 1)
                 {

@@ -45,8 +45,8 @@ namespace WELVONOR
 
             btnLogin.Click += Login_Click;
             skip.Click += Skip_Click;
-            signup.Click += Sgn_Click;
-            forgot.Click += Fgt_Click;
+            signup.Click += SignUp_Click;
+            forgot.Click += Forgot_Click;
         }
 
         private async void Login_Click(object sender, EventArgs e)
@@ -77,10 +77,10 @@ namespace WELVONOR
             // Disabled for the whole request so a second tap cannot start a parallel login; every
             // branch that reaches the server re-enables it or finishes the activity.
             btnLogin.Enabled = false;
-            EditText te1 = FindViewById<EditText> (Resource.Id.EdtEmail);
-            EditText te2 = FindViewById<EditText>(Resource.Id.EdtPassword);
-            var email = te1.Text;
-            var password = te2.Text;
+            EditText emailField = FindViewById<EditText> (Resource.Id.EdtEmail);
+            EditText passwordField = FindViewById<EditText>(Resource.Id.EdtPassword);
+            var email = emailField.Text;
+            var password = passwordField.Text;
             JObject joResult;
             bool validation;
             // The login response carries "status" and "token"; on failure the same "token" field
@@ -114,9 +114,9 @@ namespace WELVONOR
                 // The profile is fetched only after the token is stored in Settings, because the
                 // request is built from Settings.UserToken. No reply leaves the stored profile
                 // untouched, as an empty one does.
-                string sdata;
-                try { sdata = await GetProfileAsync(Settings.UserToken); } catch (Exception) { sdata = string.Empty; }
-                UpdateProfileUI(sdata);
+                string profileJson;
+                try { profileJson = await GetProfileAsync(Settings.UserToken); } catch (Exception) { profileJson = string.Empty; }
+                UpdateProfileUI(profileJson);
 
                 // Awaits the car sync, so the progress dialog stays up and HomeActivity opens only
                 // after local car data is in place.
@@ -208,13 +208,13 @@ namespace WELVONOR
             Finish();
         }
 
-        private void Sgn_Click(object sender, EventArgs e)
+        private void SignUp_Click(object sender, EventArgs e)
         {
             StartActivity(typeof(RegisterActivity));
 
         }
 
-        private void Fgt_Click(object sender, EventArgs e)
+        private void Forgot_Click(object sender, EventArgs e)
         {
             StartActivity(typeof(ForgotActivity));
         }

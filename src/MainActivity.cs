@@ -132,8 +132,8 @@ namespace WELVONOR
 
                     // The hub registration uses the same tag array that was just logged, so the
                     // logged tags and the registered tags always match.
-                    var tok1 = hub.Register(FCM_token, tags.ToArray());
-                    string regID = tok1.RegistrationId;
+                    var registration = hub.Register(FCM_token, tags.ToArray());
+                    string regID = registration.RegistrationId;
                 }
             });
 
@@ -177,8 +177,8 @@ namespace WELVONOR
                 var tomorrow = today.AddDays(1);
                 // Only the date part of tomorrow is kept and the time is fixed at 06:00 local
                 // time, so a launch at 23:59 and one at 00:01 give due times a day apart.
-                var _date = new System.DateTime(tomorrow.Year, tomorrow.Month, tomorrow.Day, 6, 0, 0);
-                Settings.LastSync = _date.Ticks;
+                var nextSync = new System.DateTime(tomorrow.Year, tomorrow.Month, tomorrow.Day, 6, 0, 0);
+                Settings.LastSync = nextSync.Ticks;
                 FirstStart();
             }
             else
@@ -187,8 +187,8 @@ namespace WELVONOR
                 {
                     var today = System.DateTime.Now;
                     var tomorrow = today.AddDays(1);
-                    var _date = new System.DateTime(tomorrow.Year, tomorrow.Month, tomorrow.Day, 6, 0, 0);
-                    Settings.LastSync = _date.Ticks;
+                    var nextSync = new System.DateTime(tomorrow.Year, tomorrow.Month, tomorrow.Day, 6, 0, 0);
+                    Settings.LastSync = nextSync.Ticks;
                     FirstStart();
                 }
                 else
@@ -200,8 +200,8 @@ namespace WELVONOR
                     {
                         var today = System.DateTime.Now;
                         var tomorrow = today.AddDays(1);
-                        var _date = new System.DateTime(tomorrow.Year, tomorrow.Month, tomorrow.Day, 6, 0, 0);
-                        Settings.LastSync = _date.Ticks;
+                        var nextSync = new System.DateTime(tomorrow.Year, tomorrow.Month, tomorrow.Day, 6, 0, 0);
+                        Settings.LastSync = nextSync.Ticks;
                         startupStatus.Text = "Retrieving data...";
                         DailyStart(1);
                     }
@@ -264,16 +264,16 @@ namespace WELVONOR
             LoadingIntro();
 
             //Start Notification Daily
-            Intent RecievedIntent = new Intent(this, typeof(NewsReceiver));
+            Intent newsIntent = new Intent(this, typeof(NewsReceiver));
             // Request code 0 with UpdateCurrent reuses the same PendingIntent on every first
             // start, so the repeating alarm is replaced rather than duplicated.
-            PendingIntent recurringReminder = PendingIntent.GetBroadcast(this, 0, RecievedIntent, PendingIntentFlags.UpdateCurrent | PendingIntentFlags.Immutable);
+            PendingIntent recurringReminder = PendingIntent.GetBroadcast(this, 0, newsIntent, PendingIntentFlags.UpdateCurrent | PendingIntentFlags.Immutable);
 
             AlarmManager alarms = this.GetSystemService(Android.Content.Context.AlarmService).JavaCast<AlarmManager>();
             // This alarm repeats once a day, starting from the time returned by
             // BootReceiver.FirstReminder(). RtcWakeup wakes the device when the alarm is due.
             alarms.SetRepeating(AlarmType.RtcWakeup, BootReceiver.FirstReminder(), AlarmManager.IntervalDay, recurringReminder);
-            PendingIntent.GetBroadcast(this, 0, RecievedIntent, PendingIntentFlags.Immutable);
+            PendingIntent.GetBroadcast(this, 0, newsIntent, PendingIntentFlags.Immutable);
         }
 
         private void LoadingIntro()
@@ -391,12 +391,12 @@ namespace WELVONOR
 
                     savedPosition = position;
 
-                    var posts = await locator.GetAddressesForPositionAsync(savedPosition, "YOUR_BING_MAPS_KEY");
-                    if (posts != null)
+                    var addresses = await locator.GetAddressesForPositionAsync(savedPosition, "YOUR_BING_MAPS_KEY");
+                    if (addresses != null)
                     {
                         // FirstOrDefault returns null when the address list is empty, and the
                         // lines below dereference p without checking for null.
-                        var p = posts.FirstOrDefault();
+                        var p = addresses.FirstOrDefault();
 
                         if (Settings.UserLatitude != savedPosition.Latitude.ToString())
                             Settings.UserLatitude = savedPosition.Latitude.ToString();
@@ -450,10 +450,10 @@ namespace WELVONOR
                 {
                     savedPosition = position;
 
-                    var posts = await locator.GetAddressesForPositionAsync(savedPosition, "YOUR_BING_MAPS_KEY");
-                    if (posts != null)
+                    var addresses = await locator.GetAddressesForPositionAsync(savedPosition, "YOUR_BING_MAPS_KEY");
+                    if (addresses != null)
                     {
-                        var p = posts.FirstOrDefault();
+                        var p = addresses.FirstOrDefault();
 
                         if (Settings.UserLatitude != savedPosition.Latitude.ToString())
                             Settings.UserLatitude = savedPosition.Latitude.ToString();
@@ -572,11 +572,11 @@ namespace WELVONOR
             {
                 using (var conn = new SQLiteConnection(dbPath, true))
                 {
-                    var Promotions = conn.Table<Promotion>().ToList();
-                    var New = conn.Table<New>().ToList();
+                    var promotions = conn.Table<Promotion>().ToList();
+                    var news = conn.Table<New>().ToList();
                     // An empty table counts as last id 0, so the sync fetches every row.
-                    lastPromo = Promotions.Select(x => (int)x.ItemId).DefaultIfEmpty(0).Max();
-                    lastNew = New.Select(x => (int)x.ItemId).DefaultIfEmpty(0).Max();
+                    lastPromo = promotions.Select(x => x.ItemId).DefaultIfEmpty(0).Max();
+                    lastNew = news.Select(x => x.ItemId).DefaultIfEmpty(0).Max();
                 }
             }
 

@@ -68,8 +68,8 @@ namespace WELVONOR.Fragments
             var btnfeedback = view.FindViewById<ImageButton>(Resource.Id.btn_feedback);
             btnfeedback.Click += (object sender, EventArgs e) => ListItemClicked(7);
 
-            var btnaccessories = view.FindViewById<ImageButton>(Resource.Id.btn_mycar);
-            btnaccessories.Click += (object sender, EventArgs e) => {
+            var btnmycar = view.FindViewById<ImageButton>(Resource.Id.btn_mycar);
+            btnmycar.Click += (object sender, EventArgs e) => {
 
                 // A token of 20 characters or fewer is treated as not logged in. Both this case
                 // and an expired token send the user to login with a cleared task, which discards
@@ -80,16 +80,16 @@ namespace WELVONOR.Fragments
                         ListItemClicked(8);
                     else
                     {
-                        Intent mainIntent = new Intent(this.Activity, typeof(LoginActivity));
-                        mainIntent.AddFlags(ActivityFlags.NewTask | ActivityFlags.ClearTask);
-                        StartActivity(mainIntent);
+                        Intent loginIntent = new Intent(this.Activity, typeof(LoginActivity));
+                        loginIntent.AddFlags(ActivityFlags.NewTask | ActivityFlags.ClearTask);
+                        StartActivity(loginIntent);
                     }
                 }
                 else
                 {
-                    Intent mainIntent = new Intent(this.Activity, typeof(LoginActivity));
-                    mainIntent.AddFlags(ActivityFlags.NewTask | ActivityFlags.ClearTask);
-                    StartActivity(mainIntent);
+                    Intent loginIntent = new Intent(this.Activity, typeof(LoginActivity));
+                    loginIntent.AddFlags(ActivityFlags.NewTask | ActivityFlags.ClearTask);
+                    StartActivity(loginIntent);
                 }
             };
 
@@ -131,7 +131,7 @@ namespace WELVONOR.Fragments
                     Toast.MakeText(this.Activity, "Sila semak sambungan internet anda..", ToastLength.Long).Show();
             }
             else
-                try { lastversion = GetLastestVersion(); } catch (Exception) { }
+                try { lastversion = GetLatestVersion(); } catch (Exception) { }
 
             // Any difference from the stored version triggers the prompt, including a server
             // version lower than the installed one. A failed check leaves lastversion empty.
@@ -155,7 +155,7 @@ namespace WELVONOR.Fragments
             return view;
         }
 
-        private string GetLastestVersion()
+        private string GetLatestVersion()
         {
             var client = new System.Net.Http.HttpClient();
             client.BaseAddress = new System.Uri($"https://media-store.example/version/android.json");
@@ -181,8 +181,7 @@ namespace WELVONOR.Fragments
         private void ListItemClicked(int position)
         {
             var connected = Connectivity.NetworkAccess;
-            var fragment = (AndroidX.Fragment.App.Fragment)null;
-            String str = null;
+            AndroidX.Fragment.App.Fragment fragment = null;
             ((HomeActivity)this.Activity).FindViewById<NavigationView>(Resource.Id.navigationView).SetCheckedItem(position);
             ((HomeActivity)this.Activity).SupportActionBar.SetHomeAsUpIndicator(Resource.Drawable.ic_menu_white_24dp);
             // Positions 1 to 9 match the button wiring in OnCreateView. 999 opens the profile and
@@ -256,7 +255,7 @@ namespace WELVONOR.Fragments
             var trans = FragmentManager.BeginTransaction();
             // An unlisted position leaves fragment null when it reaches Replace.
             trans.Replace(Resource.Id.frame_layout, fragment);
-            trans.AddToBackStack(str);
+            trans.AddToBackStack(null);
             trans.Commit();
         }
 

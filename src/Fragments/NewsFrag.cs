@@ -15,8 +15,8 @@ namespace WELVONOR.Fragments
     /// </summary>
     public class NewsFrag : AndroidX.Fragment.App.Fragment
     {
-        private List<Promotion> tempPromotion;
-        private PromoRecycleAdapter adapters;
+        private List<Promotion> promotions;
+        private PromoRecycleAdapter adapter;
         private RecyclerView mRecycleView;
         private RecyclerView.LayoutManager mLayoutManager;
         private string dbPath = System.IO.Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal), "welvonor.db");
@@ -30,8 +30,8 @@ namespace WELVONOR.Fragments
 
         public static NewsFrag NewInstance()
         {
-            var fragment1 = new NewsFrag { Arguments = new Bundle() };
-            return fragment1;
+            var fragment = new NewsFrag { Arguments = new Bundle() };
+            return fragment;
         }
 
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
@@ -44,15 +44,15 @@ namespace WELVONOR.Fragments
             mRecycleView = view.FindViewById<RecyclerView>(Resource.Id.recyclerView);
             mLayoutManager = new LinearLayoutManager(Activity);
             mRecycleView.SetLayoutManager(mLayoutManager);
-            SQLiteConnection sQLiteConnection = new SQLiteConnection(dbPath);
+            SQLiteConnection conn = new SQLiteConnection(dbPath);
 
              // No publication date or Deleted filter is applied here, unlike the event and
              // after-sales lists.
-             tempPromotion = sQLiteConnection.Table<Promotion>().Where(p => p.Type == 3).ToList();
+             promotions = conn.Table<Promotion>().Where(p => p.Type == 3).ToList();
 
 
-            adapters = new PromoRecycleAdapter(tempPromotion);
-            mRecycleView.SetAdapter(adapters);
+            adapter = new PromoRecycleAdapter(promotions);
+            mRecycleView.SetAdapter(adapter);
 
 
             return view;

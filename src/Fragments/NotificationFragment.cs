@@ -146,12 +146,12 @@ namespace WELVONOR.Fragments
                     isAPIRunning = true;
                     // All three switches and Table[0] must exist; a missing one or an empty Table
                     // throws and is only logged.
-                    var m = await GetUserSettingAsync(SharedPreference.GetLogin().UserName);
-                    if (m != null)
+                    var settings = await GetUserSettingAsync(SharedPreference.GetLogin().UserName);
+                    if (settings != null)
                     {
-                        toggleOffer.Checked = m.Table[0].Offer;
-                        toggleShip.Checked = m.Table[0].Shipment;
-                        togglePush.Checked = m.Table[0].PushNotification;
+                        toggleOffer.Checked = settings.Table[0].Offer;
+                        toggleShip.Checked = settings.Table[0].Shipment;
+                        togglePush.Checked = settings.Table[0].PushNotification;
                     }
                 }
             }
@@ -177,8 +177,8 @@ namespace WELVONOR.Fragments
                 model.offer = toggleOffer.Checked;
                 model.shipment = toggleShip.Checked;
                 model.pushNote = togglePush.Checked;
-                var m = await PostUserSettingAsync(model);
-                if (!string.IsNullOrEmpty(m) && m.Equals("true"))
+                var reply = await PostUserSettingAsync(model);
+                if (!string.IsNullOrEmpty(reply) && reply.Equals("true"))
                 {
                     if (WELVONOR.Net.Helpers.Settings.LocaleLanguage == "en")
                         Toast.MakeText(Activity, "Settings Saved..", ToastLength.Short).Show();
@@ -199,9 +199,9 @@ namespace WELVONOR.Fragments
             // Settings travel in the query string; the body is empty. Booleans format as "True" or
             // "False".
             string reqParam = "emailId=" + Uri.EscapeDataString(model.emailId ?? "") + "&shipment=" + model.shipment + "&offer=" + model.offer + "&pushNote=" + model.pushNote;
-            HttpContent queryString = new StringContent("");
-            queryString.Headers.ContentType = new MediaTypeHeaderValue("application/json");
-            HttpResponseMessage post = await httpClient.PostAsync(url+reqParam, queryString);
+            HttpContent body = new StringContent("");
+            body.Headers.ContentType = new MediaTypeHeaderValue("application/json");
+            HttpResponseMessage post = await httpClient.PostAsync(url+reqParam, body);
             if (post.IsSuccessStatusCode)
             {
                 return await post.Content.ReadAsStringAsync();
@@ -224,8 +224,8 @@ namespace WELVONOR.Fragments
                     string url = "https://shop.example/APIShop_DEV/api//api/UserSetting/Get?email=" + Uri.EscapeDataString(email ?? "");
                     var response = await httpClient.GetAsync(url);
                     var responseJsonString = await response.Content.ReadAsStringAsync();
-                    NotificationResponse outlets = JsonConvert.DeserializeObject<NotificationResponse>(responseJsonString);
-                    return outlets;
+                    NotificationResponse settings = JsonConvert.DeserializeObject<NotificationResponse>(responseJsonString);
+                    return settings;
                 }
                 catch (Exception ex)
                 {
